@@ -1,0 +1,26 @@
+using System.ServiceModel;
+
+namespace Galtarix.Eclipse.CommonException
+{
+    /// <summary>
+    /// Error ID 20480 to 24575 are reserved for General component
+    /// </summary>
+    public enum GeneralExceptionEnum : int
+    {
+        /// <summary>
+        /// Zero lies outside every reserved range, so it can stand for an error that has no
+        /// specific code.
+        /// </summary>
+        GeneralException = 0,
+        RoleNotFoundException = 20480,
+        /// <summary>
+        /// Members after an explicit value count up by one: 20481 here, up to IncompatibleVersion
+        /// at 20485.
+        /// </summary>
+        FileDoesNotExistException,
+        FileExistsException,
+        InvalidPathException,
+        InsufficientServerDiskspaceException,
+        IncompatibleVersion,
+    }
+}

@@ -1,0 +1,25 @@
+namespace Galtarix.Eclipse.CommonException
+{
+    /// <summary>
+    /// Contains error parameter IDs for Release exceptions.
+    /// </summary>
+    public enum ReleaseExceptionParamEnum
+    {
+        ///<summary>
+        /// The error message contains Inner Exception parameter
+        /// </summary>
+        InnerException,
+        ///<summary>
+        /// The error message contains Batch Name parameter
+        /// </summary>
+        BatchName,
+        ///<summary>
+        /// The error message contains Job Name parameter
+        /// </summary>
+        JobName,
+        /// <summary>
+        /// The error message contains Galtarix Export Connector Name parameter
+        /// </summary>
+        ConnectorName,
+    }
+}

@@ -1,0 +1,16 @@
+namespace Galtarix.Eclipse.CommonException
+{
+    /// <summary>
+    /// Error ID 368 to 383 are reserved for Scan Management component
+    /// </summary>
+    public enum ScanManagementExceptionEnum : int
+    {
+        // Galtarix Capture.Net faces with error 368.
+        // We do not bother to change the effective range.
+        SetScanSetingsException = 368,
+        /// <summary>
+        /// Value 369.
+        /// </summary>
+        SettingValueIsNotCapable
+    }
+}

@@ -1,0 +1,13 @@
+namespace Galtarix.Eclipse.CommonException
+{
+    /// <summary>
+    /// Contains error parameter IDs for Scan Management exceptions.
+    /// </summary>
+    public enum ScanManagementExceptionParamEnum
+    {
+        /// <summary>
+        /// The error message contains Error Message parameter
+        /// </summary>
+        ErrorMessage
+    }
+}

@@ -1,0 +1,13 @@
+namespace Galtarix.Eclipse.CommonException
+{
+    /// <summary>
+    /// Contains error parameter IDs for Validation Script exceptions.
+    /// </summary>
+    public enum ValidationScriptExceptionParamEnum
+    {
+        /// <summary>
+        /// The error message contains Failure Message parameter
+        /// </summary>
+        FailureMessage,
+    }
+}

@@ -1,0 +1,205 @@
+namespace Galtarix.Eclipse.EclipseTools
+{
+    using DevExpress.XtraBars;
+    using DevExpress.XtraEditors.Repository;
+
+    /// <summary>
+    /// Fixed-size modal dialog with no control box, icon, taskbar entry, minimize or maximize, so
+    /// the cancel button is the only built-in way to close it.
+    /// </summary>
+    public class WaitingDialog : FormBase
+    {
+
+        public WaitingDialog()
+        {
+            //
+            // Required for Windows Form Designer support
+            //
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                // The container is created only in InitializeComponent, so it can still be null
+                // here.
+                if (this.components != null)
+                {
+                    this.components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+			this.components = new System.ComponentModel.Container();
+			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WaitingDialog));
+			this.ItemProgressBarControl = new DevExpress.XtraEditors.ProgressBarControl();
+			this.TaskProgressBarControl = new DevExpress.XtraEditors.ProgressBarControl();
+			this.labelControl8 = new DevExpress.XtraEditors.LabelControl();
+			this.labelControl7 = new DevExpress.XtraEditors.LabelControl();
+			this.ItemTotalOfCurrentTaskLabel = new DevExpress.XtraEditors.LabelControl();
+			this.TaskTotalLabel = new DevExpress.XtraEditors.LabelControl();
+			this.ItemProcessedOfCurrentTaskLabel = new DevExpress.XtraEditors.LabelControl();
+			this.TaskProcessedLabel = new DevExpress.XtraEditors.LabelControl();
+			this.CurrentItemNameLabel = new DevExpress.XtraEditors.LabelControl();
+			this.CurrentTaskNameLabel = new DevExpress.XtraEditors.LabelControl();
+			this.cancelButton = new DevExpress.XtraEditors.SimpleButton();
+			this.timerShowWaitingDialog = new System.Windows.Forms.Timer(this.components);
+			((System.ComponentModel.ISupportInitialize)(this.ItemProgressBarControl.Properties)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(this.TaskProgressBarControl.Properties)).BeginInit();
+			this.SuspendLayout();
+			// 
+			// ItemProgressBarControl
+			// 
+			resources.ApplyResources(this.ItemProgressBarControl, "ItemProgressBarControl");
+			this.ItemProgressBarControl.BackgroundImage = null;
+			this.ItemProgressBarControl.Name = "ItemProgressBarControl";
+			this.ItemProgressBarControl.Properties.AccessibleDescription = null;
+			this.ItemProgressBarControl.Properties.AccessibleName = null;
+			this.ItemProgressBarControl.Properties.AutoHeight = ((bool)(resources.GetObject("ItemProgressBarControl.Properties.AutoHeight")));
+			// 
+			// TaskProgressBarControl
+			// 
+			resources.ApplyResources(this.TaskProgressBarControl, "TaskProgressBarControl");
+			this.TaskProgressBarControl.BackgroundImage = null;
+			this.TaskProgressBarControl.Name = "TaskProgressBarControl";
+			this.TaskProgressBarControl.Properties.AccessibleDescription = null;
+			this.TaskProgressBarControl.Properties.AccessibleName = null;
+			this.TaskProgressBarControl.Properties.AutoHeight = ((bool)(resources.GetObject("TaskProgressBarControl.Properties.AutoHeight")));
+			// 
+			// labelControl8
+			// 
+			this.labelControl8.AccessibleDescription = null;
+			this.labelControl8.AccessibleName = null;
+			resources.ApplyResources(this.labelControl8, "labelControl8");
+			this.labelControl8.Name = "labelControl8";
+			// 
+			// labelControl7
+			// 
+			this.labelControl7.AccessibleDescription = null;
+			this.labelControl7.AccessibleName = null;
+			resources.ApplyResources(this.labelControl7, "labelControl7");
+			this.labelControl7.Name = "labelControl7";
+			// 
+			// ItemTotalOfCurrentTaskLabel
+			// 
+			this.ItemTotalOfCurrentTaskLabel.AccessibleDescription = null;
+			this.ItemTotalOfCurrentTaskLabel.AccessibleName = null;
+			resources.ApplyResources(this.ItemTotalOfCurrentTaskLabel, "ItemTotalOfCurrentTaskLabel");
+			this.ItemTotalOfCurrentTaskLabel.Name = "ItemTotalOfCurrentTaskLabel";
+			// 
+			// TaskTotalLabel
+			// 
+			this.TaskTotalLabel.AccessibleDescription = null;
+			this.TaskTotalLabel.AccessibleName = null;
+			resources.ApplyResources(this.TaskTotalLabel, "TaskTotalLabel");
+			this.TaskTotalLabel.Name = "TaskTotalLabel";
+			// 
+			// ItemProcessedOfCurrentTaskLabel
+			// 
+			this.ItemProcessedOfCurrentTaskLabel.AccessibleDescription = null;
+			this.ItemProcessedOfCurrentTaskLabel.AccessibleName = null;
+			resources.ApplyResources(this.ItemProcessedOfCurrentTaskLabel, "ItemProcessedOfCurrentTaskLabel");
+			this.ItemProcessedOfCurrentTaskLabel.Appearance.Options.UseTextOptions = true;
+			this.ItemProcessedOfCurrentTaskLabel.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Far;
+			this.ItemProcessedOfCurrentTaskLabel.Name = "ItemProcessedOfCurrentTaskLabel";
+			// 
+			// TaskProcessedLabel
+			// 
+			this.TaskProcessedLabel.AccessibleDescription = null;
+			this.TaskProcessedLabel.AccessibleName = null;
+			resources.ApplyResources(this.TaskProcessedLabel, "TaskProcessedLabel");
+			this.TaskProcessedLabel.Appearance.Options.UseTextOptions = true;
+			this.TaskProcessedLabel.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Far;
+			this.TaskProcessedLabel.Name = "TaskProcessedLabel";
+			// 
+			// CurrentItemNameLabel
+			// 
+			this.CurrentItemNameLabel.AccessibleDescription = null;
+			this.CurrentItemNameLabel.AccessibleName = null;
+			resources.ApplyResources(this.CurrentItemNameLabel, "CurrentItemNameLabel");
+			this.CurrentItemNameLabel.Name = "CurrentItemNameLabel";
+			// 
+			// CurrentTaskNameLabel
+			// 
+			this.CurrentTaskNameLabel.AccessibleDescription = null;
+			this.CurrentTaskNameLabel.AccessibleName = null;
+			resources.ApplyResources(this.CurrentTaskNameLabel, "CurrentTaskNameLabel");
+			this.CurrentTaskNameLabel.Name = "CurrentTaskNameLabel";
+			// 
+			// cancelButton
+			// 
+			this.cancelButton.AccessibleDescription = null;
+			this.cancelButton.AccessibleName = null;
+			resources.ApplyResources(this.cancelButton, "cancelButton");
+			this.cancelButton.BackgroundImage = null;
+			this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+			this.cancelButton.Name = "cancelButton";
+			// 
+			// WaitingDialog
+			// 
+			this.AccessibleDescription = null;
+			this.AccessibleName = null;
+			resources.ApplyResources(this, "$this");
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+			this.BackgroundImage = null;
+			this.CancelButton = this.cancelButton;
+			this.ControlBox = false;
+			this.Controls.Add(this.cancelButton);
+			this.Controls.Add(this.labelControl8);
+			this.Controls.Add(this.labelControl7);
+			this.Controls.Add(this.ItemTotalOfCurrentTaskLabel);
+			this.Controls.Add(this.TaskTotalLabel);
+			this.Controls.Add(this.ItemProcessedOfCurrentTaskLabel);
+			this.Controls.Add(this.TaskProcessedLabel);
+			this.Controls.Add(this.CurrentItemNameLabel);
+			this.Controls.Add(this.CurrentTaskNameLabel);
+			this.Controls.Add(this.TaskProgressBarControl);
+			this.Controls.Add(this.ItemProgressBarControl);
+			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+			this.Icon = null;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.Name = "WaitingDialog";
+			this.ShowIcon = false;
+			this.ShowInTaskbar = false;
+			((System.ComponentModel.ISupportInitialize)(this.ItemProgressBarControl.Properties)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(this.TaskProgressBarControl.Properties)).EndInit();
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+		internal DevExpress.XtraEditors.ProgressBarControl ItemProgressBarControl;
+		internal DevExpress.XtraEditors.ProgressBarControl TaskProgressBarControl;
+		internal DevExpress.XtraEditors.LabelControl labelControl8;
+		internal DevExpress.XtraEditors.LabelControl labelControl7;
+		internal DevExpress.XtraEditors.LabelControl ItemTotalOfCurrentTaskLabel;
+		internal DevExpress.XtraEditors.LabelControl TaskTotalLabel;
+		internal DevExpress.XtraEditors.LabelControl ItemProcessedOfCurrentTaskLabel;
+		internal DevExpress.XtraEditors.LabelControl TaskProcessedLabel;
+		internal DevExpress.XtraEditors.LabelControl CurrentItemNameLabel;
+		internal DevExpress.XtraEditors.LabelControl CurrentTaskNameLabel;
+		/// <summary>
+		/// Its DialogResult is Cancel and it is the form's CancelButton, so both a click and Esc
+		/// end a modal ShowDialog with DialogResult.Cancel.
+		/// </summary>
+		internal DevExpress.XtraEditors.SimpleButton cancelButton;
+        private System.ComponentModel.IContainer components;
+        /// <summary>
+        /// Created with the components container, so Dispose releases it along with the form.
+        /// </summary>
+        internal System.Windows.Forms.Timer timerShowWaitingDialog;
+
+        #endregion
+    }
+}

@@ -1,0 +1,126 @@
+using System;
+using System.Globalization;
+
+namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
+{
+    internal sealed class MySQLQueryBuilder : GenericODBCQueryBuilder
+    {
+        public override string BuildSelectExactMatchedQuery(string table, string[] columns, string matchedColumn, Type columnType, string matchedValue)
+        {
+            string selectStatement = string.Empty;
+            string columnsString = string.Empty;
+
+            // Standardize values
+            matchedValue = NormalizeQueryStringValue(matchedValue);
+
+            //Build must match/equal query condition according on column data type
+            string condition = string.Empty;
+            condition = BuildEQUALCondition(matchedValue, StandardizeColumnName(matchedColumn), columnType);
+
+            table = StandardizeTableName(table);
+            if (columns == null || columns.Length == 0)
+            {
+                columnsString = "*";
+            }
+            else
+            {
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    columnsString += StandardizeColumnName(columns[i]) + ",";
+                }
+                columnsString = columnsString.Trim(',');
+            }
+
+            selectStatement = "SELECT " + columnsString + " FROM " + table + " WHERE " + condition + " LIMIT 1";
+
+            return selectStatement;
+        }
+
+        public override string BuildSelectTopMatchedQuery(string table, bool distinct, int topRows, string[] columns, string matchedColumn, Type columnType, string likeValue, string[] orderByColumn, bool orderDesc)
+        {
+            string selectStatement = string.Empty;
+            string columnsString = string.Empty;
+            string orderString = string.Empty;
+
+            // Standardize values
+            likeValue = NormalizeQueryStringValue(likeValue);
+
+            table = StandardizeTableName(table);
+            if (columns == null || columns.Length == 0)
+            {
+                columnsString = "*";
+            }
+            else
+            {
+                for (int i = 0; i < columns.Length; i++)
+                {
+                    columnsString += StandardizeColumnName(columns[i]) + ",";
+                }
+                columnsString = columnsString.Trim(',');
+            }
+
+            if (distinct)
+            {
+                selectStatement = "SELECT DISTINCT " + columnsString + " FROM " + table;
+            }
+            else
+            {
+                selectStatement = "SELECT " + columnsString + " FROM " + table;
+            }
+
+            if (!string.IsNullOrEmpty(likeValue))
+            {
+                selectStatement += " WHERE " + BuildLIKECondition(likeValue.ToString(), StandardizeColumnName(matchedColumn), columnType);
+            }
+
+            if (orderByColumn != null && orderByColumn.Length > 0)
+            {
+                for (int i = 0; i < orderByColumn.Length; i++)
+                {
+                    orderString += StandardizeColumnName(orderByColumn[i]) + ",";
+                }
+                selectStatement += " ORDER BY " + orderString.Trim(',');
+                selectStatement += orderDesc ? " DESC" : " ASC";
+            }
+            selectStatement = selectStatement + " LIMIT " + topRows.ToString();
+            return selectStatement;
+        }
+
+        public override string StandardizeTableName(string table)
+        {
+            return "`" + table + "`";
+        }
+
+        public override string StandardizeColumnName(string column)
+        {
+            return "`" + column + "`";
+        }
+
+        private string BuildLIKECondition(string value, string columnName, Type type)
+        {
+            value = value.ToUpper();
+            string condition = string.Empty;
+            condition = "UPPER(" + columnName + @") LIKE '" + value + @"%'";
+            return condition;
+        }
+
+        private string BuildEQUALCondition(string value, string columnName, Type type)
+        {
+            value = value.ToUpper();
+            string condition = string.Empty;
+            if (type.Equals(typeof(int)))
+            {
+                condition = string.Format(columnName + "={0}", long.Parse(value, NumberStyles.Integer, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture));
+            }
+            else if (type.Equals(typeof(string)))
+            {
+                condition = string.Format(@"UPPER(" + columnName + @")='{0}'", value);
+            }
+            else
+            {
+                condition = string.Format(columnName + @"='{0}'", value);
+            }
+            return condition;
+        }
+    }
+}
