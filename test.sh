@@ -6,7 +6,7 @@ dotnet build Galtarix.Eclipse.sln -nologo -v q -clp:ErrorsOnly
 export MONO_IOMAP=all
 rm -f bin/TestResults.xml
 set +e
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe bin/*.Tests.dll -noshadow -parallel none -xml bin/TestResults.xml
+xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe bin/*.Tests.dll -noshadow -noappdomain -parallel none -xml bin/TestResults.xml
 rc=$?
 set -e
 python3 - <<'PY'

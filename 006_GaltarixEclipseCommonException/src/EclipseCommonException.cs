@@ -1,6 +1,10 @@
 using System.Collections;
 using System.Collections.Generic;
 using System;
+// The map below names the general, drag-and-drop and server item view codes by these enums.
+using EclipseCommonExceptionEnum = Galtarix.Eclipse.CommonException.GeneralExceptionEnum;
+using DragEventWpfExceptionEnum = Galtarix.Eclipse.CommonException.UIExceptionEnum;
+using ServerItemViewManagementExceptionEnum = Galtarix.Eclipse.CommonException.UIExceptionEnum;
 
 namespace Galtarix.Eclipse.CommonException
 {
@@ -90,13 +94,13 @@ namespace Galtarix.Eclipse.CommonException
               { (int)EclipseCommonExceptionEnum.PathInvalidException, new string[]{ Properties.ExceptionResources.Ex_PathInvalid,GeneralExceptionParamEnum.PathName.ToString()}},
               { (int)EclipseCommonExceptionEnum.InssuficientServerDiskSpaceException, new string[]{ Properties.ExceptionResources.Ex_InssuficientServerDiskSpace,GeneralExceptionParamEnum.DriverName_1.ToString(),GeneralExceptionParamEnum.DriverName_2.ToString()}},
               { (int)EclipseCommonExceptionEnum.RoleFileNotFoundException, new string[]{ Properties.ExceptionResources.Ex_RoleNotFound, GeneralExceptionParamEnum.RoleFileName.ToString()}},
-              { (int)EclipseCommonExceptionEnum.IncompatibleVersion, new string[] { Properties.ExceptionResources.Ex_IncompatibleVersion, GeneralExceptionParamEnum.ClientVersion.ToString(), GeneralExceptionParamEnum.ServerVersion.ToString() } },
+              { (int)EclipseCommonExceptionEnum.IncompatibleVersion, new string[] { Properties.ExceptionResources.Ex_IncompatibleVersion, GeneralExceptionParamEnum.ServerVersion.ToString(), GeneralExceptionParamEnum.ClientVersion.ToString() } },
 
               // Job operating error
 
               { (int)JobExceptionEnum.JobNameNullException,Properties.ExceptionResources.Ex_JobNameEmpty},
               { (int)JobExceptionEnum.JobNameEmptyException,Properties.ExceptionResources.Ex_JobNameEmpty},
-              { (int)JobExceptionEnum.JobNameInvalidException, new string[]{ Properties.ExceptionResources.Ex_JobNameInvalidChar,JobExceptionParamEnum.InvalidChar.ToString()}},
+              { (int)JobExceptionEnum.JobNameInvalidException, new string[]{ Properties.ExceptionResources.Ex_JobNameInvalidChar,JobExceptionParamEnum.JobName.ToString(),JobExceptionParamEnum.InvalidChar.ToString()}},
               { (int)JobExceptionEnum.JobNameTooLongException, Properties.ExceptionResources.Ex_JobNameTooLong},
               { (int)JobExceptionEnum.JobExistsException, new string[]{ Properties.ExceptionResources.Ex_JobAlreadyExists,JobExceptionParamEnum.JobName.ToString()}},
               { (int)JobExceptionEnum.JobCreateException, new string[]{ "{0}" ,JobExceptionParamEnum.InnerException.ToString()}},
@@ -116,7 +120,7 @@ namespace Galtarix.Eclipse.CommonException
               { (int)BatchExceptionEnum.BatchMetadataFileNotFoundException,new string[]{ Properties.ExceptionResources.Ex_BatchMetadataNotFound,BatchExceptionParamEnum.BatchName.ToString(), BatchExceptionParamEnum.MetaDataFileName.ToString(), BatchExceptionParamEnum.JobName.ToString()}},
               { (int)BatchExceptionEnum.BatchNameNullException,Properties.ExceptionResources.Ex_BatchNameEmpty},
               { (int)BatchExceptionEnum.BatchNameEmptyException,Properties.ExceptionResources.Ex_BatchNameEmpty},
-              { (int)BatchExceptionEnum.BatchNameInvalidException, new string[]{ Properties.ExceptionResources.Ex_BatchNameInvalidChar,BatchExceptionParamEnum.InvalidChar.ToString()}},
+              { (int)BatchExceptionEnum.BatchNameInvalidException, new string[]{ Properties.ExceptionResources.Ex_BatchNameInvalidChar,BatchExceptionParamEnum.BatchName.ToString(),BatchExceptionParamEnum.InvalidChar.ToString()}},
               { (int)BatchExceptionEnum.BatchPathTooLongException, Properties.ExceptionResources.Ex_BatchPathTooLong},
               { (int)BatchExceptionEnum.BatchNameTooLongException, Properties.ExceptionResources.Ex_BatchNameTooLong},
               { (int)BatchExceptionEnum.BatchInUseException, new string[] { Properties.ExceptionResources.Ex_BatchInUse, BatchExceptionParamEnum.BatchName.ToString(), BatchExceptionParamEnum.JobName.ToString(), BatchExceptionParamEnum.UserName.ToString(), BatchExceptionParamEnum.StationName.ToString() } },
@@ -142,7 +146,7 @@ namespace Galtarix.Eclipse.CommonException
 
               { (int)ScanProfileExceptionEnum.ScanProfileNameEmptyException,Properties.ExceptionResources.Ex_ScanProfileNameEmpty},
               { (int)ScanProfileExceptionEnum.ScanProfileNameTooLongException,Properties.ExceptionResources.Ex_ScanProfileNameTooLong},
-              { (int)ScanProfileExceptionEnum.ScanProfileNameInvalidException,new string[]{Properties.ExceptionResources.Ex_ScanProfileNameInvalidChar,ScanProfileExceptionParamEnum.InvalidChar.ToString()}},
+              { (int)ScanProfileExceptionEnum.ScanProfileNameInvalidException,new string[]{Properties.ExceptionResources.Ex_ScanProfileNameInvalidChar,ScanProfileExceptionParamEnum.ScanProfileName.ToString(),ScanProfileExceptionParamEnum.InvalidChar.ToString()}},
               { (int)ScanProfileExceptionEnum.ScanProfileNameAlreadyExistsException,new string[]{Properties.ExceptionResources.Ex_ScanProfileNameAlreadyExists,ScanProfileExceptionParamEnum.ScanProfileName.ToString()}},
               { (int)ScanProfileExceptionEnum.ScanProfileNameNotFoundException,new string[]{Properties.ExceptionResources.Ex_ScanProfileNameNotFound,ScanProfileExceptionParamEnum.ScanProfileName.ToString()}},
               { (int)ScanProfileExceptionEnum.ScanProfileEmptyException,Properties.ExceptionResources.Ex_ScanProfileNameEmpty},
@@ -150,7 +154,7 @@ namespace Galtarix.Eclipse.CommonException
               // Indexing error          
 
               { (int)IndexingExceptionEnum.IndexValueLengthTooShortException, new string[]{Properties.ExceptionResources.Ex_IndexValueLengthTooShort,IndexingExceptionParamEnum.MinimumLength.ToString()}},
-              { (int)IndexingExceptionEnum.IndexValueInvalidException, new string[]{Properties.ExceptionResources.Ex_IndexValueInvalid,IndexingExceptionParamEnum.Format.ToString()}},
+              { (int)IndexingExceptionEnum.IndexValueInvalidException, new string[]{Properties.ExceptionResources.Ex_IndexValueInvalid,IndexingExceptionParamEnum.FieldValue.ToString(),IndexingExceptionParamEnum.Format.ToString()}},
               { (int)IndexingExceptionEnum.IndexValueRequiredException, new string[] { Properties.ExceptionResources.Ex_IndexValueRequired, IndexingExceptionParamEnum.FieldLabel.ToString() } },
               { (int)IndexingExceptionEnum.IndexValueNotFoundException, new string[]{Properties.ExceptionResources.Ex_IndexValueNotFound,IndexingExceptionParamEnum.FieldValue.ToString()}},
               { (int)IndexingExceptionEnum.IndexValueNotMatchException, new string[] { Properties.ExceptionResources.Ex_IndexValueNotMatch, IndexingExceptionParamEnum.FieldValue.ToString() } },
@@ -180,7 +184,7 @@ namespace Galtarix.Eclipse.CommonException
               { (int)ImageExceptionEnum.PageSequenceNumberInvalidException, string.Empty},
               { (int)ImageExceptionEnum.PageSequenceNumberTooLargeException, Properties.ExceptionResources.Ex_PageSeqNumberTooLarge},
               { (int)ImageExceptionEnum.SheetSaveException,new string[]{Properties.ExceptionResources.Ex_SaveSheetFailed, ImageExceptionParamEnum.InnerException.ToString()}},
-              { (int)ImageExceptionEnum.SheetNumberTooLargeException,new string[]{Properties.ExceptionResources.Ex_SheetNumberTooLarge, ImageExceptionParamEnum.SheetNumber.ToString()}},
+              { (int)ImageExceptionEnum.SheetNumberTooLargeException,new string[]{Properties.ExceptionResources.Ex_SheetNumberTooLarge, ImageExceptionParamEnum.SheetNumber.ToString(), ImageExceptionParamEnum.MaximumSheetNumber.ToString()}},
               { (int)ImageExceptionEnum.ThumbnailCreateException,new string[]{Properties.ExceptionResources.Ex_ThumbnailCreateFailed,ImageExceptionParamEnum.LastError.ToString()}},
               { (int)ImageExceptionEnum.ThumbnailLoadException,new string[]{Properties.ExceptionResources.Ex_ThumbnailLoadFailed,ImageExceptionParamEnum.LastError.ToString()}},
 
@@ -194,7 +198,7 @@ namespace Galtarix.Eclipse.CommonException
               { (int)DocumentExceptionEnum.DocumentNumberEmptyException, Properties.ExceptionResources.Ex_DocumentNumberEmpty},
               { (int)DocumentExceptionEnum.NoCurrentDocumentException, Properties.ExceptionResources.Ex_DocumentNoCurrent},
               { (int)DocumentExceptionEnum.DocumentExistsException,new string[]{Properties.ExceptionResources.Ex_DocumentAlreadyExists, DocumentExceptionParamEnum.DocumentNumber.ToString()}},
-              { (int)DocumentExceptionEnum.DocumentNumberInvalidException,new string[]{Properties.ExceptionResources.Ex_DocumentNumberInvalid, DocumentExceptionParamEnum.InvalidChar.ToString()}},
+              { (int)DocumentExceptionEnum.DocumentNumberInvalidException,new string[]{Properties.ExceptionResources.Ex_DocumentNumberInvalid, DocumentExceptionParamEnum.DocumentNumber.ToString()}},
               { (int)DocumentExceptionEnum.DocumentNotFoundException,new string[]{Properties.ExceptionResources.Ex_DocumentNotFound, DocumentExceptionParamEnum.DocumentNumber.ToString()}},
               { (int)DocumentExceptionEnum.DocumentNumberOverflowException,new string[]{Properties.ExceptionResources.Ex_DocumentNumberOverflow,DocumentExceptionParamEnum.DocumentNumber.ToString()}},
               { (int)DocumentExceptionEnum.DocumentSaveException,new string[]{Properties.ExceptionResources.Ex_DocumentSaveFailed,DocumentExceptionParamEnum.DocumentNumber.ToString(),DocumentExceptionParamEnum.InnerException.ToString()}},

@@ -68,6 +68,37 @@ namespace Galtarix.Eclipse.CommonException
         /// </summary>
         BatchNoIndexFieldsException = 53,
 
+        CannotReleaseInvalidBatch = 54,
+        CantCreateValidBatchName = 55,
+        Batch_DeserializationVersionMismatch = 56,
+
+        // Names the callers use for the errors above.
+        Batch_BatchMetaDataCorrupt = BatchMetadataFileNotFoundException,
+        Batch_BatchNameNull = BatchNameNullException,
+        Batch_BatchNameEmpty = BatchNameEmptyException,
+        DEFAULTEXPORT_BATCH_NOT_EXIST = BatchNameEmptyException,
+        Batch_BatchNameContainsInvalidCharacters = BatchNameInvalidException,
+        BATCH_NAME_ERROR = BatchNameInvalidException,
+        Batch_PathTooLong = BatchPathTooLongException,
+        Batch_BatchNameTooLong = BatchNameTooLongException,
+        Batch_BatchInUse = BatchInUseException,
+        BatchDataAccessExceptionBatchLockedByOtherUser = BatchInUseException,
+        Batch_BatchAlreadyExists = BatchExistsException,
+        BATCH_ALREADY_EXISTS = BatchExistsException,
+        Firts_CreateOrAppendNewBatch = BatchExistsException,
+        Batch_BatchLocked = BatchNeedsRepairException,
+        OpIndIndexViolation = BatchIndexValidationFailedException,
+        BatchDataAccessExceptionNotLocked = BatchNotOpenException,
+        BatchHasZeroPages = BatchEmptyException,
+        ExceedsMaxLimit = DemoLimitExceededException,
+        Batch_ExceedingMaximumDocumentSizeWarning = BatchSizeWarningLevelException,
+        Batch_WarnDocumentSizeExceeds = BatchSizeStopLevelException,
+        Bacth_DoesNotExist = BatchNotFoundException,
+        DoesNotExist = BatchNotFoundException,
+        NotExistsWithName = BatchNotFoundException,
+        OPEN_INVALID_BATCH = BatchNotFoundException,
+        BatchCannotBeNull = NoBatchOpenedException,
+        OpIndInconsistent = BatchIndexConsistencyLostException,
     }
 
     /// <summary>
@@ -116,7 +147,26 @@ namespace Galtarix.Eclipse.CommonException
         MaximumDemoDocuments,
 
         /// <summary> The maximum number of pages when the demo version limits were exceeded. </summary>
-        MaximumDemoPages
+        MaximumDemoPages,
+
+        Batch_DeserializationVersionMismatch_ClassName,
+
+        // Names the callers use for the parameters above.
+        Name = BatchName,
+        NAME = BatchName,
+        Job = JobName,
+        JOB_NAME = JobName,
+        User = UserName,
+        BatchOwner = UserName,
+        Workstation = StationName,
+        WorkstationName = StationName,
+        File = MetaDataFileName,
+        OpenSinceDateTime = BackupDate,
+        IsBackupValid = BackupAvailable,
+        FileDocumentMaximumWarning = BatchSizeWarningLevel,
+        FileDocumentMaximumSizeToConfirm = BatchSizeStopLevel,
+        BatchLimitDocument = MaximumDemoDocuments,
+        BatchLimitPage = MaximumDemoPages,
     }
 
 
@@ -133,7 +183,13 @@ namespace Galtarix.Eclipse.CommonException
         ConnectionLost,
 
         /// <summary>   Connection TimeOut.  </summary>    
-        ConnectionTimeOut
+        ConnectionTimeOut,
+
+        // Names the callers use for the errors above.
+        ConnectionDataMissingConnection = InvalidConnectionID,
+        SERVICE_NOT_AVAILABLE = ConnectionLost,
+        /// <summary> The server refused the client's version; the server reports it as GeneralExceptionEnum.IncompatibleVersion. </summary>
+        EXPRESSSERVER_NOT_COMPATIBLE = (int)GeneralExceptionEnum.IncompatibleVersion,
     }
 
 
@@ -156,7 +212,18 @@ namespace Galtarix.Eclipse.CommonException
         /// <summary>  The document number is too large. </summary>  
         DocumentNumberOverflowException,
         /// <summary>  Document is save failed </summary>    
-        DocumentSaveException
+        DocumentSaveException,
+
+        // Names the callers use for the errors above.
+        Document_NumberIsAbsent = DocumentNumberEmptyException,
+        CanNotInsertNullDocument = NoCurrentDocumentException,
+        eDocumentOperation = NoCurrentDocumentException,
+        Document_NumberAlreadyExists = DocumentExistsException,
+        Document_InvalidNumber = DocumentNumberInvalidException,
+        Document_NumberIsNotANumber = DocumentNumberInvalidException,
+        Document_InvalidNumber_NotFound = DocumentNotFoundException,
+        DISK_COULD_NOT_FIND_DOCUMENT_IN_BATCH_EXCP = DocumentNotFoundException,
+        E_COULD_NOT_SAVE_DOCUMENT = DocumentSaveException,
     }
 
     /// <summary>
@@ -170,6 +237,11 @@ namespace Galtarix.Eclipse.CommonException
         /// <summary> The invalid character </summary>
         InvalidChar ,
         /// <summary> The exception object of inner </summary>
-        InnerException                
+        InnerException,
+
+        // Names the callers use for the parameters above.
+        Document_Number = DocumentNumber,
+        DOCUMENT_NUMBER = DocumentNumber,
+        ERROR_MESSAGE = InnerException,
     }
 }

@@ -22,5 +22,15 @@ namespace Galtarix.Eclipse.CommonException
         InvalidPathException,
         InsufficientServerDiskspaceException,
         IncompatibleVersion,
+        GENERAL_ERROR_DELETING_DIR,
+        JS_CANT_WRITE_IMAGE_FILE,
+
+        // Names the map and the callers use for the errors above.
+        RoleFileNotFoundException = RoleNotFoundException,
+        ROLE_FILE_NOT_FOUND = RoleNotFoundException,
+        PathInvalidException = InvalidPathException,
+        InssuficientServerDiskSpaceException = InsufficientServerDiskspaceException,
+        NotEnoughSpaceToPerform = InsufficientServerDiskspaceException,
+        IncompatibleVersions = IncompatibleVersion,
     }
 }

@@ -19,5 +19,12 @@ namespace Galtarix.Eclipse.CommonException
         DriverName_2,
         ClientVersion,
         ServerVersion,
+
+        // Names the callers use for the parameters above.
+        ROLE_FILE_PATH = RoleFileName,
+        IMAGE_PATH = FileName,
+        TARGET = PathName,
+        Drive = DriverName_1,
+        DriveName = DriverName_2,
     }
 }

@@ -21,5 +21,19 @@ namespace Galtarix.Eclipse.CommonException
         SheetNumberTooLargeException,
         ThumbnailCreateFailedException,
         ThumbnailLoadFailedException,
+        PageSequenceNumberInvalidException,
+
+        // Names the map and the callers use for the errors above.
+        Image_SyncBatchDataFail = PageNotFoundException,
+        FileSaveException = FileSavingFailedException,
+        ERR_FAIL_TO_EXPORT_JPE = FileSavingFailedException,
+        PageNumberTooLargeException = PageNumberTooSmallException,
+        SVC_IMAGE_COULD_NOT_SAVE_OUTPUT_EXCP = PageSaveException,
+        PageSequenceNumberTooLargeException = PageSeqNumberTooLargeException,
+        ImageExceptionInvalidMaxPageSeqNumber = PageSeqNumberTooLargeException,
+        SheetSaveException = SaveSheetFailedException,
+        ImageExceptionInvalidMaxSheetNumber = SheetNumberTooLargeException,
+        ThumbnailCreateException = ThumbnailCreateFailedException,
+        ThumbnailLoadException = ThumbnailLoadFailedException,
     }
 }

@@ -49,5 +49,21 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains maximum sheet number
         /// </summary>
         MaximumSheetNumber,
+        /// <summary>
+        /// The lists an image import reports: the imported files, the incompatible ones, the
+        /// compatible ones, the missing ones and the document they belong to.
+        /// </summary>
+        Table,
+        IncompatibleImages,
+        CompatibleImages,
+        ImportFileNames,
+        MissingFileNames,
+        DocumentDisplayName,
+
+        // Names the callers use for the parameters above.
+        ERR_FILE_NAME = FileName,
+        ERR_CODE = ErrorMessage,
+        ErrorDesc = ErrorMessage,
+        ImageExceptionParamCountMax = MaximumSheetNumber,
     }
 }

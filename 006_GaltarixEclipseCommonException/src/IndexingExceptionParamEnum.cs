@@ -42,5 +42,18 @@ namespace Galtarix.Eclipse.CommonException
         /// </summary>
         MaximumIndexFieldCount,
 
+        // Names the callers use for the parameters above.
+        IndexFieldMinimumLength = MinimumLength,
+        IndexFieldFormat = Format,
+        IndexFieldLabel = FieldLabel,
+        IndexFieldValue = FieldValue,
+        NotInChoiceList = FieldValue,
+        NoMatchingRow = FieldValue,
+        Count = ItemCount,
+        LIMIT = ItemCount,
+        WrongIndexFieldGuid = Id,
+        INDEX_NAME = Label,
+        IndexFormat = FormatMask,
+        InvalidParam = FormatMask,
     }
 }

@@ -17,5 +17,12 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains Inner Exception parameter
         /// </summary>
         InnerException,
+
+        // Names the callers use for the parameters above.
+        Name = JobName,
+        NAME = JobName,
+        JOB_NAME = JobName,
+        TemplateName = JobName,
+        CHARACTER = InvalidChar,
     }
 }

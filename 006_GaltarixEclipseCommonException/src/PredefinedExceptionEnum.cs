@@ -16,5 +16,15 @@ namespace Galtarix.Eclipse.CommonException
         PredefinedJobGeneralException,
         PredefinedJobTemplateGeneralException,
         PredefinedScanProfilesGeneralException,
+
+        // Names the map and the callers use for the errors above.
+        BatchClassRestoreNotPermittedGeneric = RestorePredefinedJobInUseException,
+        PredefinedJobExtractFailedException = PredefinedJobGeneralException,
+        ECL_FailureDeleteDirectory = PredefinedJobGeneralException,
+        ERROR_ON_DEFAULT_JOB_CREATION = PredefinedJobGeneralException,
+        PredefinedJobRetrieveFailedException = PredefinedJobTemplateGeneralException,
+        ECL_FailureDeleteODirectory = PredefinedJobTemplateGeneralException,
+        E_UNEXCEPTED_ERROR_EOI = PredefinedJobTemplateGeneralException,
+        PredefinedJobRestoreFailedException = PredefinedScanProfilesGeneralException,
     }
 }

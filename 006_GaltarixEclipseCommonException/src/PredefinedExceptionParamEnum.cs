@@ -21,5 +21,11 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains Failure Message parameter
         /// </summary>
         FailureMessage,
+
+        // Names the callers use for the parameters above.
+        BCName = JobName,
+        Message = FailureMessage,
+        ADVANCED_INFORMATION = FailureMessage,
+        P_ERROR_MSG = FailureMessage,
     }
 }

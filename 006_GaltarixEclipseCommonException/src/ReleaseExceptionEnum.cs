@@ -32,5 +32,33 @@ namespace Galtarix.Eclipse.CommonException
         KCECReleaseCloseScriptException,
         KCECReleaseRunScriptException,
         KCECReleaseNoSetupDataException,
+        /// <summary>
+        /// 346, in the gap below KCECSetupRunUIException: an automatic export met a step that
+        /// needs the user's confirmation.
+        /// </summary>
+        ExportRequiresConfirmation = KCECSetupOpenSetupScriptException + 1,
+
+        // Names the map and the callers use for the errors above.
+        NotAvailableReleaseScript = ReleaseScriptNotFoundException,
+        ERROR_NO_EXPORTER_SELECTED = ReleaseScriptNotFoundException,
+        ReleaseExecuteFailedException = ReleaseException,
+        KCECUnregisterInUseConnectorFailedException = KCECUnRegInUseConnectorException,
+        eException_Script_GenericFailure = KCECRegisterFailedException,
+        KCECRegisterDifferentKCECVersionFailedException = KCECRegDiffVersionException,
+        KCECRegisterKCIsRunningFailedException = KCECRegKCIsRunningException,
+        KCECRegisterKXpressIsRunningFailedException = KCECRegKXPIsRunningException,
+        KCECReleaseSetupDataOpenException = KCECSetupOpenSetupScriptException,
+        KCECReleaseSetupDataRunCustomUIException = KCECSetupRunUIException,
+        KCECReleaseSetupDataCloseException = KCECSetupCloseException,
+        KCECReleaseSetupDataNotifyKxpressException = KCECSetupNotifyException,
+        KCECReleaseSetupDataLoadException = KCECSetupLoadException,
+        KCECReleaseDatabaseConnectionOpenException = KCECReleaseOpenScriptException,
+        OpenReleaseScriptException = KCECReleaseOpenScriptException,
+        KCECReleaseDatabaseConnectionCloseException = KCECReleaseCloseScriptException,
+        CloseReleaseScriptException = KCECReleaseCloseScriptException,
+        KCECReleaseRunReleaseScriptFailedException = KCECReleaseRunScriptException,
+        ReleaseDocumentException = KCECReleaseRunScriptException,
+        KCECVerifySetupDataFailedException = KCECReleaseNoSetupDataException,
+        SetupProcessException = KCECReleaseNoSetupDataException,
     }
 }

@@ -21,5 +21,11 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains Galtarix Export Connector Name parameter
         /// </summary>
         ConnectorName,
+
+        // Names the callers use for the parameters above.
+        eErrParamErrorMessage = InnerException,
+        Batch = JobName,
+        Name = ConnectorName,
+        eErrParamMethodOrScriptName = ConnectorName,
     }
 }

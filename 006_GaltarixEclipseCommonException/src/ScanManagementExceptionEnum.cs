@@ -11,6 +11,11 @@ namespace Galtarix.Eclipse.CommonException
         /// <summary>
         /// Value 369.
         /// </summary>
-        SettingValueIsNotCapable
+        SettingValueIsNotCapable,
+
+        // Names the map and the callers use for the errors above.
+        MustProvideLoginException = SetScanSetingsException,
+        SCAN_MANAGEMENT_INVALIDARGUMENT = SetScanSetingsException,
+        SettingValueIsNotCapablelException = SettingValueIsNotCapable,
     }
 }

@@ -8,6 +8,9 @@ namespace Galtarix.Eclipse.CommonException
         /// <summary>
         /// The error message contains Error Message parameter
         /// </summary>
-        ErrorMessage
+        ErrorMessage,
+
+        // Name the callers use for the parameter above.
+        SCAN_MANAGEMENT_INVALIDARGUMENT_PARAM1 = ErrorMessage,
     }
 }

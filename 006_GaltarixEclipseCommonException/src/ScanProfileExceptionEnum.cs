@@ -16,5 +16,16 @@ namespace Galtarix.Eclipse.CommonException
         ScanProfileNameExistsException,
         ScanProfileNameNotFoundException,
         ScanProfileNameNullException,
+
+        // Names the map and the callers use for the errors above.
+        EMPTY_PROFILE_NAME = ScanProfileNameEmptyException,
+        PROFILE_NAME_TOO_LONG = ScanProfileNameTooLongException,
+        INVALID_CHAR_PROFILE_NAME = ScanProfileNameInvalidException,
+        ScanProfileNameAlreadyExistsException = ScanProfileNameExistsException,
+        ScanProfileNameAlreadyExist = ScanProfileNameExistsException,
+        CREATEPROFILE_SCAN_PROFILE_ALREADY_PRESENT = ScanProfileNameExistsException,
+        EDITPROFILE_SCAN_PROFILE_NOT_PRESENT = ScanProfileNameNotFoundException,
+        ScanProfileEmptyException = ScanProfileNameNullException,
+        PROFILES_SHOULDNT_BE_NULL_OR_EMPTY = ScanProfileNameNullException,
     }
 }

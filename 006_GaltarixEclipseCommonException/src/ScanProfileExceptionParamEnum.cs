@@ -13,5 +13,9 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains Scan Profile Name parameter
         /// </summary>
         ScanProfileName,
+
+        // Names the callers use for the parameters above.
+        CHAR = InvalidChar,
+        PROFILE_NAME = ScanProfileName,
     }
 }

@@ -16,6 +16,13 @@ namespace Galtarix.Eclipse.CommonException
         /// <summary>
         /// 401, the last id of the UI range. ItemNotFoundException above is 392 + 8 = 400.
         /// </summary>
-        OperationNotSupported
+        OperationNotSupported,
+
+        // Names the map and the callers use for the errors above.
+        GeneralEclipseUIException = UIFailureException,
+        InitNotValidRibbonItem = UIFailureException,
+        GeneralDragEventWpfException = ItemNotFoundException,
+        GeneralServerItemViewManagementException = OperationNotSupported,
+        SingleImageViewerManager_ShowPackedLayout_IsNotSupported = OperationNotSupported,
     }
 }

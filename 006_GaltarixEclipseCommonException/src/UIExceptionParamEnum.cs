@@ -9,5 +9,8 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains Failure Message parameter
         /// </summary>
         FailureMessage,
+
+        // Name the callers use for the parameter above.
+        Message = FailureMessage,
     }
 }

@@ -17,5 +17,25 @@ namespace Galtarix.Eclipse.CommonException
         CompileValidationScriptRequiredException,
         CannotSaveValidationScriptException,
         CannotUpdateValidationScriptException,
+        /// <summary>
+        /// 600, outside the full range above.
+        /// </summary>
+        DevelopmentToolNotFound,
+
+        // Names the map and the callers use for the errors above.
+        NoScriptFound = DocumentValidationScriptNotFoundException,
+        DevelopmentToolRequired = ValidationScriptDevelopmentToolRequiredException,
+        CanNotCreate = CannotCreateValidationScriptException,
+        ApplicationNewValidationScriptError = CannotCreateValidationScriptException,
+        CanNotOpenForEdit = CannotEditValidationScriptException,
+        ApplicationEditValidationScriptError = CannotEditValidationScriptException,
+        CanNotDelete = CannotDeleteValidationScriptException,
+        ApplicationDelValidationScriptError = CannotDeleteValidationScriptException,
+        CanNotCompile = CompileValidationScriptRequiredException,
+        DocumentScriptNotCompiledError = CompileValidationScriptRequiredException,
+        CanNotSave = CannotSaveValidationScriptException,
+        VALIDATION_SCRIPT_FILE_SAVE_ERROR = CannotSaveValidationScriptException,
+        CanNotUpdate = CannotUpdateValidationScriptException,
+        Validation_Extraction = CannotUpdateValidationScriptException,
     }
 }

@@ -9,5 +9,9 @@ namespace Galtarix.Eclipse.CommonException
         /// The error message contains Failure Message parameter
         /// </summary>
         FailureMessage,
+
+        // Names the callers use for the parameter above.
+        InnerExceptionMessage = FailureMessage,
+        EXTENDED_INFO = FailureMessage,
     }
 }

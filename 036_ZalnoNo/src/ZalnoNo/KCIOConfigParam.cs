@@ -156,15 +156,15 @@ namespace ZalnoNo
 						pBuf = Marshal.ReAllocCoTaskMem(pBuf, nLength);
 
 					for(int j = 0; j < strParamValues[i].Length; j++)
-						Marshal.WriteByte(new IntPtr((uint)pBuf + ind++), (byte)strParamValues[i][j]);
-					Marshal.WriteByte(new IntPtr((uint)pBuf + ind++), 0);
+						Marshal.WriteByte(new IntPtr((long)pBuf + ind++), (byte)strParamValues[i][j]);
+					Marshal.WriteByte(new IntPtr((long)pBuf + ind++), 0);
 				}
 			
 				// If every entry was skipped, nothing is sent and the stored set is left as it
 				// was.
 				if(pBuf != IntPtr.Zero)
 				{
-					Marshal.WriteByte(new IntPtr((uint)pBuf+ind), 0);
+					Marshal.WriteByte(new IntPtr((long)pBuf+ind), 0);
 			
 					int nRes = KCIO_SetConfigParamSet(strCategoryPath, pBuf, ref nLength);
 
@@ -213,7 +213,7 @@ namespace ZalnoNo
                     // '\0' returns the values without a trailing empty entry. For example,
                     // "a\0bc\0\0" (length 6) is read as "a\0bc", which splits into "a" and "bc".
                     for (int i = 0; i < nLength - 2; i++)
-						buff.Append((char)Marshal.ReadByte(new IntPtr((uint)pBuf + i)));
+						buff.Append((char)Marshal.ReadByte(new IntPtr((long)pBuf + i)));
 
 					Marshal.FreeCoTaskMem(pBuf);
 
