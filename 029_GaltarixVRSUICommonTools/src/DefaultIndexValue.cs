@@ -4,7 +4,6 @@ using System.Linq;
 using System.IO;
 using System.Text.RegularExpressions;
 using Galtarix.VRS.UI.Common.Tools.Properties;
-using Galtarix.VRS.OEMInterface;
 
 namespace Galtarix.VRS.UI.Common.Tools
 {

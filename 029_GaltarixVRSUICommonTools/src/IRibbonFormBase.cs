@@ -49,6 +49,18 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// Invalid KFI button
         /// </summary>
         InvalidKFIButton,
+        /// <summary>
+        /// Express scan profile toolbar
+        /// </summary>
+        ExpressScan = 2,
+        /// <summary>
+        /// No place: the balloon is not shown
+        /// </summary>
+        None = 3,
+        /// <summary>
+        /// Status bar (second name of StatusBar)
+        /// </summary>
+        Status = StatusBar,
     }
 
     # endregion

@@ -15,6 +15,17 @@ namespace Galtarix.VRS.UI.Common.Tools
         ZoomOnRectangle,
         DrawZone,
         ResizeZone,
-        ClickZone
+        ClickZone,
+        ZoomIn,
+        ZoomOut,
+        ZoomOneClick,
+
+        // The names the image viewers use.
+        ImageViewModeNone = None,
+        ImageViewModePan = Pan,
+        ImageViewModeZoomOnRect = ZoomOnRectangle,
+        ImageViewModeZoomIn = ZoomIn,
+        ImageViewModeZoomOut = ZoomOut,
+        ImageViewModeZoomOneClick = ZoomOneClick
     };
 }

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using System.Threading;
 using Galtarix.VRS.UI.Common.Tools.Properties;
-using Galtarix.CaptureSS.Common;
 
 namespace Galtarix.VRS.UI.Common.Tools
 {
@@ -55,6 +54,11 @@ namespace Galtarix.VRS.UI.Common.Tools
     private ReaderWriterLock m_oReaderWriterLock = new ReaderWriterLock();
 
     private string m_strAppName = string.Empty;
+
+    /// <summary>
+    /// The name each level is written under; LogLevel2 gives most levels several names.
+    /// </summary>
+    private static readonly string[] sm_LevelNames = { "Debug", "Warning", "Error", "Application", "Fatal", "LogNone" };
 
     #endregion
 
@@ -285,7 +289,7 @@ namespace Galtarix.VRS.UI.Common.Tools
         // Example line: "01-02-2024 13:05:07.123 Application: [Source: X, ThreadID: 5] text".
         string strLogMessageEx = string.Format("{0} {1}: {2}{3}",
           DateTime.Now.ToString("MM-dd-yyyy HH:mm:ss.fff"),
-          eLogLevel.ToString(),
+          sm_LevelNames[(int)eLogLevel],
           strThreadInfo,
           strLogMessage);
         oStreamWriter.WriteLine(strLogMessageEx);

@@ -27,9 +27,14 @@ namespace Galtarix.VRS.UI.Common.Tools
         SingleViewer_OneWindowUp = 12,
         SingleViewer_OneWindowDown = 13,
         /// <summary>
+        /// Zooming stays within the viewer actions, which end at ZoomOut.
+        /// </summary>
+        ZoomIn = 14,
+        ZoomOut = 15,
+        /// <summary>
         /// ContextHelp and Help are not tied to a viewer.
         /// </summary>
-        ContextHelp = 14,
-        Help = 15
+        ContextHelp = 16,
+        Help = 17
     }
 }

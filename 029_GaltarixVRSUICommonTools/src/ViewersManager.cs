@@ -166,7 +166,7 @@ namespace Galtarix.VRS.UI.Common.Tools
 				}
 			}
 			// If any WorkingMode value is missing, all loaded states are replaced by the defaults.
-			if (WorkingModesList.Count < Enum.GetValues(typeof(WorkingMode)).Length)
+			if (WorkingModesList.Count < new HashSet<WorkingMode>((WorkingMode[])Enum.GetValues(typeof(WorkingMode))).Count)
 			{
 				CreateDefaultWorkingModeList();
 				Save(workingModesList);

@@ -33,7 +33,15 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// <summary>
         /// ZoomMode UseZoomScale
         /// </summary>
-        UseZoomScale
+        UseZoomScale,
+
+        // The names the image viewers use.
+        ZoomModeNone = NotAvailable,
+        ZoomModeNoResize = FullSize,
+        ZoomModeFitPageToWindow = PageFit,
+        ZoomModeFitWidth = HorizontalFit,
+        ZoomModeFitHeight = VerticalFit,
+        ZoomModeUserZoomScale = UseZoomScale
     };
 
     # endregion

@@ -36,7 +36,13 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// <summary>
         /// Exited
         /// </summary>
-        Exited
+        Exited,
+
+        // The names the main form uses, as second names of the states above.
+        Maximized = None,
+        InitializingModules = Initializing,
+        InitializingCompleted = Initialized, INITIALIZED = Initialized, IS_RUNNING = Initialized, Ready = Initialized,
+        Error = ExitFailure
     }
     # endregion
 
@@ -66,7 +72,19 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// <summary>
         /// Scanning
         /// </summary>
-        Scanning
+        Scanning,
+        /// <summary>
+        /// No mode: the mode when no job is open (second name of NoJob)
+        /// </summary>
+        NoMode = NoJob,
+        /// <summary>
+        /// Scan preview (second name of Scanning)
+        /// </summary>
+        eScanPreview = Scanning,
+        /// <summary>
+        /// Input review (second name of KeyFromImage)
+        /// </summary>
+        eInputReview = KeyFromImage
     };
 
     # endregion
@@ -101,7 +119,23 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// <summary>
         /// RescanInsert
         /// </summary>
-        RescanInsert
+        RescanInsert,
+        /// <summary>
+        /// Scan whose sides are sent as if the back side were scanned
+        /// </summary>
+        SinglesideScanWithForceSendBackSide = 6,
+        /// <summary>
+        /// Scanner setup dialogs
+        /// </summary>
+        SETUP = 7,
+        SETUP4TWAIN = 8,
+        SETUP4ISIS = 9,
+
+        // The names the scanning parts use, as second names of the modes above.
+        Normal = None, Idle = None, No = None, SM_UNKNOWN = None, PostScan = None,
+        AtomicScan = Batch,
+        RescanOnline = Rescan,
+        Insert = RescanInsert
     }
 
     # endregion
@@ -148,7 +182,11 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// <summary>
         /// VRS corrections
         /// </summary>
-        VrsCorrections
+        VrsCorrections,
+        /// <summary>
+        /// Normal: no VRS view (second name of None)
+        /// </summary>
+        Normal = None
     };
     # endregion
 

@@ -390,7 +390,11 @@ namespace Galtarix.VRS.UI.Common.IOCR
         /// <summary>
         /// The <see cref="IExportPDF"/> and <see cref="IExportPDF2"/> interfaces are generating a searchable PDF file in PDF/A-3u compliance mode.
         /// </summary>
-        PCM_Pdfa_3u = 6
+        PCM_Pdfa_3u = 6,
+
+        // Names the PDF settings use for PCM_None.
+        ComplianceModeNone = PCM_None,
+        None = PCM_None
     };
 
     /// <summary>
@@ -467,6 +471,11 @@ namespace Galtarix.VRS.UI.Common.IOCR
         /// Engine chooses value itself depending on PDF profile.
         /// </summary>
         BWPF_Auto = 8,
+
+        // Formats the PDF settings ask for black/white pages too; the engine maps them.
+        BwPictureFormatJaiJpeg2000 = 16,
+        BwPictureFormatJpeg = 32,
+        BwPictureFormatFlate = 64,
     };
 
     /// <summary>
@@ -503,6 +512,11 @@ namespace Galtarix.VRS.UI.Common.IOCR
         /// Engine chooses value itself depending on PDF profile.
         /// </summary>
         GPF_Auto = 32,
+
+        // Names the PDF settings use.
+        GrayPictureFormatJaiJpeg2000 = GPF_J2K,
+        GrayPictureFormatJpeg = GPF_Jpeg,
+        GrayPictureFormatFlate = GPF_Zip,
     };
 
     /// <summary>
@@ -538,7 +552,12 @@ namespace Galtarix.VRS.UI.Common.IOCR
         /// <summary>
         /// Engine chooses value itself depending on PDF profile.
         /// </summary>
-        CPF_Auto = 32
+        CPF_Auto = 32,
+
+        // Names the PDF settings use.
+        ColorPictureFormatJaiJpeg2000 = CPF_J2K,
+        ColorPictureFormatJpeg = CPF_Jpeg,
+        ColorPictureFormatFlate = CPF_Zip
     };
 
     #endregion
@@ -557,6 +576,10 @@ namespace Galtarix.VRS.UI.Common.IOCR
         SimpleComb = 5,
         CombInFrame = 6,
         PartitionedFrame = 7,
+        /// <summary>
+        /// No field marking: set when ICR is off.
+        /// </summary>
+        FMT_UNKNOWN = -1,
     }
 
     /// <summary>
@@ -569,6 +592,7 @@ namespace Galtarix.VRS.UI.Common.IOCR
         PDF = 2,
         PDFA = 3,    
         PPTX = 4,
-        UNSPECIFIED = 5
+        UNSPECIFIED = 5,
+        PDF_A = PDFA
     }
 }

@@ -169,7 +169,17 @@ namespace Galtarix.VRS.UI.Common.IOCR
         /// <summary>
         /// Recognizes letters only.
         /// </summary>
-        Alphabetic = 2        // Alphabetic characters only
+        Alphabetic = 2,        // Alphabetic characters only
+
+        /// <summary>
+        /// Handwritten text, read by the ICR module.
+        /// </summary>
+        Handwritten = 3,
+
+        // Names the engine plug-ins use for the plain text content.
+        Text = Alphanumeric,
+        DocumentText = Alphanumeric,
+        OCRContentType_Normal = Alphanumeric
     }
     public enum PrintTypeEnum : int
     {
@@ -179,7 +189,10 @@ namespace Galtarix.VRS.UI.Common.IOCR
         Autodetect = 0,
         Normal = 1,
         Typewriter = 2,
-        DotMatrixPrinter = 3
+        DotMatrixPrinter = 3,
+        // Names other parts use for Autodetect: the recognition module picks the print type.
+        AUTO = Autodetect,
+        Module = Autodetect
     }
     public enum ICRLanguageIdEnum : int
     {
@@ -218,19 +231,5 @@ namespace Galtarix.VRS.UI.Common.IOCR
         LI_OldSpanish = 0x800a,
         LI_Turkish = 1055,
         LI_Ukrainian = 1058,
-    }
-
-    public enum PDFVersion : int
-    {
-        /// <summary>
-        /// Auto is 1 and the versions start at 3, so nothing uses 2. Do not compute a member from
-        /// an index or assume the range is contiguous.
-        /// </summary>
-        PDFVN_Auto = 1,
-        PDFVN_Version13 = 3,
-        PDFVN_Version14 = 4,
-        PDFVN_Version15 = 5,
-        PDFVN_Version16 = 6,
-        PDFVN_Version17 = 7
     }
 }

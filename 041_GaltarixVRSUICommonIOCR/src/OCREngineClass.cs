@@ -16,7 +16,7 @@ namespace Galtarix.VRS.UI.Common.IOCR
     /// <summary>
     /// Recognition engine factory class
     /// </summary>
-    internal abstract class OCREngineFactory : System.MarshalByRefObject
+    public abstract class OCREngineFactory : System.MarshalByRefObject
     {
 
         /// <summary>
@@ -444,7 +444,7 @@ namespace Galtarix.VRS.UI.Common.IOCR
 	/// <remarks>
 	/// This class is obsoleted.
 	/// </remarks>
-    [Obsolete("ProgressTracker is obsoleted!", true)]
+    [Obsolete("ProgressTracker is obsoleted!")]
     public class ProgressTracker
     {
         /// <summary>

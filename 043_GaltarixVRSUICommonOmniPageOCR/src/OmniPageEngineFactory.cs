@@ -35,7 +35,7 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
       }
     }
 
-    protected override char[] GetCode()
+    protected override char[] GetKeyChars()
     {
       char[] arrCode = "LICENSE_CODE_PLACEHOLDER".ToCharArray();
       return arrCode;

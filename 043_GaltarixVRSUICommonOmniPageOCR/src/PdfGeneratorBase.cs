@@ -95,7 +95,7 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
         {
             if (ProgressChanged != null && m_nLastNotified != nProgress)
             {
-                ProgressChanged(this, new OCREventArgs.ProgressChangedEventArgs((100 * (double)nProgress) / nTotal, nProgress));
+                ProgressChanged(this, new IOCR.OCREventArgs.ProgressChangedEventArgs((100 * (double)nProgress) / nTotal, nProgress));
                 
                 m_nLastNotified = nProgress;
             }

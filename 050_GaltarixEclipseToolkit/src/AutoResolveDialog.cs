@@ -306,7 +306,7 @@ namespace Galtarix.Eclipse.Toolkit
         private string m_IgnoredMessage;
 
         public AutoResolveItem(int errorCode, bool autoResolve, string condition, string message,
-            bool ignore, bool resume, string ignoredMessage)
+            bool ignore = false, bool resume = false, string ignoredMessage = null)
         {
             m_ErrorCode = errorCode;
             m_AutoResolve = autoResolve;

@@ -101,8 +101,8 @@ namespace Galtarix.Eclipse.Toolkit
         if (m_DeactivationState.LicenseInGrace)
         {
           // A failed removal shows nothing, and the dialog still closes with OK.
-          LicError error = ToolkitManager.TheLicenseManager.RemoveLicense();
-          if (error == LicError.OK)
+          LicenseValidationError error = ToolkitManager.TheLicenseManager.RemoveLicense();
+          if (error == LicenseValidationError.NoError)
           {
             ToolkitMessageBox.Show(Resources.InactiveLicenseRemoved, string.Format(Resources.DeactivationCaption, m_DeactivationState.OEMName), MessageBoxButtons.OK, MessageBoxIcon.Information);
           }

@@ -5,10 +5,7 @@ namespace Galtarix.Eclipse.Toolkit
     using System.Text;
     using System.Windows.Forms;
     using System.Xml.Serialization;
-    using Galtarix.CondorCentral;
     using Galtarix.Eclipse.Toolkit;
-    using Galtarix.VRS.ControlCommand;
-    using Galtarix.VRS.Control;
 
     /// <summary>
     /// Wraps a scanner status code with its module name and description so it can later be raised

@@ -3,7 +3,6 @@ using System.Text;
 
 namespace Galtarix.Eclipse.Toolkit
 {
-    using Galtarix.Scan;
     using Pages;
     using System;
 

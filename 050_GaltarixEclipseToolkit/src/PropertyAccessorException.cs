@@ -2,7 +2,6 @@ using System.Web;
 
 namespace Galtarix.Eclipse.Toolkit
 {
-    using Scan;
 
     /// <summary>
     /// Represents exceptional errors of the <see cref="PropertyAccessor"/>.

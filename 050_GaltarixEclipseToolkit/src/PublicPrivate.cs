@@ -165,7 +165,8 @@ namespace Galtarix.Eclipse.Toolkit
     Evaluation = 0x1800,
     Import = 0x2000,
     Basic = 0x0060,
-    HighPerformance = 0x0a00
+    HighPerformance = 0x0a00,
+    BlankPage = int.MaxValue
   }
 
   [FlagsAttribute]

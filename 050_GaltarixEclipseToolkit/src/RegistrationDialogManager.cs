@@ -222,9 +222,9 @@ namespace Galtarix.Eclipse.Toolkit
                                                            out strErrorMessage);
 
                 Cursor.Current = currentCursor;
-                // Only LicError.Success counts as registered. Every other code falls through to
+                // Only LicError.OK counts as registered. Every other code falls through to
                 // the error message, and DialogResult is left as it was.
-                if (LicError.Success == retVal)
+                if (LicError.OK == retVal)
                 {
                     // We are registered.
                     ToolkitManager.Registered = true;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galtarix.TrapSettings.Interop;
 using Galtarix.Eclipse.Toolkit.Controllers;
 
 namespace Galtarix.Eclipse.Toolkit

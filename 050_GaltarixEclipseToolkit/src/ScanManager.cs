@@ -8,16 +8,12 @@ namespace Galtarix.Eclipse.Toolkit
     using System.Security;
     using System.Windows.Forms;
     using System.Xml.Serialization;
-    using Galtarix.CondorCentral;
     using Galtarix.Eclipse.Toolkit;
     using Galtarix.Eclipse.Toolkit.Controllers;
     using Galtarix.Eclipse.Toolkit.Pages;
     using Galtarix.Eclipse.Toolkit.ScannerSetting;
     using Galtarix.Eclipse.Toolkit.Storage;
     using Galtarix.Eclipse.Toolkit.Workflows;
-    using Galtarix.TrapSettings.Interop;
-    using Galtarix.VRS.Control;
-    using Galtarix.VRS.ControlCommand;
 
     // ------------------------- Class ScanManager ---------------------------
     /// <summary>This class manages the Toolkit ScannerSource object.

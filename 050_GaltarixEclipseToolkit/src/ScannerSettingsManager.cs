@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Galtarix.Eclipse.Toolkit.Controllers;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
 using System;
-using Galtarix.Eclipse.API.TaskClasses;
 
 #endregion
 
@@ -2163,14 +2162,14 @@ namespace Galtarix.Eclipse.Toolkit
         private void UpdatePaperOrientation()
         {
             // Portrait is always offered, so EnabledValues[0] below is always Portrait.
-            List<PaperOrientation> paperOrientations = new List<PaperOrientation>(new PaperOrientation[]{PaperOrientation.Portrait});
+            List<PaperOrientation> paperOrientations = new List<PaperOrientation>(new PaperOrientation[]{ScannerSetting.PaperOrientation.Portrait});
 
             PaperSize paperSize = PaperSize.Value;
             foreach (PaperSizePlusLandscape pl in ScannerCapabilities.PaperSizeLandscapeCaps)
             {
                 if (pl.PaperSize == paperSize && pl.LandscapeCapable)
                 {
-                    paperOrientations.Add(PaperOrientation.Landscape);
+                    paperOrientations.Add(ScannerSetting.PaperOrientation.Landscape);
                     // Landscape is allowed for this size, so any stale Landscape disabled message
                     // is cleared.
                     PaperOrientation.ValueDisabledMessages.Clear();
@@ -2180,7 +2179,7 @@ namespace Galtarix.Eclipse.Toolkit
 
             // If the landscape setting is still not there, it's because the paper was either too large for the scan head,
             // or was considered too large for the given ADF when rotated to landscape.
-            if (!paperOrientations.Contains(PaperOrientation.Landscape))
+            if (!paperOrientations.Contains(ScannerSetting.PaperOrientation.Landscape))
             {
                 PaperOrientation.ValueDisabledMessages[ScannerSetting.PaperOrientation.Landscape] = Properties.Resources.PaperSizeTooWideForLandscapeDisabledMessage;
             }

@@ -9,6 +9,7 @@ using System.Web.Services;
 using System.Windows.Forms;
 using MiveZa.Exception;
 using Microsoft.Win32;
+using Galtarix.Eclipse.Toolkit.Pages;
 
 namespace Galtarix.Eclipse.Toolkit
 {
@@ -2257,7 +2258,7 @@ namespace Galtarix.Eclipse.Toolkit
             page.TypeOf = frontOrBack;
             page.MasterImage = image;
             page.EclipseLicenseLevel = m_EclipseLicenseLevel == EclipseLicenseLevel.Demo ?
-                EclipseLicenseLevel.DemoWatermark : EclipseLicenseLevel.ValidatedWatermark;
+                EclipseLicenseLevel.Demo : EclipseLicenseLevel.Desktop;
 
             image.SetLicenseValidator(page.EclipseLicenseLevel);
 

@@ -30,7 +30,7 @@ namespace Galtarix.Eclipse.Toolkit
 			{
 				// Falls back to Grayscale when supported, otherwise Monochrome, even if Monochrome
 				// is not listed in the capabilities.
-				ColorMode colorMode = (m_capabilities.ColorModeCaps.Contains(ColorMode.Grayscale) ? ColorMode.Grayscale : ColorMode.Monochrome);
+				ColorMode colorMode = (m_capabilities.ColorModeCaps.Contains(ColorMode.Grayscale) ? ColorMode.Grayscale : ColorMode.BW);
 				if (bAsk)
 				{
 					DialogResult dialogResult = ToolkitMessageBox.Show(string.Format(Resources.ColorModeNotSupportedUseFirstCap, m_scannerName, settings.OutputColorMode, colorMode), Resources.IncompatibleColorModeCaption, MessageBoxButtons.OKCancel);
@@ -45,7 +45,7 @@ namespace Galtarix.Eclipse.Toolkit
 			// than replaced.
 			if (settings.MasterImageColorMode != 0 && (m_capabilities.ColorModeCaps.Contains(settings.MasterImageColorMode) ? true : false) == false)
 			{
-				ColorMode colorMode2 = (m_capabilities.ColorModeCaps.Contains(ColorMode.Grayscale) ? ColorMode.Grayscale : ColorMode.Monochrome);
+				ColorMode colorMode2 = (m_capabilities.ColorModeCaps.Contains(ColorMode.Grayscale) ? ColorMode.Grayscale : ColorMode.BW);
 				if (bAsk)
 				{
 					DialogResult dialogResult2 = ToolkitMessageBox.Show(string.Format(Resources.MasterColorModeNotSupportedUseFirstCap, m_scannerName, settings.MasterImageColorMode, colorMode2), Resources.IncompatibleMasterColorModeCaption, MessageBoxButtons.OKCancel);

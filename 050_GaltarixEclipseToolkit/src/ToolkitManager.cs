@@ -1,25 +1,16 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Galtarix.Eclipse.Configuration;
 using System.Threading;
-using Galtarix.Eclipse.Toolkit.Rpm;
 using Galtarix.Eclipse.Toolkit.Licensing;
-using Galtarix.Eclipse.Toolkit.Scanning;
 using System.Runtime.InteropServices;
 using Galtarix.Eclipse.Toolkit.Storage;
 using System.Diagnostics;
-using Galtarix.Eclipse.Toolkit.Capture;
-using Galtarix.Eclipse.Toolkit.Export;
-using Galtarix.Eclipse.Toolkit.Pdf;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using Galtarix.Eclipse.Toolkit.Controllers;
-using Galtarix.Eclipse.Toolkit.AutoResolve;
-using Galtarix.Eclipse.Toolkit.FolderScan;
-using Galtarix.Eclipse.Toolkit.ScanJob;
 using CONDORCENTRALLib;
 using TRAPSETTINGSLib;
 using ZalnoNo;
@@ -787,7 +778,7 @@ namespace Galtarix.Eclipse.Toolkit
         /// </summary>
         public static void InitializeToolkit()
         {
-            int sbh = _set_sbh_threshold(300); 
+            int sbh = Environment.OSVersion.Platform == PlatformID.Win32NT ? _set_sbh_threshold(300) : 0; // the small-block heap is Windows CRT only
             var commonApplicationData = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
             m_ApplicationDataDirectory = Path.Combine(commonApplicationData, @"Galtarix\Galtarix Express 3.3");
             m_ImageFolder = Path.Combine(m_ApplicationDataDirectory, @"Toolkit\Images");

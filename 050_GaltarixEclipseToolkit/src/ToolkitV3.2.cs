@@ -21,8 +21,6 @@ namespace Galtarix.Eclipse.Toolkit
 	using ToolStripLabel 	= System.Windows.Forms.ToolStripStatusLabel;
 	using SplitContainer	= System.Windows.Forms.SplitContainer;
 
-	using Config 			= Galtarix.Eclipse.Toolkit.Controllers.ControlsController;
-	using Galtarix.TrapSettings;
 
 	public enum TheLicenseState
 	{
@@ -205,8 +203,6 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
 	using System.ComponentModel;
 	using System.Diagnostics;
 	using System.Windows.Forms;
-	using Galtarix.CondorCentral.Interop;
-	using Galtarix.Eclipse.Toolkit.Dialogs;
 
 	public enum SmoothingColor
 	{

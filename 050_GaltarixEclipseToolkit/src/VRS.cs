@@ -14,7 +14,6 @@ using System.Xml;
 using ZalnoNo;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.Storage;
-using Galtarix.TrapSettings.Interop;
 using System.Threading;
 namespace Galtarix.Eclipse.Toolkit
 {

@@ -4,10 +4,6 @@ using System.IO;
 using System.Threading;
 using System.Text;
 using System.Security;
-using Galtarix.Eclipse.Toolkit.Controls;
-using Galtarix.Eclipse.Toolkit.VrsArgExtension;
-using Galtarix.CheckRecognition;
-using Galtarix.FormsProcessing;
 using System.Linq;
 
 namespace Galtarix.Eclipse.Toolkit

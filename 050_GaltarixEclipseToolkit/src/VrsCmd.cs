@@ -2,10 +2,6 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Security;
-using Galtarix.Eclipse.Toolkit.Controls;
-using Galtarix.Eclipse.Toolkit.VrsArgExtension;
-using Galtarix.CheckRecognition;
-using Galtarix.FormsProcessing;
 
 namespace Galtarix.Eclipse.Toolkit
 {

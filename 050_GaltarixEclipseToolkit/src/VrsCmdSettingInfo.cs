@@ -198,8 +198,6 @@ namespace Galtarix.Eclipse.Toolkit
 		/// <param name="condorSettingID">condorSettingID</param>
 		public static void AddSettingInfo(VrsCmdSettingInfoDictionary settingsDictionary, string settingName, Type dataType, object defaultValue, Range? settingRange, ScannerCapabilityFlags scannerCapability, int color, LicenseLevel minLicenseLevel, string cpsName, Range? cpsRange, bool needToMapWhenPushDown2KPM, int kpmID, string kpmString, eCondor_SettingID condorSettingID)
 		{
-			// MinLicenseLevel is never assigned below, so every entry keeps the enum's default
-			// value whatever minLicenseLevel is passed in.
 			VrsCmdSettingInfo settingInfo = new VrsCmdSettingInfo();
 			settingInfo.SettingName = settingName;
 			settingInfo.DataType = dataType;
@@ -207,6 +205,7 @@ namespace Galtarix.Eclipse.Toolkit
 			settingInfo.SettingRange = settingRange;
 			settingInfo.ScannerCapability = scannerCapability;
 			settingInfo.Color = color;
+			settingInfo.MinLicenseLevel = minLicenseLevel;
 			settingInfo.CpsName = cpsName;
 			settingInfo.CpsRange = cpsRange;
 			settingInfo.KpmID = kpmID;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Galtarix.Eclipse.Toolkit.Core;
 
 namespace Galtarix.Eclipse.Toolkit
 {

@@ -7,10 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using CONDORCENTRALLib;
-using Galtarix.CaptureSmart.Imaging;
-using Galtarix.CaptureSmart.ImageProcessing;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
-using Galtarix.TrapSettings.Interop;
 using Galtarix.Eclipse.Toolkit.Pages;
 
 namespace Galtarix.Eclipse.Toolkit

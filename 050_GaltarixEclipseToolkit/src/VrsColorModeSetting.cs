@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Galtarix.Eclipse.Toolkit.Controllers;
 
 namespace Galtarix.Eclipse.Toolkit
 {

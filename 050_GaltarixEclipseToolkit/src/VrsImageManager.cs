@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using Galtarix.Eclipse.Toolkit.Commands;
 using Galtarix.Eclipse.Toolkit.Controllers;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
@@ -723,7 +722,7 @@ namespace Galtarix.Eclipse.Toolkit
         /// </summary>
         protected void SetFrontPageOrientationRotation()
         {
-            if (PageOrientation.Value.ContentOrientation != Orientation.Unknown)
+            if (PageOrientation.Value.ContentOrientation != Orientation.None)
             {
                 RotateFront.Value = FrontRotation(PageOrientation.Value.ContentOrientation);
             }
@@ -731,7 +730,7 @@ namespace Galtarix.Eclipse.Toolkit
 
         protected void SetBackPageOrientationRotation()
         {
-            if (PageOrientation.Value.ContentOrientation != Orientation.Unknown)
+            if (PageOrientation.Value.ContentOrientation != Orientation.None)
             {
                 RotateBack.Value = BackRotation(
                     PageOrientation.Value.ContentOrientation,

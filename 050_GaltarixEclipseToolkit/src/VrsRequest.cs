@@ -45,7 +45,7 @@ namespace Galtarix.Eclipse.Toolkit
             EclipseLicenseLevel = (EclipseLicenseLevel)(
                 ToolkitManager.GetLicenseLevel(m_RequestCount++ % 10 == 0)
                 >= page.EclipseLicenseLevel ? page.EclipseLicenseLevel
-                : (EclipseLicenseLevel)EclipseLicenseLevel.ImplementationImpossible);
+                : (EclipseLicenseLevel)EclipseLicenseLevel.Demo);
           }
           else// If bitonal and recognizing, skipping, or in demo, set to the license level of the original image.
             EclipseLicenseLevel = page.EclipseLicenseLevel;

@@ -1,6 +1,4 @@
 using System;
-using Galtarix.Trapsettings.Interop;
-using Galtarix.StringDecoder;
 using System.Windows.Forms;
 
 namespace Galtarix.Eclipse.Toolkit.Licensing
@@ -275,7 +273,7 @@ namespace Galtarix.Eclipse.Toolkit.Licensing
             break;
 
           case "H":
-            LicenseLevel = (ToolkitManager.UsingEvvoNor ? EclipseLicenseLevel.EvvoNor : EclipseLicenseLevel.EvvoNorCapture);
+            LicenseLevel = (ToolkitManager.UsingEvvoNor ? EclipseLicenseLevel.HighPerformance : EclipseLicenseLevel.HV);
             break;
             
           case "S":

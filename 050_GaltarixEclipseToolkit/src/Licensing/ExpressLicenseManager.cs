@@ -2,15 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 
 using LicError = Galtarix.Eclipse.Toolkit.ActivationServer.LicError;
-using GaltarixLicenseVerifier;
-using Galtarix.StringDecoder;
 using System.Windows.Forms;
-using Galtarix.Trapsettings.Interop;
-using Galtarix.CaptureSS.LicenseHelper;
-using Galtarix.Eclipse.Toolkit.Configuration;
-using Galtarix.Eclipse.Toolkit.Licensing.InstalledProducts;
-using ActivationCode.LicenseCodeVerifier;
-using ActivationCode.LicenseCodeVerifier.InstalledProducts.Licensing;
 
 namespace Galtarix.Eclipse.Toolkit.Licensing
 {

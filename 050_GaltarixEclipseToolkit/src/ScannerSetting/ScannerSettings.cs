@@ -830,7 +830,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
 
         public void CopyTo(ScannerSettings toSettings)
         {
-            this.DoForEachSetting(delegate(ScannerSettingInfo info, object context)
+            DoForEachSetting(delegate(ScannerSettingInfo info, object context)
                 {
                     info.SetValue(toSettings, info.GetValue(this));
                 }, null);
@@ -1054,7 +1054,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             }
             // Barcode reading also needs at least one type; with BarEnable set but BarcodeType set
             // to NONE it is turned off.
-            if (this.BarEnable && this.BarcodeType != BarcodeTypeFlags.NONE)
+            if (this.BarEnable && this.BarcodeType != BarcodeTypeFlags.None)
             {
                 KPM.KASSetSetting(KPM.UIBag, "Barcode.sw.enable", "Attribute.Value", 1);
                 KPM.KASSetSetting(KPM.UIBag, "Barcode.type", "Attribute.Value", (int)this.BarcodeType);

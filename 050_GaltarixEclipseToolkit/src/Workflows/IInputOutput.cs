@@ -1,0 +1,6 @@
+namespace Galtarix.Eclipse.Toolkit.Workflows
+{
+public interface IInputOutput: IInput, IOutput
+{
+}
+}

@@ -1,0 +1,549 @@
+// Stand-in for DevExpress.XtraEditors text, button, popup and combo editors, built on a WinForms TextBox with buttons and a drop-down.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Mask;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+	/// <summary>A one-line text editor; EditValue follows the text as it is typed.</summary>
+	public class TextEdit : BaseEdit
+	{
+		internal readonly TextBox box;
+		bool showing;
+
+		public TextEdit()
+		{
+			box = CreateTextBox();
+			AttachInner(box);
+			box.TextChanged += Box_TextChanged;
+			box.KeyPress += Box_KeyPress;
+			Size = new Size(100, 20);
+		}
+
+		internal virtual TextBox CreateTextBox() { return new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle }; }
+
+		public new RepositoryItemTextEdit Properties { get { return (RepositoryItemTextEdit)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemTextEdit(); }
+
+		internal override void OnPropertiesChanged()
+		{
+			box.ReadOnly = Properties.ReadOnly;
+			box.MaxLength = Properties.MaxLength > 0 ? Properties.MaxLength : 32767;
+			box.PasswordChar = Properties.PasswordChar;
+			Properties.Appearance.ApplyTo(box);
+		}
+
+		public override string Text
+		{
+			get { return box.Text; }
+			set { box.Text = value; }
+		}
+
+		void Box_TextChanged(object sender, EventArgs e)
+		{
+			if (showing) return;
+			OnTextChanged(e);
+			ChangeValue(box.Text, true);
+		}
+
+		/// <summary>A numeric mask lets only digits, sign and decimal separator in.</summary>
+		void Box_KeyPress(object sender, KeyPressEventArgs e)
+		{
+			if (Properties.Mask.MaskType != MaskType.Numeric || char.IsControl(e.KeyChar)) return;
+			string sep = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+			if (!char.IsDigit(e.KeyChar) && e.KeyChar != '-' && sep.IndexOf(e.KeyChar) < 0) e.Handled = true;
+		}
+
+		internal override void ShowValue(object value)
+		{
+			string s = value == null ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
+			if (box.Text == s) return;
+			showing = true;
+			try { box.Text = s; }
+			finally { showing = false; }
+			OnTextChanged(EventArgs.Empty);
+		}
+
+		public int SelectionStart { get { return box.SelectionStart; } set { box.SelectionStart = value; } }
+		public int SelectionLength { get { return box.SelectionLength; } set { box.SelectionLength = value; } }
+		public bool IsEditorActive { get { return box.Focused; } }
+
+		public void SelectAll() { box.SelectAll(); }
+		public void DeselectAll() { box.DeselectAll(); }
+		public void ScrollToCaret() { box.ScrollToCaret(); }
+	}
+
+	/// <summary>A multi-line text editor.</summary>
+	public class MemoEdit : TextEdit
+	{
+		internal override TextBox CreateTextBox() { return new TextBox { Multiline = true, AcceptsReturn = true, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle }; }
+
+		public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemMemoEdit(); }
+
+		internal override void OnPropertiesChanged()
+		{
+			base.OnPropertiesChanged();
+			box.ScrollBars = Properties.ScrollBars;
+		}
+	}
+
+	/// <summary>A text editor with the buttons of Properties.Buttons at its right; a click raises ButtonClick.</summary>
+	public class ButtonEdit : TextEdit
+	{
+		readonly List<Control> buttonControls = new List<Control>();
+
+		public ButtonEdit()
+		{
+			Properties.Buttons.Changed += (s, e) => LayoutButtons();
+		}
+
+		public event ButtonPressedEventHandler ButtonClick;
+		public event ButtonPressedEventHandler ButtonPressed;
+
+		public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemButtonEdit(); }
+
+		internal override void OnPropertiesChanged()
+		{
+			base.OnPropertiesChanged();
+			box.ReadOnly = Properties.ReadOnly || Properties.TextEditStyle != TextEditStyles.Standard;
+			box.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+			LayoutButtons();
+		}
+
+		/// <summary>Puts one small button a visible editor button at the right edge.</summary>
+		void LayoutButtons()
+		{
+			foreach (Control c in buttonControls) { Controls.Remove(c); c.Dispose(); }
+			buttonControls.Clear();
+			foreach (EditorButton eb in Properties.Buttons)
+			{
+				if (!eb.Visible) continue;
+				EditorButton b = eb;
+				Button c = new Button { Dock = DockStyle.Right, Width = b.Width > 0 ? b.Width : 18, Text = b.GetText(), Enabled = b.Enabled, TabStop = false, FlatStyle = FlatStyle.System };
+				c.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) OnButtonPressed(b); };
+				c.Click += (s, e) => PerformButtonClick(b);
+				buttonControls.Add(c);
+				Controls.Add(c);
+			}
+		}
+
+		internal void PerformButtonClick(EditorButton button)
+		{
+			if (Properties.ReadOnly) return;
+			OnButtonClick(new ButtonPressedEventArgs(button));
+		}
+
+		protected virtual void OnButtonPressed(EditorButton button)
+		{
+			if (ButtonPressed != null) ButtonPressed(this, new ButtonPressedEventArgs(button));
+		}
+
+		protected virtual void OnButtonClick(ButtonPressedEventArgs e)
+		{
+			if (ButtonClick != null) ButtonClick(this, e);
+		}
+	}
+
+	/// <summary>An editor that drops a popup below itself from its Combo button, F4 or Alt+Down.</summary>
+	public class PopupBaseEdit : ButtonEdit
+	{
+		ToolStripDropDown dropDown;
+		bool acceptOnClose;
+
+		public PopupBaseEdit()
+		{
+			box.KeyDown += (s, e) =>
+			{
+				if (e.KeyCode == Keys.F4 || (e.Alt && e.KeyCode == Keys.Down)) { if (IsPopupOpen) ClosePopup(); else ShowPopup(); e.Handled = true; }
+				else if (e.KeyCode == Keys.Escape && IsPopupOpen) { CancelPopup(); e.Handled = true; }
+			};
+			box.MouseDown += (s, e) => { if (Properties.TextEditStyle == TextEditStyles.DisableTextEditor && e.Button == MouseButtons.Left) ShowPopup(); };
+		}
+
+		public event CancelEventHandler QueryPopUp;
+		public event EventHandler Popup;
+		public event CloseUpEventHandler CloseUp;
+		public event ClosedEventHandler Closed;
+
+		public bool IsPopupOpen { get { return dropDown != null && dropDown.Visible; } }
+
+		/// <summary>The control shown in the popup.</summary>
+		internal virtual Control GetPopupControl() { return null; }
+
+		/// <summary>The value the popup would give if closed now with acceptance.</summary>
+		internal virtual object GetPopupValue() { return EditValue; }
+
+		protected override void OnButtonClick(ButtonPressedEventArgs e)
+		{
+			base.OnButtonClick(e);
+			if (e.Button.Kind == ButtonPredefines.Combo || e.Button.Kind == ButtonPredefines.DropDown)
+			{
+				if (IsPopupOpen) ClosePopup(); else ShowPopup();
+			}
+		}
+
+		public void ShowPopup()
+		{
+			if (IsPopupOpen || Properties.ReadOnly || !Enabled) return;
+			CancelEventArgs q = new CancelEventArgs();
+			if (QueryPopUp != null) QueryPopUp(this, q);
+			if (q.Cancel) return;
+			Control content = GetPopupControl();
+			if (content == null) return;
+			PopupContainerControl pc = content as PopupContainerControl;
+			if (pc != null) pc.InPopup = true;
+			content.Visible = true;
+			ToolStripControlHost host = new ToolStripControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, Size = content.Size };
+			dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
+			dropDown.Items.Add(host);
+			acceptOnClose = false;
+			ToolStripDropDown mine = dropDown;
+			dropDown.Closed += (s, e) => OnDropDownClosed(mine, host, content);
+			dropDown.Show(this, new Point(0, Height));
+			if (Popup != null) Popup(this, EventArgs.Empty);
+		}
+
+		void OnDropDownClosed(ToolStripDropDown dd, ToolStripControlHost host, Control content)
+		{
+			PopupContainerControl pc = content as PopupContainerControl;
+			if (pc != null) pc.InPopup = false;
+			host.Control.Parent = null;
+			object value = GetPopupValue();
+			CloseUpEventArgs a = new CloseUpEventArgs(value, acceptOnClose);
+			if (CloseUp != null) CloseUp(this, a);
+			if (a.AcceptValue) ChangeValue(a.Value, true);
+			if (dropDown == dd) dropDown = null;
+			BeginInvoke((MethodInvoker)dd.Dispose);
+			if (Closed != null) Closed(this, new ClosedEventArgs());
+		}
+
+		/// <summary>Closes the popup and takes its value.</summary>
+		public void ClosePopup()
+		{
+			if (!IsPopupOpen) return;
+			acceptOnClose = true;
+			dropDown.Close(ToolStripDropDownCloseReason.CloseCalled);
+		}
+
+		/// <summary>Closes the popup and drops its value.</summary>
+		public void CancelPopup()
+		{
+			if (!IsPopupOpen) return;
+			acceptOnClose = false;
+			dropDown.Close(ToolStripDropDownCloseReason.CloseCalled);
+		}
+	}
+
+	/// <summary>Drops down the PopupContainerControl given in Properties.PopupControl.</summary>
+	public class PopupContainerEdit : PopupBaseEdit
+	{
+		public new RepositoryItemPopupContainerEdit Properties { get { return (RepositoryItemPopupContainerEdit)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemPopupContainerEdit(); }
+
+		internal override Control GetPopupControl() { return Properties.PopupControl; }
+	}
+
+	/// <summary>Drops down the list of Properties.Items; the item picked becomes EditValue.</summary>
+	public class ComboBoxEdit : PopupBaseEdit
+	{
+		ListBox list;
+
+		public ComboBoxEdit()
+		{
+			box.KeyDown += (s, e) =>
+			{
+				if (e.Alt || Properties.ReadOnly) return;
+				if (e.KeyCode == Keys.Down && SelectedIndex < Properties.Items.Count - 1) { SelectItemByUser(SelectedIndex + 1); e.Handled = true; }
+				else if (e.KeyCode == Keys.Up && SelectedIndex > 0) { SelectItemByUser(SelectedIndex - 1); e.Handled = true; }
+			};
+			box.MouseWheel += (s, e) =>
+			{
+				if (Properties.ReadOnly || !box.Focused) return;
+				int i = SelectedIndex + (e.Delta < 0 ? 1 : -1);
+				if (i >= 0 && i < Properties.Items.Count) SelectItemByUser(i);
+			};
+		}
+
+		public event EventHandler SelectedIndexChanged;
+		public event EventHandler SelectedValueChanged;
+
+		public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemComboBox(); }
+
+		public int SelectedIndex
+		{
+			get { return Properties.Items.IndexOf(EditValue); }
+			set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; }
+		}
+
+		public object SelectedItem
+		{
+			get { int i = SelectedIndex; return i < 0 ? null : Properties.Items[i]; }
+			set { EditValue = value; }
+		}
+
+		void SelectItemByUser(int index) { ChangeValue(Properties.Items[index], true); }
+
+		protected override void OnEditValueChanged()
+		{
+			base.OnEditValueChanged();
+			if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
+			if (SelectedValueChanged != null) SelectedValueChanged(this, EventArgs.Empty);
+		}
+
+		internal override Control GetPopupControl()
+		{
+			if (list == null)
+			{
+				list = new ListBox { IntegralHeight = false, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
+				list.MouseClick += (s, e) => { int i = list.IndexFromPoint(e.Location); if (i >= 0) { list.SelectedIndex = i; ClosePopup(); } };
+				list.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { ClosePopup(); e.Handled = true; } else if (e.KeyCode == Keys.Escape) { CancelPopup(); e.Handled = true; } };
+			}
+			list.Items.Clear();
+			foreach (object o in Properties.Items) list.Items.Add(o);
+			list.SelectedIndex = SelectedIndex;
+			int rows = Math.Max(1, Math.Min(Properties.Items.Count, Properties.DropDownRows));
+			list.Size = new Size(Width, rows * list.ItemHeight + 4);
+			Properties.AppearanceDropDown.ApplyTo(list);
+			return list;
+		}
+
+		internal override object GetPopupValue() { return list != null && list.SelectedIndex >= 0 ? list.SelectedItem : EditValue; }
+	}
+
+	/// <summary>A numeric editor (inner NumericUpDown) between Properties.MinValue and MaxValue.</summary>
+	public class SpinEdit : BaseEdit
+	{
+		readonly NumericUpDown spin = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
+		bool showing;
+
+		public SpinEdit()
+		{
+			AttachInner(spin);
+			spin.ValueChanged += (s, e) => { if (!showing) ChangeValue(spin.Value, true); };
+			EditValue = 0m;
+			Size = new Size(100, 20);
+		}
+
+		public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemSpinEdit(); }
+
+		internal override void OnPropertiesChanged()
+		{
+			RepositoryItemSpinEdit p = Properties;
+			showing = true;
+			try
+			{
+				bool limited = p.MinValue != 0 || p.MaxValue != 0;
+				spin.Minimum = limited ? p.MinValue : decimal.MinValue;
+				spin.Maximum = limited ? p.MaxValue : decimal.MaxValue;
+				spin.Increment = p.Increment;
+				spin.DecimalPlaces = p.IsFloatValue ? 2 : 0;
+				spin.ReadOnly = p.ReadOnly;
+			}
+			finally { showing = false; }
+		}
+
+		public decimal Value
+		{
+			get { return Convert.ToDecimal(EditValue ?? 0m, CultureInfo.CurrentCulture); }
+			set { EditValue = value; }
+		}
+
+		internal override void ShowValue(object value)
+		{
+			decimal d = Convert.ToDecimal(value ?? 0m, CultureInfo.CurrentCulture);
+			showing = true;
+			try { spin.Value = Math.Max(spin.Minimum, Math.Min(spin.Maximum, d)); }
+			finally { showing = false; }
+		}
+	}
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+	public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Delete, Ellipsis, Combo, DropDown, SpinUp, SpinDown, SpinRight, SpinLeft, Search, Clear }
+
+	public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+
+	/// <summary>A button of a ButtonEdit.</summary>
+	public class EditorButton
+	{
+		public EditorButton() : this(ButtonPredefines.Ellipsis) { }
+		public EditorButton(ButtonPredefines kind) { Kind = kind; Visible = true; Enabled = true; }
+
+		internal Action Changed;
+		bool visible, enabled;
+		public ButtonPredefines Kind { get; set; }
+		public string Caption { get; set; }
+		public int Width { get; set; }
+		public object Tag { get; set; }
+		public bool Visible { get { return visible; } set { visible = value; if (Changed != null) Changed(); } }
+		public bool Enabled { get { return enabled; } set { enabled = value; if (Changed != null) Changed(); } }
+
+		internal string GetText()
+		{
+			switch (Kind)
+			{
+				case ButtonPredefines.Glyph: return Caption ?? string.Empty;
+				case ButtonPredefines.Combo: case ButtonPredefines.DropDown: case ButtonPredefines.SpinDown: case ButtonPredefines.Down: return "v";
+				case ButtonPredefines.SpinUp: case ButtonPredefines.Up: return "^";
+				case ButtonPredefines.Left: case ButtonPredefines.SpinLeft: return "<";
+				case ButtonPredefines.Right: case ButtonPredefines.SpinRight: return ">";
+				case ButtonPredefines.Plus: return "+";
+				case ButtonPredefines.Minus: return "-";
+				case ButtonPredefines.Close: case ButtonPredefines.Delete: case ButtonPredefines.Clear: return "x";
+				case ButtonPredefines.OK: return "OK";
+				default: return "...";
+			}
+		}
+	}
+
+	public class EditorButtonCollection : Collection<EditorButton>
+	{
+		public event EventHandler Changed;
+
+		public void AddRange(EditorButton[] buttons) { foreach (EditorButton b in buttons) Add(b); }
+
+		void Raise() { if (Changed != null) Changed(this, EventArgs.Empty); }
+
+		protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); item.Changed = Raise; Raise(); }
+		protected override void SetItem(int index, EditorButton item) { base.SetItem(index, item); item.Changed = Raise; Raise(); }
+		protected override void RemoveItem(int index) { base.RemoveItem(index); Raise(); }
+		protected override void ClearItems() { base.ClearItems(); Raise(); }
+	}
+
+	public class ButtonPressedEventArgs : EventArgs
+	{
+		public ButtonPressedEventArgs(EditorButton button) { Button = button; }
+		public EditorButton Button { get; private set; }
+	}
+
+	public delegate void ButtonPressedEventHandler(object sender, ButtonPressedEventArgs e);
+
+	public class CloseUpEventArgs : EventArgs
+	{
+		public CloseUpEventArgs(object value, bool acceptValue) { Value = value; AcceptValue = acceptValue; }
+		public object Value { get; set; }
+		public bool AcceptValue { get; set; }
+	}
+
+	public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
+
+	public class ClosedEventArgs : EventArgs
+	{
+	}
+
+	public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);
+
+	/// <summary>Items of a combo box; a change is reported so the open editors show it.</summary>
+	public class ComboBoxItemCollection : Collection<object>
+	{
+		public void AddRange(object[] items) { foreach (object o in items) Add(o); }
+	}
+}
+
+namespace DevExpress.XtraEditors.Mask
+{
+	public enum MaskType { None, DateTime, DateTimeAdvancingCaret, Numeric, RegEx, Regular, Simple, Custom }
+
+	public class MaskProperties
+	{
+		public MaskType MaskType { get; set; }
+		public string EditMask { get; set; }
+		public bool UseMaskAsDisplayFormat { get; set; }
+		public bool ShowPlaceHolders { get; set; } = true;
+	}
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+	public class RepositoryItemTextEdit : RepositoryItem
+	{
+		readonly MaskProperties mask = new MaskProperties();
+		int maxLength;
+		char passwordChar;
+		public MaskProperties Mask { get { return mask; } }
+		public int MaxLength { get { return maxLength; } set { maxLength = value; OnChanged(); } }
+		public char PasswordChar { get { return passwordChar; } set { passwordChar = value; OnChanged(); } }
+
+		internal override BaseEdit CreateEditor() { TextEdit e = new TextEdit(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemMemoEdit : RepositoryItemTextEdit
+	{
+		ScrollBars scrollBars;
+		public ScrollBars ScrollBars { get { return scrollBars; } set { scrollBars = value; OnChanged(); } }
+		public int LinesCount { get; set; }
+
+		internal override BaseEdit CreateEditor() { MemoEdit e = new MemoEdit(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemButtonEdit : RepositoryItemTextEdit
+	{
+		readonly EditorButtonCollection buttons = new EditorButtonCollection();
+		TextEditStyles textEditStyle;
+
+		public RepositoryItemButtonEdit()
+		{
+			buttons.Changed += (s, e) => OnChanged();
+		}
+
+		public EditorButtonCollection Buttons { get { return buttons; } }
+		public TextEditStyles TextEditStyle { get { return textEditStyle; } set { textEditStyle = value; OnChanged(); } }
+
+		internal override BaseEdit CreateEditor() { ButtonEdit e = new ButtonEdit(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemPopupBase : RepositoryItemButtonEdit
+	{
+	}
+
+	public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase
+	{
+		public PopupContainerControl PopupControl { get; set; }
+
+		internal override BaseEdit CreateEditor() { PopupContainerEdit e = new PopupContainerEdit(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemComboBox : RepositoryItemPopupBase
+	{
+		readonly ComboBoxItemCollection items = new ComboBoxItemCollection();
+		readonly AppearanceObject appearanceDropDown = new AppearanceObject();
+		public ComboBoxItemCollection Items { get { return items; } }
+		public int DropDownRows { get; set; } = 7;
+		public DefaultBoolean AllowNullInput { get; set; }
+		public AppearanceObject AppearanceDropDown { get { return appearanceDropDown; } }
+
+		internal override BaseEdit CreateEditor() { ComboBoxEdit e = new ComboBoxEdit(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
+	{
+		decimal minValue, maxValue, increment = 1;
+		bool isFloatValue = true;
+		public decimal MinValue { get { return minValue; } set { minValue = value; OnChanged(); } }
+		public decimal MaxValue { get { return maxValue; } set { maxValue = value; OnChanged(); } }
+		public decimal Increment { get { return increment; } set { increment = value; OnChanged(); } }
+		public bool IsFloatValue { get { return isFloatValue; } set { isFloatValue = value; OnChanged(); } }
+
+		internal override BaseEdit CreateEditor() { SpinEdit e = new SpinEdit(); e.UseProperties(this); return e; }
+	}
+}

@@ -1,0 +1,118 @@
+/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through unchanged, copying it to its output file, and reports each output image's size, depth, resolution and compression in the engine's XML results. */
+#include "imagefile.h"
+#include <stdint.h>
+
+/* Engine statuses of the callers (VrsCmd.Status). */
+#define VRS_OK 0
+#define VRS_FAIL (-1)
+#define VRS_BUFFERTOOSMALL (-2)
+
+/* The engine's global attribute bag (an attribute store handle for KAS). */
+#define VRS_GLOBAL_BAG 0x56520001
+
+int OpenVRS(void)
+{
+    return VRS_OK;
+}
+
+intptr_t VRSgh(void)
+{
+    return VRS_GLOBAL_BAG;
+}
+
+void CloseVRS(void)
+{
+}
+
+/* The scanner did no processing of its own that could be taken over. */
+int SetupHVRSScanResult_FrontPersistent(const char *persistentSettingsDoneByHVRS)
+{
+    return VRS_OK;
+}
+
+int SetupHVRSScanResult_BackPersistent(const char *persistentSettingsDoneByHVRS)
+{
+    return VRS_OK;
+}
+
+static int copy_file(const char *from, const char *to)
+{
+    char buffer[65536];
+    size_t n;
+    int status = VRS_OK;
+    if (!strcmp(from, to))
+        return VRS_OK;
+    FILE *in = fopen(from, "rb");
+    if (!in)
+        return VRS_FAIL;
+    FILE *out = fopen(to, "wb");
+    if (!out)
+    {
+        fclose(in);
+        return VRS_FAIL;
+    }
+    while ((n = fread(buffer, 1, sizeof buffer, in)) > 0)
+        if (fwrite(buffer, 1, n, out) != n)
+            status = VRS_FAIL;
+    fclose(in);
+    if (fclose(out) != 0)
+        status = VRS_FAIL;
+    return status;
+}
+
+/* InputImagePath and OutputImagePath hold the front and back images, separated by ';'. The
+   control string and the settings do not change a passed-through image. */
+int ProcessImage(const char *InputImagePath, const char *control, const char *settings, const char *OutputImagePath, char *results, int bufsize)
+{
+    char *inputs = strdup(InputImagePath ? InputImagePath : ""), *outputs = strdup(OutputImagePath ? OutputImagePath : "");
+    char *saveIn = NULL, *saveOut = NULL, in[4096], out[4096], page[1024];
+    char *text = malloc(65536);
+    int status = inputs && outputs && text ? VRS_OK : VRS_FAIL, id = 0;
+    size_t used = 0;
+
+    if (text)
+        used = (size_t)snprintf(text, 65536, "<VRS_results>");
+    char *input = status == VRS_OK ? strtok_r(inputs, ";", &saveIn) : NULL;
+    char *output = status == VRS_OK ? strtok_r(outputs, ";", &saveOut) : NULL;
+    for (; input && output && status == VRS_OK; input = strtok_r(NULL, ";", &saveIn), output = strtok_r(NULL, ";", &saveOut))
+    {
+        Raster r;
+        struct stat st;
+        img_path(in, input, sizeof in);
+        img_path(out, output, sizeof out);
+        status = copy_file(in, out);
+        if (status == VRS_OK && (img_read(out, 0, &r, 0) != KER_OK || stat(out, &st) != 0))
+            status = VRS_FAIL;
+        if (status == VRS_OK)
+        {
+            int n = snprintf(page, sizeof page,
+                             "<page id='%d'><ImageWidth>%d</ImageWidth><ImageLength>%d</ImageLength><ImageCmpFormat>%d</ImageCmpFormat>"
+                             "<ImageDataSize>%ld</ImageDataSize><ImageHDPI>%d</ImageHDPI><ImageVDPI>%d</ImageVDPI>"
+                             "<ImageSamplesPerPixel>%d</ImageSamplesPerPixel><ImageBitsPerSample>%d</ImageBitsPerSample>"
+                             "<FinalRotation>1</FinalRotation></page>",
+                             ++id, r.width, r.height, r.format, (long)st.st_size, r.xdpi, r.ydpi, r.spp, r.bps);
+            if (used + (size_t)n + 16 < 65536)
+            {
+                memcpy(text + used, page, (size_t)n + 1);
+                used += (size_t)n;
+            }
+            else
+            {
+                status = VRS_BUFFERTOOSMALL;
+            }
+        }
+    }
+    if (status == VRS_OK)
+    {
+        strcpy(text + used, "</VRS_results>");
+        used += strlen("</VRS_results>");
+        if ((int)used >= bufsize)
+            status = VRS_BUFFERTOOSMALL;
+        else
+            memcpy(results, text, used + 1);
+    }
+    free(inputs);
+    free(outputs);
+    free(text);
+    return status;
+}
