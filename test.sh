@@ -4,17 +4,21 @@ set -eo pipefail
 cd "$(dirname "$0")"
 dotnet build Galtarix.Eclipse.sln -nologo -v q -clp:ErrorsOnly
 export MONO_IOMAP=all
-rm -f bin/TestResults.xml
-set +e
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe bin/*.Tests.dll -noshadow -noappdomain -parallel none -xml bin/TestResults.xml
-rc=$?
-set -e
+runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+rm -rf bin/TestResults && mkdir -p bin/TestResults
+# One process a test assembly: Mono 6.8 crashes when one runner loads a second assembly's app domain,
+# and the plug-in loaders look in the app domain's base folder, which must be bin/.
+rc=0
+for dll in bin/*.Tests.dll; do
+  name=$(basename "$dll" .dll)
+  xvfb-run -a mono "$runner" "$dll" -noshadow -parallel none -xml "bin/TestResults/$name.xml" || rc=1
+done
 python3 - <<'PY'
-import xml.etree.ElementTree as ET
-r = ET.parse("bin/TestResults.xml").getroot()
-p = sum(int(a.get("passed")) for a in r.iter("assembly"))
-f = sum(int(a.get("failed")) + int(a.get("errors", 0)) for a in r.iter("assembly"))
-s = sum(int(a.get("skipped")) for a in r.iter("assembly"))
+import glob, xml.etree.ElementTree as ET
+p = f = s = 0
+for x in glob.glob("bin/TestResults/*.xml"):
+    for a in ET.parse(x).getroot().iter("assembly"):
+        p += int(a.get("passed")); f += int(a.get("failed")) + int(a.get("errors", 0)); s += int(a.get("skipped"))
 print(f"{p} passed, {f} failed, {s} skipped")
 PY
 exit $rc

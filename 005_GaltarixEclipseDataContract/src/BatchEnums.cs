@@ -13,7 +13,23 @@ namespace Galtarix.Eclipse.DataContract
         /// IsAccessible lets any owner's Index or Export licence open a batch in this state.
         /// </summary>
         Error,
-        All
+        All,
+
+        // Names other parts use for the states above.
+        Unsubmitted = Scan,
+        Scanned = Scan,
+        Indexed = Index,
+        Validated = Export,
+        PendingExport = Export,
+        Released = Export,
+        ScanDone = Export,
+        /// <summary>
+        /// The server gives this state only to a validated batch whose export failed.
+        /// </summary>
+        Exporting = Error,
+        Faulted = Error,
+        Any = All,
+        READY = All
     }
 
     public enum BatchExportState
@@ -21,7 +37,14 @@ namespace Galtarix.Eclipse.DataContract
         None = 0,
         Queued,
         Succeeded,
-        Failed
+        Failed,
+
+        // Names other parts use for the states above.
+        Unknown = None,
+        Ready = None,
+        Successful = Succeeded,
+        Done = Succeeded,
+        Error = Failed
     }
 
     public enum BatchStatusType
@@ -35,7 +58,17 @@ namespace Galtarix.Eclipse.DataContract
         BatchCreated = 0,
         BatchUpdated,
         BatchRenamed,
-        BatchDeleted
+        BatchDeleted,
+
+        // Names other parts use for the events above.
+        Create = BatchCreated,
+        NewBatchCreated = BatchCreated,
+        Update = BatchUpdated,
+        BatchDataChanged = BatchUpdated,
+        Rename = BatchRenamed,
+        BatchRenaming = BatchRenamed,
+        Delete = BatchDeleted,
+        BatchDelete = BatchDeleted
     }
 
     /// <summary>
@@ -51,5 +84,14 @@ namespace Galtarix.Eclipse.DataContract
         EXPORT_FAILED,
         INDEX_CONSISTENCY_FAILED,
         INDEX_VALIDATION_FAILED,
+
+        // Names other parts use for the codes above.
+        Queued = EXPORT_SCHEDULED,
+        Exporting = EXPORTING,
+        Cancelling = EXPORT_CANCELLING,
+        Exported = EXPORT_COMPLETED,
+        Faulted = EXPORT_FAILED,
+        IndexInconsistent = INDEX_CONSISTENCY_FAILED,
+        IndexUnacceptable = INDEX_VALIDATION_FAILED,
     }
 }

@@ -99,6 +99,21 @@ namespace Galtarix.Eclipse.EclipseStorage
         /// <summary>
         /// Server mode
         /// </summary>
-        Server
+        Server,
+
+        // The names the callers use, as second names of the modes above.
+        // A single station: the desktop program, whose job is saved whole (Local), with every
+        // tool open to it (Active, Cap: capture mode), no automatic export (AppAndKfs), no
+        // other station changing its jobs (LABELER), and deleted batches moved aside beside
+        // the other batches (SoloProduction).
+        StandAlone = Standalone, STANDALONE = Standalone, Desktop = Standalone, Local = Standalone,
+        Active = Standalone, Cap = Standalone, AppAndKfs = Standalone, LABELER = Standalone,
+        SoloProduction = Standalone, Scanning = Standalone,
+        // A station of a server: it connects (Remote, Web; the export services, which register
+        // for the server's batch callbacks), fetches page images from the server before using
+        // them (Eclipse, Release, ScanProcessing), saves a new batch name at once for the other
+        // stations (OCP), and is not the capture mode (Ver).
+        REMOTE = Client, Remote = Client, Web = Client, ClientServer = Client, ExportService = Client,
+        Eclipse = Client, Release = Client, ScanProcessing = Client, OCP = Client, Ver = Client
     } ;
 }

@@ -8,8 +8,6 @@ using Galtarix.Eclipse.EclipseStorage.Remote;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
 
-using Galtarix.VRS.UI.Common.Tools.Error;
-using Galtarix.Eclipse.EclipseStorage.Exceptions;
 
 namespace Galtarix.Eclipse.EclipseStorage
 {

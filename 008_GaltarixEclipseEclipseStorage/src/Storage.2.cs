@@ -8,7 +8,13 @@ namespace Galtarix.Eclipse.EclipseStorage
     {
         Auto,
         Local,
-        Remote
+        Remote,
+
+        // The names the callers use, as second names of Auto: each call goes to the store of the
+        // running mode (the server's in client mode, the local one otherwise).
+        Database = Auto, Disk = Auto, DiskStorage = Auto, KeepOnDisk = Auto, LocalMachine = Auto,
+        PROPERTIES = Auto, Primary = Auto, Normal = Auto, Regular = Auto, Net = Auto,
+        FileSystem = Auto, DataBaseMode = Auto, LocalFileSystem = Auto, Client = Auto, Batch = Auto
     }
 
     /// <summary>

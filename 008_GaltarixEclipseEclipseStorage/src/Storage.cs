@@ -8,11 +8,9 @@ using Galtarix.Eclipse.EclipseStorage.Shared;
 using EclipseLocal = Galtarix.Eclipse.EclipseStorage.Local;
 using EclipseRemote = Galtarix.Eclipse.EclipseStorage.Remote;
 
-using Galtarix.Eclipse.Toolkit.Documents;
 using Galtarix.Eclipse.Toolkit.Pages;
 
 using Galtarix.VRS.UI.Common.Tools;
-using Galtarix.VRS.UI.Common.Tools.Error;
 
 namespace Galtarix.Eclipse.EclipseStorage
 {

@@ -166,7 +166,11 @@ namespace Galtarix.Eclipse.Toolkit
     Import = 0x2000,
     Basic = 0x0060,
     HighPerformance = 0x0a00,
-    BlankPage = int.MaxValue
+    BlankPage = int.MaxValue,
+    None = Unknown,
+    Scan = 0x4000,
+    Index = 0x8000,
+    Export = 0x10000
   }
 
   [FlagsAttribute]

@@ -295,6 +295,7 @@ namespace DevExpress.XtraBars
 	public class BarStaticItem : BarItem
 	{
 		public StringAlignment TextAlignment { get; set; }
+		public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
 
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{
@@ -328,6 +329,10 @@ namespace DevExpress.XtraBars
 		public BarItemLinkCollection ItemLinks { get { return itemLinks; } }
 		public LinksInfo LinksPersistInfo { get { return linksPersistInfo; } }
 		public MenuDrawMode MenuDrawMode { get; set; }
+
+		public BarItemLink AddItem(BarItem item) { return itemLinks.Add(item); }
+
+		public void ClearLinks() { itemLinks.Clear(); }
 
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{

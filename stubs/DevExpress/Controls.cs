@@ -30,6 +30,13 @@ namespace DevExpress.XtraEditors
 
 		public UserLookAndFeel LookAndFeel { get { return lookAndFeel ?? (lookAndFeel = new UserLookAndFeel(this)); } }
 
+		/// <summary>Plain tooltip text, shown on the control and its inner control.</summary>
+		public string ToolTip
+		{
+			get { return sharedTip.GetToolTip(this); }
+			set { sharedTip.SetToolTip(this, value); if (inner != null) sharedTip.SetToolTip(inner, value); }
+		}
+
 		public virtual void BeginInit() { }
 
 		public virtual void EndInit() { }
@@ -86,10 +93,29 @@ namespace DevExpress.XtraEditors
 		public BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; Invalidate(); } }
 	}
 
+	/// <summary>The form's icon settings, handed on to the form.</summary>
+	public class FormIconOptions
+	{
+		readonly Form form;
+		internal FormIconOptions(Form form) { this.form = form; }
+		public bool ShowIcon { get { return form.ShowIcon; } set { form.ShowIcon = value; } }
+		public Icon Icon { get { return form.Icon; } set { form.Icon = value; } }
+	}
+
 	public class XtraForm : Form
 	{
+		readonly AppearanceObject appearance = new AppearanceObject();
 		UserLookAndFeel lookAndFeel;
+
+		public XtraForm()
+		{
+			IconOptions = new FormIconOptions(this);
+			appearance.Changed += (s, e) => appearance.ApplyTo(this);
+		}
+
 		public UserLookAndFeel LookAndFeel { get { return lookAndFeel ?? (lookAndFeel = new UserLookAndFeel(this)); } }
+		public AppearanceObject Appearance { get { return appearance; } }
+		public FormIconOptions IconOptions { get; private set; }
 	}
 
 	public class XtraUserControl : UserControl

@@ -91,6 +91,12 @@ namespace DevExpress.XtraEditors
 		protected override void OnLeave(EventArgs e) { base.OnLeave(e); Properties.RaiseLeave(this, e); }
 
 		protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); Properties.RaiseMouseUp(this, e); }
+
+		protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); Properties.RaiseMouseDown(this, e); }
+
+		protected override void OnMouseEnter(EventArgs e) { base.OnMouseEnter(e); Properties.RaiseMouseEnter(this, e); }
+
+		public BorderStyles BorderStyle { get { return Properties.BorderStyle; } set { Properties.BorderStyle = value; } }
 	}
 
 	/// <summary>Draws a bar for Position between Properties.Minimum and Properties.Maximum.</summary>
@@ -273,6 +279,8 @@ namespace DevExpress.XtraEditors.Repository
 		public event EventHandler Enter;
 		public event EventHandler Leave;
 		public event MouseEventHandler MouseUp;
+		public event MouseEventHandler MouseDown;
+		public event EventHandler MouseEnter;
 
 		public string Name { get; set; }
 		public object Tag { get; set; }
@@ -301,6 +309,8 @@ namespace DevExpress.XtraEditors.Repository
 		internal void RaiseEnter(object sender, EventArgs e) { if (Enter != null) Enter(sender, e); }
 		internal void RaiseLeave(object sender, EventArgs e) { if (Leave != null) Leave(sender, e); }
 		internal void RaiseMouseUp(object sender, MouseEventArgs e) { if (MouseUp != null) MouseUp(sender, e); }
+		internal void RaiseMouseDown(object sender, MouseEventArgs e) { if (MouseDown != null) MouseDown(sender, e); }
+		internal void RaiseMouseEnter(object sender, EventArgs e) { if (MouseEnter != null) MouseEnter(sender, e); }
 
 		public void BeginInit() { }
 

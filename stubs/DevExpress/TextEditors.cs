@@ -79,6 +79,7 @@ namespace DevExpress.XtraEditors
 		public bool IsEditorActive { get { return box.Focused; } }
 
 		public void SelectAll() { box.SelectAll(); }
+		public void Select(int start, int length) { box.Select(start, length); }
 		public void DeselectAll() { box.DeselectAll(); }
 		public void ScrollToCaret() { box.ScrollToCaret(); }
 	}
@@ -102,6 +103,7 @@ namespace DevExpress.XtraEditors
 	/// <summary>A text editor with the buttons of Properties.Buttons at its right; a click raises ButtonClick.</summary>
 	public class ButtonEdit : TextEdit
 	{
+		static readonly ToolTip ToolTipShared = new ToolTip();
 		readonly List<Control> buttonControls = new List<Control>();
 
 		public ButtonEdit()
@@ -133,7 +135,9 @@ namespace DevExpress.XtraEditors
 			{
 				if (!eb.Visible) continue;
 				EditorButton b = eb;
-				Button c = new Button { Dock = DockStyle.Right, Width = b.Width > 0 ? b.Width : 18, Text = b.GetText(), Enabled = b.Enabled, TabStop = false, FlatStyle = FlatStyle.System };
+				Button c = new Button { Dock = DockStyle.Right, Text = b.GetText(), Enabled = b.Enabled, TabStop = false, FlatStyle = FlatStyle.System };
+				c.Width = b.Width > 0 ? b.Width : Math.Max(18, TextRenderer.MeasureText(c.Text, c.Font).Width + 8);
+				if (!string.IsNullOrEmpty(b.ToolTip)) ToolTipShared.SetToolTip(c, b.ToolTip);
 				c.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) OnButtonPressed(b); };
 				c.Click += (s, e) => PerformButtonClick(b);
 				buttonControls.Add(c);
@@ -377,6 +381,11 @@ namespace DevExpress.XtraEditors
 	}
 }
 
+namespace DevExpress.XtraEditors
+{
+	public enum ImageLocation { Default, TopLeft, TopCenter, TopRight, MiddleLeft, MiddleCenter, MiddleRight, BottomLeft, BottomCenter, BottomRight }
+}
+
 namespace DevExpress.XtraEditors.Controls
 {
 	public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, OK, Plus, Minus, Redo, Undo, Delete, Ellipsis, Combo, DropDown, SpinUp, SpinDown, SpinRight, SpinLeft, Search, Clear }
@@ -388,6 +397,14 @@ namespace DevExpress.XtraEditors.Controls
 	{
 		public EditorButton() : this(ButtonPredefines.Ellipsis) { }
 		public EditorButton(ButtonPredefines kind) { Kind = kind; Visible = true; Enabled = true; }
+		public EditorButton(ButtonPredefines kind, string caption) : this(kind) { Caption = caption; }
+		public EditorButton(ButtonPredefines kind, string caption, int width, bool enabled, bool visible, bool isLeft, ImageLocation imageLocation, Image image, KeyShortcut shortcut, string toolTip)
+			: this(kind, caption) { Width = width; Enabled = enabled; Visible = visible; Shortcut = shortcut; ToolTip = toolTip; }
+
+		internal EditorButtonCollection Collection;
+		public int Index { get { return Collection == null ? -1 : Collection.IndexOf(this); } }
+		public KeyShortcut Shortcut { get; set; }
+		public string ToolTip { get; set; }
 
 		internal Action Changed;
 		bool visible, enabled;
@@ -424,8 +441,8 @@ namespace DevExpress.XtraEditors.Controls
 
 		void Raise() { if (Changed != null) Changed(this, EventArgs.Empty); }
 
-		protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); item.Changed = Raise; Raise(); }
-		protected override void SetItem(int index, EditorButton item) { base.SetItem(index, item); item.Changed = Raise; Raise(); }
+		protected override void InsertItem(int index, EditorButton item) { base.InsertItem(index, item); item.Changed = Raise; item.Collection = this; Raise(); }
+		protected override void SetItem(int index, EditorButton item) { base.SetItem(index, item); item.Changed = Raise; item.Collection = this; Raise(); }
 		protected override void RemoveItem(int index) { base.RemoveItem(index); Raise(); }
 		protected override void ClearItems() { base.ClearItems(); Raise(); }
 	}

@@ -43,6 +43,7 @@ namespace DevExpress.XtraTreeList
 	{
 		public DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
 		public bool ShowButtons { get; set; } = true;
+		public bool ShowFocusedFrame { get; set; } = true;
 		public bool ShowColumns { get; set; } = true;
 		public bool ShowHorzLines { get; set; } = true;
 		public bool ShowIndentAsRowStyle { get; set; }

@@ -19,6 +19,12 @@ namespace DevExpress.Utils
 
 	public enum ToolTipType { Default, Standard, SuperTip, Flyout }
 
+	public class KeyShortcut
+	{
+		public KeyShortcut(Keys key) { Key = key; }
+		public Keys Key { get; private set; }
+	}
+
 	public class AppearanceOptions
 	{
 		internal Action Changed;
@@ -255,4 +261,19 @@ namespace DevExpress.Utils
 namespace DevExpress.Utils.Drawing
 {
 	public enum ProgressAnimationMode { Default, Cycle, PingPong }
+}
+
+namespace DevExpress.Utils
+{
+	public class Images : List<Image>
+	{
+	}
+
+	/// <summary>A list of images, as a component of a form.</summary>
+	public class ImageCollection : Component
+	{
+		public ImageCollection() { }
+		public ImageCollection(IContainer container) { if (container != null) container.Add(this); }
+		public Images Images { get; } = new Images();
+	}
 }

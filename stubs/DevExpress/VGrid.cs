@@ -82,6 +82,7 @@ namespace DevExpress.XtraVerticalGrid
 					row.Properties.value = editor.EditValue;
 					if (CellValueChanged != null) CellValueChanged(this, new CellValueChangedEventArgs(row, editor.EditValue));
 				};
+				editor.Enabled = row.Enabled;
 				editors.Add(editor);
 				row.Editor = editor;
 				if (!row.Visible) continue;
@@ -121,13 +122,19 @@ namespace DevExpress.XtraVerticalGrid.Rows
 
 	public class BaseRow
 	{
-		bool visible = true;
+		bool visible = true, enabled = true;
 		internal VGridControl Grid;
 		internal BaseEdit Editor;
 
 		public string Name { get; set; }
 		public object Tag { get; set; }
 		public bool Visible { get { return visible; } set { visible = value; Rebuild(); } }
+
+		public bool Enabled
+		{
+			get { return enabled; }
+			set { enabled = value; if (Editor != null) Editor.Enabled = value; }
+		}
 
 		internal void Rebuild() { if (Grid != null) Grid.Build(); }
 	}

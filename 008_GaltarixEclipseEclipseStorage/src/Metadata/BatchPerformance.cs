@@ -1,6 +1,7 @@
 namespace Galtarix.Eclipse.EclipseStorage.Metadata
 {
    using Galtarix.Eclipse.Toolkit;
+   using ScannerSetting = Galtarix.Eclipse.Toolkit.ScannerSetting;
 
    /// <summary>
    /// Saved timing and scan settings for one batch. Every field defaults to zero or a neutral enum

@@ -1,6 +1,4 @@
 using Galtarix.Eclipse.CommonException;
-using Galtarix.Eclipse.EclipseDataContract.Indexing;
-using Galtarix.Eclipse.EclipseExceptions;
 using Galtarix.Eclipse.EclipseStorage.Properties;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.Toolkit;

@@ -1,5 +1,3 @@
-using Galtarix.Eclipse.EclipseException;
-using Galtarix.Eclipse.EclipseStorage.Common;
 using Galtarix.Eclipse.EclipseStorage.Remote.Action;
 using Galtarix.Eclipse.EclipseStorage.Remote.Cache;
 using Galtarix.Eclipse.EclipseTools;

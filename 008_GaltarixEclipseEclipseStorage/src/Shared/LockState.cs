@@ -1,4 +1,3 @@
-using Toolkit;
 
 namespace Galtarix.Eclipse.EclipseStorage.Shared
 {

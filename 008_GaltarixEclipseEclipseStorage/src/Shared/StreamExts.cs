@@ -7,7 +7,7 @@ using System.Threading;
 
 namespace Galtarix.Eclipse.EclipseStorage.Shared
 {
-    public class StreamExts
+    public static class StreamExts
     {
         private static object sm_oWriteLock = new Object();
 
@@ -24,7 +24,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
             }
         }
 
-        public static void SaveStreamToFile(Stream input, string file, bool useTempFile)
+        public static void SaveStreamToFile(this Stream input, string file, bool useTempFile)
         {
             var isBackupCreated = false;
             var isSuccessful = false;
@@ -162,7 +162,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
             }
         }
 
-        public static Stream CombineToStream(Dictionary<int, StreamItem> streams)
+        public static Stream CombineToStream(this Dictionary<int, StreamItem> streams)
         {
             Stream oCombinedStream = new MemoryStream();
             // The layout is a count, then for each item Type, Tag, a 64-bit length and the bytes.
@@ -183,7 +183,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
             return oCombinedStream;
         }
 
-        public static Dictionary<int, StreamItem> SplitStreams(Stream combinedStream)
+        public static Dictionary<int, StreamItem> SplitStreams(this Stream combinedStream)
         {
             using (Stream inputStream = new MemoryStream())
             {

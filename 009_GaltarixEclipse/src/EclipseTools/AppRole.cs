@@ -712,7 +712,7 @@ namespace Galtarix.Eclipse.EclipseTools
             //
             // EclipseRibbonTabID
             //
-            foreach (EclipseRibbonTabID tabID in Enum.GetValues(typeof(EclipseRibbonTabID)))
+            foreach (EclipseRibbonTabID tabID in Enum.GetValues(typeof(EclipseRibbonTabID)).Cast<EclipseRibbonTabID>().Distinct())
             {
                 if (tabID == EclipseRibbonTabID.tabRescan)
                 {
@@ -732,7 +732,7 @@ namespace Galtarix.Eclipse.EclipseTools
             //
             // EclipseRibbonTabGroupID
             //
-            foreach (EclipseRibbonTabGroupID tabGroupID in Enum.GetValues(typeof(EclipseRibbonTabGroupID)))
+            foreach (EclipseRibbonTabGroupID tabGroupID in Enum.GetValues(typeof(EclipseRibbonTabGroupID)).Cast<EclipseRibbonTabGroupID>().Distinct())
             {
                 if (tabGroupID != EclipseRibbonTabGroupID.None)
                 {
@@ -745,7 +745,7 @@ namespace Galtarix.Eclipse.EclipseTools
             //
             // EclipseRibbonItemID
             //
-            foreach (EclipseRibbonItemID itemID in Enum.GetValues(typeof(EclipseRibbonItemID)))
+            foreach (EclipseRibbonItemID itemID in Enum.GetValues(typeof(EclipseRibbonItemID)).Cast<EclipseRibbonItemID>().Distinct())
             {
                 switch (itemID)
                 {
@@ -775,7 +775,7 @@ namespace Galtarix.Eclipse.EclipseTools
             //
             // EclipseRibbonGroupType
             //
-            foreach (EclipseRibbonGroupType groupType in Enum.GetValues(typeof(EclipseRibbonGroupType)))
+            foreach (EclipseRibbonGroupType groupType in Enum.GetValues(typeof(EclipseRibbonGroupType)).Cast<EclipseRibbonGroupType>().Distinct())
             {
                 if (groupType != EclipseRibbonGroupType.None)
                 {

@@ -8,8 +8,6 @@ using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.Common.OCR;
 using Galtarix.VRS.UI.Common.IOCR;
 using Galtarix.Eclipse.Toolkit;
-using Galtarix.Eclipse.EclipseTools.Common;
-using Galtarix.Eclipse.EclipseDataContract;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
 
 namespace Galtarix.Eclipse.EclipseTools
@@ -17,7 +15,7 @@ namespace Galtarix.Eclipse.EclipseTools
 	/// <summary>
 	/// The AppSettingsManager is a container around the settings and preferences of the Eclipse SDK
 	/// </summary>
-	public class AppSettingsManager: ISerialize
+	public class AppSettingsManager: AppSettingsManagerBase, ISerialize
 	{
 		/// <summary>
 		/// Delay in milliseconds before a balloon tooltip disappears (0 - never disappears)
@@ -25,23 +23,9 @@ namespace Galtarix.Eclipse.EclipseTools
 		public static int BalloonDelay = 10000;
 
 		/// <summary>
-		/// Delay in milliseconds before an ordinary tooltip disappears  (0 - never disappears)
-		/// </summary>
-		public static int TooltipDelay = 20000;
-		/// <summary>
-		/// Delay in milliseconds before an ordinary tooltip appears.
-		/// </summary>
-		public static int TooltipInitialDelay = 1000;
-
-		/// <summary>
 		/// Timer interval in milliseconds for timer to issue open batch request
 		/// </summary>
 		public static int OpenBatchRequestTimer = 500;
-
-		/// <summary>
-		/// Timer interval in milliseconds for waiting dialog to appear
-		/// </summary>
-		public static int OpenWaitingDialogTimer = 1000;
 
 		/// <summary>
 		/// Identifies the database version of the application.

@@ -23,7 +23,23 @@ namespace Galtarix.Eclipse.EclipseTools
         PageFit = 2,
         HorizontalFit = 3,
         VerticalFit = 4,
-        UseZoomScale = 5
+        UseZoomScale = 5,
+
+        // Values that only other parts name.
+        FromIndexFields,
+
+        // Names other parts use for the values above.
+        ActualSize = FullSize,
+        FitAll = PageFit,
+        FitHeight = VerticalFit,
+        FitToHeight = VerticalFit,
+        FitToPage = PageFit,
+        FitToWidth = HorizontalFit,
+        FitWidth = HorizontalFit,
+        FitWindow = PageFit,
+        None = NotAvailable,
+        UserDefinedZoomScale = UseZoomScale,
+        ZoomToFitScreen = PageFit
     }
 
     /// <summary>
@@ -60,6 +76,28 @@ namespace Galtarix.Eclipse.EclipseTools
         MiniToolbarCropTool,        //require VRS CROP TOOL LICENSE
         MiniToolbarCrop,            //require VRS CROP TOOL LICENSE
         MiniToolbarCancel,          //cancel rescan
+
+        // Names other parts use for the values above.
+        BW = MiniToolbarBW,
+        BWImage = MiniToolbarBW,
+        Cancel = MiniToolbarCancel,
+        Color = MiniToolbarColor,
+        ColorImage = MiniToolbarColor,
+        Crop = MiniToolbarCrop,
+        CropTool = MiniToolbarCropTool,
+        DrawZone = MiniToolbarDrawZone,
+        Gray = MiniToolbarGray,
+        GrayImage = MiniToolbarGray,
+        OCRSetup = MiniToolbarOCRSetup,
+        RemoveCurrentZone = MiniToolbarRemoveCurrentZone,
+        RescanPage = MiniToolbarRescanPage,
+        Rotate090 = MiniToolbarRotateRight,
+        Rotate180 = MiniToolbarRotate180,
+        Rotate270 = MiniToolbarRotateLeft,
+        RotateLeft = MiniToolbarRotateLeft,
+        RotateRight = MiniToolbarRotateRight,
+        SavePage = MiniToolbarSave,
+        VRS = MiniToolbarVRS
     }
 
     public enum EclipseVrsViewMode
@@ -67,6 +105,14 @@ namespace Galtarix.Eclipse.EclipseTools
         None = 0,
         VrsScanSettings = 1,
         VrsCorrections = 2,
+
+        // Names other parts use for the values above.
+        ActualView = None,
+        HybridView = VrsScanSettings,
+        NormalScannedImages = None,
+        SingleCorrectionImages = VrsCorrections,
+        SinglePreviewImages = VrsScanSettings,
+        VrsView = VrsCorrections
     }
     #endregion
 
@@ -79,6 +125,9 @@ namespace Galtarix.Eclipse.EclipseTools
         DualImage = 3,
         BatchThumbnail = 4,
         Ribbonbar = 5,
+
+        // Names other parts use for the values above.
+        IndexingPanel = KeyFormImage
     }
 
     /// <summary>
@@ -89,7 +138,13 @@ namespace Galtarix.Eclipse.EclipseTools
 		cmdZoomOnRectangle,
 		cmdPan,
 		cmdDrawZone,
-		cmdDrawCropRectangle
+		cmdDrawCropRectangle,
+
+		// Names other parts use for the values above.
+		CroppingNone = cmdDrawCropRectangle,
+		CroppingZoomOut = cmdZoomOnRectangle,
+		DrawZone = cmdDrawZone,
+		Panning = cmdPan
 	}
     #endregion
 
@@ -127,6 +182,18 @@ namespace Galtarix.Eclipse.EclipseTools
         PDFSetupCompression,
         PDFSetupOCR,
         ZonalRecognitionSetup,
+        BatchThumbnailViewer,
+        DocMiniToolbar,
+        /// <summary>
+        /// The help file itself, at its contents.
+        /// </summary>
+        UserManual,
+
+        // Names other parts use for the topics above.
+        HELP_FILE = UserManual,
+        ExportAdvancedReleaseSetup = SinglePageRelease,
+        ReleaseSetupForm = GaltarixCaptureRelease,
+        SP2007_SetupWindow = SharePoint2007Release
     }
     #endregion
 
@@ -146,7 +213,10 @@ namespace Galtarix.Eclipse.EclipseTools
         HeightFit = 4,
         ZoomScale = 5,
         Offset = 6,
-        DrawZone = 7
+        DrawZone = 7,
+
+        // Values that only other parts name.
+        Size
     }
 
     #endregion
@@ -164,6 +234,27 @@ namespace Galtarix.Eclipse.EclipseTools
         Releasing = 2,
         KeyFromImage = 3,
         Scanning = 4,
+
+        // Values that only other parts name.
+        HIGHWAY_TOLL_CAPTURE,
+        ImgProc,
+        LockedWait,
+        OCRProofreading,
+        QA,
+        Quality,
+        Revision,
+
+        // Names other parts use for the values above.
+        Indexing = KeyFromImage,
+        Main = Normal,
+        None = NoJob,
+        NONE = NoJob,
+        Review = Normal,
+        Scan = Scanning,
+        SCANNED_DOCUMENTS = Normal,
+        SCANNING = Scanning,
+        Session = Normal,
+        Unknown = NoJob
     }
 
     /// <summary>
@@ -172,7 +263,11 @@ namespace Galtarix.Eclipse.EclipseTools
     public enum EclipseWorkingModeStateID
     {
         Last = 0,           //last state
-        Current = 1
+        Current = 1,
+
+        // Names other parts use for the values above.
+        Main = Current,
+        Normal = Current
     }
 
     #endregion

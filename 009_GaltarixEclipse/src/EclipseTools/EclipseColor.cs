@@ -21,6 +21,11 @@ namespace Galtarix.Eclipse.EclipseTools
         private DevExColors m_DevExColors;
 
         /// <summary>
+        /// The DevExColors value of a colour that takes no theme entry and keeps its own Color.
+        /// </summary>
+        public const DevExColors Skin = DevExColors.None;
+
+        /// <summary>
         /// Gets or sets the Color
         /// </summary>
         [XmlIgnore]

@@ -154,7 +154,75 @@ namespace Galtarix.Eclipse.EclipseTools
         SelectProfile7_2,
         SelectProfile8_2,
         SelectProfile9_2,
-        AppsKeyMenu
+        AppsKeyMenu,
+
+        // Values that only other parts name.
+        ActAlphType,
+        ActEmptyValue,
+        ActNumType,
+        ActSeePri,
+        ActSeeSec,
+        ActSepType,
+        ClearTypingLog,
+        Export,
+        GotoTyping,
+        NextQueryId,
+        PasteKeys,
+        PrevQueryId,
+        Protect,
+        ReRun,
+        SetEmptyValue,
+        Unprotect,
+        ViewTyping,
+
+        // Names other parts use for the values above.
+        BatchThumbnailViewer_Copy = Copy_ImageViewer,
+        BatchThumbnailViewer_Cut = Cut_ImageViewer,
+        BatchThumbnailViewer_Delete = Delete_ImageViewer,
+        BatchThumbnailViewer_Help = Help,
+        BatchThumbnailViewer_Paste = Paste_ImageViewer,
+        BatchThumbnailViewer_Rotate180A = Rotate180,
+        BatchThumbnailViewer_Rotate180B = Rotate180_2,
+        BatchThumbnailViewer_RotateLeft = RotateLeft,
+        BatchThumbnailViewer_RotateRight = RotateRight,
+        BatchThumbnailViewer_SwitchToBW = SwitchToBW,
+        BatchThumbnailViewer_SwitchToColor = SwitchToColor,
+        BatchThumbnailViewer_SwitchToGrayscale = SwitchToGrayscale,
+        BlackWhiteMode = SwitchToBW_ImageViewer,
+        ColorMode = SwitchToColor_ImageViewer,
+        Copy = Copy_ImageViewer,
+        Cut = Cut_ImageViewer,
+        Delete = Delete_ImageViewer,
+        EditCopy = Copy_ImageViewer,
+        EditCut = Cut_ImageViewer,
+        EditDelete = Delete_ImageViewer,
+        EditPaste = Paste_ImageViewer,
+        GoToBeginningOfDocument = GotoBeginOfDocument,
+        GoToBottom = GotoBottomOfBatch,
+        GoToEndOfDocument = GotoEndOfDocument,
+        GoToForm = Goto_ImageViewer,
+        GoToNextDocument = GotoNextDocument,
+        GoToNextPage = GotoNextPage,
+        GoToPreviousDocument = GotoPreviousDocument,
+        GoToPreviousPage = GotoPreviousPage,
+        GoToTop = GotoTopOfBatch,
+        GrayMode = SwitchToGrayscale_ImageViewer,
+        Main_Insert = RescanInsert,
+        Main_KFI = KeyFromImage,
+        Main_Rescan = Rescan,
+        Main_RescanMultifeed = RescanMultifeed,
+        Main_Split = SplitDocument,
+        NextWindowDown = OneWindowDown,
+        NextWindowUp = OneWindowUp,
+        PageDown = NextRow,
+        PageKeyFromImage = KeyFromImage,
+        PageUp = PrevRow,
+        Paste = Paste_ImageViewer,
+        Rotate270 = RotateLeft_ImageViewer,
+        Rotate90 = RotateRight_ImageViewer,
+        RotateUpsideDown = Rotate180_2_ImageViewer,
+        ShowMiniToolbar = AppsKeyMenu,
+        Undefined = None
     }
 
     /// <summary>
@@ -168,7 +236,17 @@ namespace Galtarix.Eclipse.EclipseTools
         Global,
         ThumbnailViewer, SingleViewer, ImageViewer,
         BatchesListViewer, PerformanceViewer,
-        KeyFromImageViewer
+        KeyFromImageViewer,
+
+        // Names other parts use for the values above.
+        BatchExplorer = ThumbnailViewer,
+        BatchThumbnailViewer = ThumbnailViewer,
+        Common = ImageViewer,
+        MainForm = Global,
+        MainFormGeneral = Global,
+        MainFormPageStrategies = Global,
+        MainWindowViewer = Global,
+        SingleImageViewer = SingleViewer
     }
 
     /// <summary>
@@ -191,7 +269,14 @@ namespace Galtarix.Eclipse.EclipseTools
         /// <summary>Click the zone mode.</summary>
         ClickZone,
         /// <summary>Automatic cropping mode.</summary>
-        Crop
+        Crop,
+
+        // Values that only other parts name.
+        PanInActualViewMode,
+        ZoomOnRectangleInActualViewMode,
+
+        // Names other parts use for the values above.
+        ZoomOut = ZoomOnRectangle
     }
 
     public enum EclipsePopupID
@@ -210,7 +295,12 @@ namespace Galtarix.Eclipse.EclipseTools
         /// </summary>
         Above = 1,
         Below = 2,
-        Hidden = 3
+        Hidden = 3,
+
+        // Names other parts use for the values above.
+        AboveRibbon = Above,
+        BelowRibbon = Below,
+        HiddenRibbon = Hidden
     }
 
     // Define the list of controls that will be localized
@@ -220,7 +310,14 @@ namespace Galtarix.Eclipse.EclipseTools
         dragDropListIndexSetupFields,
         checkedListBoxOCRLanguages,
         menuVRSScanSettingsDeleteBlank,
-        batchesListUI
+        batchesListUI,
+
+        // Names other parts use for the values above.
+        EclipseControlID_BatchesListUI = batchesListUI,
+        EclipseControlID_IndexingUI_IndexSetupFields_DragDropList = dragDropListIndexSetupFields,
+        EclipseControlID_RibbonForm_Toolbar = RibbonQuickAccessToolbar,
+        EclipseControlID_SettingsUI_Deleteblank_ContextMenu = menuVRSScanSettingsDeleteBlank,
+        EclipseControlID_SettingsUI_OCRLanguages_CheckedListBox = checkedListBoxOCRLanguages
     };
 
     /// <summary>
@@ -239,7 +336,16 @@ namespace Galtarix.Eclipse.EclipseTools
         /// <summary>Single image viewer.</summary>
         SingleImage, 
         /// <summary>Dual image viewer.</summary>
-        DualImage 
+        DualImage,
+
+        // Names other parts use for the values above.
+        BatchThumbnailViewer = BatchThumbnail,
+        ExpressScanThumbViewer = CompactBatchThumbnail,
+        FAIL_SAFETY = None,
+        FULL_IMAGE_VIEWER = SingleImage,
+        SingleImageViewer = SingleImage,
+        StatusToolThumbViewer = BatchThumbnail,
+        ToolImageViewer = SingleImage 
     }
 
     /// <summary>
@@ -249,7 +355,10 @@ namespace Galtarix.Eclipse.EclipseTools
     {
         ExplorerBar,       // e.g. Properties
         KeyFromImage,      // Key from image
-        LookAndFeel
+        LookAndFeel,
+
+        // Names other parts use for the values above.
+        SideBar = ExplorerBar
 
     }
 
@@ -283,6 +392,15 @@ namespace Galtarix.Eclipse.EclipseTools
         VrsScanColorSettings,
         VrsCorrectionSettings,
         VrsCorrectionColorSettings,
+
+        // Names other parts use for the values above.
+        CorrectionsVRSColorSettings = VrsCorrectionColorSettings,
+        CorrectionsVRSSettings = VrsCorrectionSettings,
+        ScanSettings = StandardScanSettings,
+        ScanVRSColorSettings = VrsScanColorSettings,
+        ScanVRSSettings = VrsScanSettings,
+        VrsColorCorrections = VrsCorrectionColorSettings,
+        VrsStandardCorrections = VrsCorrectionSettings
     }
 
     /// Eclipse common definitions for ribbon items
@@ -296,7 +414,11 @@ namespace Galtarix.Eclipse.EclipseTools
     public enum EclipseMainFormItemID
     {
         buttonApplicationMenuOptions,
-        buttonApplicationMenuExit
+        buttonApplicationMenuExit,
+
+        // Names other parts use for the values above.
+        RibbonApplicationMenuExit = buttonApplicationMenuExit,
+        RibbonApplicationMenuSetup = buttonApplicationMenuOptions
     };
 
     /// Eclipse theme color elements
@@ -345,6 +467,10 @@ namespace Galtarix.Eclipse.EclipseTools
         REAL = 7,
         DOUBLE = 8,
         DATETIME = 9,
-        VARCHAR = 12
+        VARCHAR = 12,
+
+        // Names other parts use for the values above.
+        Number = INTEGER,
+        String = VARCHAR
     }
 }

@@ -12,7 +12,11 @@ namespace Galtarix.Eclipse.EclipseTools
         None = 0,//It means this viewer has not been disabled for export confirmation.
         No = 1,
         Yes = 2,
-        Error = 3
+        Error = 3,
+
+        // Names other parts use for the values above.
+        Disable = Yes,
+        Enable = No
     }
     #endregion
 }

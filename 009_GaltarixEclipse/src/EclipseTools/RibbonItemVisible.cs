@@ -107,6 +107,19 @@ namespace Galtarix.Eclipse.EclipseTools
         public const int c_nCustomtPos = 0;
 
         /// <summary>
+        /// OnAll and OnSetting are the default-view and custom-view bits (added together they give
+        /// c_nDefaultAndCustomOn); OnClient and OnNone are the bit positions that the getters read
+        /// for the default view and the custom view.
+        /// </summary>
+        public enum MaskBit
+        {
+            OnNone = c_nCustomtPos,
+            OnSetting = 0x1 << c_nCustomtPos,
+            OnClient = c_nDefaultPos,
+            OnAll = 0x1 << c_nDefaultPos
+        }
+
+        /// <summary>
         /// Sets or clears only the bit chosen by bShowAllItems and leaves every other bit as it
         /// was. For example, 0x11 with bChecked false and bShowAllItems false gives 0x10.
         /// </summary>

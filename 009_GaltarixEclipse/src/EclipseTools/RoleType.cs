@@ -48,7 +48,30 @@ namespace Galtarix.Eclipse.EclipseTools
         /// <summary>
         /// It represent a user with error
         /// </summary>
-        Error = 8
+        Error = 8,
+
+        // Values that only other parts name.
+        CaptureIndex,
+        ExportOperator,
+        ExportProcessor,
+        ExportServiceSupport,
+        ImageCloser,
+        KVS_EXPRESS,
+        MultipageSupervisor,
+        Publishing,
+        QueueManager,
+        Reporter,
+        ThickClient,
+        Validator,
+        Worker,
+
+        // Names other parts use for the values above.
+        Admin = Standalone,
+        ADMINISTRATOR = Administrator,
+        Galtarix = None,
+        Indexe = Indexer,
+        Provider = Operator,
+        RoleTypeDefault = None
     }
 
 }

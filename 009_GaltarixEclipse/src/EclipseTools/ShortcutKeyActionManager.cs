@@ -1,10 +1,6 @@
 using Galtarix.Eclipse;
-using Galtarix.Eclipse.SmartUI;
-using Galtarix.Eclipse.UIComponents.ToolTip;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Galtarix.Eclipse.UIComponents.Toolbar;
-using Galtarix.Eclipse.UIComponents.ButtonEditingCollection;
 
 namespace Galtarix.Eclipse.EclipseTools
 {

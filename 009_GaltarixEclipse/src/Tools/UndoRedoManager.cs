@@ -224,8 +224,7 @@ namespace Galtarix.Eclipse.Tools
             List<UndoableStackItem> items;
             if (m_hiddenActions.TryGetValue(m_currentIndex, out items))
             {
-              // Reverse the set, perform sequential undo's
-              items.Reverse();
+              // Undo the set last to first
               for (int index = (items.Count - 1); index >= 0; index--)
               {
                 items[index].Actor.StartUndo((CompleteUndoableAction)items[index].Action);

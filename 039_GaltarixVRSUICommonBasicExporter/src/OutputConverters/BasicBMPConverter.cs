@@ -6,6 +6,7 @@ using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Storage;
 using Galtarix.VRS.UI.Common.BasicExporters.Properties;
 using Galtarix.VRS.UI.Common.Tools;
+using ToolsUtilities = Galtarix.VRS.UI.Common.Tools.Utilities;
 
 namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
 {
@@ -100,7 +101,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                     string[] inputFileNames = new string[1];
                     // The short (8.3) path form is passed to the conversion call, which keeps long
                     // or unusual names out of the native path arguments.
-                    inputFileNames[0] = Utilities.ToShortPathName(sourceFileName);
+                    inputFileNames[0] = ToolsUtilities.ToShortPathName(sourceFileName);
 
                     string outputDir = Path.Combine(tempDir, "Output");
 
@@ -108,7 +109,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         Directory.CreateDirectory(outputDir);
 
                     // Convert file to temp directory
-                    outputDir = Utilities.ToShortPathName(outputDir);
+                    outputDir = ToolsUtilities.ToShortPathName(outputDir);
                     int numPagesMoved;
                     string convertedPageFileName;
                     int ret = ImageStorage.ConvertToOutput(inputFileNames, outputDir, OutputType.BMP,
@@ -120,7 +121,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         // Replace output page file with converted page
                         convertedPageFileName = Path.Combine(outputDir, convertedPageFileName);
                         // The result is moved from the temp output folder to the caller's path.
-                        Utilities.MoveFile(convertedPageFileName, outputFileName);
+                        ToolsUtilities.MoveFile(convertedPageFileName, outputFileName);
                     }
                     else
                     {
@@ -136,7 +137,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                 finally
                 {
                     // Cleanup temp directory
-                    Utilities.DeleteDirectory(tempDir);
+                    ToolsUtilities.DeleteDirectory(tempDir);
                 }
 
             }

@@ -5,7 +5,7 @@ using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.Storage;
-using Galtarix.Eclipse.Toolkit.Storage.Utilities;
+using ToolsUtilities = Galtarix.VRS.UI.Common.Tools.Utilities;
 using Galtarix.VRS.UI.Common.BasicExporters.Properties;
 using Galtarix.VRS.UI.Common.Tools;
 
@@ -95,7 +95,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                     // than JPEG.
                     if ((new ImageInfo(sourceFileName)).BitsPerSample == 1)
                     {
-                        outType = OutputType.TIFF;
+                        outType = OutputType.SinglePageTIFF;
                         // Verify is bitonc image need to change output file extension to tiff
                         int i = outputFileName.LastIndexOf(DefaultExtension, StringComparison.CurrentCultureIgnoreCase);
                         // A match at position 0 is not replaced, so a name that is only the
@@ -111,14 +111,14 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                     }
 
                     string[] inputFileNames = new string[1];
-                    inputFileNames[0] = Utilities.ToShortPathName(sourceFileName);
+                    inputFileNames[0] = ToolsUtilities.ToShortPathName(sourceFileName);
 
                     string outputDir = Path.Combine(tempDir, "Output");
                     if (!Directory.Exists(outputDir))
                         Directory.CreateDirectory(outputDir);
 
                     // Convert file to temp directory
-                    outputDir = Utilities.ToShortPathName(outputDir);
+                    outputDir = ToolsUtilities.ToShortPathName(outputDir);
                     int numPagesMoved;
                     string convertedPageFileName;
                     int ret = ImageStorage.ConvertToOutput(inputFileNames, outputDir, outType,
@@ -127,7 +127,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                     {
                         // Replace output page file with converted page
                         convertedPageFileName = Path.Combine(outputDir, convertedPageFileName);
-                        Utilities.MoveFile(convertedPageFileName, outputFileName);
+                        ToolsUtilities.MoveFile(convertedPageFileName, outputFileName);
                     }
                     else
                     {
@@ -142,7 +142,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                 finally
                 {
                     // Cleanup temp directory
-                    Utilities.DeleteDirectory(tempDir);
+                    ToolsUtilities.DeleteDirectory(tempDir);
                 }
 
             }

@@ -7,6 +7,7 @@ using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.Storage;
 using Galtarix.VRS.UI.Common.BasicExporters.Properties;
 using Galtarix.VRS.UI.Common.Tools;
+using ToolsUtilities = Galtarix.VRS.UI.Common.Tools.Utilities;
 
 namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
 {
@@ -88,7 +89,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
         {
             // Appending converts the existing document together with the new page; the existing
             // file becomes the first input in the protected Convert method.
-            Convert(documentFileName, new string[] { pageFileName }, OutputType.MultiTIFF, ImageFormat);
+            Convert(documentFileName, new string[] { pageFileName }, OutputType.MultiPageTIFF, ImageFormat);
         }
         #endregion
         #region IDocumentOutputConverter Members
@@ -102,7 +103,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                 pages[i - 1] = doc.GetPage(i).OutputFileName;
             // If the output file already exists, its pages are merged in front of this document's
             // pages rather than being replaced.
-            Convert(outputFileName, pages, OutputType.MultiTIFF, ImageFormat);
+            Convert(outputFileName, pages, OutputType.MultiPageTIFF, ImageFormat);
 
             // Report progress
             OnProgressChanged(100, doc.PageCount);
@@ -114,7 +115,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
         {
             // Single-page output, though an existing file at outputFileName is still merged in as
             // the first input.
-            Convert(outputFileName, new string[] { page.OutputFileName }, OutputType.TIFF, ImageFormat);
+            Convert(outputFileName, new string[] { page.OutputFileName }, OutputType.SinglePageTIFF, ImageFormat);
 
             // Report progress
             OnProgressChanged(100, 1);
@@ -146,7 +147,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         // same file name in different folders make the second copy throw.
                         File.Copy(inputFileNames[i], tmpCopiedFileName);
                         // Overwrites the caller's array entries with the temp paths.
-                        inputFileNames[i] = Utilities.ToShortPathName(tmpCopiedFileName);
+                        inputFileNames[i] = ToolsUtilities.ToShortPathName(tmpCopiedFileName);
                     }
 
                     // Check for existent result file and include it into file list
@@ -167,7 +168,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         string[] newFileNames = new string[inputFileNames.Length + 1];
                         // The existing document goes first so its pages stay ahead of the new ones
                         // in the result.
-                        newFileNames[0] = Utilities.ToShortPathName(tmpFile);
+                        newFileNames[0] = ToolsUtilities.ToShortPathName(tmpFile);
                         for (int i = 0; i < inputFileNames.Length; i++)
                             newFileNames[i + 1] = inputFileNames[i];
                         inputFileNames = newFileNames;
@@ -178,7 +179,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         Directory.CreateDirectory(outputDir);
 
                     // Convert files to temp directory
-                    outputDir = Utilities.ToShortPathName(outputDir);
+                    outputDir = ToolsUtilities.ToShortPathName(outputDir);
                     int numPagesMoved;
                     string convertedPageFileName;
                     // Status 0 with no output name still counts as a failure.
@@ -190,7 +191,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         convertedPageFileName = Path.Combine(outputDir, convertedPageFileName);
                         // Replaces the original output file, which was already copied in as an
                         // input.
-                        Utilities.MoveFile(convertedPageFileName, outputFileName);
+                        ToolsUtilities.MoveFile(convertedPageFileName, outputFileName);
                     }
                     else
                     {
@@ -201,7 +202,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                 finally
                 {
                     // Cleanup temp directory
-                    Utilities.DeleteDirectory(tempDir);
+                    ToolsUtilities.DeleteDirectory(tempDir);
                 }
 
             }

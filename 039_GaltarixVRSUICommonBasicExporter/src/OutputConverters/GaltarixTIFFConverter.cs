@@ -42,7 +42,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
         }
         public override CompressionFormat ImageFormat
         {
-            get { return CompressionFormat.CCITT4_FAX_COMPRESSION; }
+            get { return CompressionFormat.GROUP4; }
         }
         #endregion
     }

@@ -42,7 +42,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
 
         public override CompressionFormat ImageFormat
         {
-            get { return CompressionFormat.LZW_COMPRESSION; }
+            get { return CompressionFormat.LZW; }
         }
         #endregion
     }

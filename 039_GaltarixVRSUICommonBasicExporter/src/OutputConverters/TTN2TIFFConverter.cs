@@ -59,7 +59,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
         {
             get
             {
-                return CompressionFormat.CmprssnBlackWhiteTTN2;
+                return CompressionFormat.JPEG_TECH_NOTE_2;
             }
         }
     }

@@ -59,7 +59,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
         {
             get
             {
-                return CompressionFormat.CmprssnUncompressedBW;
+                return CompressionFormat.None;
             }
         }
     }

@@ -687,7 +687,8 @@ namespace Galtarix.Eclipse.Toolkit.Licensing
             }
             else
             {
-                rKey.SetAccessControl(securityGrantAllCurrentUsers);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) // registry ACLs are Windows only
+                    rKey.SetAccessControl(securityGrantAllCurrentUsers);
                 rKey.Close();
             }
             return 0;
@@ -913,7 +914,8 @@ namespace Galtarix.Eclipse.Toolkit.Licensing
             }
             else
             {
-                rKey.SetAccessControl(securityGrantAllCurrentUsers);
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT) // registry ACLs are Windows only
+                    rKey.SetAccessControl(securityGrantAllCurrentUsers);
                 rKey.Close();
             }
             return 0;
@@ -950,9 +952,11 @@ namespace Galtarix.Eclipse.Toolkit.Licensing
                 RegistryKey rKey = Registry.LocalMachine.OpenSubKey(guidKeyClger + "\\" + GuiKey, true);
                 if (rKey != null)
                 {
-                    rKey.SetAccessControl(securityToDelete);
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT) // registry ACLs are Windows only
+                        rKey.SetAccessControl(securityToDelete);
                     RegistryKey removeKey = Registry.LocalMachine.OpenSubKey(guidKeyClger, true);
-                    removeKey.SetAccessControl(securityToDelete);
+                    if (Environment.OSVersion.Platform == PlatformID.Win32NT) // registry ACLs are Windows only
+                        removeKey.SetAccessControl(securityToDelete);
                     removeKey.DeleteSubKeyTree(GuiKey);
                     removeKey.Close();
                     bMadeChanges = true;

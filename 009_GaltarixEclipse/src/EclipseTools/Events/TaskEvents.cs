@@ -122,7 +122,10 @@ namespace Galtarix.Eclipse.EclipseTools.Events
                 Scan, Import, Export,
                 ProcessPage, ProcessFolder, ProcessDocuments,
                 PerformVRS, Search, Initialization, MasterImageCleanup,
-                DatabaseRegeneration
+                DatabaseRegeneration,
+
+                // Names other parts use for the values above.
+                InitditializingContext = Initialization
             }
             /// <summary>The task completion type enumeration.</summary>
             public enum eTaskCompletionType

@@ -1,0 +1,40 @@
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Runtime.Serialization.Formatters;
+using EvvoNor.PDFCompressionRemoteObject;
+
+namespace EvvoNor.PDFCompressionProcess
+{
+    /// <summary>
+    /// The PDF compression process: serves PDFRemoteObject on the IPC channel that its caller
+    /// (RemotePDFCompressionProcess.Start) names, as long as the caller runs.
+    /// Arguments: port name, object URI, the caller's process id, parent id (always 0).
+    /// </summary>
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            if (args.Length < 3)
+                return 1;
+            Hashtable channelProperties = new Hashtable();
+            channelProperties["portName"] = args[0];
+            BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+            serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+            ChannelServices.RegisterChannel(new IpcChannel(channelProperties, new BinaryClientFormatterSinkProvider(), serverProvider), false);
+            RemotingConfiguration.RegisterWellKnownServiceType(typeof(PDFRemoteObject), args[1], WellKnownObjectMode.Singleton);
+            try
+            {
+                Process.GetProcessById(int.Parse(args[2])).WaitForExit();
+            }
+            catch (ArgumentException)
+            {
+                // The caller has already gone.
+            }
+            return 0;
+        }
+    }
+}

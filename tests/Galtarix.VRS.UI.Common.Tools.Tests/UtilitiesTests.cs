@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using Galtarix.VRS.UI.Common.Tools;
+using Xunit;
+
+public class UtilitiesTests
+{
+    [Fact]
+    public void ReleaseFilesAreNamedAndPlacedAsTheSettingsSay()
+    {
+        var settings = new AdvancedReleaseSettings { Images_ReleasePath = "out", BatchHeader_SavedIn = 1, DocumentIndex_SavedIn = 2,
+            DocumentIndex_CustomFolderName = "idx", DocumentIndex_Name = 2, DocumentIndex_Extension = "txt" };
+
+        Assert.Equal(Path.Combine("out", "B1", "B1.DAT"), Utilities.BuildFullBatchHeaderName("B1", settings));
+        Assert.Equal(Path.Combine("idx", "00000004.txt"), Utilities.BuildFullDocumentIndexName("B1", "4", "v", settings));
+        settings.DocumentIndex_Name = 3;
+        Assert.Equal(Path.Combine("idx", "v.txt"), Utilities.BuildFullDocumentIndexName("B1", "4", "v", settings));
+    }
+
+    [Fact]
+    public void ATakenFileNameGetsTheFirstFreeNumber()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        try
+        {
+            string name = Path.Combine(folder, "doc.pdf");
+            Assert.Equal(name, Utilities.UniqueFileName(name));
+            Utilities.TryCreateFile(name);
+            Utilities.TryCreateFile(Path.Combine(folder, "doc(2).pdf"));
+            Assert.Equal(Path.Combine(folder, "doc(3).pdf"), Utilities.UniqueFileName(name));
+        }
+        finally
+        {
+            Utilities.DeleteDirectory(folder);
+        }
+    }
+
+    [Fact]
+    public void StoredReleaseFoldersComeBackAsTheyWere()
+    {
+        string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+        string folder = Path.Combine(desktop, "My Scanned Documents");
+
+        Assert.Equal("%Desktop%" + folder.Substring(desktop.Length), Utilities.ConvertRoot(true, folder));
+        Assert.Equal(folder, Utilities.ConvertRoot(false, Utilities.ConvertRoot(true, folder)));
+        Assert.Equal(desktop + "2", Utilities.ConvertRoot(desktop + "2", desktop, "%Desktop%"));
+    }
+}
