@@ -21,7 +21,12 @@ namespace Galtarix.Eclipse.EclipseStorage
         JobSession      = 0x02,
         ScanSettings    = 0x04,
         ValidationScript = 0x08,
-        ZonalSample = 0x10
+        ZonalSample = 0x10,
+
+        // The names the callers use, as second names of the parts above; handwritten zones are
+        // the job's zonal sample.
+        Header = JobHeader, Profile = JobProfile, Session = JobSession,
+        ValidationScriptFile = ValidationScript, HandWrittenZones = ZonalSample
     }
 
     /// <summary>
@@ -33,7 +38,12 @@ namespace Galtarix.Eclipse.EclipseStorage
     {
         Master = 0x00,
         Output = 0x01,
-        Thumbnail = 0x02
+        Thumbnail = 0x02,
+
+        // The names the callers use, as second names of the kinds above: each caller names the
+        // kind of the image file it passes (a master image, else the output image).
+        MasterPage = Master, ORG = Master,
+        None = Output, Default = Output, Ignored = Output, ImageInfo = Output, OutputOfPages = Output
     }
 
     #endregion

@@ -146,7 +146,10 @@ namespace Galtarix.Eclipse.EclipseStorage
         /// <summary>
         /// Documents profile of the batch
         /// </summary>
-        DocumentsProfile = 0x00000002
+        DocumentsProfile = 0x00000002,
+
+        // The names the callers use, as second names of the types above.
+        Header = BatchHeader, Profile = BatchProfile, DocumentList = DocumentsProfile
     }
     #endregion
 }

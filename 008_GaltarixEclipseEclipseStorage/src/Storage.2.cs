@@ -39,6 +39,9 @@ namespace Galtarix.Eclipse.EclipseStorage
 
     public enum ScriptType
     {
-        Document
+        Document,
+
+        // The document validation script, under the name the callers use.
+        Validation = Document
     }
 }

@@ -4,12 +4,10 @@ using System.Windows.Forms;
 using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseTools;
-using Galtarix.Eclipse.EclipseException;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Storage;
 using Galtarix.VRS.UI.Common;
 using Galtarix.VRS.UI.Common.Tools.Exceptions;
-using Galtarix.ReleaseLib.Interop;
 
 namespace Galtarix.Eclipse.JobsManagement
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using System.IO;
-using Galtarix.Eclipse.JobState;
 using Galtarix.VRS.UI.Common.JobBaseManager;
 
 namespace Galtarix.Eclipse.JobsManagement

@@ -19,12 +19,9 @@ using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.CommonException;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.Common.IOCR;
-using Galtarix.VRS.OCR.CommonEx;
-using Galtarix.VRS.OCR.CommonEx.CommonData;
 using Galtarix.VRS.UI.Common.JobBaseManager;
 
 using Galtarix.Eclipse.Toolkit.Pages;
-using Galtarix.Eclipse.Toolkit.Documents;
 
 namespace Galtarix.Eclipse.JobsManagement
 {

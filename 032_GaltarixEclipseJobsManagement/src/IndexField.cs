@@ -12,9 +12,7 @@ using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.EclipseTools;
-using Galtarix.Eclipse.JobsManagement.Common;
 using Galtarix.Eclipse.JobsManagement.Data;
-using Galtarix.Eclipse.JobsManagement.Errors;
 using Galtarix.Eclipse.JobsManagement.Properties;
 using Galtarix.VRS.UI.Common.DatabaseLookup;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Common;
@@ -1131,6 +1129,79 @@ namespace Galtarix.Eclipse.JobsManagement
                     LogManager.GetInstance().Log(this, "Document is NULL", LogLevel2.VERBOSE);
                 }
             }
+        }
+
+        // Members of the scripting interface that this index field does not support.
+        string Galtarix.EclipseModule.IndexField.Description
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        object Galtarix.EclipseModule.IndexField.Folder
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        bool Galtarix.EclipseModule.IndexField.Hidden
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        int Galtarix.EclipseModule.IndexField.OrderNumber
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        Galtarix.EclipseModule.Page Galtarix.EclipseModule.IndexField.Page
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        object Galtarix.EclipseModule.IndexField.Table
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        bool Galtarix.EclipseModule.IndexField.Total
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        string Galtarix.EclipseModule.IndexField.TypeName
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        int Galtarix.EclipseModule.IndexField.ZoneHeight
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        int Galtarix.EclipseModule.IndexField.ZoneLeft
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        int Galtarix.EclipseModule.IndexField.ZoneTop
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        int Galtarix.EclipseModule.IndexField.ZoneWidth
+        {
+            get { throw new Exception("Not supported."); }
+        }
+        object Galtarix.EclipseModule.IndexField.ApiInterface
+        {
+            get { throw new Exception("Not supported."); }
+            set { throw new Exception("Not supported."); }
+        }
+        string Galtarix.EclipseModule.IndexField.CustomStorageString(ref string strName)
+        {
+            throw new Exception("Not supported.");
+        }
+        bool Galtarix.EclipseModule.IndexField.SuggestedValuesForceMatch
+        {
+            get { throw new Exception("Not supported."); }
+            set { throw new Exception("Not supported."); }
+        }
+        bool Galtarix.EclipseModule.IndexField.SuggestedValuesForceMatchCaseSensitive
+        {
+            get { throw new Exception("Not supported."); }
+            set { throw new Exception("Not supported."); }
+        }
+        string Galtarix.EclipseModule.IndexField.TypeCustomStorageString(ref string strName)
+        {
+            throw new Exception("Not supported.");
         }
 
         public string IndexSetupBarCodeTypeXText

@@ -7,6 +7,7 @@ using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Tools;
 using Galtarix.VRS.UI.Common.IOCR;
 using Galtarix.VRS.UI.Common.Tools;
+using IUndoableManager = Galtarix.Eclipse.Tools.IUndoableManager;
 using System.Drawing;
 using Galtarix.Eclipse.JobsManagement.Properties;
 

@@ -1088,18 +1088,6 @@ namespace Galtarix.Eclipse.JobsManagement
             #endregion
         }
         
-        /// CutDocumentsWorkItem
-        public partial class CutDocumentsWorkItem : BatchWorkItem
-        {
-            #region "Public Properties"
-
-            //the DocumentNumbers
-            public readonly List<int> DocumentNumbers;
-            //Undoable?
-            public readonly bool Undoable;
-
-            #endregion
-        }
         
         #endregion
     }

@@ -19,14 +19,13 @@ using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.EclipseStorage.Remote;
 using Galtarix.Eclipse.EclipseStorage.Remote.Action;
 using Galtarix.Eclipse.CommonException;
-using Galtarix.Eclipse.CommonException.JobException;
-using Galtarix.Eclipse.CommonException.ReleaseException;
 using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.JobsManagement.Properties;
-using Galtarix.Eclipse.Reader.Native;
 using Galtarix.Eclipse.Tools;
-using EvvoNor.RemoteObject;
 using Galtarix.VRS.UI.Common.Tools;
+using IUndoableManager = Galtarix.Eclipse.Tools.IUndoableManager;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 using Galtarix.VRS.UI.Common.JobBaseManager;
 
 namespace Galtarix.Eclipse.JobsManagement

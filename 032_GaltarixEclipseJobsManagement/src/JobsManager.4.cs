@@ -17,8 +17,6 @@ using Base = Galtarix.Eclipse.Base;
 
 using Entities = Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
 using Utils = Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
-using Galtarix.VRS.UI.Common.JobBaseManager.Settings;
-using Rem = EvvoNor.EclipseModule;
 using System.Net.Cache;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
 

@@ -19,6 +19,7 @@ using Galtarix.Eclipse.Tools;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
 using Galtarix.VRS.UI.Common.Tools;
+using IUndoableManager = Galtarix.Eclipse.Tools.IUndoableManager;
 
 namespace Galtarix.Eclipse.JobsManagement
 {
@@ -357,7 +358,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			lock (m_JobsListLock)
 			{
-				IJobStorage jobStore = Storage.GetJob(StorageMode.Remote);
+				IJobStorage jobStore = Storage.GetJob(StorageMode.Auto);
 				if (jobStore != null)
 				{
 					List<DiskJob> newJobs = new List<DiskJob>();
@@ -374,7 +375,7 @@ namespace Galtarix.Eclipse.JobsManagement
 							{
 								try
 								{
-									DiskJob job = DiskJob.Load(jobName, false, isReadOnly: true);
+									DiskJob job = DiskJob.Load(jobName, false, null, true);
 									// refresh only the names of the batches
 									job.RefreshBatchesList();
 									newJobs.Add(job);
@@ -404,13 +405,13 @@ namespace Galtarix.Eclipse.JobsManagement
 		public void RefreshJobTemplatesList()
 		{
 			List<DiskJob> newTemplates = new List<DiskJob>();
-			IJobStorage jobStorage = Storage.GetJob(StorageMode.Remote);
+			IJobStorage jobStorage = Storage.GetJob(StorageMode.Auto);
 			List<string> names = jobStorage.GetJobNames(true);
 			foreach (string templateName in names)
 			{
 				try
 				{
-					newTemplates.Add(DiskJob.Load(templateName, true, isReadOnly: true));
+					newTemplates.Add(DiskJob.Load(templateName, true, null, true));
 				}
 				catch (Exception ex)
 				{
@@ -455,7 +456,7 @@ namespace Galtarix.Eclipse.JobsManagement
 				// This only happens when the job exists in the database but not in the in-memory
 				// list; it is loaded, its ODBC defaults are set up, and it is inserted in sorted
 				// order so later lookups find it.
-				j = DiskJob.Load(jobName, false);
+				j = DiskJob.Load(jobName, false, null, false);
 
 				// Initialize The ODBC default value using the current value
 				j.InitODBCDefaultValues(false);
@@ -500,7 +501,7 @@ namespace Galtarix.Eclipse.JobsManagement
 						}
 						else
 						{
-							Storage.GetBatch(StorageMode.Remote)
+							Storage.GetBatch(StorageMode.Auto)
 								.ValidateBatchName(jobName, _currentJob.JobBatchesPath(), batchName);
 							NewBatch(batchName, true, EclipseViewersManager.GetInstance().WorkingMode != EclipseWorkingMode.Quality);
 						}
@@ -528,7 +529,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			if (IsJobUpdated(_currentJob.LastWriteTime))
 			{
-				_currentJob.ReloadJobSettings(true, ignoreShowError: ignoreShowError);
+				_currentJob.ReloadJobSettings(true, false, ignoreShowError: ignoreShowError);
 
 				_currentJob.UpdateZonalSamples(
 					_currentJob.Profile.IndexFields,
@@ -613,7 +614,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
 		private bool IsJobExistedInDatabase(string jobName, bool isTemplate)
 		{
-			return Storage.GetJob(StorageMode.Remote).JobExists(jobName, isTemplate);
+			return Storage.GetJob(StorageMode.Auto).JobExists(jobName, isTemplate);
 		}
 
 		/// <summary>
@@ -669,7 +670,7 @@ namespace Galtarix.Eclipse.JobsManagement
 				}
 
 				// close the batch
-				CloseBatch(false, true);
+				CloseBatch(false, true, false, false);
 
 				// Reset Scan Settings.
 				EScanSettingsManager.SetCurrentJobSettings(null);
@@ -715,7 +716,7 @@ namespace Galtarix.Eclipse.JobsManagement
 							}
 							else
 							{
-								workingJob.ReloadJobSettings(true, ignoreShowError: true);
+								workingJob.ReloadJobSettings(true, false, ignoreShowError: true);
 							}
 						}
 						return workingJob;
@@ -746,7 +747,7 @@ namespace Galtarix.Eclipse.JobsManagement
 						}
 						else
 						{
-							workingJob.ReloadJobSettings(true, ignoreShowError: false);
+							workingJob.ReloadJobSettings(true, false, ignoreShowError: false);
 							workingJob.UpdateZonalSamples(workingJob.Profile.IndexFields, false);
 							// Initialize the ODBC default value using the current value
 							workingJob.InitODBCDefaultValues(ignoreShowError: false);
@@ -770,7 +771,7 @@ namespace Galtarix.Eclipse.JobsManagement
 					// A fresh copy is loaded and its parts are copied into the instance already in
 					// the list, so references others hold to that instance see the latest template
 					// data.
-					DiskJob template = DiskJob.Load(jobName, true, isReadOnly: true);
+					DiskJob template = DiskJob.Load(jobName, true, null, true);
 					workingTemplate.Profile = template.Profile;
 					workingTemplate.Header = template.Header;
 					workingTemplate.Settings = template.Settings;
@@ -803,7 +804,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			jobName = jobName.Trim();
 
 			// Validate the new name (and throw an exception if something is wrong)
-			Storage.GetJob(StorageMode.Remote).ValidateJobName(null, jobName, false);
+			Storage.GetJob(StorageMode.Auto).ValidateJobName(null, jobName, false);
 
 			DiskJob template = GetJobTemplate(templateName);
 			if (template == null)
@@ -847,17 +848,17 @@ namespace Galtarix.Eclipse.JobsManagement
 				return;
 			}
 
-			string parentPath = Storage.GetJob(StorageMode.Remote).GetJobsBatchesRootPath();
+			string parentPath = Storage.GetJob(StorageMode.Auto).GetJobsBatchesRootPath();
 
 			// Trim the job name
 			jobName = jobName.Trim();
 
 			// Validate the new name (and throw an exception if something is wrong)
-			Storage.GetJob(StorageMode.Remote).ValidateJobName(parentPath, jobName, false);
+			Storage.GetJob(StorageMode.Auto).ValidateJobName(parentPath, jobName, false);
 
 			// Only non-template jobs are checked for the name clash, even though the message text
 			// speaks of a template.
-			if (Storage.GetJob(StorageMode.Remote).JobExists(jobName, false))
+			if (Storage.GetJob(StorageMode.Auto).JobExists(jobName, false))
 			{
 				// A base template with the name '{0}' already exists. Enter a different name.
 				throw ExceptionFactory.CreateException(JobExceptionEnum.ExceptionJobTemplateAlreadyExists,
@@ -933,7 +934,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			}
 
 			// delete the job
-			Storage.GetJob(StorageMode.Remote).DeleteJob(job.Name, job.Header.JobsBatchesPath, false);
+			Storage.GetJob(StorageMode.Auto).DeleteJob(job.Name, job.Header.JobsBatchesPath, false);
 			DeleteJob(job.Name);
 			OnJobsListChanged(new JobsListChangedEventArgs(GetAllJobHeaders(_jobs)));
 			OnJobDeleted(new JobDeletedEventArgs(job.Name));
@@ -975,7 +976,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			// The first candidate has no number and the loop starts at 2, so candidates run "Copy
 			// of X", then the copy-2 format, then 3, and so on until a name is free.
 			int counter = 1;
-			while (Storage.GetJob(StorageMode.Remote).JobExists(name, false))
+			while (Storage.GetJob(StorageMode.Auto).JobExists(name, false))
 			{
 				name = String.Format(Resources.JobsManager_Copy0Of1, ++counter, _currentJob.Name);
 			}
@@ -1002,7 +1003,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			string name = Resources.DefaultJobName;
 			int counter = 1;
-			while (Storage.GetJob(StorageMode.Remote).JobExists(name, false))
+			while (Storage.GetJob(StorageMode.Auto).JobExists(name, false))
 			{
 				// The default name is tried first, then "Name (2)", "Name (3)" and so on.
 				name = String.Format("{0} ({1})", Resources.DefaultJobName, ++counter);
@@ -1021,7 +1022,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			newJobName = newJobName.Trim();
 
 			// Validate the new name (and throw an exception if something is wrong)
-			Storage.GetJob(StorageMode.Remote).ValidateJobName(null, newJobName, false);
+			Storage.GetJob(StorageMode.Auto).ValidateJobName(null, newJobName, false);
 
 			// then save its content under newName
 			_currentJob.SaveAs(newJobName, overwrite);

@@ -6,28 +6,24 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 
 using Galtarix.Eclipse.CommonException;
-using Galtarix.Eclipse.Cab;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseTools;
-using Galtarix.Eclipse.Release;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Controllers;
 using Galtarix.Eclipse.Toolkit.Pages;
-using Galtarix.Eclipse.Toolkit.Preferences;
-using Galtarix.Eclipse.Toolkit.Sections;
-using Galtarix.ReleaseLib.Interop;
 using Galtarix.VRS.UI.Common.DatabaseLookup;
 using Galtarix.VRS.UI.Common.IOCR;
 using Galtarix.VRS.UI.Common.Tools;
+using IUndoableManager = Galtarix.Eclipse.Tools.IUndoableManager;
+using UndoSession = Galtarix.Eclipse.Tools.UndoSession;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
-using removableDisk = Galtarix.Eclipse.EclipseStorage.SystemUtils.RemovableDiskUtils;
 using Galtarix.Eclipse.Tools;
-using check = Galtarix.Eclipse.Tools.BaseToolsUtils.CheckUnexpectedUsage;
 using Galtarix.Eclipse.JobsManagement.KCECRelease;
-using KCEC.ReleaseSetupAdapter;
+using Galtarix.Eclipse.NORVOTIA.Adapter;
 using Galtarix.Eclipse.Base;
-using EvvoNor.EclipseModule;
+using Galtarix.EclipseModule;
 namespace Galtarix.Eclipse.JobsManagement
 {
     public partial class JobsManager : Galtarix.Eclipse.Tools.IUndoableManager

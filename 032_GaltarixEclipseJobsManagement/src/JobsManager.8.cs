@@ -5,23 +5,14 @@ using System.Resources;
 using System.Runtime.Hosting;
 using System.Threading;
 
-using Galtarix.Eclipse.SystemTools;
 using Galtarix.Eclipse.DataContract;
-using Galtarix.Eclipse.EclipseException;
 using Galtarix.Eclipse.Toolkit;
-using Galtarix.Eclipse.Toolkit.DAM;
 using Galtarix.Eclipse.Toolkit.Controllers;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
 using Galtarix.Eclipse.Tools;
 using Galtarix.Eclipse.EclipseTools;
-using Galtarix.Eclipse.EclipseTools.ImageModulesControllers;
 using Galtarix.Eclipse.EclipseScanManagement;
-using Galtarix.Eclipse.EclipseAPILocal;
-using Galtarix.Eclipse.Toolkit.Settings;
-using Galtarix.Eclipse.Toolkit.Settings.Controllers;
-using Galtarix.Eclipse.JobSequencing;
-using Galtarix.Eclipse.Toolkit.DataLayer;
 
 using Galtarix.Eclipse.EclipseStorage;
 
@@ -37,8 +28,8 @@ namespace Galtarix.Eclipse.JobsManagement
 		/// </summary>
 		private void NewInsertSheet(Galtarix.Eclipse.Toolkit.Pages.Sheet sheet, Galtarix.Eclipse.Toolkit.ScannerSetting.SaveMasterImage saveMasterImage, SortedList<Page.Type,List<Galtarix.Eclipse.Toolkit.BarcodeDetected>> barcodesForIndexing, bool requestSaveBatch)
 		{
-			Galtarix.Eclipse.EclipseStorage.DiskBatch theBatch = this.CurrentBatch;
-			Galtarix.Eclipse.EclipseStorage.DiskDocument theDocument = this.CurrentDocument;
+			DiskBatch theBatch = this.CurrentBatch;
+			DiskDocument theDocument = this.CurrentDocument;
 
 			if (theDocument == null)
 			{
@@ -71,7 +62,7 @@ namespace Galtarix.Eclipse.JobsManagement
 				// The position is post-incremented so each side of the sheet lands right after the
 				// previous one. PageSeqNumber is pre-incremented, giving the batch-wide sequence
 				// number before insertion.
-				Galtarix.Eclipse.EclipseStorage.DiskPage page = theDocument.InsertPage(_insertScanPosition++, thePage, ++theBatch.PageSeqNumber, saveMasterImage,barcodesForIndexing[thePage.TypeOf], EScanSettingsManager.CurrentScanProfileName);
+				DiskPage page = theDocument.InsertPage(_insertScanPosition++, thePage, ++theBatch.PageSeqNumber, saveMasterImage,barcodesForIndexing[thePage.TypeOf], EScanSettingsManager.CurrentScanProfileName);
 				SortedList<int, List<DiskPage>> pages = new SortedList<int, List<DiskPage>>(1);
 				pages.Add(theDocument.Number, new List<DiskPage>(new DiskPage[] {page}));
 				SortedList<int, List<int>> pageNumbers = new SortedList<int, List<int>>(1);
@@ -126,11 +117,11 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			List<DiskPage> pageList = new List<DiskPage>();
 
-			Galtarix.Eclipse.EclipseStorage.PageID pageID = this.FirstSelectedPage();
-			Galtarix.Eclipse.EclipseStorage.DiskDocument document = this.CurrentBatch.GetDocument(pageID.DocumentNumber);
+			PageID pageID = this.FirstSelectedPage();
+			DiskDocument document = this.CurrentBatch.GetDocument(pageID.DocumentNumber);
 			if (document != null)
 			{
-				Galtarix.Eclipse.EclipseStorage.DiskPage page = document.GetPage(pageID.PageNumber);
+				DiskPage page = document.GetPage(pageID.PageNumber);
 				if (page != null)
 				{
 					foreach (DiskPage pageTemp in document.Pages)
@@ -149,7 +140,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		/// Scans documents and pages in order and returns the first selected page, or a default
 		/// PageID when nothing is selected.
 		/// </summary>
-		private Galtarix.Eclipse.EclipseStorage.PageID FirstSelectedPage()
+		private PageID FirstSelectedPage()
 		{
 			foreach (DiskDocument document in this.CurrentBatch.Documents)
 			{
@@ -157,11 +148,11 @@ namespace Galtarix.Eclipse.JobsManagement
 				{
 					if (page.Selected == true)
 					{
-						return new Galtarix.Eclipse.EclipseStorage.PageID(page.OfDocument.Number, page.Number);
+						return new PageID(page.OfDocument.Number, page.Number);
 					}
 				}
 			}
-			return new Galtarix.Eclipse.EclipseStorage.PageID();
+			return new PageID();
 		}
 
 		/// <summary>
@@ -202,7 +193,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		/// <summary>
 		/// Selects each page of the sheet containing the given page, one SelectPages call per page.
 		/// </summary>
-		private void SelectAllSidesOfSheet(Galtarix.Eclipse.EclipseStorage.PageID pageID)
+		private void SelectAllSidesOfSheet(PageID pageID)
 		{
 			DiskDocument document = this.CurrentBatch.GetDocument(pageID.DocumentNumber);
 
@@ -395,7 +386,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			this._jobsManagerThreadInstance.ManualResetEvent.Set();
 		}
 
-		private void OnWorkItemStarted(Galtarix.Eclipse.EclipseStorage.DiskBatch theBatch)
+		private void OnWorkItemStarted(DiskBatch theBatch)
 		{
 			// Raised only when the work item's batch is the one currently open, matched by name.
 			if ((this.WorkItemStarted != null && this.CurrentBatch != null) && this.CurrentBatch.Name.Equals(theBatch.Name))
@@ -404,7 +395,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			}
 		}
 
-		private void OnWorkItemStopped(Galtarix.Eclipse.EclipseStorage.DiskBatch theBatch, Exception exception)
+		private void OnWorkItemStopped(DiskBatch theBatch, Exception exception)
 		{
 			if ((this.WorkItemStopped != null && this.CurrentBatch != null) && this.CurrentBatch.Name.Equals(theBatch.Name))
 			{
@@ -417,12 +408,12 @@ namespace Galtarix.Eclipse.JobsManagement
 			this._waitingDialogManager.ShowDialog();
 		}
 
-		private void OnTaskStarted(Galtarix.Eclipse.EclipseTools.WaitingDialogInfo waitingDialogInfo)
+		private void OnTaskStarted(Galtarix.VRS.UI.Common.Tools.WaitingDialogInfo waitingDialogInfo)
 		{
 			this.Open(waitingDialogInfo);
 		}
 
-		private void OnItemDone(Galtarix.Eclipse.EclipseTools.WaitingDialogInfo waitingDialogInfo)
+		private void OnItemDone(Galtarix.VRS.UI.Common.Tools.WaitingDialogInfo waitingDialogInfo)
 		{
 			this.Update(waitingDialogInfo);
 		}
@@ -447,12 +438,12 @@ namespace Galtarix.Eclipse.JobsManagement
 			this._waitingDialogManager.CloseMarquee();
 		}
 
-		private void Open(Galtarix.Eclipse.EclipseTools.WaitingDialogInfo waitingDialogInfo)
+		private void Open(Galtarix.VRS.UI.Common.Tools.WaitingDialogInfo waitingDialogInfo)
 		{
 			this._waitingDialogManager.Open(waitingDialogInfo);
 		}
 
-		private void Update(Galtarix.Eclipse.EclipseTools.WaitingDialogInfo waitingDialogInfo)
+		private void Update(Galtarix.VRS.UI.Common.Tools.WaitingDialogInfo waitingDialogInfo)
 		{
 			this._waitingDialogManager.UpdateUI_ActionInProgress(waitingDialogInfo);
 		}

@@ -105,7 +105,7 @@ namespace Galtarix.Eclipse.JobsManagement
         /// <summary>
         /// Reference to the waiting dialog manager.
         /// </summary>
-        private WaitingDialogManager _waitingDialogManager;
+        private VRS.UI.Common.Tools.WaitingDialogManager _waitingDialogManager;
         /// <summary>
         /// Counter for auto-saving the batch per scanned pages.
         /// </summary>

@@ -4,10 +4,6 @@ using Galtarix.ReleaseLib;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Galtarix.Eclipse.Base;
-using EclipseDataContract;
-using Galtarix.ReleaseLib.Interop;
-using Galtarix.Eclipse.JobsManagement.ISISDataContract;
-using EclipseEntity.Constant;
 
 namespace Galtarix.Eclipse.JobsManagement
 {

@@ -3,8 +3,9 @@ using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
 using Galtarix.Eclipse.EclipseTools;
-using EvvoNor.EclipseModule;
+using Galtarix.EclipseModule;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
 namespace Galtarix.Eclipse.JobsManagement
 {

@@ -19,7 +19,7 @@ namespace Galtarix.Eclipse.JobsManagement
 	using Galtarix.Eclipse.Toolkit;
 	using Galtarix.VRS.UI.Common.Tools;
 	using Galtarix.Eclipse.EclipseTools;
-	using KCEC.ReleaseSetupAdapter;
+	using Galtarix.Eclipse.NORVOTIA.Adapter;
     using Galtarix.Eclipse.JobsManagement.KCECRelease;
     using System.Security.Policy;
 

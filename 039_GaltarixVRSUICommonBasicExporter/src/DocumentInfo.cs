@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 namespace Galtarix.VRS.UI.Common.BasicExporters
 {
     /// <summary>
-    /// Build and BuildSample must receive a MultiPageDocumentInfo for MultiPageFiles and a
+    /// Build and BuildSample must receive a MultiPageDocumentInfo for MultiPage and a
     /// SinglePageDocumentInfo otherwise, or the cast below throws InvalidCastException.
     /// </summary>
     public class DocumentInfo
@@ -46,8 +46,8 @@ namespace Galtarix.VRS.UI.Common.BasicExporters
             }
 
             newInfo.IndexValues = newValues;
-            // Any mode other than MultiPageFiles is treated as single-page.
-            if (releaseMode == ReleaseMode.MultiPageFiles)
+            // Any mode other than MultiPage is treated as single-page.
+            if (releaseMode == ReleaseMode.MultiPage)
             {
                 ((MultiPageDocumentInfo)newInfo).FileName = XMLUtil.GetData(releaseData, "DocumentOutputFileName[{0:D}]", docNumber);
             }

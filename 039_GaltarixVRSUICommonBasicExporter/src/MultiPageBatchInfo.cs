@@ -32,7 +32,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters
             // The slot is the document's offset from the first number: with FirstDocument 5,
             // document 7 goes to slot 2. A number outside the batch range throws
             // IndexOutOfRangeException.
-            newInfo.Documents[doc.Number - newInfo.Statistics.FirstDocument] = (MultiPageDocumentInfo)DocumentInfo.Build(new MultiPageDocumentInfo(), doc, releaseData, ReleaseMode.MultiPageFiles);
+            newInfo.Documents[doc.Number - newInfo.Statistics.FirstDocument] = (MultiPageDocumentInfo)DocumentInfo.Build(new MultiPageDocumentInfo(), doc, releaseData, ReleaseMode.MultiPage);
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters
         /// </summary>
         public static void AddSample(MultiPageBatchInfo newInfo, int docNumber, int pageCount, int indexCount, string[] labels, string[] values, IDictionary<string, string> releaseData)
         {
-            newInfo.Documents[docNumber - newInfo.Statistics.FirstDocument] = (MultiPageDocumentInfo)DocumentInfo.BuildSample(new MultiPageDocumentInfo(), docNumber, pageCount, indexCount, labels, values, releaseData, ReleaseMode.MultiPageFiles);
+            newInfo.Documents[docNumber - newInfo.Statistics.FirstDocument] = (MultiPageDocumentInfo)DocumentInfo.BuildSample(new MultiPageDocumentInfo(), docNumber, pageCount, indexCount, labels, values, releaseData, ReleaseMode.MultiPage);
         }
     }
 }

@@ -31,7 +31,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters
         {
             // The slot is doc.Number minus FirstDocument: with first 10, document 12 goes to slot
             // 2. Numbers outside the range throw IndexOutOfRangeException.
-            newInfo.Documents[doc.Number - newInfo.Statistics.FirstDocument] = (SinglePageDocumentInfo)DocumentInfo.Build(new SinglePageDocumentInfo(), doc, releaseData, ReleaseMode.SinglePageFiles);
+            newInfo.Documents[doc.Number - newInfo.Statistics.FirstDocument] = (SinglePageDocumentInfo)DocumentInfo.Build(new SinglePageDocumentInfo(), doc, releaseData, ReleaseMode.SinglePage);
         }
 
         /// <summary>
@@ -39,7 +39,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters
         /// </summary>
         public static void AddSample(SinglePageBatchInfo newInfo, int docNumber, int pageCount, int indexCount, string[] labels, string[] values, IDictionary<string, string> releaseData)
         {
-            newInfo.Documents[docNumber - newInfo.Statistics.FirstDocument] = (SinglePageDocumentInfo)DocumentInfo.BuildSample(new SinglePageDocumentInfo(), docNumber, pageCount, indexCount, labels, values, releaseData, ReleaseMode.SinglePageFiles);
+            newInfo.Documents[docNumber - newInfo.Statistics.FirstDocument] = (SinglePageDocumentInfo)DocumentInfo.BuildSample(new SinglePageDocumentInfo(), docNumber, pageCount, indexCount, labels, values, releaseData, ReleaseMode.SinglePage);
         }
     }
 }

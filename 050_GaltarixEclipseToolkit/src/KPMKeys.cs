@@ -49,7 +49,7 @@ namespace Galtarix.Eclipse.Toolkit
 			KPME_SC_SUCCESS = 0,
 			KPME_SM_SUCCESS = 0,
 			KPME_SM_BUSY = -210,
-			KPME_SM_ABORT_REQD = -211,
+			KPME_SM_ABORT_REQD = KPM.KER_NOPAPER,
 			KPME_SM_THE_END = -212,
 			KPME_SM_SCANNER_NOT_READY = -213,
 			KPME_SM_DO_RESUME_SCAN = -214,
@@ -69,7 +69,10 @@ namespace Galtarix.Eclipse.Toolkit
 		}
 	}
 
-	/// <summary>The scanner module's status codes that the folder scan gives.</summary>
+	/// <summary>
+	/// The scanner module's status codes that the folder scan gives; it asks to abort when it has
+	/// no more files, as a scanner out of paper does.
+	/// </summary>
 	public enum KPM_PM
 	{
 		KPME_SM_SUCCESS = KPMErrorCodes.ErrorCode.KPME_SM_SUCCESS,

@@ -6,12 +6,12 @@ namespace Galtarix.Eclipse.Toolkit
     using Pages;
     using System;
 
-    internal static class LicenseValidation
+    public static class LicenseValidation
     {
         private static HashAlgorithm m_CryptoSP = new SHA1CryptoServiceProvider();
         private static object m_Lock = new object();
 
-        internal static string GetImageValidator(ImageInfo imageInfo, EclipseLicenseLevel eclipseLicenseLevel)
+        public static string GetImageValidator(ImageInfo imageInfo, EclipseLicenseLevel eclipseLicenseLevel)
         {
             // ******** NOTE: THIS FUNCTION MUST NOT BE CHANGED AFTER VALIDATING OBJECTS HAVE BEEN RELEASED TO PRODUCTION.  ********
             StringBuilder hashString = new StringBuilder("9aajnk&m3/k");

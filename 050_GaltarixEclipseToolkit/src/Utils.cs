@@ -23,7 +23,6 @@ namespace Galtarix.Eclipse.Toolkit
         private const string c_CategoryCondor = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Condor";
         private const string c_CategoryExpress = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Galtarix Express";
         private const long c_MinimumFreeDiskSpace = 50L * 1024 * 1024;
-        private const int c_ErrDiskFull = -1;
 
         private static string m_VersionInfo;
 
@@ -86,7 +85,7 @@ namespace Galtarix.Eclipse.Toolkit
 
         /// <summary>
         /// 0 when the image folder's drive has room for bytesNeeded more and a reserve of 50 MB, else
-        /// an error code. name is the file or item the space is wanted for.
+        /// KER_DISKORDIRFULL. name is the file or item the space is wanted for.
         /// </summary>
         public static int SufficientDiskSpace(long bytesNeeded, string name)
         {
@@ -97,7 +96,7 @@ namespace Galtarix.Eclipse.Toolkit
                 return 0;
             }
             ToolkitManager.LogAppend(String.Format("Not enough disk space for {0} on {1}", name, drive.Name));
-            return c_ErrDiskFull;
+            return KPM.KER_DISKORDIRFULL;
         }
 
         /// <summary>

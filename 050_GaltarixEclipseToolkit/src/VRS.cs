@@ -119,7 +119,7 @@ namespace Galtarix.Eclipse.Toolkit
 
             // Launch the VrsServer
             KCIOConfigParam.GetConfigParamStr(m_CatSWGaltarixCondor, "Path", out string szPathToCondor);
-            m_VrsServerPath = Path.Combine(szPathToCondor, "bin\\VrsServer.exe");
+            m_VrsServerPath = Path.Combine(szPathToCondor, "bin", "VrsServer.exe");
 
             if (!File.Exists(m_VrsServerPath))
             {

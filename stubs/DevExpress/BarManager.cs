@@ -40,7 +40,13 @@ namespace DevExpress.XtraBars
 		public bool UseF10KeyForMenu { get; set; }
 		public Bar MainMenu { get; set; }
 		public ToolTipController ToolTipController { get; set; }
-		public RightToLeft RightToLeft { get; set; }
+		public DefaultBoolean RightToLeft { get; set; }
+
+		/// <summary>The services the manager offers: link selection.</summary>
+		public object InternalGetService(Type serviceType)
+		{
+			return serviceType == typeof(ViewInfo.BarSelectionInfo) ? new ViewInfo.BarSelectionInfo() : null;
+		}
 
 		/// <summary>The form the bars show on; its key presses reach ProcessCommandKey.</summary>
 		public Control Form
@@ -228,6 +234,15 @@ namespace DevExpress.XtraBars
 		public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
 		public string Name { get; private set; }
 		public Guid Guid { get; private set; }
+	}
+}
+
+namespace DevExpress.XtraBars.ViewInfo
+{
+	/// <summary>Selects and clicks links as the mouse would.</summary>
+	public class BarSelectionInfo
+	{
+		public void ClickLink(BarItemLink link) { if (link != null) link.Item.OnClick(link); }
 	}
 }
 

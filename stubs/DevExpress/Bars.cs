@@ -45,6 +45,8 @@ namespace DevExpress.XtraBars
 		Image image, largeImage;
 		public Image Image { get { return image; } set { image = value; if (Changed != null) Changed(); } }
 		public Image LargeImage { get { return largeImage; } set { largeImage = value; if (Changed != null) Changed(); } }
+		public Image DisabledImage { get; set; }
+		public DevExpress.Utils.Svg.SvgImage SvgImage { get; set; }
 	}
 
 	public class BarItemAppearances
@@ -195,6 +197,9 @@ namespace DevExpress.XtraBars
 
 		public int GroupIndex { get; set; }
 		public bool AllowAllUp { get; set; }
+
+		/// <summary>False keeps the menu open when the item is clicked in it.</summary>
+		public DefaultBoolean CloseSubMenuOnClickMode { get; set; }
 		public BarButtonStyle ButtonStyle { get { return buttonStyle; } set { buttonStyle = value; Refresh(); } }
 
 		public bool Down
@@ -231,6 +236,32 @@ namespace DevExpress.XtraBars
 			base.OnClick(link);
 		}
 
+		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
+		{
+			ToolStripItem t = base.CreateToolStripItem(link, inMenu);
+			if (inMenu) KeepMenuOpen(t);
+			return t;
+		}
+
+		/// <summary>Cancels the closing of the menu that a click on the item starts, if the item says so.</summary>
+		internal void KeepMenuOpen(ToolStripItem t)
+		{
+			bool clicked = false;
+			t.Click += (s, e) => clicked = true;
+			ToolStripDropDownClosingEventHandler closing = (s, e) =>
+			{
+				if (clicked && e.CloseReason == ToolStripDropDownCloseReason.ItemClicked && CloseSubMenuOnClickMode == DefaultBoolean.False) e.Cancel = true;
+				clicked = false;
+			};
+			ToolStripDropDown owner = null;
+			t.OwnerChanged += (s, e) =>
+			{
+				if (owner != null) owner.Closing -= closing;
+				owner = t.Owner as ToolStripDropDown;
+				if (owner != null) owner.Closing += closing;
+			};
+		}
+
 		internal override void UpdateView(ToolStripItem t, BarItemLink link)
 		{
 			base.UpdateView(t, link);
@@ -248,6 +279,7 @@ namespace DevExpress.XtraBars
 	{
 		public PopupControl DropDownControl { get; set; }
 		public bool ActAsDropDown { get; set; }
+		public bool VisibleInSearchMenu { get; set; } = true;
 
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{
@@ -257,6 +289,7 @@ namespace DevExpress.XtraBars
 				{
 					ToolStripMenuItem mi = new ToolStripMenuItem();
 					mi.Click += (s, e) => OnClick(link);
+					KeepMenuOpen(mi);
 					return mi;
 				}
 				ToolStripSplitButton sb = new ToolStripSplitButton();
@@ -405,6 +438,13 @@ namespace DevExpress.XtraBars
 		RepositoryItem edit;
 
 		public event EventHandler EditValueChanged;
+		public event ItemClickEventHandler ShownEditor;
+		public event ItemClickEventHandler HiddenEditor;
+
+		public int EditHeight { get; set; }
+		public bool AutoHideEdit { get; set; } = true;
+		public Font Font { get; set; }
+		public HorzAlignment CaptionAlignment { get; set; }
 
 		public RepositoryItem Edit { get { return edit; } set { edit = value; Refresh(); } }
 		public int EditWidth { get; set; }
@@ -429,12 +469,25 @@ namespace DevExpress.XtraBars
 
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{
-			Panel panel = new Panel { Height = 22, BackColor = Color.Transparent };
+			Panel panel = new Panel { Height = EditHeight > 0 ? EditHeight : 22, BackColor = Color.Transparent };
 			Label label = new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(0, 4, 4, 0) };
 			BaseEdit editor = edit != null ? edit.CreateEditor() : new TextEdit();
 			editor.Dock = DockStyle.Fill;
 			editor.EditValue = editValue;
 			editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
+			BarEditItemLink editLink = (BarEditItemLink)link;
+			editor.Enter += (s, e) =>
+			{
+				Ribbon.RibbonBarManager m = Manager as Ribbon.RibbonBarManager;
+				if (m != null) m.SetActive(editLink, true);
+				if (ShownEditor != null) ShownEditor(this, new ItemClickEventArgs(this, editLink));
+			};
+			editor.Leave += (s, e) =>
+			{
+				Ribbon.RibbonBarManager m = Manager as Ribbon.RibbonBarManager;
+				if (m != null) m.SetActive(editLink, false);
+				if (HiddenEditor != null) HiddenEditor(this, new ItemClickEventArgs(this, editLink));
+			};
 			panel.Controls.Add(editor);
 			panel.Controls.Add(label);
 			((BarEditItemLink)link).ActiveEditor = editor;
@@ -545,6 +598,10 @@ namespace DevExpress.XtraBars
 		public BarItemLink Add(BarItem item) { return Insert(links.Count, item); }
 
 		public BarItemLink Add(BarItem item, bool beginGroup) { BarItemLink l = Add(item); l.BeginGroup = beginGroup; Raise(CollectionChangeAction.Refresh, l); return l; }
+
+		public BarItemLink Add(BarItem item, string keyTip) { BarItemLink l = Add(item); l.KeyTip = keyTip; return l; }
+
+		public BarItemLink Add(BarItem item, bool beginGroup, string keyTip) { BarItemLink l = Add(item, beginGroup); l.KeyTip = keyTip; return l; }
 
 		public void AddRange(BarItem[] items) { foreach (BarItem i in items) Add(i); }
 
@@ -725,6 +782,23 @@ namespace DevExpress.XtraBars
 		}
 
 		protected override void SetVisibleCore(bool value) { base.SetVisibleCore(value && inPopup); }
+
+		/// <summary>Shows the container as a pane of another popup.</summary>
+		internal void ShowIn(Control parent, DockStyle dock)
+		{
+			inPopup = true;
+			Dock = dock;
+			Parent = parent;
+			Visible = true;
+		}
+
+		internal void HideIn()
+		{
+			inPopup = false;
+			Visible = false;
+			Parent = null;
+			Dock = DockStyle.None;
+		}
 
 		public void ShowPopup(Point screenPoint) { popper.ShowPopup(screenPoint); }
 		public void HidePopup() { popper.HidePopup(); }

@@ -290,6 +290,10 @@ namespace DevExpress.XtraEditors.Repository
 		public bool AllowFocused { get; set; }
 		public int EditValueChangedFiringDelay { get; set; }
 		public AppearanceObject Appearance { get { return appearance; } }
+		public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
+		public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();
+		public AppearanceObject AppearanceReadOnly { get; } = new AppearanceObject();
+		public EditValueChangedFiringMode EditValueChangedFiringMode { get; set; }
 		public bool ReadOnly { get { return readOnly; } set { readOnly = value; OnChanged(); } }
 		public BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; OnChanged(); } }
 
@@ -341,6 +345,7 @@ namespace DevExpress.XtraEditors.Repository
 		public string Caption { get { return caption; } set { caption = value; OnChanged(); } }
 		public object ValueChecked { get; set; } = true;
 		public object ValueUnchecked { get; set; } = false;
+		public StyleIndeterminate NullStyle { get; set; }
 
 		internal override BaseEdit CreateEditor() { CheckEdit e = new CheckEdit(); e.UseProperties(this); return e; }
 	}

@@ -311,3 +311,43 @@ namespace DevExpress.XtraEditors.Repository
 		internal override BaseEdit CreateEditor() { TrackBarControl e = new TrackBarControl(); e.UseProperties(this); return e; }
 	}
 }
+
+namespace DevExpress.XtraEditors
+{
+	/// <summary>A track bar with the zoom editor's name.</summary>
+	public class ZoomTrackBarControl : TrackBarControl
+	{
+		public new RepositoryItemZoomTrackBar Properties { get { return (RepositoryItemZoomTrackBar)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemZoomTrackBar(); }
+	}
+
+	/// <summary>Shows the image that is its EditValue.</summary>
+	public class PictureEdit : BaseEdit
+	{
+		readonly PictureBox picture = new PictureBox { SizeMode = PictureBoxSizeMode.Zoom };
+
+		public PictureEdit() { AttachInner(picture); }
+
+		public new RepositoryItemPictureEdit Properties { get { return (RepositoryItemPictureEdit)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemPictureEdit(); }
+
+		public Image Image { get { return EditValue as Image; } set { EditValue = value; } }
+
+		internal override void ShowValue(object value) { picture.Image = value as Image; }
+	}
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+	public class RepositoryItemZoomTrackBar : RepositoryItemTrackBar
+	{
+		internal override BaseEdit CreateEditor() { ZoomTrackBarControl e = new ZoomTrackBarControl(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemPictureEdit : RepositoryItem
+	{
+		internal override BaseEdit CreateEditor() { PictureEdit e = new PictureEdit(); e.UseProperties(this); return e; }
+	}
+}

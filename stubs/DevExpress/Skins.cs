@@ -106,11 +106,11 @@ namespace DevExpress.Skins
 		public SkinContainer this[string name] { get { return Find(s => string.Equals(s.SkinName, name, StringComparison.OrdinalIgnoreCase)); } }
 	}
 
-	/// <summary>The skins this stand-in knows: the two names the program itself sets.</summary>
+	/// <summary>The skins this stand-in knows: the names the program itself sets or offers.</summary>
 	public class SkinManager
 	{
 		static readonly SkinManager defaultManager = new SkinManager();
-		readonly SkinContainerCollection skins = new SkinContainerCollection { new SkinContainer("Blue"), new SkinContainer("Black") };
+		readonly SkinContainerCollection skins = new SkinContainerCollection { new SkinContainer("DevExpress Style"), new SkinContainer("DevExpress Dark Style"), new SkinContainer("Blue"), new SkinContainer("Black") };
 
 		public static SkinManager Default { get { return defaultManager; } }
 		public SkinContainerCollection Skins { get { return skins; } }

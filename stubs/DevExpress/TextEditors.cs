@@ -64,9 +64,12 @@ namespace DevExpress.XtraEditors
 			if (!char.IsDigit(e.KeyChar) && e.KeyChar != '-' && sep.IndexOf(e.KeyChar) < 0) e.Handled = true;
 		}
 
+		/// <summary>The text that shows a value.</summary>
+		internal virtual string DisplayText(object value) { return value == null ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture); }
+
 		internal override void ShowValue(object value)
 		{
-			string s = value == null ? string.Empty : Convert.ToString(value, CultureInfo.CurrentCulture);
+			string s = DisplayText(value);
 			if (box.Text == s) return;
 			showing = true;
 			try { box.Text = s; }
@@ -290,10 +293,19 @@ namespace DevExpress.XtraEditors
 
 		internal override RepositoryItem CreateProperties() { return new RepositoryItemComboBox(); }
 
+		/// <summary>The value an item stands for.</summary>
+		internal virtual object ItemValue(object item) { return item; }
+
+		int IndexOfValue(object value)
+		{
+			for (int i = 0; i < Properties.Items.Count; i++) if (Equals(ItemValue(Properties.Items[i]), value)) return i;
+			return -1;
+		}
+
 		public int SelectedIndex
 		{
-			get { return Properties.Items.IndexOf(EditValue); }
-			set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value] : null; }
+			get { return IndexOfValue(EditValue); }
+			set { EditValue = value >= 0 && value < Properties.Items.Count ? ItemValue(Properties.Items[value]) : null; }
 		}
 
 		public object SelectedItem
@@ -302,7 +314,7 @@ namespace DevExpress.XtraEditors
 			set { EditValue = value; }
 		}
 
-		void SelectItemByUser(int index) { ChangeValue(Properties.Items[index], true); }
+		void SelectItemByUser(int index) { ChangeValue(ItemValue(Properties.Items[index]), true); }
 
 		protected override void OnEditValueChanged()
 		{
@@ -328,7 +340,23 @@ namespace DevExpress.XtraEditors
 			return list;
 		}
 
-		internal override object GetPopupValue() { return list != null && list.SelectedIndex >= 0 ? list.SelectedItem : EditValue; }
+		internal override object GetPopupValue() { return list != null && list.SelectedIndex >= 0 ? ItemValue(list.SelectedItem) : EditValue; }
+	}
+
+	/// <summary>A combo box whose items stand for values and show descriptions.</summary>
+	public class ImageComboBoxEdit : ComboBoxEdit
+	{
+		public new RepositoryItemImageComboBox Properties { get { return (RepositoryItemImageComboBox)base.Properties; } }
+
+		internal override RepositoryItem CreateProperties() { return new RepositoryItemImageComboBox(); }
+
+		internal override object ItemValue(object item) { ImageComboBoxItem i = item as ImageComboBoxItem; return i != null ? i.Value : item; }
+
+		internal override string DisplayText(object value)
+		{
+			foreach (object o in Properties.Items) if (Equals(ItemValue(o), value)) return o.ToString();
+			return base.DisplayText(value);
+		}
 	}
 
 	/// <summary>A numeric editor (inner NumericUpDown) between Properties.MinValue and MaxValue.</summary>
@@ -475,6 +503,16 @@ namespace DevExpress.XtraEditors.Controls
 	{
 		public void AddRange(object[] items) { foreach (object o in items) Add(o); }
 	}
+
+	public class ImageComboBoxItemCollection : ComboBoxItemCollection
+	{
+	}
+
+	public enum SpinStyles { Vertical, Horizontal }
+
+	public enum EditValueChangedFiringMode { Default, Buffered }
+
+	public enum StyleIndeterminate { Unchecked, Grayed, Inactive }
 }
 
 namespace DevExpress.XtraEditors.Mask
@@ -536,6 +574,10 @@ namespace DevExpress.XtraEditors.Repository
 	public class RepositoryItemPopupContainerEdit : RepositoryItemPopupBase
 	{
 		public PopupContainerControl PopupControl { get; set; }
+		public Size PopupFormMinSize { get; set; }
+		public bool PopupSizeable { get; set; } = true;
+		public bool ShowPopupCloseButton { get; set; } = true;
+		public bool UsePopupControlMinSize { get; set; }
 
 		internal override BaseEdit CreateEditor() { PopupContainerEdit e = new PopupContainerEdit(); e.UseProperties(this); return e; }
 	}
@@ -544,12 +586,22 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		readonly ComboBoxItemCollection items = new ComboBoxItemCollection();
 		readonly AppearanceObject appearanceDropDown = new AppearanceObject();
-		public ComboBoxItemCollection Items { get { return items; } }
+		public ComboBoxItemCollection Items { get { return ItemList; } }
+		internal virtual ComboBoxItemCollection ItemList { get { return items; } }
 		public int DropDownRows { get; set; } = 7;
 		public DefaultBoolean AllowNullInput { get; set; }
 		public AppearanceObject AppearanceDropDown { get { return appearanceDropDown; } }
 
 		internal override BaseEdit CreateEditor() { ComboBoxEdit e = new ComboBoxEdit(); e.UseProperties(this); return e; }
+	}
+
+	public class RepositoryItemImageComboBox : RepositoryItemComboBox
+	{
+		readonly ImageComboBoxItemCollection items = new ImageComboBoxItemCollection();
+		public new ImageComboBoxItemCollection Items { get { return items; } }
+		internal override ComboBoxItemCollection ItemList { get { return items; } }
+
+		internal override BaseEdit CreateEditor() { ImageComboBoxEdit e = new ImageComboBoxEdit(); e.UseProperties(this); return e; }
 	}
 
 	public class RepositoryItemSpinEdit : RepositoryItemButtonEdit
@@ -560,6 +612,8 @@ namespace DevExpress.XtraEditors.Repository
 		public decimal MaxValue { get { return maxValue; } set { maxValue = value; OnChanged(); } }
 		public decimal Increment { get { return increment; } set { increment = value; OnChanged(); } }
 		public bool IsFloatValue { get { return isFloatValue; } set { isFloatValue = value; OnChanged(); } }
+		public FormatInfo DisplayFormat { get; } = new FormatInfo();
+		public SpinStyles SpinStyle { get; set; }
 
 		internal override BaseEdit CreateEditor() { SpinEdit e = new SpinEdit(); e.UseProperties(this); return e; }
 	}

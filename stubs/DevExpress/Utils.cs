@@ -19,6 +19,14 @@ namespace DevExpress.Utils
 
 	public enum ToolTipType { Default, Standard, SuperTip, Flyout }
 
+	public enum FormatType { None, Numeric, DateTime, Custom }
+
+	public class FormatInfo
+	{
+		public FormatType FormatType { get; set; }
+		public string FormatString { get; set; }
+	}
+
 	public class KeyShortcut
 	{
 		public KeyShortcut(Keys key) { Key = key; }
@@ -90,6 +98,15 @@ namespace DevExpress.Utils
 
 		void Raise() { if (Changed != null) Changed(this, EventArgs.Empty); }
 
+		/// <summary>Takes the values in use of another appearance.</summary>
+		public void Assign(AppearanceObject source)
+		{
+			font = source.font; foreColor = source.foreColor; backColor = source.backColor; borderColor = source.borderColor; image = source.image;
+			options.UseFont = source.options.UseFont; options.UseForeColor = source.options.UseForeColor; options.UseBackColor = source.options.UseBackColor;
+			options.UseBorderColor = source.options.UseBorderColor; options.UseImage = source.options.UseImage; options.UseTextOptions = source.options.UseTextOptions;
+			textOptions.HAlignment = source.textOptions.HAlignment; textOptions.VAlignment = source.textOptions.VAlignment; textOptions.WordWrap = source.textOptions.WordWrap;
+		}
+
 		/// <summary>Puts the font and colors that are in use on a control.</summary>
 		internal void ApplyTo(Control c)
 		{
@@ -130,6 +147,10 @@ namespace DevExpress.Utils
 	{
 		readonly ToolTipItemCollection items = new ToolTipItemCollection();
 		public ToolTipItemCollection Items { get { return items; } }
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+		/// <summary>The tooltip's text, as callers look keys up in it.</summary>
+		public override string ToString() { return GetText(); }
 
 		/// <summary>The items' texts, one a line, as a plain tooltip shows them.</summary>
 		internal string GetText()
@@ -209,6 +230,9 @@ namespace DevExpress.Utils
 			tip.SetToolTip(control, superTip == null ? null : superTip.GetText());
 		}
 
+		/// <summary>Asks GetActiveObjectInfo as the mouse moves over the control.</summary>
+		internal void Attach(Control control) { HookActiveObjectInfo(control); }
+
 		void HookActiveObjectInfo(Control control)
 		{
 			control.MouseMove -= Control_MouseMove;
@@ -275,5 +299,61 @@ namespace DevExpress.Utils
 		public ImageCollection() { }
 		public ImageCollection(IContainer container) { if (container != null) container.Add(this); }
 		public Images Images { get; } = new Images();
+		public ImageCollectionStreamer ImageStream { get; set; }
+	}
+}
+
+namespace DevExpress.Utils
+{
+	/// <summary>The stored images of an image collection, as a form's resources hold them.</summary>
+	[Serializable]
+	public class ImageCollectionStreamer
+	{
+	}
+}
+
+namespace DevExpress.Utils.Svg
+{
+	/// <summary>A vector image, as a form's resources hold it; drawn by nothing here.</summary>
+	[Serializable]
+	public class SvgImage
+	{
+	}
+}
+
+namespace DevExpress.Utils.Drawing
+{
+	/// <summary>A graphics to measure with; the screen's when none is given.</summary>
+	public class GraphicsInfo
+	{
+		Bitmap bitmap;
+		bool own;
+
+		public Graphics Graphics { get; private set; }
+
+		public void AddGraphics(Graphics graphics, Control control = null)
+		{
+			own = graphics == null;
+			if (own) { bitmap = new Bitmap(1, 1); graphics = Graphics.FromImage(bitmap); }
+			Graphics = graphics;
+		}
+
+		public void ReleaseGraphics()
+		{
+			if (own && Graphics != null) { Graphics.Dispose(); bitmap.Dispose(); }
+			Graphics = null;
+		}
+	}
+}
+
+namespace DevExpress.Utils.Text
+{
+	public static class TextUtils
+	{
+		/// <summary>The size the text takes drawn in the font.</summary>
+		public static Size GetStringSize(Graphics g, string text, Font font)
+		{
+			return TextRenderer.MeasureText(g, text ?? string.Empty, font, new Size(int.MaxValue, int.MaxValue), TextFormatFlags.NoPadding | TextFormatFlags.NoPrefix);
+		}
 	}
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Licensing;
@@ -26,9 +28,67 @@ public class ToolkitTests
 	[InlineData(0, EclipseLicenseLevel.Demo)]
 	public void FirstStartWelcomesIntoTheTrialOrTheDemo(int trialDays, EclipseLicenseLevel level)
 	{
+		FirstStart(trialDays, () =>
+		{
+			Assert.Equal(1, welcomes);
+			Assert.Equal(level, ToolkitManager.GetLicenseLevel(false));
+		});
+	}
+
+	// Activation goes to the activation server, which refuses; the offline activation file is
+	// written. Registration and deactivation answer that they are not available for this licence.
+	[Fact]
+	public void ActivationIsRefusedAndOfflineActivationWritesItsFile()
+	{
+		var messages = new List<string>();
+		FirstStart(30, () =>
+		{
+			ToolkitManager.MessageBoxShowMethod = (owner, text, caption, buttons, icon, button) =>
+			{
+				messages.Add(caption + ": " + text);
+				return buttons == MessageBoxButtons.RetryCancel ? DialogResult.Cancel : DialogResult.OK;
+			};
+			ToolkitManager.CreateActivationDialog = manager =>
+			{
+				Form form = new ActivationDialog(manager);
+				manager.Form = form;
+				form.Shown += (s, e) =>
+				{
+					ActivationState state = manager.ActivationState;
+					state.UserName = "User";
+					state.Company = "Company";
+					state.Email = "user@example.com";
+					state.PartNumber = "KX-DS00-0001";
+					state.SerialNumber = "12345";
+					state.ProductCode = KAdminServices.GetProductCode(state.PartNumber, state.SerialNumber);
+					manager.Initialize();
+					manager.ActivateButton.Push();
+					manager.CancelButton.Push();
+				};
+				return form;
+			};
+			ActivationUI.DisplayActivationDialog(false);
+			Assert.Contains(messages, m => m.StartsWith("Activate failed") && m.Contains("refused"));
+			Assert.Equal(EclipseLicenseLevel.Evaluation, ToolkitManager.GetLicenseLevel(false));
+
+			string file = ToolkitManager.TheLicenseManager.GenerateActivateFile();
+			Assert.Equal("Activate.txt", Path.GetFileName(file));
+			Assert.Contains(ToolkitManager.TheLicenseManager.CurrentMachineId, File.ReadAllText(file));
+
+			messages.Clear();
+			RegistrationUI.DisplayRegistrationDialog();
+			DeactivationUI.DisplayDeactivationDialog();
+			Assert.Equal(new[] { "Registration unavailable", "Deactivation unavailable" }, messages.Select(m => m.Substring(0, m.IndexOf(':'))).ToArray());
+		});
+	}
+
+	int welcomes;
+
+	/// <summary>The first start after installation, the welcome dialog answered with its evaluation/demo button.</summary>
+	void FirstStart(int trialDays, Action check)
+	{
 		NewInstallation();
 		ToolkitManager.ApplicationTrialPeriod = trialDays;
-		int welcomes = 0;
 		ToolkitManager.CreateWelcomeDialog = manager =>
 		{
 			Form form = new Form();
@@ -42,8 +102,7 @@ public class ToolkitTests
 		try
 		{
 			ToolkitManager.InitializeLicenseAndRegistration();
-			Assert.Equal(1, welcomes);
-			Assert.Equal(level, ToolkitManager.GetLicenseLevel(false));
+			check();
 		}
 		finally
 		{

@@ -35,15 +35,15 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
       /// Zero means no resolution was recorded; nothing in this class checks the range.
       /// </summary>
       private int m_ScanDPI = 0;
-      private ScannerSetting.Sides m_Sides = ScannerSetting.Sides.SIDE_SINGLE;
+      private ScannerSetting.Sides m_Sides = ScannerSetting.Sides.SingleSided;
       /// <summary>
-      /// Invalid is the start value, so a batch that has not recorded its color modes says so
-      /// rather than claiming a real mode.
+      /// None is the start value, so a batch that has not recorded its color modes says so
+      /// rather than claiming a real mode; likewise no paper size and no orientation.
       /// </summary>
-      private ColorMode m_OutputColorMode = ColorMode.Invalid;
-      private ColorMode m_MasterImageColorMode = ColorMode.Invalid;
-      private ScannerSetting.PaperSize m_PaperSize = ScannerSetting.PaperSize.PAPER_SIZE_AUTO;
-      private ScannerSetting.PaperOrientation m_PaperOrientation = ScannerSetting.PaperOrientation.PAPER_SIZE_ORIENTATION_AUTO;
+      private ColorMode m_OutputColorMode = ColorMode.None;
+      private ColorMode m_MasterImageColorMode = ColorMode.None;
+      private ScannerSetting.PaperSize m_PaperSize = ScannerSetting.PaperSize.None;
+      private ScannerSetting.PaperOrientation m_PaperOrientation = 0;
       private Rotation m_FrontSideRotation = Rotation.None;
       private Rotation m_BackSideRotation = Rotation.None;
 

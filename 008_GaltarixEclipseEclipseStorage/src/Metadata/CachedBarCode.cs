@@ -32,7 +32,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
       }
 
       public CachedBarCode(int position, int page, string value)
-         : this(position, page, value, BarcodeTypeFlags.Default)
+         : this(position, page, value, BarcodeTypeFlags.None)
       {
       }
 

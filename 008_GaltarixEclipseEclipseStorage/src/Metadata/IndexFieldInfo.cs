@@ -2,6 +2,7 @@ using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseStorage.Properties;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.Toolkit;
+using FormatString = Galtarix.Eclipse.EclipseTools.FormatString;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
 using Galtarix.VRS.UI.Common.Tools;
@@ -743,7 +744,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
                         {
                             if (throwException)
                             {
-                                throw CommonException.ExceptionFactory.CreateException(IndexingExceptionEnum.IndexValidateInvalidValueRegex, new Dictionary<IndexingExceptionParamEnum, Object>(){{IndexingExceptionParamEnum.IndexFieldFormat, m_Format}});
+                                throw CommonException.ExceptionFactory.CreateException(IndexingExceptionEnum.IndexValidateInvalidValueRegex, new Dictionary<IndexingExceptionParamEnum, Object>(){{IndexingExceptionParamEnum.IndexFieldValue, value}, {IndexingExceptionParamEnum.IndexFieldFormat, m_Format}});
                             }
                             return false;
                         }

@@ -1,4 +1,3 @@
-
 namespace Galtarix.Eclipse.EclipseStorage.Shared
 {
     /// <summary>

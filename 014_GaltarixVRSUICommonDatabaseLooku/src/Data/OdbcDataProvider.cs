@@ -46,6 +46,15 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data
       return ds;
     }
 
+    public override DataSet ExecuteDataSet(string connectionString, string commandText, string[] tableNames, params object[] parameters)
+    {
+      DataSet ds = new DataSet();
+
+      OdbcHelper.FillDataset(connectionString, CommandType.Text, commandText, ds, tableNames, parameters);
+
+      return ds;
+    }
+
     public override void FillDataSource(DataSourceObject dataSource, string tableName)
     {
       string command = "";

@@ -3,6 +3,7 @@ using System.Data;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Odbc;
+using Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
 
 namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data
 {
@@ -21,7 +22,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data
       {
         using(DsnProvider dsnProvider = DsnProvider.Instance())
         {
-          DsnInfo dsnInfo = dsnProvider.GetByName(dataSource.Connection.GetProperty("dsn"));
+          Dsn dsnInfo = dsnProvider.GetByName(dataSource.Connection.GetProperty("dsn"));
 
           if(dsnInfo.DsnDriverType == DsnDriverType.MSExcel)
           {

@@ -187,8 +187,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Utils {
                 DataProvider dataProvider = null;
 
                 try {
-                    // Use generic instead
-                    if (dataSourceObject.Type == DataSourceType.Generic) {
+                    if (dataSourceObject.Type == DataSourceType.Odbc) {
                         // For any other data source type dataProvider stays null, and the
                         // ExecuteDataSet call below throws; the catch then logs it and leaves the
                         // result empty.
@@ -301,9 +300,8 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Utils {
                 DataProvider dataProvider = null;
                 Type dataColumnType = null;
                 try {
-                    // Use generic instead
                     TableObject table;
-                    if (dataSourceObject.Type == DataSourceType.Generic) {
+                    if (dataSourceObject.Type == DataSourceType.Odbc) {
                         dataProvider = OdbcDataProvider.Instance();
                     }
                     dataSourceObject.Connect();

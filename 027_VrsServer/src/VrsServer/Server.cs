@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.Workflows;
-using Galtarix.Eclipse.Toolkit.Configuration;
 using System.IO;
 
 namespace VrsServer
@@ -372,7 +371,7 @@ namespace VrsServer
                 this.LogMsg(string.Format("INFO: Server.SetLicense: Front: {0};[{1}], Back: {2};[{3}]", InputImageFilename, fileExists1, BackImageFilename, fileExists2));
             }
 
-            licenseLevel = ((int)licenseLevel > 0x40) ? EclipseLicenseLevel.Bank : EclipseLicenseLevel.Basic; // 0x40 : Basic, 0x80 : Bank
+            licenseLevel = ((int)licenseLevel > 0x40) ? EclipseLicenseLevel.Desktop : EclipseLicenseLevel.Basic; // 0x40 : Basic, 0x80 : Bank
 
 
             int nReturn = Galtarix.Eclipse.Toolkit.KPM.KAS_SetSettingDword(m_hGlobalBag, "VRS.Master.Image.L.Level", "Attribute.Value", (int)licenseLevel);

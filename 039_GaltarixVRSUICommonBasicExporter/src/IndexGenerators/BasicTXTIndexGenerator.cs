@@ -102,10 +102,10 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.IndexGenerators
             // other mode returns with the settings unchanged.
             switch(WorkingMode)
             {
-                case ReleaseMode.Single:
+                case ReleaseMode.SinglePage:
                     oForm = new SReleaseTXTDocumentIndexSetupForm();
                     break;
-                case ReleaseMode.Batch:
+                case ReleaseMode.MultiPage:
                     oForm = new MReleaseTXTDocumentIndexSetupForm();
                     break;
                 default:

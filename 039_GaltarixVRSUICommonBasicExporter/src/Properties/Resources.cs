@@ -245,11 +245,11 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Properties {
         }
         
         /// <summary>
-        /// Looks up a localized string similar to .jpg.
+        /// Looks up a localized string similar to jpg.
         /// </summary>
         internal static string DefaultExtension_JPEG {
-            // Unlike the other extensions this one includes the leading dot and is lower case; the
-            // JPEG converter searches for it inside output file names.
+            // Without a leading dot, like the other extensions: the JPEG converter and the
+            // release scripts replace it inside output file names with the TIFF extension.
             get {
                 return ResourceManager.GetString("DefaultExtension_JPEG", resourceCulture);
             }

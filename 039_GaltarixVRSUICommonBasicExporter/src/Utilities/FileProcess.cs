@@ -6,6 +6,7 @@ using Galtarix.Eclipse.Base;
 using Galtarix.VRS.UI.Common.BasicExporters.Properties;
 using Galtarix.VRS.UI.Common.BasicExporters.Settings;
 using Galtarix.VRS.UI.Common.Tools;
+using ToolsUtilities = Galtarix.VRS.UI.Common.Tools.Utilities;
 
 namespace Galtarix.VRS.UI.Common.BasicExporters.Utilities
 {
@@ -44,7 +45,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Utilities
         private static void WriteDocumentIndexHeader(TextWriter writer, String[] labels, char delimiter, bool doubleQuote, ReleaseMode releaseMode)
         {
             String ln = String.Empty;
-            if (releaseMode == ReleaseMode.ReleaseDocumentPerDocument)
+            if (releaseMode == ReleaseMode.MultiPage)
             {
                 ln += AppendWithDoubleQuote(c_Header_DocumentOutputFileName, delimiter, doubleQuote);
                 ln += AppendWithDoubleQuote(c_Header_PageCount, delimiter, doubleQuote);
@@ -87,10 +88,10 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Utilities
         /// </summary>
         private static void WriteDocumentIndex(TextWriter writer, int docNumber, int pageCount, int indexCount, string[] indexValues, char delimiter, bool doubleQuote, IDictionary<string, string> releaseData, ReleaseMode releaseMode)
         {
-            if (releaseMode == ReleaseMode.ReleaseDocumentPerDocument)
+            if (releaseMode == ReleaseMode.MultiPage)
             {//document information logged once per a document.
                 String ln = String.Empty;
-                ln += AppendWithDoubleQuote(releaseData.GetData("DocumentOutputFileName[{0:D}]", docNumber), delimiter, doubleQuote);
+                ln += AppendWithDoubleQuote(ToolsUtilities.GetData(releaseData, "DocumentOutputFileName[{0:D}]", docNumber), delimiter, doubleQuote);
                 ln += AppendWithDoubleQuote(pageCount.ToString(), delimiter, doubleQuote);
                 for (int indexIndex = 0; indexIndex < indexCount; indexIndex++)
                 {
@@ -103,7 +104,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Utilities
                 for (int pageNumber = 1; pageNumber <= pageCount; pageNumber++)
                 {//document information logged once per a page.
                     String ln = String.Empty;
-                    ln += AppendWithDoubleQuote(releaseData.GetData("PageOutputFileName[{0:D}][{1:D}]", docNumber, pageNumber), delimiter, doubleQuote);
+                    ln += AppendWithDoubleQuote(ToolsUtilities.GetData(releaseData, "PageOutputFileName[{0:D}][{1:D}]", docNumber, pageNumber), delimiter, doubleQuote);
                     ln += AppendWithDoubleQuote(docNumber.ToString(), delimiter, doubleQuote);
                     ln += AppendWithDoubleQuote(pageNumber.ToString(), delimiter, doubleQuote);
                     // Only the first page carries the index values; later pages write empty fields
@@ -224,17 +225,17 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Utilities
             using (StreamWriter writer = new StreamWriter(output))
             {
 
-                String[] labels = new String[] { releaseData.GetData("IndexField[{0:D}]", 1), releaseData.GetData("IndexField[{0:D}]", 2) };
-                String[] values = new String[] { releaseData.GetData("IndexValue[{0:D}][{1:D}]", 1, 1), releaseData.GetData("IndexValue[{0:D}][{1:D}]", 1, 2) };
+                String[] labels = new String[] { ToolsUtilities.GetData(releaseData, "IndexField[{0:D}]", 1), ToolsUtilities.GetData(releaseData, "IndexField[{0:D}]", 2) };
+                String[] values = new String[] { ToolsUtilities.GetData(releaseData, "IndexValue[{0:D}][{1:D}]", 1, 1), ToolsUtilities.GetData(releaseData, "IndexValue[{0:D}][{1:D}]", 1, 2) };
                 WriteDocumentIndexHeader(writer, labels, settings.Delimiter, settings.IsDoubleQuoted, releaseMode);
                 WriteDocumentIndex(writer, 1, 2, 2, values, settings.Delimiter, settings.IsDoubleQuoted, releaseData, releaseMode);
                 if (perBatch)
                 {
-                    String[] values2 = new String[] { releaseData.GetData("IndexValue[{0:D}][{1:D}]", 2, 1), releaseData.GetData("IndexValue[{0:D}][{1:D}]", 2, 2) };
+                    String[] values2 = new String[] { ToolsUtilities.GetData(releaseData, "IndexValue[{0:D}][{1:D}]", 2, 1), ToolsUtilities.GetData(releaseData, "IndexValue[{0:D}][{1:D}]", 2, 2) };
                     WriteDocumentIndex(writer, 2, 3, 2, values2, settings.Delimiter, settings.IsDoubleQuoted, releaseData, releaseMode);
                 }
                 // The trailing "..." marks that real output has more lines than the sample shows.
-                if (perBatch || releaseMode == ReleaseMode.ReleaseDocumentPerPage)
+                if (perBatch || releaseMode == ReleaseMode.SinglePage)
                 {
                     writer.WriteLine("...");
                 }

@@ -121,7 +121,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
                         };
             }
 
-            dtColumns = dbConn.GetSchema("Columns", restrictions);
+            dtColumns = OdbcHelper.GetSchema(dbConn, "Columns", restrictions, StandardizeTableName(table.Name));
             table.Fields.Clear();
             foreach (DataRow dr in dtColumns.Rows)
             {
@@ -130,7 +130,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
                 {
                     if (DataHelper.DbTypeToType(dataType).Equals(typeof(byte[])))
                     {
-                        LogManager.GetInstance().Log(this, "Skipped Field:" + dr["COLUMN_NAME"].ToString() + ".TYPE_NAME:" + dr["TYPE_NAME"].ToString() + ".DATA_TYPE:" + dr["DATA_TYPE"].ToString(), LogLevel.Error);
+                        LogManager.GetInstance().Log(this, "Skipped Field:" + dr["COLUMN_NAME"].ToString() + ".TYPE_NAME:" + dr["TYPE_NAME"].ToString() + ".DATA_TYPE:" + dr["DATA_TYPE"].ToString(), LogLevel2.Error);
                         continue;
                     }
                 }

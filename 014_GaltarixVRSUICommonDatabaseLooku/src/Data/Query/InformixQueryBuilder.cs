@@ -33,7 +33,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
                 columnsString = columnsString.Trim(',');
             }
             selectStatement = "SELECT FIRST 1 " + columnsString + " FROM " + table + " WHERE " + condition;
-            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildSelectExactMatchedQuery = " + selectStatement, LogLevel.Debug);
+            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildSelectExactMatchedQuery = " + selectStatement, LogLevel2.Debug);
 
             return selectStatement;
         }
@@ -85,7 +85,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
                 selectStatement += orderDesc ? " DESC" : " ASC";
             }
 
-            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildSelectTopMatchedQuery = " + selectStatement, LogLevel.Debug);
+            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildSelectTopMatchedQuery = " + selectStatement, LogLevel2.Debug);
 
             return selectStatement;
         }
@@ -114,7 +114,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 condition = @"UPPER(" + columnName + @") LIKE '" + value + @"%'";
             }
-            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildLIKECondition = " + condition, LogLevel.Debug);
+            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildLIKECondition = " + condition, LogLevel2.Debug);
 
             return condition;
         }
@@ -137,7 +137,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 condition = string.Format(@"UPPER(" + columnName + @") LIKE '{0}'", value);
             }
-            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildEQUALCondition = " + condition, LogLevel.Debug);
+            LogManager.GetInstance().Log(null, "InformixQueryBuilder.BuildEQUALCondition = " + condition, LogLevel2.Debug);
 
             return condition;
         }

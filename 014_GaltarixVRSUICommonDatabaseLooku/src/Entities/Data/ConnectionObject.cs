@@ -4,6 +4,7 @@ using System.Data.Common;
 
 using Galtarix.VRS.UI.Common.DatabaseLookup.Common;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Services.Encryption;
+using Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
 using Galtarix.Eclipse.Toolkit;
 
 namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
@@ -176,7 +177,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
         /// <returns></returns>
         public DataTable GetSchema(string collectionName)
         {
-            return _coreConnectionObject.GetSchema(collectionName);
+            return OdbcHelper.GetSchema(_coreConnectionObject, collectionName, null, null);
         }
 
         /// <summary>
@@ -187,7 +188,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
         /// <returns></returns>
         public DataTable GetSchema(string collectionName, string[] restrictionValues)
         {
-            return _coreConnectionObject.GetSchema(collectionName, restrictionValues);
+            return OdbcHelper.GetSchema(_coreConnectionObject, collectionName, restrictionValues, null);
         }
         #endregion
 

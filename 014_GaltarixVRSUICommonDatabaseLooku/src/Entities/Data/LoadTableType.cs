@@ -4,6 +4,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data {
     /// </summary>
     public enum LoadTableType {
         Entire,
-        MatchingRows
+        MatchingRows,
+        // The names the callers read (008, 032, SmartLookup); the stored numbers stay 0 and 1.
+        Full = Entire, FullTable = Entire, AllDataAtOnce = Entire,
+        Partial = MatchingRows
     }
 }

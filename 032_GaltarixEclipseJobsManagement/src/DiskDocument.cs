@@ -1,0 +1,6 @@
+namespace Galtarix.Eclipse.JobsManagement
+{
+	public class DiskDocument : System.MarshalByRefObject
+	{
+	}
+}
