@@ -5,7 +5,6 @@ using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Controllers;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
-using Galtarix.Eclipse.Toolkit.ScannerSource;
 using Galtarix.Eclipse.Tools;
 using Galtarix.VRS.UI.Common.Tools;
 using System;
@@ -15,7 +14,7 @@ using System.Linq;
 
 namespace Galtarix.Eclipse.EclipseScanManagement
 {
-    public partial class EScanSettingsManager : ControllerGroupManager, IUndoableManager
+    public partial class EScanSettingsManager : ControllerGroupManager, Galtarix.Eclipse.Tools.IUndoableManager
     {
         #region IScanSettingsManager Members
 
@@ -216,7 +215,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             if ((jobScanSettings == null) && (CurrentJobSettings != null))
             {
                 // Save Current Folder-Scan-Path to profile before unplugged
-                string fsPath = FolderScan.FolderPath;
+                string fsPath = ScannerSource.FolderScan.FolderPath;
                 // A null path is stored as an empty string, so the setting always holds a string.
                 if (fsPath == null)
                     fsPath = string.Empty;

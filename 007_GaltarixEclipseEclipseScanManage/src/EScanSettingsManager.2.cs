@@ -1,13 +1,9 @@
 using Galtarix.Eclipse.EclipseScanManagement.Properties;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.Tools;
-using Galtarix.Eclipse.EclipseUtilities;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Controllers;
-using Galtarix.Eclipse.Toolkit.Diagnostics;
-using Galtarix.Eclipse.Toolkit.Documents;
 using Galtarix.Eclipse.Toolkit.Pages;
-using Galtarix.Eclipse.Toolkit.Scanning;
 using Galtarix.VRS.UI.Common.Tools;
 using System;
 using System.Collections;
@@ -21,7 +17,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
     /// <summary>
     /// Contains scan settings.
     /// </summary>
-    public partial class EScanSettingsManager : ControllerGroupManager, IUndoableManager
+    public partial class EScanSettingsManager : ControllerGroupManager, Galtarix.Eclipse.Tools.IUndoableManager
     {
         #region Fields and properties
 

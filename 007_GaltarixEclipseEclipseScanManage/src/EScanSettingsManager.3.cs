@@ -2,7 +2,6 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 {
     using Galtarix.Eclipse.Toolkit;
     using Galtarix.Eclipse.Toolkit.Controllers;
-    using Galtarix.Eclipse.Toolkit.ScannerSource;
 
     public partial class EScanSettingsManager
     {
@@ -14,7 +13,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         {
             if(e.Changes.ValueChanged)
             {
-                FolderScan.FolderPath = FolderScan_FolderPath.Value;
+                ScannerSource.FolderScan.FolderPath = FolderScan_FolderPath.Value;
             }
         }
 

@@ -6,7 +6,6 @@ namespace Galtarix.Eclipse.EclipseScanManagement
     using Galtarix.Eclipse.EclipseTools;
     using Galtarix.Eclipse.Toolkit;
     using Galtarix.Eclipse.Toolkit.Controllers;
-    using Galtarix.Eclipse.Toolkit.ScannerSource;
     using Galtarix.Eclipse.Tools;
 
     public partial class EScanSettingsManager

@@ -1,22 +1,15 @@
-using IDataElement = DDScanner.IDataElement;
-using IDefaultDataSource = DDScanner.IDefaultDataSource;
-using IScannerDataSource = DDScanner.IScannerDataSource;
-using IScannerInfo = DDScanner.IScannerInfo;
 
-using Galtarix.Eclipse.EclipseScanManagement.Controllers;
 using Galtarix.Eclipse.EclipseScanManagement.Properties;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.Tools;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Controllers;
-using Galtarix.Eclipse.Toolkit.Utility;
 
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Toolkit.Utility;
 
 namespace Galtarix.Eclipse.EclipseScanManagement
 {

@@ -14,7 +14,7 @@ using Galtarix.Eclipse.Tools;
 
 namespace Galtarix.Eclipse.EclipseScanManagement
 {
-    public partial class EScanSettingsManager : ControllerGroupManager, IUndoableManager
+    public partial class EScanSettingsManager : ControllerGroupManager, Galtarix.Eclipse.Tools.IUndoableManager
     {
         /// <summary>
         /// Gets the effective dropout color.

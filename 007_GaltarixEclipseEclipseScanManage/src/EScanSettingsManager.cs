@@ -1,3 +1,4 @@
+global using ScannerSetting = Galtarix.Eclipse.Toolkit.ScannerSetting;
 namespace Galtarix.Eclipse.EclipseScanManagement
 {
     #region Using Directives
@@ -6,11 +7,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
     using System.Collections.Generic;
 
     using Galtarix.Eclipse.EclipseStorage.Metadata;
-    using Galtarix.Eclipse.EclipseStorageManagement;
     using Galtarix.Eclipse.Toolkit;
     using Galtarix.Eclipse.Toolkit.Controllers;
     using Galtarix.Eclipse.Tools;
-    using Galtarix.Eclipse.Tools.TraceProviding;
 
     using global::Galtarix.Eclipse.CommonException;
 

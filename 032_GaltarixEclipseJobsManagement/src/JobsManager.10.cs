@@ -73,7 +73,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
             catch (Exception ex)
             {
-                LogManager.GetInstance().Log(this, ex.Message, LogLevel.Error);
+                LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Error);
                 return null;
             }
             finally
@@ -188,7 +188,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
             catch (Exception ex)
             {
-                LogManager.GetInstance().Log(this, ex.Message, LogLevel.Error);
+                LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Error);
             }
             finally
             {
@@ -335,7 +335,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
             catch (Exception ex)
             {
-                LogManager.GetInstance().Log(this, ex.Message, LogLevel.Error);
+                LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Error);
             }
             finally
             {
@@ -478,7 +478,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
             catch (Exception ex)
             {
-                LogManager.GetInstance().Log(this, ex.Message, LogLevel.Error);
+                LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Error);
                 return null;
             }
         }
@@ -540,7 +540,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
             catch (Exception ex)
             {
-                LogManager.GetInstance().Log(this, ex.Message, LogLevel.Error);
+                LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Error);
                 return null;
             }
             finally

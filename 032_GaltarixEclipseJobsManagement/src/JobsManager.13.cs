@@ -7,6 +7,7 @@ using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.JobsManagement.Properties;
 using Galtarix.Eclipse.Toolkit.Storage;
 using Galtarix.Eclipse.Tools;
+using ICallbackResult = Galtarix.VRS.UI.Common.Tools.ICallbackResult;
 using WaitingDialogInfo = Galtarix.VRS.UI.Common.Tools.WaitingDialogInfo;
 
 namespace Galtarix.Eclipse.JobsManagement

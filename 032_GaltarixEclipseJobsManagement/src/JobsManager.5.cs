@@ -382,7 +382,7 @@ namespace Galtarix.Eclipse.JobsManagement
 								}
 								catch (Exception ex)
 								{
-									LogManager.GetInstance().Log(this, ex, LogLevel.ERROR);
+									LogManager.GetInstance().Log(this, ex, LogLevel2.ERROR);
 								}
 							}
 							else
@@ -415,7 +415,7 @@ namespace Galtarix.Eclipse.JobsManagement
 				}
 				catch (Exception ex)
 				{
-					LogManager.GetInstance().Log(this, ex, LogLevel.ERROR);
+					LogManager.GetInstance().Log(this, ex, LogLevel2.ERROR);
 				}
 			}
 			_jobTemplates = newTemplates;

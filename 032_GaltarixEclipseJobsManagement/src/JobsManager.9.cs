@@ -632,7 +632,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
                 catch (Exception ex)
                 {
-                    LogManager.GetInstance().Log(this, ex, LogLevel.Error);
+                    LogManager.GetInstance().Log(this, ex, LogLevel2.Error);
                 }
             }
         }
@@ -715,7 +715,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
             catch (Exception ex)
             {
-                LogManager.GetInstance().Log(this, ex.Message, LogLevel.Warning);
+                LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Warning);
                 if (ex is LoadEngineException)
                 {
                     EclipseMessageBox.ShowError(Resources.Ex_ZonalOCR_EngineNotLoaded);
@@ -856,7 +856,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
                 catch (Exception ex)
                 {
-                    LogManager.GetInstance().Log(this, ex.Message, LogLevel.Warning);
+                    LogManager.GetInstance().Log(this, ex.Message, LogLevel2.Warning);
                 }
             }
         }

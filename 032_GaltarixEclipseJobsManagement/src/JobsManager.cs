@@ -1215,7 +1215,7 @@ namespace Galtarix.Eclipse.JobsManagement
             }
                         // A collection is forced after the batch is released, since a closed batch
                         // can leave large page and image objects behind.
-                        this.RunGC();
+                        RunGC();
         }
 
         /// <summary>
@@ -1451,7 +1451,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // no batch is open; no other batch is opened here.
                 this.OnCurrentBatchChanged(true);
             }
-            this.RunGC();
+            RunGC();
         }
 
         /// <summary>

@@ -389,8 +389,6 @@ namespace DevExpress.XtraBars
 	/// <summary>A list of strings shown as menu entries; a click picks one.</summary>
 	public class BarListItem : BarItem
 	{
-		readonly List<string> strings = new List<string>();
-
 		public event ListItemClickEventHandler ListItemClick;
 
 		public StringCollectionEx Strings { get; } = new StringCollectionEx();
@@ -418,9 +416,9 @@ namespace DevExpress.XtraBars
 		}
 	}
 
-	public class StringCollectionEx : Collection<string>
+	public class StringCollectionEx : Collection<object>
 	{
-		public void AddRange(string[] items) { foreach (string s in items) Add(s); }
+		public void AddRange(object[] items) { foreach (object o in items) Add(o); }
 	}
 
 	public class ListItemClickEventArgs : EventArgs
@@ -600,6 +598,8 @@ namespace DevExpress.XtraBars
 		public BarItemLink Add(BarItem item, bool beginGroup) { BarItemLink l = Add(item); l.BeginGroup = beginGroup; Raise(CollectionChangeAction.Refresh, l); return l; }
 
 		public BarItemLink Add(BarItem item, string keyTip) { BarItemLink l = Add(item); l.KeyTip = keyTip; return l; }
+
+		public BarItemLink Add(BarItem item, string keyTip, string dropDownKeyTip) { return Add(item, keyTip); }
 
 		public BarItemLink Add(BarItem item, bool beginGroup, string keyTip) { BarItemLink l = Add(item, beginGroup); l.KeyTip = keyTip; return l; }
 

@@ -80,10 +80,32 @@ namespace DevExpress.XtraEditors
 			if (!e.Cancel) Properties.RaiseEditValueChanging(this, e);
 		}
 
+		Timer firingTimer;
+
+		/// <summary>Raises EditValueChanged now, or once typing pauses when the editor buffers it.</summary>
 		protected virtual void OnEditValueChanged()
+		{
+			if (Properties.EditValueChangedFiringMode != EditValueChangedFiringMode.Buffered) { RaiseEditValueChanged(); return; }
+			if (firingTimer == null)
+			{
+				firingTimer = new Timer();
+				firingTimer.Tick += (s, e) => { firingTimer.Stop(); RaiseEditValueChanged(); };
+			}
+			firingTimer.Stop();
+			firingTimer.Interval = Math.Max(1, RepositoryItem.EditValueChangedFiringDelay);
+			firingTimer.Start();
+		}
+
+		void RaiseEditValueChanged()
 		{
 			if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty);
 			Properties.RaiseEditValueChanged(this);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && firingTimer != null) firingTimer.Dispose();
+			base.Dispose(disposing);
 		}
 
 		protected override void OnEnter(EventArgs e) { base.OnEnter(e); Properties.RaiseEnter(this, e); }
@@ -288,7 +310,8 @@ namespace DevExpress.XtraEditors.Repository
 		public string AccessibleDescription { get; set; }
 		public bool AutoHeight { get; set; }
 		public bool AllowFocused { get; set; }
-		public int EditValueChangedFiringDelay { get; set; }
+		/// <summary>How long a buffered editor waits after the last change before it raises EditValueChanged.</summary>
+		public static int EditValueChangedFiringDelay { get; set; } = 300;
 		public AppearanceObject Appearance { get { return appearance; } }
 		public AppearanceObject AppearanceDisabled { get; } = new AppearanceObject();
 		public AppearanceObject AppearanceFocused { get; } = new AppearanceObject();

@@ -23,7 +23,7 @@ namespace DevExpress.XtraGrid
 
 		public GridControl() { Controls.Add(grid); }
 
-		public Collection<BaseView> ViewCollection { get; } = new ViewCollectionEx();
+		public ViewCollectionEx ViewCollection { get; } = new ViewCollectionEx();
 
 		public BaseView MainView { get { return mainView; } set { mainView = value; if (value != null) value.GridControl = this; ShowView(); } }
 
@@ -45,7 +45,7 @@ namespace DevExpress.XtraGrid
 			grid.AllowUserToOrderColumns = v.OptionsCustomization.AllowColumnMoving;
 		}
 
-		class ViewCollectionEx : Collection<BaseView>
+		public class ViewCollectionEx : Collection<BaseView>
 		{
 			public void AddRange(BaseView[] views) { foreach (BaseView v in views) Add(v); }
 		}

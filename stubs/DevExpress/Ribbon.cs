@@ -226,7 +226,7 @@ namespace DevExpress.XtraBars.Ribbon
 		public BarEditItem SearchEditItem { get; private set; }
 		public int MaxItemId { get; set; }
 		public string ApplicationButtonKeyTip { get; set; }
-		public Icon ApplicationIcon { get; set; }
+		public Bitmap ApplicationIcon { get; set; }
 		public BarItemImageOptions ApplicationButtonImageOptions { get; } = new BarItemImageOptions();
 		public PopupControl ApplicationButtonDropDownControl { get; set; }
 		public DefaultBoolean TransparentEditorsMode { get; set; }

@@ -59,6 +59,8 @@ public class FolderScanTests
 		KCIOConfigParam.SetConfigParamStr(condor, "Path", Path.GetDirectoryName(Path.GetDirectoryName(typeof(ScanManager).Assembly.Location)));
 		KCIOConfigParam.SetConfigParamInt(condor, "VrsServers", 1);
 		ToolkitManager.InitializeToolkit();
+		// No licence storage: the program runs in the demo.
+		ToolkitManager.InitializeLicenseAndRegistration();
 		ScanManager scanManager = ScanManager.Open();
 		try
 		{
@@ -81,7 +83,7 @@ public class FolderScanTests
 		finally
 		{
 			scanManager.Close();
-			ToolkitManager.TerminateToolkit();
+			ToolkitTests.EndInstallation();
 		}
 	}
 }

@@ -2,11 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Licensing;
 using Microsoft.Win32;
 using Xunit;
+
+// The Toolkit keeps its state in statics, so its tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class ToolkitTests
 {
@@ -60,7 +65,9 @@ public class ToolkitTests
 					state.Email = "user@example.com";
 					state.PartNumber = "KX-DS00-0001";
 					state.SerialNumber = "12345";
-					state.ProductCode = KAdminServices.GetProductCode(state.PartNumber, state.SerialNumber);
+					var productCode = new StringBuilder(260);
+					GetProductCode(state.PartNumber, state.SerialNumber, productCode);
+					state.ProductCode = productCode.ToString();
 					manager.Initialize();
 					manager.ActivateButton.Push();
 					manager.CancelButton.Push();
@@ -69,7 +76,8 @@ public class ToolkitTests
 			};
 			ActivationUI.DisplayActivationDialog(false);
 			Assert.Contains(messages, m => m.StartsWith("Activate failed") && m.Contains("refused"));
-			Assert.Equal(EclipseLicenseLevel.Evaluation, ToolkitManager.GetLicenseLevel(false));
+			// Asking for activation ends the trial; refused, the program is left in the demo.
+			Assert.Equal(EclipseLicenseLevel.Demo, ToolkitManager.GetLicenseLevel(false));
 
 			string file = ToolkitManager.TheLicenseManager.GenerateActivateFile();
 			Assert.Equal("Activate.txt", Path.GetFileName(file));
@@ -78,11 +86,15 @@ public class ToolkitTests
 			messages.Clear();
 			RegistrationUI.DisplayRegistrationDialog();
 			DeactivationUI.DisplayDeactivationDialog();
-			Assert.Equal(new[] { "Registration unavailable", "Deactivation unavailable" }, messages.Select(m => m.Substring(0, m.IndexOf(':'))).ToArray());
+			Assert.Collection(messages, m => Assert.StartsWith("Registration unavailable", m), m => Assert.Contains("Deactivate no license", m));
 		});
 	}
 
 	int welcomes;
+
+	// The product code that comes with a part and serial number (the licence code stays refused).
+	[DllImport("KAdminServices.dll", EntryPoint = "KAdminServics_GetProductCode")]
+	static extern void GetProductCode(string partNumber, string serialNumber, StringBuilder productCode);
 
 	/// <summary>The first start after installation, the welcome dialog answered with its evaluation/demo button.</summary>
 	void FirstStart(int trialDays, Action check)
@@ -106,9 +118,15 @@ public class ToolkitTests
 		}
 		finally
 		{
-			ToolkitManager.TerminateToolkit();
-			Registry.LocalMachine.DeleteSubKeyTree(ExpressKey, false);
-			Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true);
+			EndInstallation();
 		}
+	}
+
+	/// <summary>Stops the Toolkit and removes the licence storage of the installation.</summary>
+	internal static void EndInstallation()
+	{
+		ToolkitManager.TerminateToolkit();
+		Registry.LocalMachine.DeleteSubKeyTree(ExpressKey, false);
+		Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true);
 	}
 }

@@ -154,10 +154,12 @@ public class ExportTests : IDisposable
 			if (form == null)
 				return;
 			Application.Idle -= ClickOk;
-			var check = Controls(form).OfType<DevExpress.XtraEditors.CheckEdit>().First(c => c.Text == "Use Super Compression");
-			shown = !check.Checked;
-			check.Checked = true;
-			((IButtonControl)form.AcceptButton).PerformClick();
+			// Any other window (an error box) is closed too, so the test fails instead of waiting.
+			var check = Controls(form).OfType<DevExpress.XtraEditors.CheckEdit>().FirstOrDefault(c => c.Text == "Use Super Compression");
+			shown = check != null && !check.Checked;
+			if (check != null)
+				check.Checked = true;
+			form.DialogResult = DialogResult.OK;
 		}
 		pdf.Setup(new Dictionary<string, string>(), new List<IDocument> { doc });
 		var saved = new MemoryStream();

@@ -51,7 +51,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Utils
         {
             try
             {
-                return connection.GetSchema(collectionName, restrictionValues ?? new string[0]);
+                return connection.GetSchema(collectionName, restrictionValues);
             }
             catch (ArgumentNullException)
             {
