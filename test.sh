@@ -8,17 +8,21 @@ runner=~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.ex
 rm -rf bin/TestResults && mkdir -p bin/TestResults
 # One process a test assembly: Mono 6.8 crashes when one runner loads a second assembly's app domain,
 # and the plug-in loaders look in the app domain's base folder, which must be bin/.
-rc=0
+# The results are read from each runner's XML: a Mono that fails while closing its X connection
+# after the tests have run does not count; an assembly with no results counts as failed.
 for dll in bin/*.Tests.dll; do
   name=$(basename "$dll" .dll)
-  xvfb-run -a mono "$runner" "$dll" -noshadow -parallel none -xml "bin/TestResults/$name.xml" || rc=1
+  xvfb-run -a mono "$runner" "$dll" -noshadow -parallel none -xml "bin/TestResults/$name.xml" || true
 done
 python3 - <<'PY'
-import glob, xml.etree.ElementTree as ET
+import glob, os, sys, xml.etree.ElementTree as ET
 p = f = s = 0
-for x in glob.glob("bin/TestResults/*.xml"):
+for dll in glob.glob("bin/*.Tests.dll"):
+    x = "bin/TestResults/" + os.path.basename(dll)[:-4] + ".xml"
+    if not os.path.exists(x):
+        print("no results:", dll); f += 1; continue
     for a in ET.parse(x).getroot().iter("assembly"):
         p += int(a.get("passed")); f += int(a.get("failed")) + int(a.get("errors", 0)); s += int(a.get("skipped"))
 print(f"{p} passed, {f} failed, {s} skipped")
+sys.exit(1 if f else 0)
 PY
-exit $rc

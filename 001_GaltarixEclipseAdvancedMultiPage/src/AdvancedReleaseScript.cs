@@ -135,7 +135,7 @@ namespace Galtarix.Eclipse.AdvancedMultiPagesRelease
         {
             get
             {
-                return ReleaseMode.MultiPages;
+                return ReleaseMode.MultiPage;
             }
         }
 
@@ -146,7 +146,7 @@ namespace Galtarix.Eclipse.AdvancedMultiPagesRelease
         /// <returns>true, if the script supports the given release mode; otherwise, false.</returns>
         public bool IsSupported(ReleaseMode mode)
         {
-            return mode == ReleaseMode.MultiPages;
+            return mode == ReleaseMode.MultiPage;
         }
 
         /// <summary>
@@ -207,14 +207,14 @@ namespace Galtarix.Eclipse.AdvancedMultiPagesRelease
                 throw new Exception(Resources.Error_IndexGeneratorNotFound);
             }
 
-            m_BatchHeaderGenerator.WorkingMode = ReleaseMode.MultiPages;
+            m_BatchHeaderGenerator.WorkingMode = ReleaseMode.MultiPage;
             if (m_BatchIndexGenerator != null)
             {
-                m_BatchIndexGenerator.WorkingMode = ReleaseMode.MultiPages;
+                m_BatchIndexGenerator.WorkingMode = ReleaseMode.MultiPage;
             }
             if (m_DocumentIndexGenerator != null)
             {
-                m_DocumentIndexGenerator.WorkingMode = ReleaseMode.MultiPages;
+                m_DocumentIndexGenerator.WorkingMode = ReleaseMode.MultiPage;
             }
 
             m_ReleaseData = releaseData;
@@ -495,7 +495,7 @@ namespace Galtarix.Eclipse.AdvancedMultiPagesRelease
             // On failure, outputs of this batch are removed: batch index, per-document indexes,
             // then converted documents. The batch header needs no cleanup because it is only
             // written in the success branch.
-            if (result != ReleaseResult.OK)
+            if (result != ReleaseResult.Succeeded)
             {
                 if (File.Exists(m_BatchIndexFileName))
                 {
@@ -549,7 +549,7 @@ namespace Galtarix.Eclipse.AdvancedMultiPagesRelease
         public void EndRelease(object handle, ReleaseResult result)
         {
             // On failure the release folder is passed to DeleteIfEmpty.
-            if (result != ReleaseResult.OK)
+            if (result != ReleaseResult.Succeeded)
             {
                 Utilities.DeleteIfEmpty(m_Settings.Images_ReleasePath);
             }

@@ -76,7 +76,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 		{
 			get
 			{
-				return ReleaseMode.Release;
+				return ReleaseMode.SinglePage;
 			}
 		}
 		/// <summary>
@@ -84,7 +84,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 		/// </summary>
 		public bool IsSupported(ReleaseMode mode)
 		{
-			return mode == ReleaseMode.Release;
+			return mode == ReleaseMode.SinglePage;
 		}
 
 		public object StartRelease(IList<IExporter> exporters, IIndexField[] indexFields, IDictionary<string, string> releaseData)
@@ -119,13 +119,13 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 				throw new Exception(Properties.Resources.Error_IndexGeneratorNotFound);
 			}
 
-			m_BatchHeaderGenerator.WorkingMode = ReleaseMode.Release;
+			m_BatchHeaderGenerator.WorkingMode = ReleaseMode.SinglePage;
 
 			if (m_BatchIndexGenerator != null)
-				m_BatchIndexGenerator.WorkingMode = ReleaseMode.Release;
+				m_BatchIndexGenerator.WorkingMode = ReleaseMode.SinglePage;
 
 			if (m_DocumentIndexGenerator != null)
-				m_DocumentIndexGenerator.WorkingMode = ReleaseMode.Release;
+				m_DocumentIndexGenerator.WorkingMode = ReleaseMode.SinglePage;
 
 			m_ReleaseData = releaseData;
 			return null;
@@ -346,7 +346,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 			_isConvertToTiff = false;
 
 			// check the result and behave according
-			if (result != ReleaseResult.Success)
+			if (result != ReleaseResult.Succeeded)
 			{
 				// on failure, delete any output file that was created
 				foreach (string fileName in m_PageOutputFileNames)
@@ -421,7 +421,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 			}
 
 			// check the result and behave according
-			if (result != ReleaseResult.Success)
+			if (result != ReleaseResult.Succeeded)
 			{
 				// on failure, delete any output file that was created
 				if (File.Exists(m_BatchIndexFileName))
@@ -452,7 +452,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 		public void EndRelease(object handle, ReleaseResult result)
 		{
 			// delete empty directories created by the release process, if any
-			if (result != ReleaseResult.Success)
+			if (result != ReleaseResult.Succeeded)
 			{
 				// Only the release root is removed, and only when it is empty. Subfolders created
 				// for pages are not visited here.

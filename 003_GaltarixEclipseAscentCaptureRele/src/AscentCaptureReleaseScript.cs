@@ -1,6 +1,5 @@
 using Galtarix.Eclipse.Base;
 using Galtarix.VRS.UI.Common.Tools;
-using Galtarix.VRS.UI.Common.Tools.Const;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,13 +50,13 @@ namespace Galtarix.Eclipse.AscentCaptureRelease
 		/// <summary>
 		/// Gets Release Mode
 		/// </summary>
-		public ReleaseMode WorkingMode { get { return ReleaseMode.DocumentMode; } }
+		public ReleaseMode WorkingMode { get { return ReleaseMode.MultiPage; } }
 		/// <summary>
 		/// Checks whether release mode is supported by Release script
 		/// </summary>
 		/// <param name="mode">Mode to check</param>
 		/// <returns>Checking result</returns>
-		public bool IsSupported(ReleaseMode mode) { return mode == ReleaseMode.DocumentMode; }
+		public bool IsSupported(ReleaseMode mode) { return mode == ReleaseMode.MultiPage; }
 
 		/// <summary>
 		/// Releases started
@@ -232,7 +231,7 @@ namespace Galtarix.Eclipse.AscentCaptureRelease
 			// The file is written only when the batch succeeds, with FileMode.Create replacing the
 			// whole file. A failed batch leaves an earlier file as it was, but any images already
 			// converted stay in the batch folder.
-			if (result == ReleaseResult.Success)
+			if (result == ReleaseResult.Succeeded)
 			{
 				// Serialize SessionSettings
 				FileStream fileStream = null;

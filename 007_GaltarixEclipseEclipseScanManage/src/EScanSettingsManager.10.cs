@@ -220,7 +220,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 if (fsPath == null)
                     fsPath = string.Empty;
                 SetValue(ScanSettingsID.FolderScan_FolderPath, fsPath);
-                CurrentJobSettings.FolderScan = FolderScan;
+                CurrentJobSettings.FolderScan = ScannerSource.FolderScan;
             }
 
             // Compared by reference: passing the same instance again reloads settings and replays
@@ -250,7 +250,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 // next time the same job is set.
                 CurrentJobSettings.LoadActionList.Clear();
 
-                FolderScan = CurrentJobSettings.FolderScan;
+                ScannerSource.FolderScan = CurrentJobSettings.FolderScan;
 
                 if (CurrentJobSettings.JobSettingsControllerStates != null)
                 {
@@ -358,7 +358,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         {
             switch (loadSettingsAction.LoadActionID)
             {
-                case LoadActionID.ApplyDefaultSettings:
+                case LoadActionID.ApplyDefaultJobsSettings:
                     ApplyDefaultJobSettings();
                     break;
             }
@@ -423,24 +423,24 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 // default value.
                 ApplyDefaultSettings(CurrentScannerName, true);
 
-                SetValue(ScanSettingsID.EOutputColorMode, ColorMode.Gray);
+                SetValue(ScanSettingsID.EOutputColorMode, ColorMode.Grayscale);
                 SetValue(ScanSettingsID.BWColorDropout, ColorDropout.Red);
                 SetValue(ScanSettingsID.ColorDPI, 200);
                 SetValue(ScanSettingsID.NonColorDPI, 200);
-                SetValue(ScanSettingsID.Feeder, Feeder.Automatic);
-                SetValue(ScanSettingsID.RescanFeeder, Feeder.Automatic);
+                SetValue(ScanSettingsID.Feeder, ScannerSetting.Feeder.ADF);
+                SetValue(ScanSettingsID.RescanFeeder, ScannerSetting.Feeder.ADF);
                 SetValue(ScanSettingsID.MultiFeedDetect, false);
-                SetValue(ScanSettingsID.MultiFeedAction, ErrorAction.Report);
-                SetValue(ScanSettingsID.Sides, Sides.Simplex);
-                SetValue(ScanSettingsID.SidesADF, Sides.Simplex);
+                SetValue(ScanSettingsID.MultiFeedAction, ErrorAction.ReturnError);
+                SetValue(ScanSettingsID.Sides, ScannerSetting.Sides.SingleSided);
+                SetValue(ScanSettingsID.SidesADF, ScannerSetting.Sides.SingleSided);
                 // High speed is set only if the scanner reports support for it. Otherwise the
                 // default speed stays.
-                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.High))
+                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast))
                 {
-                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.High);
+                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast);
                 }
-                SetValue(ScanSettingsID.RotateFront, Rotation.ROT_0);
-                SetValue(ScanSettingsID.RotateBack, Rotation.ROT_0);
+                SetValue(ScanSettingsID.RotateFront, Rotation.Rotate_0);
+                SetValue(ScanSettingsID.RotateBack, Rotation.Rotate_0);
                 SetValue(ScanSettingsID.AutoDeskew, true);
                 SetValue(ScanSettingsID.AutoCrop, false);
                 SetValue(ScanSettingsID.EdgeCleanup, false);

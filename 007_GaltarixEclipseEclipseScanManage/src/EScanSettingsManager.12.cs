@@ -48,7 +48,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         Blank,
         NSheet,
         PatchCode,
-        BarCode
+        BarCode,
+        DoubleFeedOrJam
     }
 
     #endregion

@@ -111,11 +111,11 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         {
             if (e.Changes.CapableChanged)
             {
-                // Raw-image colour choices follow the master image's capable modes, minus Bitonal.
+                // Raw-image colour choices follow the master image's capable modes, minus BW.
                 // Enabled values are reset to that full list each time, so any narrower enabled
                 // set chosen earlier is dropped when the capabilities change.
                 ERawImageColorMode.CapableValues = new List<ColorMode>(MasterImageColorMode.CapableValues);
-                ERawImageColorMode.CapableValues.Remove(ColorMode.Bitonal);
+                ERawImageColorMode.CapableValues.Remove(ColorMode.BW);
                 ERawImageColorMode.EnabledValues = ERawImageColorMode.CapableValues;
             }
             // A change in capability alone can make the current effective raw mode unavailable, so
@@ -133,14 +133,14 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         protected ToggleSetting m_EOutOfPaperAutoResolve = new ToggleSetting(true);
         protected ToggleSetting m_EPaperJamAutoResolve = new ToggleSetting(true);
         protected ToggleSetting m_EMultiFeedAutoResolve = new ToggleSetting(false);
-        protected DiscreteSetting<ColorMode> m_EOutputColorMode = new DiscreteSetting<ColorMode>(ColorMode.Bitonal);
+        protected DiscreteSetting<ColorMode> m_EOutputColorMode = new DiscreteSetting<ColorMode>(ColorMode.BW);
         protected ToggleSetting m_EColorDetect = new ToggleSetting(false);
         /// <summary>
-        /// Defaults: raw image colour Auto, output Bitonal, and colour detection off. The
+        /// Defaults: raw image colour None, output BW, and colour detection off. The
         /// auto-resolve defaults are on for out-of-paper and paper jam, and off for cover open and
         /// multifeed.
         /// </summary>
-        protected DiscreteSetting<ColorMode> m_ERawImageColorMode = new DiscreteSetting<ColorMode>(ColorMode.Auto);
+        protected DiscreteSetting<ColorMode> m_ERawImageColorMode = new DiscreteSetting<ColorMode>(ColorMode.None);
 
         public bool IsScanSettingsControllerValueChanged
         {
@@ -160,10 +160,10 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         private Regex m_barcodeRegexFormat = new Regex(String.Empty);
         protected ToggleSetting m_deleteSheetWithPatchCode = new ToggleSetting(false);
         protected FlagsSetting<BarcodeTypeFlags> m_documentSeparationBarcodeTypeFlags =
-            new FlagsSetting<BarcodeTypeFlags>(BarcodeTypeFlags.Format_All);
+            new FlagsSetting<BarcodeTypeFlags>(cm_allBarcodeTypeFlags);
         protected ToggleSetting m_documentSeparationEnable = new ToggleSetting(false);
         protected DiscreteSetting<DocumentSeparationMode> m_documentSeparationMode =
-            new DiscreteSetting<DocumentSeparationMode>(DocumentSeparationMode.Blank);
+            new DiscreteSetting<DocumentSeparationMode>(EclipseScanManagement.DocumentSeparationMode.Blank);
         /// <summary>
         /// Separation starts at one sheet per document, in Blank mode, and is disabled.
         /// </summary>
@@ -182,7 +182,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         protected FlagsSetting<BarcodeTypeFlags> m_indexFieldsBarcodeTypeFlags =
             new FlagsSetting<BarcodeTypeFlags>(BarcodeTypeFlags.None);
         protected DiscreteSetting<PatchCodeType> m_patchCodeType =
-            new DiscreteSetting<PatchCodeType>(PatchCodeType.Code2or6dot);
+            new DiscreteSetting<PatchCodeType>(Toolkit.PatchCodeType.PatchCode2 | Toolkit.PatchCodeType.PatchCode6);
 
         protected ToggleSetting m_indexFieldsContainsBarcodes = new ToggleSetting(false);
 
@@ -299,7 +299,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         {
             get { return m_rescanScannerSettingsManager; }
         }
-        private readonly VrsImageManager m_vrsImageManager = new VrsImageManager(SettingsMode.Scanner);
+        private readonly VrsImageManager m_vrsImageManager = new VrsImageManager(SettingsMode.Scanning);
         /// <summary>
         /// 读取/设置连接库中的设置
         /// </summary>
@@ -460,7 +460,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                     // With colour detection on, the output mode sent onward is ColorDetect, while
                     // EOutputColorMode keeps the user's last explicit choice. Turning detection
                     // off restores that stored choice instead of a default.
-                    SetValue(ScanSettingsID.OutputColorMode, ColorMode.ColorDetect);
+                    SetValue(ScanSettingsID.OutputColorMode, ColorMode.Color);
                 }
                 else
                 {
@@ -529,7 +529,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             }
             else
             {
-                errorAction = Toolkit.ScannerSetting.ErrorAction.Stop;
+                errorAction = Toolkit.ScannerSetting.ErrorAction.ReturnError;
             }
             // The application toggle and the scanner error action are separate settings. The
             // scanner-side ID is looked up from the application ID, so both must be mapped for any

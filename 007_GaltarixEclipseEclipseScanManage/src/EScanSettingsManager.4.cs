@@ -52,11 +52,11 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             if(e.Changes.ValueChanged)
             {
                 // Barcode separation with no barcode types could never split a document, so the
-                // type flags fall back to Standard before the barcode check.
+                // type flags fall back to every type before the barcode check.
                 if(this.DocumentSeparationMode.Value == Galtarix.Eclipse.EclipseScanManagement.DocumentSeparationMode.BarCode && 
                    this.DocumentSeparationBarcodeTypeFlags.Value == BarcodeTypeFlags.None)
                 {
-                    SetValue(ScanSettingsID.DocumentSeparationBarcodeTypeFlags, BarcodeTypeFlags.Standard);
+                    SetValue(ScanSettingsID.DocumentSeparationBarcodeTypeFlags, cm_allBarcodeTypeFlags);
                 }
                 this.CheckToSettingsBarcodes();
             }

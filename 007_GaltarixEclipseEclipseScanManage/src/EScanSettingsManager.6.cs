@@ -26,7 +26,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             {
                 // Color detection can be enabled only when the scanner supports it and the output
                 // mode is able to take Enhanced.
-                EColorDetect.Enabled = EColorDetect.Capable && EOutputColorMode.ValueCapable(ColorMode.Enhanced);
+                EColorDetect.Enabled = EColorDetect.Capable && EOutputColorMode.ValueCapable(ColorMode.Color);
             }
         }
 
@@ -101,14 +101,12 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 EOutputColorMode.Description = OutputColorMode.Description;
 
                 EColorDetect.Capable = ColorDetect.Capable;
-                EColorDetect.Enabled = EColorDetect.Capable && EOutputColorMode.ValueCapable(ColorMode.Enhanced);
+                EColorDetect.Enabled = EColorDetect.Capable && EOutputColorMode.ValueCapable(ColorMode.Color);
                 SetValue(ScanSettingsID.ColorDetect, EColorDetect.Value);
                 EColorDetect.Description = ColorDetect.Description;
 
                 ERawImageColorMode.CapableValues = new List<ColorMode>(MasterImageColorMode.CapableValues);
-                // JPEG is never offered as a raw image color mode; the enabled list is the same
-                // object as the capable list.
-                ERawImageColorMode.CapableValues.Remove(ColorMode.JPEG);
+                // The enabled list is the same object as the capable list.
                 ERawImageColorMode.EnabledValues = ERawImageColorMode.CapableValues;
             });
 
@@ -337,7 +335,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         {
             if(this.PatchCodeReading.Value)
             {
-                Orientation orientation = Orientation.All;
+                Orientation orientation = Orientation.Up | Orientation.Right | Orientation.Down | Orientation.Left;
                 SetValue(ScanSettingsID.PatchCodeSearchDirections, orientation);
             }
         }

@@ -17,9 +17,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             if (((Galtarix.Eclipse.Toolkit.Controllers.Setting<DocumentSeparationMode>)this.DocumentSeparationMode).Value == Galtarix.Eclipse.EclipseScanManagement.DocumentSeparationMode.PatchCode &&
                 ((Galtarix.Eclipse.Toolkit.Controllers.Setting<PatchCodeType>)this.PatchCodeType).Value == Galtarix.Eclipse.Toolkit.PatchCodeType.None)
             {
-                // Standard is the fallback only when PatchCodeType is None while the separation
+                // Any patch code is the fallback only when PatchCodeType is None while the separation
                 // mode is PatchCode; any other chosen type is left as it is.
-                SetValue(ScanSettingsID.PatchCodeType, Galtarix.Eclipse.Toolkit.PatchCodeType.Standard);
+                SetValue(ScanSettingsID.PatchCodeType, Galtarix.Eclipse.Toolkit.PatchCodeType.PatchCodeAll);
             }
         }
     }

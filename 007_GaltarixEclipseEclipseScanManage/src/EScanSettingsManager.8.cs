@@ -307,7 +307,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         /// <summary>
         /// Gives a fixed resource label for known enum values, no matter which setting they belong
         /// to. Null, any type not listed, and any value not listed, for example a Feeder value
-        /// other than Flatbed or ADFAndRescan, all give an empty string.
+        /// other than Flatbed or ADF, all give an empty string.
         /// </summary>
         private String GetCustomizeValueText(Object oValue)
         {
@@ -329,7 +329,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             {
                 switch ((ColorMode)oValue)
                 {
-                    case ColorMode.BlackAndWhite: return Resources.SettingsValue_BW;
+                    case ColorMode.BW: return Resources.SettingsValue_BW;
                     case ColorMode.Grayscale: return Resources.SettingsValue_Grayscale;
                     case ColorMode.Color: return Resources.SettingsValue_Color;
                 }
@@ -348,8 +348,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 switch ((ScannerSetting.Feeder)oValue)
                 {
                     case ScannerSetting.Feeder.Flatbed: return Resources.SettingsValue_Flatbed;
-                    // ADFAndRescan is shown with the plain ADF label.
-                    case ScannerSetting.Feeder.ADFAndRescan: return Resources.SettingsValue_ADF;
+                    case ScannerSetting.Feeder.ADF: return Resources.SettingsValue_ADF;
                 }
             }
             else if (oValue is ScannerSetting.FeederSpeed)
@@ -384,7 +383,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             {
                 switch ((ScannerSetting.Sides)oValue)
                 {
-                    case ScannerSetting.Sides.Simplex: return Resources.SettingsValue_SingleSided;
+                    case ScannerSetting.Sides.SingleSided: return Resources.SettingsValue_SingleSided;
                     case ScannerSetting.Sides.Duplex: return Resources.SettingsValue_Duplex;
                 }
             }
@@ -392,12 +391,12 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             {
                 switch ((Rotation)oValue)
                 {
-                    case Rotation.Rotate0:
-                    // Rotate0 and None both show as the zero-degree label.
+                    case Rotation.Rotate_0:
+                    // Rotate_0 and None both show as the zero-degree label.
                     case Rotation.None: return Resources.SettingsValue_Rotate_000;
-                    case Rotation.Rotate90: return Resources.SettingsValue_Rotate_090;
-                    case Rotation.Rotate180: return Resources.SettingsValue_Rotate_180;
-                    case Rotation.Rotate270: return Resources.SettingsValue_Rotate_270;
+                    case Rotation.Rotate_90: return Resources.SettingsValue_Rotate_090;
+                    case Rotation.Rotate_180: return Resources.SettingsValue_Rotate_180;
+                    case Rotation.Rotate_270: return Resources.SettingsValue_Rotate_270;
                 }
             }
 

@@ -26,7 +26,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             // mode yields None, even if a dropout value is stored.
             ColorDropout colorDropout = ColorDropout.None;
             Galtarix.Eclipse.Toolkit.ColorMode colorMode = OutputColorMode.Value;
-            if (colorMode == Galtarix.Eclipse.Toolkit.ColorMode.BiLevel)
+            if (colorMode == Galtarix.Eclipse.Toolkit.ColorMode.BW)
             {
                 colorDropout = (Galtarix.Eclipse.Toolkit.ScannerSetting.ColorDropout)GetValue(ScanSettingsID.BWColorDropout);
             }
@@ -316,13 +316,13 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             {
                 CreateJobsScanSettingsInProgressFlag = true;
 
-                selectScannerStatus = Toolkit.ScanStatus.Success;
+                selectScannerStatus = Toolkit.ScanStatus.Reserved;
                 if (string.IsNullOrEmpty(ReservedScannerName))
                 {
                     // ReserveScanner is expected to set ReservedScannerName on success, since that
                     // name is passed to the job settings created below.
                     selectScannerStatus = EclipseScanManager.ReserveScanner(EclipseScanManager.AppSettingsManager.PreferenceScannerName);
-                    if (selectScannerStatus != Toolkit.ScanStatus.Success)
+                    if (selectScannerStatus != Toolkit.ScanStatus.Reserved)
                     {
                         result = null;
                     }
@@ -396,7 +396,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 SetValue(ScanSettingsID.BarcodeCheckSum, false);
                 SetValue(ScanSettingsID.BarcodeFormat, "");
                 SetValue(ScanSettingsID.BarcodeTypes, Galtarix.Eclipse.Toolkit.BarcodeTypeFlags.None);
-                SetValue(ScanSettingsID.IndexFieldsBarcodeTypeFlags, Galtarix.Eclipse.Toolkit.BarcodeTypeFlags.All);
+                SetValue(ScanSettingsID.IndexFieldsBarcodeTypeFlags, cm_allBarcodeTypeFlags);
                 CustomizeSettingsForScanner();
             });
             CheckToRefreshSettings();
@@ -435,7 +435,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 SetValue(ScanSettingsID.BarcodeFormat, String.Empty);
                 SetValue(ScanSettingsID.BarcodeMaxLength, 0);
                 SetValue(ScanSettingsID.DeleteSheetWithPatchCode, false);
-                SetValue(ScanSettingsID.DocumentSeparationBarcodeTypeFlags, Galtarix.Eclipse.Toolkit.BarcodeTypeFlags.EANUCC128);
+                SetValue(ScanSettingsID.DocumentSeparationBarcodeTypeFlags, Galtarix.Eclipse.Toolkit.BarcodeTypeFlags.Code128);
                 SetValue(ScanSettingsID.DocumentSeparationEnable, false);
                 SetValue(ScanSettingsID.DocumentSeparationMode, Galtarix.Eclipse.EclipseScanManagement.DocumentSeparationMode.Blank);
                 SetValue(ScanSettingsID.DocumentSeparationSheetCount, 1);
@@ -444,13 +444,13 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 SetValue(ScanSettingsID.IndexFieldsBarcodeEnable, false);
                 SetValue(ScanSettingsID.IndexFieldsBarcodeTypeFlags, Galtarix.Eclipse.Toolkit.BarcodeTypeFlags.None);
                 SetValue(ScanSettingsID.IndexFieldsContainsBarcodes, false);
-                SetValue(ScanSettingsID.PatchCodeType, Galtarix.Eclipse.Toolkit.PatchCodeType.T2);
+                SetValue(ScanSettingsID.PatchCodeType, Galtarix.Eclipse.Toolkit.PatchCodeType.PatchCodeT);
             }
 
             SetValue(ScanSettingsID.CoverOpenAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.None);
-            SetValue(ScanSettingsID.OutOfPaperAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
-            SetValue(ScanSettingsID.PaperJamAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
-            SetValue(ScanSettingsID.MultiFeedActionE, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
+            SetValue(ScanSettingsID.OutOfPaperAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
+            SetValue(ScanSettingsID.PaperJamAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
+            SetValue(ScanSettingsID.MultiFeedActionE, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
         }
 
         /// <summary>
@@ -468,26 +468,26 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             this.Transaction(() =>
             {
                 ApplyDefaultSettings(CurrentScannerName, true);
-                SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BiLevel);
+                SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BW);
                 SetValue(ScanSettingsID.BWColorDropout, Galtarix.Eclipse.Toolkit.ScannerSetting.ColorDropout.None);
                 SetValue(ScanSettingsID.ColorDPI, 200);
                 SetValue(ScanSettingsID.NonColorDPI, 200);
-                SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
-                SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
+                SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
+                SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
                 SetValue(ScanSettingsID.MultiFeedDetect, false);
-                SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
-                SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
-                SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
+                SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
+                SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+                SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
 
                 // Best feeder speed is set only when the scanner supports it. Otherwise the value
                 // from ApplyDefaultSettings stays.
-                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best))
+                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast))
                 {
-                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best);
+                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast);
                 }
 
-                SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Six);
-                SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Six);
+                SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
+                SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
                 SetValue(ScanSettingsID.AutoDeskew, true);
                 SetValue(ScanSettingsID.AutoCrop, true);
                 SetValue(ScanSettingsID.EdgeCleanup, true);
@@ -524,24 +524,24 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             this.Transaction(() =>
                 {
                     ApplyDefaultSettings(CurrentScannerName, true);
-                    SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BiLevel);
+                    SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BW);
                     SetValue(ScanSettingsID.BWColorDropout, Galtarix.Eclipse.Toolkit.ScannerSetting.ColorDropout.None);
                     SetValue(ScanSettingsID.ColorDPI, 200);
                     SetValue(ScanSettingsID.NonColorDPI, 200);
-                    SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
-                    SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
+                    SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
+                    SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
                     SetValue(ScanSettingsID.MultiFeedDetect, false);
-                    SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
-                    SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
-                    SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
+                    SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
+                    SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+                    SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
 
-                    if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best))
+                    if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast))
                     {
-                        SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best);
+                        SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast);
                     }
 
-                    SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Six);
-                    SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Six);
+                    SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
+                    SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
                     SetValue(ScanSettingsID.AutoDeskew, true);
                     SetValue(ScanSettingsID.AutoCrop, true);
                     SetValue(ScanSettingsID.EdgeCleanup, true);
@@ -575,22 +575,22 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             this.Transaction(() =>
             {
                 ApplyDefaultSettings(CurrentScannerName, true);
-                SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BiLevel);
+                SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BW);
                 SetValue(ScanSettingsID.BWColorDropout, Galtarix.Eclipse.Toolkit.ScannerSetting.ColorDropout.None);
                 SetValue(ScanSettingsID.ColorDPI, 200);
                 SetValue(ScanSettingsID.NonColorDPI, 200);
-                SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
-                SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
+                SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
+                SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
                 SetValue(ScanSettingsID.MultiFeedDetect, false);
-                SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
-                SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideTwo);
-                SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
-                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best))
+                SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
+                SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex);
+                SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast))
                 {
-                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best);
+                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast);
                 }
-                SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Six);
-                SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Six);
+                SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
+                SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
                 SetValue(ScanSettingsID.AutoDeskew, true);
                 SetValue(ScanSettingsID.AutoCrop, true);
                 SetValue(ScanSettingsID.EdgeCleanup, true);
@@ -628,9 +628,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 {
                     SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.Grayscale);
                 }
-                else if (EOutputColorMode.ValueCapable(Galtarix.Eclipse.Toolkit.ColorMode.BiLevel))
+                else if (EOutputColorMode.ValueCapable(Galtarix.Eclipse.Toolkit.ColorMode.BW))
                 {
-                    SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BiLevel);
+                    SetValue(ScanSettingsID.EOutputColorMode, Galtarix.Eclipse.Toolkit.ColorMode.BW);
                 }
                 else
                 {
@@ -681,18 +681,18 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 SetValue(ScanSettingsID.BWColorDropout, Galtarix.Eclipse.Toolkit.ScannerSetting.ColorDropout.None);
                 SetValue(ScanSettingsID.ColorDPI, 200);
                 SetValue(ScanSettingsID.NonColorDPI, 200);
-                SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
-                SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.Auto);
+                SetValue(ScanSettingsID.Feeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
+                SetValue(ScanSettingsID.RescanFeeder, Galtarix.Eclipse.Toolkit.ScannerSetting.Feeder.ADF);
                 SetValue(ScanSettingsID.MultiFeedDetect, false);
-                SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.Abort);
-                SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
-                SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SideOne);
-                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best))
+                SetValue(ScanSettingsID.MultiFeedAction, Galtarix.Eclipse.Toolkit.ScannerSetting.ErrorAction.ReturnError);
+                SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+                SetValue(ScanSettingsID.SidesADF, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+                if (FeederSpeed.ValueCapable(Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast))
                 {
-                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Best);
+                    SetValue(ScanSettingsID.FeederSpeed, Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Fast);
                 }
-                SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Six);
-                SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Six);
+                SetValue(ScanSettingsID.RotateFront, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
+                SetValue(ScanSettingsID.RotateBack, Galtarix.Eclipse.Toolkit.Rotation.Rotate_0);
                 SetValue(ScanSettingsID.AutoDeskew, true);
                 SetValue(ScanSettingsID.AutoCrop, true);
                 SetValue(ScanSettingsID.EdgeCleanup, true);

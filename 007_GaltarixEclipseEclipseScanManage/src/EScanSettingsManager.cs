@@ -44,13 +44,18 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         /// The empty default means no format has been configured.
         /// </summary>
         private const string cm_strDefaultBarcodeSettingsFormat = "";
-        public const PatchCodeType cm_defaultDSPatchCodeType = Galtarix.Eclipse.Toolkit.PatchCodeType.Any;
-        public const BarcodeTypeFlags cm_defaultDSBarcodeTypeFlags = BarcodeTypeFlags.BarCode128;
+        public const PatchCodeType cm_defaultDSPatchCodeType = Galtarix.Eclipse.Toolkit.PatchCodeType.PatchCodeAll;
+        public const BarcodeTypeFlags cm_defaultDSBarcodeTypeFlags = BarcodeTypeFlags.Code128;
         /// <summary>
         /// The default barcode types are a combination of three flags. The document separation
-        /// default uses only BarCode128.
+        /// default uses only Code128.
         /// </summary>
-        public const BarcodeTypeFlags cm_defaultBarcodeTypeFlags = BarcodeTypeFlags.BarCode128 | BarcodeTypeFlags.Code39 | BarcodeTypeFlags.PDF417_21;
+        public const BarcodeTypeFlags cm_defaultBarcodeTypeFlags = BarcodeTypeFlags.Code128 | BarcodeTypeFlags.Code3of9 | BarcodeTypeFlags.PDF_417;
+        /// <summary>
+        /// Every barcode type the toolkit reads.
+        /// </summary>
+        public const BarcodeTypeFlags cm_allBarcodeTypeFlags = BarcodeTypeFlags.Code3of9 | BarcodeTypeFlags.Interleaved2of5 | BarcodeTypeFlags.Code128 | BarcodeTypeFlags.EAN | BarcodeTypeFlags.UPC_A | BarcodeTypeFlags.UPC_E | BarcodeTypeFlags.CODABAR | BarcodeTypeFlags.CODE93 |
+            BarcodeTypeFlags.Postnet | BarcodeTypeFlags.Linerar2of5 | BarcodeTypeFlags.Aztec | BarcodeTypeFlags.PDF_417 | BarcodeTypeFlags.Datamatrix | BarcodeTypeFlags.Maxicode | BarcodeTypeFlags.QRCode;
 
         /// <summary>
         /// These strings are names used to look up settings and related managers. Renaming them
@@ -139,7 +144,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             // MasterImageColorMode holds.
             get
             {
-                if (SaveMasterImage.Value == ScannerSetting.SaveMasterImage.Save)
+                if (SaveMasterImage.Value == ScannerSetting.SaveMasterImage.Always)
                 {
                     return MasterImageColorMode.Value;
                 }
@@ -425,9 +430,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 // Capable is assigned before Value, so the toggle's capability is current when its
                 // value is set.
                 controllerAppSetting.Capable = (controllerScanSetting.Capable &&
-                    controllerScanSetting.CapableValues.Contains(ScannerSetting.ErrorAction.Remove));
+                    controllerScanSetting.CapableValues.Contains(ScannerSetting.ErrorAction.AutoResolve));
 
-                controllerAppSetting.Value = controllerScanSetting.Value == (ScannerSetting.ErrorAction.Remove);
+                controllerAppSetting.Value = controllerScanSetting.Value == (ScannerSetting.ErrorAction.AutoResolve);
             }
         }
 
@@ -451,12 +456,6 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 effectiveRawImageColorModesOrig.Add(item);
             }
 
-            // Invert is never a choice for the raw image, even when the scanner offers it.
-            if (effectiveRawImageColorModes.Contains(ColorMode.Invert))
-            {
-                effectiveRawImageColorModes.Remove(ColorMode.Invert);
-            }
-
             // None goes in at the front, so index 0 is the "save nothing" choice whenever it is
             // still there. Later removals can take it out again.
             if (!effectiveRawImageColorModes.Contains(ColorMode.None))
@@ -467,9 +466,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             // With colour output, a gray raw image is not offered. For example, capable {BW, Gray,
             // Color} with Color output gives {None, BW, Color}.
             if (OutputColorMode.Value == ColorMode.Color &&
-                effectiveRawImageColorModes.Contains(ColorMode.Gray))
+                effectiveRawImageColorModes.Contains(ColorMode.Grayscale))
             {
-                effectiveRawImageColorModes.Remove(ColorMode.Gray);
+                effectiveRawImageColorModes.Remove(ColorMode.Grayscale);
             }
 
             // Barcode reading needs a raw image, so "save nothing" is taken out. This runs after
@@ -527,11 +526,11 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             if (effectiveRawImageColorMode == ColorMode.None)
             {
                 // if the effective raw image color mode is none, SaveMasterImage should be DoNotSave.
-                SetValue(ScanSettingsID.SaveMasterImage, ScannerSetting.SaveMasterImage.DoNotSave);
+                SetValue(ScanSettingsID.SaveMasterImage, ScannerSetting.SaveMasterImage.Never);
             }
             else
             {
-                SetValue(ScanSettingsID.SaveMasterImage, ScannerSetting.SaveMasterImage.Save);
+                SetValue(ScanSettingsID.SaveMasterImage, ScannerSetting.SaveMasterImage.Always);
             }
 
 

@@ -259,17 +259,16 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 			// returns the mode to Normal. The ScanStarting status has already been raised by then,
 			// so ScanStopped follows.
 			ChecktoWarningLastUsedScannerNotAvailable = true;
-			ScanStatus scanStatus = ScanStatus.Idle;
+			ScanStatus scanStatus = ScanStatus.None;
 			try
 			{
-				// Only SinglesideScanWithForceSendBackSide forces the back side; every other mode
-				// passed here scans with false.
-				scanStatus = ScanManager.StartScan(scanMode == ScanMode.SinglesideScanWithForceSendBackSide);
+				// Every mode passed here scans the whole batch.
+				scanStatus = ScanManager.StartScan(true);
 			}
 			finally
 			{
 				ChecktoWarningLastUsedScannerNotAvailable = false;
-				if (scanStatus != ScanStatus.NoError)
+				if (scanStatus != ScanStatus.ScanStarted)
 				{
 					SetCurrentScanMode(ScanMode.Normal);
 				}
@@ -287,18 +286,19 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 		{
 			SetCurrentScanMode(ScanMode.RescanMultifeed);
 			// The multifeed rescan reads the feeder from RescanScannerSettingsManager. The insert
-			// rescan below reads EScanSettingsManager.RescanFeeder instead.
-			bool forceSendBackSide = (EScanSettingsManager.RescanScannerSettingsManager.Feeder.Value == ScannerSetting.Feeder.Simplex);
+			// rescan below reads EScanSettingsManager.RescanFeeder instead. A flatbed scans one
+			// sheet a pass; a feeder scans the batch.
+			bool batchMode = (EScanSettingsManager.RescanScannerSettingsManager.Feeder.Value != ScannerSetting.Feeder.Flatbed);
 			ChecktoWarningLastUsedScannerNotAvailable = true;
-			ScanStatus scanStatus = ScanStatus.Idle;
+			ScanStatus scanStatus = ScanStatus.None;
 			try
 			{
-				scanStatus = ScanManager.StartScan(forceSendBackSide);
+				scanStatus = ScanManager.StartScan(batchMode);
 			}
 			finally
 			{
 				ChecktoWarningLastUsedScannerNotAvailable = false;
-				if (scanStatus != ScanStatus.NoError)
+				if (scanStatus != ScanStatus.ScanStarted)
 				{
 					SetCurrentScanMode(ScanMode.Normal);
 				}
@@ -309,15 +309,16 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 			RescanSheetCount = sheetCount;
 			SetCurrentScanMode(ScanMode.RescanOnline);
 			ChecktoWarningLastUsedScannerNotAvailable = true;
-			ScanStatus scanStatus = ScanStatus.Idle;
+			ScanStatus scanStatus = ScanStatus.None;
 			try
 			{
-				scanStatus = ScanManager.StartScan(forceSendBackSide: false);
+				// A flatbed rescans one sheet a pass (see ToolkitScanManager_ScanCompleted).
+				scanStatus = ScanManager.StartScan(EScanSettingsManager.RescanFeeder.Value != ScannerSetting.Feeder.Flatbed);
 			}
 			finally
 			{
 				ChecktoWarningLastUsedScannerNotAvailable = false;
-				if (scanStatus != ScanStatus.NoError)
+				if (scanStatus != ScanStatus.ScanStarted)
 				{
 					SetCurrentScanMode(ScanMode.Normal);
 				}
@@ -344,17 +345,17 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 		public void RescanInsert()
 		{
 			SetCurrentScanMode(ScanMode.Insert);
-			bool forceSendBackSide = (EScanSettingsManager.RescanFeeder.Value == ScannerSetting.Feeder.Simplex);
+			bool batchMode = (EScanSettingsManager.RescanFeeder.Value != ScannerSetting.Feeder.Flatbed);
 			ChecktoWarningLastUsedScannerNotAvailable = true;
-			ScanStatus scanStatus = ScanStatus.Idle;
+			ScanStatus scanStatus = ScanStatus.None;
 			try
 			{
-				scanStatus = ScanManager.StartScan(forceSendBackSide);
+				scanStatus = ScanManager.StartScan(batchMode);
 			}
 			finally
 			{
 				ChecktoWarningLastUsedScannerNotAvailable = false;
-				if (scanStatus != ScanStatus.NoError)
+				if (scanStatus != ScanStatus.ScanStarted)
 				{
 					SetCurrentScanMode(ScanMode.Normal);
 				}
@@ -595,7 +596,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 			}
 			foreach (ScannerInfo item in scannerList)
 			{
-				if (item.DriverType == ScannerInfo.ScannerDriverType.Virtual)
+				if (item.DriverType == ScannerInfo.ScannerDriverType.FileScan)
 				{
 					num--;
 				}
@@ -728,7 +729,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                     case ScanStatus.DriverNotInstalled:
                         reserveFailed_Default = Galtarix.Eclipse.EclipseScanManagement.Properties.Resources.Msg_ReserveFailed_DriveNotInstalled;
                         break;
-                    case ScanStatus.DriverInitFailed:
+                    case ScanStatus.DriverFailed:
                         reserveFailed_Default = Galtarix.Eclipse.EclipseScanManagement.Properties.Resources.Msg_ReserveFailed_DriverInitFailed;
                         break;
                 }
@@ -757,7 +758,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 			// when the first two conditions hold. Example: after Rescan(3), the first completion
 			// leaves 2 and the second leaves 1, so each schedules another pass. The third leaves 0
 			// and falls through to the normal end of the scan.
-			if (CurrentScanMode == ScanMode.RescanOnline && EScanSettingsManager.RescanFeeder.Value == ScannerSetting.Feeder.Simplex && --RescanSheetCount >= 1)
+			if (CurrentScanMode == ScanMode.RescanOnline && EScanSettingsManager.RescanFeeder.Value == ScannerSetting.Feeder.Flatbed && --RescanSheetCount >= 1)
 			{
 				// A one-shot timer: 10 ms delay, and a period of -1 means it never repeats. The
 				// field keeps it referenced until it fires; an unreferenced System.Threading.Timer
@@ -835,7 +836,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 		{
 			Page page = null;
 			ImageStatus imageStatus = ECorrectionsManager.VrsImageManager.ImageStatus;
-			if (imageStatus == ImageStatus.Normal)
+			if (imageStatus == ImageStatus.TargetPage)
 			{
 				page = ECorrectionsManager.VrsImageManager.OutputPage;
 			}
@@ -852,7 +853,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 		{
 			Page page = null;
 			ImageStatus imageStatus = EScanSettingsManager.VrsImageManager.ImageStatus;
-			if (imageStatus == ImageStatus.SourceImageReady || imageStatus == ImageStatus.Normal)
+			if (imageStatus == ImageStatus.LastPageScanned || imageStatus == ImageStatus.TargetPage)
 			{
 				page = EScanSettingsManager.VrsImageManager.OutputPage;
 			}
@@ -869,7 +870,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 		private void VrsBackgroundCorrectionsManager_ImageUpdated(object sender, EventArgs e)
 		{
 			Page value = EBackgroundCorrectionsManager.VrsImageManager.TargetPage.Value;
-			if (value != null && EBackgroundCorrectionsManager.VrsImageManager.ImageStatus == ImageStatus.Normal && CorrectionsManagerImageUpdated != null)
+			if (value != null && EBackgroundCorrectionsManager.VrsImageManager.ImageStatus == ImageStatus.TargetPage && CorrectionsManagerImageUpdated != null)
 			{
                 CorrectionsManagerImageUpdated(this, new ImageUpdatedEventArgs(value, EBackgroundCorrectionsManager.VrsImageManager.ImageStatus, ECGMIDs.EBackgroundCorrectionsManager));
 			}

@@ -74,8 +74,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             switch (LoadActionID)
             {
                 case LoadActionID.ApplyJobsTemplate:
-                case LoadActionID.LoadSettingsFile:
-                case LoadActionID.LoadSettingsSmartMerge:
+                case LoadActionID.ApplyPredefineScanProfile:
+                case LoadActionID.CheckToUsePredefineScanProfile:
                     serializer.Write("LoadActionData", LoadActionData);
                     break;
                 default:
@@ -97,8 +97,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                     // PredefineScanProfileID. What Serialize writes must match these types.
                     m_loadActionData = deserializer.Read<string>("LoadActionData");
                     break;
-                case LoadActionID.LoadSettingsFile:
-                case LoadActionID.LoadSettingsSmartMerge:
+                case LoadActionID.ApplyPredefineScanProfile:
+                case LoadActionID.CheckToUsePredefineScanProfile:
                     m_loadActionData = deserializer.Read<PredefineScanProfileID>("LoadActionData");
                     break;
                 default:

@@ -274,10 +274,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         {
             switch (type)
             {
-                case BarcodeTypeFlags.DataMatrix:
+                case BarcodeTypeFlags.Datamatrix:
                 case BarcodeTypeFlags.QRCode:
-                case BarcodeTypeFlags.PDF417:
-                case BarcodeTypeFlags.MicroPDF417:
+                case BarcodeTypeFlags.PDF_417:
                 case BarcodeTypeFlags.Aztec:
                     return true;
                 default:

@@ -7,7 +7,6 @@ using System.Drawing.Imaging;
 using System.ComponentModel;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraTreeList.StyleFormatConditions;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraVerticalGrid;
@@ -193,11 +192,11 @@ namespace Galtarix.Eclipse.SharePoint2007Release
             // set the exporters to normal mode
             foreach (KeyValuePair<Guid, IBatchIndexGenerator> indexGenerator in _batchIndexGeneratorList)
             {
-                indexGenerator.Value.WorkingMode = ReleaseMode.Normal;
+                indexGenerator.Value.WorkingMode = ReleaseMode.MultiPage;
             }
             foreach (KeyValuePair<Guid, IDocumentIndexGenerator> imageIndexGenerator in _documentIndexExportersList)
             {
-                imageIndexGenerator.Value.WorkingMode = ReleaseMode.Normal;
+                imageIndexGenerator.Value.WorkingMode = ReleaseMode.MultiPage;
             }
 
             // setup the image file type dropdown
@@ -1236,7 +1235,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
                     ShowMessage(Resources.ERROR_CannotConnect, MessageBoxIcon.Error);
                 }
 
-                LogManager.GetInstance().Log(this, ex, Galtarix.VRS.UI.Common.Tools.LogLevel.Error);
+                LogManager.GetInstance().Log(this, ex, Galtarix.VRS.UI.Common.Tools.LogLevel2.Error);
                 // something went wrong
                 _spConnector = null;
                 cboSharePointFolder.Enabled = false;

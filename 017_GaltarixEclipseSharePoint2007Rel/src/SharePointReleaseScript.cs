@@ -17,7 +17,7 @@ using System.Threading;
 
 namespace Galtarix.Eclipse.SharePoint2007Release
 {
-    public class SharePointReleaseScript : IReleaseScript2
+    public class SharePointReleaseScript : IReleaseScript2, ICancelable, IProgressSupport
     {
         private ReleaseSettings m_Settings = new ReleaseSettings();
         private SharePointConnector m_connector = null;
@@ -53,12 +53,12 @@ namespace Galtarix.Eclipse.SharePoint2007Release
 
         public ReleaseMode WorkingMode
         {
-            get { return ReleaseMode.Batch; }
+            get { return ReleaseMode.MultiPage; }
         }
 
         public bool IsSupported(ReleaseMode mode)
         {
-            return (mode == ReleaseMode.Batch);
+            return (mode == ReleaseMode.MultiPage);
         }
 
         public object StartRelease(IList<IExporter> exporters, IIndexField[] indexFields, IDictionary<string, string> releaseData)

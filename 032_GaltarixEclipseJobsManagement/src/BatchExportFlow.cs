@@ -118,7 +118,7 @@ namespace Galtarix.Eclipse.JobsManagement
                             // Cancelled below.
                             if (iBatchExport.IsStopCurrentBatchExport())
                             {
-                                releaseResult = ReleaseResult.ErrorRetry;
+                                releaseResult = ReleaseResult.Cancelled;
                                 break;
                             }
 
@@ -130,7 +130,7 @@ namespace Galtarix.Eclipse.JobsManagement
                             }
 
                             currentDocPercentage = ((double)doc.PageCount / totalPages);
-                            if (workingMode == ReleaseMode.Multipage)
+                            if (workingMode == ReleaseMode.MultiPage)
                             {
                                 // Checks on documents 0, N, 2N and so on; with N=5, that is i=0,
                                 // 5, 10. A setting of 0 throws DivideByZeroException, which is
@@ -188,13 +188,13 @@ namespace Galtarix.Eclipse.JobsManagement
 
                             if (iBatchExport.IsStopCurrentBatchExport())
                             {
-                                releaseResult = ReleaseResult.ErrorRetry;
+                                releaseResult = ReleaseResult.Cancelled;
                                 break;
                             }
                         }
                         // releaseResult is never set to Succeeded here. It keeps the caller's
                         // value unless a cancel or failure changed it, and any value other than
-                        // Failed or ErrorRetry maps to Succeeded.
+                        // Failed or Cancelled maps to Succeeded.
                         switch (releaseResult)
                         {
                             case ReleaseResult.Succeeded:
@@ -203,7 +203,7 @@ namespace Galtarix.Eclipse.JobsManagement
                             case ReleaseResult.Failed:
                                 exportResult.RemoteExportTaskStatus.ExportResult = ExportResult.Failed;
                                 break;
-                            case ReleaseResult.ErrorRetry:
+                            case ReleaseResult.Cancelled:
                                 exportResult.RemoteExportTaskStatus.ExportResult = ExportResult.Cancelled;
                                 break;
                             default:
@@ -329,7 +329,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
                     if (iBatchExport.IsStopDocumentExport())
                     {
-                        releaseResult = ReleaseResult.ErrorRetry;
+                        releaseResult = ReleaseResult.Cancelled;
                         break;
                     }
                 }
@@ -337,7 +337,7 @@ namespace Galtarix.Eclipse.JobsManagement
             catch (ConvertCancelledException)
             {
                 // A cancel records no error and returns false.
-                releaseResult = ReleaseResult.ErrorRetry;
+                releaseResult = ReleaseResult.Cancelled;
             }
             catch (Exception ex)
             {
@@ -397,7 +397,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // released.
                 if (iBatchExport.IsStopCurrentBatchExport())
                 {
-                    releaseResult = ReleaseResult.ErrorRetry;
+                    releaseResult = ReleaseResult.Cancelled;
 
                     isToExit = true;
                 }
@@ -429,7 +429,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 // Release threw before the counters moved, so a cancelled document adds nothing to
                 // docsDone or pagesDone.
-                releaseResult = ReleaseResult.ErrorRetry;
+                releaseResult = ReleaseResult.Cancelled;
             }
             catch (Exception ex)
             {

@@ -287,7 +287,8 @@ namespace Galtarix.Eclipse.JobsManagement
           throw ExceptionFactory.CreateException(ImageExceptionEnum.ImageExceptionInvalidMaxSheetNumber,
             new Dictionary<ImageExceptionParamEnum, object> 
             { {ImageExceptionParamEnum.ImageExceptionParamCountMax, 
-              AppSettingsManager.GetInstance().MaximumSheetNumber} });
+              AppSettingsManager.GetInstance().MaximumSheetNumber},
+              {ImageExceptionParamEnum.SheetNumber, value} });
         }
 
         this.Profile.SheetNumber = value;
@@ -1515,7 +1516,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
         switch (newDiskPage.OutputImageColorMode)
         {
-          case ColorMode.Bitonal:
+          case ColorMode.BW:
             this.BitonalImagesCount++;
             break;
           case ColorMode.Color:
@@ -1536,7 +1537,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
         switch (deletedDiskPage.OutputImageColorMode)
         {
-          case ColorMode.Bitonal:
+          case ColorMode.BW:
             this.BitonalImagesCount--;
             break;
           case ColorMode.Color:
@@ -1555,7 +1556,7 @@ namespace Galtarix.Eclipse.JobsManagement
       {
         switch (oldColorMode)
         {
-          case ColorMode.Bitonal:
+          case ColorMode.BW:
             this.BitonalImagesCount--;
             break;
           case ColorMode.Color:
@@ -1568,7 +1569,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
         switch (newColorMode)
         {
-          case ColorMode.Bitonal:
+          case ColorMode.BW:
             this.BitonalImagesCount++;
             break;
           case ColorMode.Color:

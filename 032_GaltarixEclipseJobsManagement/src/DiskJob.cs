@@ -255,7 +255,7 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             get
             {
-                Galtarix.EclipseModule.IndexFields eclipseIndexFields = new Galtarix.EclipseModule.IndexFields();
+                IndexFields eclipseIndexFields = new IndexFields();
                 foreach(IndexField indexField in this.IndexFields)
                 {
                     eclipseIndexFields.Add((Galtarix.EclipseModule.IndexField)indexField);
@@ -283,7 +283,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			{
 				foreach (IndexField index in this.IndexFields)
 				{
-					if (index.FieldType == IndexFieldInfo.Type.odbc)
+					if (index.FieldType == IndexFieldInfo.Type.DatabaseLookup)
 					{
 						return index;
 					}
@@ -474,16 +474,16 @@ namespace Galtarix.Eclipse.JobsManagement
 
 		public void Init_JobsScanSettings()
 		{
-			ScanStatus scanStatus = ScanStatus.NoError;
+			ScanStatus scanStatus = ScanStatus.None;
 			JobSettings jobSettings = EclipseScanManager.GetInstance().EScanSettingsManager.JobsSettings_Create(out scanStatus);
             //if no scanner is found or user presses cancel ...
 			if (string.IsNullOrEmpty(EclipseScanManager.GetInstance().ReservedScannerName))
 			{
-				if (scanStatus == ScanStatus.ScannerCloseCancel)
+				if (scanStatus == ScanStatus.Canceled)
 				{
 					throw ExceptionFactory.CreateException(JobExceptionEnum.NoScannerSelected);
 				}
-				else if (scanStatus != ScanStatus.OutsideOperation)
+				else if (scanStatus != ScanStatus.ScannerInUse)
 				{
 					throw ExceptionFactory.CreateException(JobExceptionEnum.JobSettingsNotLoaded);
 				}
@@ -497,7 +497,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 try
                 {
-                    if (indexField.FieldType == IndexFieldInfo.Type.odbc)
+                    if (indexField.FieldType == IndexFieldInfo.Type.DatabaseLookup)
                     {
                         // ResetOdbc runs for each lookup field before that field's default value
                         // is built.
@@ -1887,12 +1887,12 @@ namespace Galtarix.Eclipse.JobsManagement
 			}
 
 			Setting<ColorMode>.SettingState setting = 
-                (Setting<ColorMode>.SettingState)Settings.ScanSettings.JobSettingsControllerStates[ScanSettingsID.ControllerImageProcessing_ColorMode];
+                (Setting<ColorMode>.SettingState)Settings.ScanSettings.JobSettingsControllerStates[ScanSettingsID.OutputColorMode];
 
 			// Images are re-saved for the Validator role, or when the job's color mode is Binary
 			// or GrayScale.
 			bool reSaveImage = (AppSettingsManager.GetInstance().RoleType == RoleType.Validator) ||
-							   ((setting.Value == ColorMode.Binary) || (setting.Value == ColorMode.GrayScale));
+							   ((setting.Value == ColorMode.BW) || (setting.Value == ColorMode.Grayscale));
 			batch.Open(UserName, cleanup, reSaveImage);
 			// The batch becomes current only after batch.Open returns.
 			_currentBatch = batch;

@@ -9,6 +9,7 @@ using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Toolkit;
+using NotImplementedException = System.NotImplementedException;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.Eclipse.Toolkit.ScannerSetting;
 using Galtarix.VRS.UI.Common.JobBaseManager;
@@ -250,7 +251,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 IImageStorage storage = Storage.GetImage(StorageMode.KeepOnDisk);
                 // Captured before the rename because assigning Filename may reset IsSaved.
                 var saveFlag = PageInfo.Page.OutputImage.IsSaved;
-                var isColorOrGray = PageInfo.Page.MasterImage != null && saveMasterImage == SaveMasterImage.ColorOrGray;
+                var isColorOrGray = PageInfo.Page.MasterImage != null && saveMasterImage == SaveMasterImage.Always;
                 PageInfo.OutputFileName = storage.SavePageImage(
                     PageInfo.Page.OutputImage.Filename, OfBatch.OfJob.Name, OfBatch.BatchPath,
                     Paths.PageFileName(PageInfo.PageSeqNumber), false, PageMetaData.Output);
@@ -300,7 +301,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
                 if (overwrite) {
                     var saveFlag = PageInfo.Page.OutputImage.IsSaved;
-                    var isColorOrGray = PageInfo.Page.MasterImage != null && saveMasterImage == SaveMasterImage.ColorOrGray;
+                    var isColorOrGray = PageInfo.Page.MasterImage != null && saveMasterImage == SaveMasterImage.Always;
                     PageInfo.Page.OutputImage.Filename = PageInfo.OutputFileName;
                     PageInfo.Page.OutputImage.IsSaved = saveFlag;
                     if (isColorOrGray) {

@@ -27,8 +27,8 @@ namespace Galtarix.Eclipse.JobsManagement
             // With a null job the existing ExportType and after-export flags are left unchanged.
             if (diskJob != null)
             {
-                // Anything other than true, including a nullable false or null, maps to Standard.
-                ExportType = diskJob.Profile.IsBackgroundExport == true ? ExportType.Background : ExportType.Standard;
+                // Anything other than true, including a nullable false or null, maps to Foreground.
+                ExportType = diskJob.Profile.IsBackgroundExport == true ? ExportType.Background : ExportType.Foreground;
                 DeleteAfterExport = diskJob.Profile.IsDeleteBatchAfterExport;
                 CreateNewBatchAfterExport = diskJob.Profile.IsCreateBatchAfterExport;
             }

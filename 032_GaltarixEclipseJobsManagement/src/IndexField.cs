@@ -20,6 +20,7 @@ using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.EclipseModule;
+using FormatString = Galtarix.Eclipse.EclipseTools.FormatString;
 
 namespace Galtarix.Eclipse.JobsManagement
 {
@@ -465,7 +466,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 // Only lookup fields that query the database row by row are checked. Fully loaded
                 // tables, and fields with no data source or active table, always pass.
-                if (this.FieldType == IndexFieldInfo.Type.DbLookup && this.LoadType != LoadTableType.FullTable && this.DataSource != null && this.DataSource.ActiveTable != null)
+                if (this.FieldType == IndexFieldInfo.Type.DatabaseLookup && this.LoadType != LoadTableType.FullTable && this.DataSource != null && this.DataSource.ActiveTable != null)
                 {
                     // An empty lookup table cannot contain any value, so the check is waived
                     // instead of rejecting every entry.
@@ -712,7 +713,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     }
                 }
 
-                if (this.FieldType == IndexFieldInfo.Type.DbLookup && !string.IsNullOrEmpty(retVal))
+                if (this.FieldType == IndexFieldInfo.Type.DatabaseLookup && !string.IsNullOrEmpty(retVal))
                 {
                     // Check if the information has been queried and cached or not
                     if (this.CachedOdbcIndexValues.ContainsKey(retVal))
@@ -772,7 +773,7 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             switch (this.FieldType)
             {
-                case IndexFieldInfo.Type.Alphanumeric:
+                case IndexFieldInfo.Type.SingleLine:
                     // The database token pattern is rebuilt from the current lookup field's
                     // columns before the mask is created from it.
                     CreateDefaultValueOdbc();
@@ -783,7 +784,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     break;
                 // Lookup fields exclude database tokens from their mask, since their own value is
                 // the key used to fetch those columns.
-                case IndexFieldInfo.Type.DbLookup:
+                case IndexFieldInfo.Type.DatabaseLookup:
 
                     List<DefaultIndexValue> retVal = new List<DefaultIndexValue>();
                     foreach (DefaultIndexValue obj in JobsManager.GetInstance().CurrentJob.DefaultIndexValue.AvailableValues)
@@ -870,7 +871,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
         public static bool HasSetup(IndexFieldInfo.Type type)
         {
-            return (type == IndexFieldInfo.Type.ChoiceList || type == IndexFieldInfo.Type.DbLookup);
+            return (type == IndexFieldInfo.Type.ChoiceList || type == IndexFieldInfo.Type.DatabaseLookup);
         }
 
         public static IndexFieldInfo.Type GetType(string typeName)
@@ -881,13 +882,13 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 return IndexFieldInfo.Type.ChoiceList;
             }
-            else if (typeName.Equals(IndexField.GetTypeName(IndexFieldInfo.Type.Alphanumeric)))
+            else if (typeName.Equals(IndexField.GetTypeName(IndexFieldInfo.Type.SingleLine)))
             {
-                return IndexFieldInfo.Type.Alphanumeric;
+                return IndexFieldInfo.Type.SingleLine;
             }
             else
             {
-                return IndexFieldInfo.Type.DbLookup;
+                return IndexFieldInfo.Type.DatabaseLookup;
             }
         }
 

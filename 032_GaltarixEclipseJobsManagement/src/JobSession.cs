@@ -182,7 +182,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // The check only matters if the source repeats a key; with a plain dictionary
                 // every key is new.
                 if (!toLocalScannersSettings.ScannerDriverSettingsList.ContainsKey(entry.Key))
-                    toLocalScannersSettings.ScannerDriverSettingsList.Add(entry.Key, entry.Value.GetControllerState(ScanSettingsID.GetScannerSpecifcScanSettings));
+                    toLocalScannersSettings.ScannerDriverSettingsList.Add(entry.Key, entry.Value.GetControllerState(ScanSettingsID.DriverSettings));
             }
         }
 
@@ -214,7 +214,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // scanners are ignored.
                 if (toJobScanSettings.ScanSettings.ScanSettingsList.ContainsKey(entry.Key))
                 {
-                    toJobScanSettings.ScanSettings.ScanSettingsList[entry.Key].SetControllerState(ScanSettingsID.GetScannerSpecifcScanSettings, entry.Value);
+                    toJobScanSettings.ScanSettings.ScanSettingsList[entry.Key].SetControllerState(ScanSettingsID.DriverSettings, entry.Value);
                 }
             }
         }

@@ -617,7 +617,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
                 // file exists...
 
-                if( page.OutputImageColorMode == ColorMode.BlackAndWhite )
+                if( page.OutputImageColorMode == ColorMode.BW )
                 {
                     // Black-and-white pages are copied as they are. Other color modes are
                     // converted to black and white under ImageStorage.Lock.

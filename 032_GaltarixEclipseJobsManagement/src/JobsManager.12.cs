@@ -63,7 +63,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // A colour mode other than the three below leaves the colour text empty in the
                 // message.
                 var color = string.Empty;
-                if (NewColor == ColorMode.Bitonal)
+                if (NewColor == ColorMode.BW)
                     color = Properties.Resources.OutputColor_BW;
                 else if (NewColor == ColorMode.Grayscale)
                     color = Properties.Resources.OutputColor_Grayscale;
@@ -162,21 +162,21 @@ namespace Galtarix.Eclipse.JobsManagement
                 // Stays empty for a rotation type other than 90, 180 or 270, so String.Format then
                 // returns an empty description.
                 var rotation = String.Empty;
-                if (RotateType == CorrectionsSettingsID.ROTATE90)
+                if (RotateType == CorrectionsSettingsID.Rotate090)
                 {
                     if (cnt > 1)
                         rotation = Properties.Resources.UndoableAction_RotatePages90;
                     else
                         rotation = Properties.Resources.UndoableAction_RotatePage90;
                 }
-                else if (RotateType == CorrectionsSettingsID.ROTATE180)
+                else if (RotateType == CorrectionsSettingsID.Rotate180)
                 {
                     if (cnt > 1)
                         rotation = Properties.Resources.UndoableAction_RotatePages180;
                     else
                         rotation = Properties.Resources.UndoableAction_RotatePage180;
                 }
-                else if (RotateType == CorrectionsSettingsID.ROTATE270)
+                else if (RotateType == CorrectionsSettingsID.Rotate270)
                 {
                     if (cnt > 1)
                         rotation = Properties.Resources.UndoableAction_RotatePages270;

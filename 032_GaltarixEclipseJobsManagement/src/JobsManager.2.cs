@@ -309,15 +309,15 @@ namespace Galtarix.Eclipse.JobsManagement
                         // Only a missing job, a missing batch or a wrong owner are turned into
                         // invalid flags. Any other fault, or one the factory cannot map, is
                         // rethrown.
-                        if (lcex.ErrorCode == (Int32)Eclipse.CommonException.JobException.JobExceptionEnum.ERROR_NOT_FOUND)
+                        if (lcex.ErrorCode == (Int32)Eclipse.CommonException.JobExceptionEnum.ERROR_NOT_FOUND)
                         {
                             IsCurrentJobInvalid = true;
                         }
-                        else if (lcex.ErrorCode == (Int32)Eclipse.CommonException.JobException.JobExceptionEnum.ERROR_BATCH_NOT_FOUND)
+                        else if (lcex.ErrorCode == (Int32)Eclipse.CommonException.JobExceptionEnum.ERROR_BATCH_NOT_FOUND)
                         {
                             IsCurrentBatchInvalid = true;
                         }
-                        else if (lcex.ErrorCode == (Int32)Eclipse.CommonException.JobException.JobExceptionEnum.ERROR_INVALID_OWNER)
+                        else if (lcex.ErrorCode == (Int32)Eclipse.CommonException.JobExceptionEnum.ERROR_INVALID_OWNER)
                         {
                             IsCurrentBatchInvalid = true;
                         }
@@ -508,7 +508,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
                     // PDF options are reset on every change of script, including a change to
                     // Guid.Empty.
-                    this.CurrentJob.Profile.PDFOptions = PDFOptionsType.NoPDFOptions;
+                    this.CurrentJob.Profile.PDFOptions = PDFOptionsType.None;
                     this.CurrentJob.Profile.CurrentReleaseScriptId = id;
                     OnCurrentReleaseScriptChanged();
                 }

@@ -249,7 +249,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
                 if ((diskBatch.InvalidImageCount > 0) && !ConfirmExport(item, Resources.Msg_ContainsInvalidImages))
                 {
-                    ReleaseManager.GetInstance().OnReleaseBatchStopped(item, diskBatch, Base.ReleaseResult.Failed);
+                    ReleaseManager.GetInstance().OnReleaseBatchStopped(item, diskBatch, Base.ReleaseResult.Failed, null, 0);
                     return;
                 }
 
@@ -290,7 +290,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     bool success = ReleaseManager.GetInstance().Export(item, diskBatch, script, exporters, fields, new Dictionary<string, string>());
                     if (!success)
                     {
-                        ReleaseManager.GetInstance().OnReleaseBatchStopped(item, diskBatch, Base.ReleaseResult.Failed);
+                        ReleaseManager.GetInstance().OnReleaseBatchStopped(item, diskBatch, Base.ReleaseResult.Failed, null, 0);
                         return;
                     }
                 }
@@ -312,7 +312,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // It is only logged.
                 if (diskBatch != null)
                 {
-                    ReleaseManager.GetInstance().OnReleaseBatchStopped(item, diskBatch, Base.ReleaseResult.Error, e);
+                    ReleaseManager.GetInstance().OnReleaseBatchStopped(item, diskBatch, Base.ReleaseResult.Failed, e, 0);
                 }
             }
         }
@@ -492,7 +492,7 @@ namespace Galtarix.Eclipse.JobsManagement
             if (EScanSettingsManager != null && ECorrectionsManager != null)
             {
                 EScanSettingsManager.SetValue(ScanSettingsID.Page, page);
-                ECorrectionsManager.SetValue(CorrectionsSettingsID.Page, page);
+                ECorrectionsManager.SetValue(CorrectionsSettingsID.TargetPage, page);
             }
         }
 
@@ -561,10 +561,10 @@ namespace Galtarix.Eclipse.JobsManagement
             if (doc.Number > CurrentBatch.FirstDocumentNumber)
             {
                 DiskDocument previousDoc = CurrentBatch.GetDocument(doc.Number - 1);
-                if (field.FieldType == IndexFieldInfo.Type.BAR_CODE)
+                if (field.FieldType == IndexFieldInfo.Type.DatabaseLookup)
                 {
-                    // For barcode fields the previous document's database lookup values are copied
-                    // as well, so the copied barcode value keeps its looked-up data.
+                    // For database lookup fields the previous document's database lookup values are copied
+                    // as well, so the copied value keeps its looked-up data.
                     doc.OdbcIndexValues = previousDoc.OdbcIndexValues;
                 }
 
@@ -734,7 +734,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
         private void PerformDocumentSeparation(Sheet newSheet, bool barcodeSeparatorFound, int pageNumber, out bool removeSheet)
         {
-            bool patchCodeFound = (EScanSettingsManager.PatchCodeType.Value != PatchCodeType.none) &&
+            bool patchCodeFound = (EScanSettingsManager.PatchCodeType.Value != PatchCodeType.None) &&
                                   ((newSheet.Front != null && newSheet.Front.VrsResults.PatchCode == EScanSettingsManager.PatchCodeType.Value) ||
                                    (newSheet.Back != null && newSheet.Back.VrsResults.PatchCode == EScanSettingsManager.PatchCodeType.Value));
 
@@ -751,7 +751,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 switch (EScanSettingsManager.DocumentSeparationMode.Value)
                 {
-                    case DocumentSeparationMode.SheetCount:
+                    case DocumentSeparationMode.NSheet:
                         // In sheet-count mode a sheet that is being dropped never starts a
                         // document. A count of zero or less turns this mode off. Example: with a
                         // count of 3, the third sheet of the current document triggers the split.
@@ -764,7 +764,7 @@ namespace Galtarix.Eclipse.JobsManagement
                         // and is removed by the rule above.
                         newDocFound = (newSheet.Pages.Length == 0);
                         break;
-                    case DocumentSeparationMode.Barcode:
+                    case DocumentSeparationMode.BarCode:
                         newDocFound = barcodeSeparatorFound;
                         break;
                     case DocumentSeparationMode.PatchCode:

@@ -165,7 +165,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 return CurrentBatch.GetSelectedColor(CurrentBatch.SelectedPages());
             }
-            return Toolkit.ColorMode.Any;
+            return Toolkit.ColorMode.None;
         }
 
         #endregion
@@ -696,7 +696,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // valid.
                 oldValue = currentIndexValue.Value ?? string.Empty;
                 beforeValues.Add(currentIndexValue.Id, currentIndexValue.Value);
-                if (field.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.Database)
+                if (field.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.DatabaseLookup)
                 {
                     foreach (IndexField relatedField in CurrentDocument.IndexFields)
                     {
@@ -711,7 +711,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // For non-database fields, a call that repeats the same non-empty value and
                 // confidence does nothing and records no undo step. Database fields always go
                 // through, because related fields may be refreshed from the lookup.
-                if (field.FieldType != EclipseStorage.Metadata.IndexFieldInfo.Type.Database && !string.IsNullOrEmpty(oldValue) && oldValue.Equals(value) && oldConfidence == nConfidence)
+                if (field.FieldType != EclipseStorage.Metadata.IndexFieldInfo.Type.DatabaseLookup && !string.IsNullOrEmpty(oldValue) && oldValue.Equals(value) && oldConfidence == nConfidence)
                 {
                     return;
                 }
@@ -725,7 +725,7 @@ namespace Galtarix.Eclipse.JobsManagement
             if (addToUndoList)
             {
                 afterValues.Add(guid, value);
-                if (field.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.Database)
+                if (field.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.DatabaseLookup)
                 {
                     foreach (IndexField relatedField in CurrentDocument.IndexFields)
                     {
@@ -918,7 +918,7 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             if (CurrentJob == null) return;
             bool isDelDBField = false;
-            if (CurrentJob.CurrentIndexField.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.Database)
+            if (CurrentJob.CurrentIndexField.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.DatabaseLookup)
             {
                 // Removing a database field resets the job's ODBC default value, so no stale
                 // connection stays on the job.
@@ -956,7 +956,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 foreach (IndexField field in CurrentJob.IndexFields)
                 {
-                    if (field.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.Plain)
+                    if (field.FieldType == EclipseStorage.Metadata.IndexFieldInfo.Type.SingleLine)
                     {
 
                         field.UpdateElementMask();

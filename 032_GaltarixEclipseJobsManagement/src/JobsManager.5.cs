@@ -134,7 +134,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			if ((CurrentIndexField != null) && (CurrentIndexField.FieldType != newType))
 			{
 				// Reset the value of data source A
-				if (CurrentIndexField.FieldType == IndexFieldInfo.Type.DATABASELOOKUP)
+				if (CurrentIndexField.FieldType == IndexFieldInfo.Type.DatabaseLookup)
 				{
 					CurrentJob.DefaultIndexValue.ResetOdbc();
 				}
@@ -179,7 +179,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			// rebuilt whenever the lookup field's mask changes.
 			foreach (var iField in CurrentJob.IndexFields)
 			{
-				if (iField.FieldType == IndexFieldInfo.Type.STANDARD)
+				if (iField.FieldType == IndexFieldInfo.Type.SingleLine)
 				{
 					iField.UpdateElementMask();
 				}
@@ -204,7 +204,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			{
 				foreach (var iField in CurrentJob.IndexFields)
 				{
-					if (iField.FieldType == IndexFieldInfo.Type.CHOICELIST)
+					if (iField.FieldType == IndexFieldInfo.Type.ChoiceList)
 					{
 						UpdateChoiceListIndexFieldAvailableValues(iField);
 					}
@@ -293,7 +293,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			{
 				switch (CurrentIndexField.FieldType)
 				{
-					case IndexFieldInfo.Type.CHOICELIST:
+					case IndexFieldInfo.Type.ChoiceList:
 						CurrentIndexField.AvailableValues = new ReadOnlyCollection<string>(values);
 						CurrentIndexField.UpdateElementMask();
 						SetCurrentIndexFieldDefaultValueMask(CurrentIndexField.FieldType);
@@ -301,11 +301,11 @@ namespace Galtarix.Eclipse.JobsManagement
 
 					// The lookup's values feed the standard fields' masks, so those are rebuilt as
 					// well as the lookup field's own mask.
-					case IndexFieldInfo.Type.DATABASELOOKUP:
+					case IndexFieldInfo.Type.DatabaseLookup:
 						CurrentIndexField.UpdateElementMask();
 						foreach (var iField in CurrentJob.IndexFields)
 						{
-							if (iField.FieldType == IndexFieldInfo.Type.STANDARD)
+							if (iField.FieldType == IndexFieldInfo.Type.SingleLine)
 							{
 								iField.UpdateElementMask();
 							}
@@ -314,7 +314,7 @@ namespace Galtarix.Eclipse.JobsManagement
 						SetCurrentIndexFieldDefaultValueMask(CurrentIndexField.FieldType);
 						break;
 
-					case IndexFieldInfo.Type.STANDARD:
+					case IndexFieldInfo.Type.SingleLine:
 						CurrentIndexField.UpdateElementMask();
 						SetCurrentIndexFieldDefaultValueMask(CurrentIndexField.FieldType);
 						break;

@@ -23,7 +23,6 @@ using Galtarix.Eclipse.Tools;
 using Galtarix.Eclipse.JobsManagement.KCECRelease;
 using Galtarix.Eclipse.NORVOTIA.Adapter;
 using Galtarix.Eclipse.Base;
-using Galtarix.EclipseModule;
 namespace Galtarix.Eclipse.JobsManagement
 {
     public partial class JobsManager : Galtarix.Eclipse.Tools.IUndoableManager
@@ -803,7 +802,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     }
                 }
 
-                EBackgroundCorrectionsManager.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.ColorMode, newColorMode);
+                EBackgroundCorrectionsManager.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.OutputColor, newColorMode);
                 return true;
             }
             return false;
@@ -895,7 +894,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
             }
 
-            return EBackgroundCorrectionsManager.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.AutoRotate, settings);
+            return EBackgroundCorrectionsManager.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.AutoOrient, settings);
         }
 
         /// <exception cref="eCaptureException">JOB_INDEXOUTOFRANGE_EXCP</exception>

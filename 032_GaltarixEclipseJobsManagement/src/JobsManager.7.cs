@@ -639,7 +639,7 @@ namespace Galtarix.Eclipse.JobsManagement
                                     // From the automatic feeder every page of the sheet is
                                     // replaced. From the flatbed only pages that are still
                                     // selected are replaced.
-                                    if ((ScannerSetting.Feeder.FLATBED != e.RescanFeeder) || // rescan from automatic feeder
+                                    if ((Toolkit.ScannerSetting.Feeder.Flatbed != e.RescanFeeder) || // rescan from automatic feeder
                                         (selected.Selected))      // rescan from flatbed, only the selected page will be rescanned.
                                     {
                                         // The new pages have run out before the old ones. From the
@@ -648,7 +648,7 @@ namespace Galtarix.Eclipse.JobsManagement
                                         if (null == newPage)
                                         {
                                             // no more scanned pages, delete the deprecated pages
-                                            if (ScannerSetting.Feeder.FLATBED == e.RescanFeeder)
+                                            if (Toolkit.ScannerSetting.Feeder.Flatbed == e.RescanFeeder)
                                             {
                                                 // rescan from flatbed, but not all pages were rescanned
                                                 break;
@@ -924,7 +924,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 {
                     return;
                 }
-                if (e.CorrectionsSettingsID == CorrectionsSettingsID.OutputImageColorMode)
+                if (e.CorrectionsSettingsID == CorrectionsSettingsID.OutputColor)
                 {
                     Toolkit.Pages.Page page = e.Page;
                     if ((null == page.Tag) ||

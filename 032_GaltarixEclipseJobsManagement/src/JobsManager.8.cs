@@ -222,10 +222,8 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			switch (e.Mode)
 			{
-				case EclipseScanStatus.Scanned:
-				case EclipseScanStatus.ScanError:
-				case EclipseScanStatus.ScanCanceled:
-				case EclipseScanStatus.VRSError:
+				case EclipseScanStatus.ScanStopped:
+				case EclipseScanStatus.ScanFailed:
 					// A scan that produced no pages and removed none adds no undo entry.
 					if (_scannedItems.Count > 0 || _vrsDeletedPageCount > 0)
 					{
@@ -239,16 +237,16 @@ namespace Galtarix.Eclipse.JobsManagement
 					}
 
 					//Only reset when ingested FolderScan pages cannot by detected by JobsManager.
-					if (e.Mode == EclipseScanStatus.VRSError && EScanSettingsManager.CurrentScannerName == "FolderScan")
+					if (e.Mode == EclipseScanStatus.ScanFailed && EScanSettingsManager.CurrentScannerName == "FolderScan")
 						m_FolderScanInputFilePath = string.Empty;
 
 					// Errors clear the override of the batching size stop level, while a normal
 					// finish or cancel keeps it.
-					if (e.Mode == EclipseScanStatus.ScanError || e.Mode == EclipseScanStatus.VRSError)
+					if (e.Mode == EclipseScanStatus.ScanFailed)
 						CurrentBatch.StopIgnoringBatchingSizeStopLevel();
 
 					break;
-				case EclipseScanStatus.ScanWarning:
+				case EclipseScanStatus.AutoResolveStarted:
 					if (EScanSettingsManager.CurrentScannerName == "FolderScan")
 						m_FolderScanInputFilePath = string.Empty;
 
@@ -273,7 +271,7 @@ namespace Galtarix.Eclipse.JobsManagement
 				if (e.Changes.ValueChanged)
 				{
 					Galtarix.Eclipse.EclipseScanManagement.ScanSettingsCategoryID controllerCategory = this.EScanSettingsManager.GetControllerCategory(controllerType);
-					if (controllerCategory == ScanSettingsCategoryID.Scanning || controllerCategory == ScanSettingsCategoryID.Default)
+					if (controllerCategory == ScanSettingsCategoryID.ScanSettings || controllerCategory == ScanSettingsCategoryID.JobSettings)
 					{
 						if (this.CurrentJob.Settings.IsChanged == false)
 						{
@@ -527,8 +525,8 @@ namespace Galtarix.Eclipse.JobsManagement
 				{
 					// Undo rotates the other way: right becomes left, left becomes right, and
 					// anything else is turned half again, which reverses a half turn.
-					Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID rotateType = ((action as RotatePagesAction).RotateType == (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.RotateRight)) ? (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.RotateLeft) : 
-																								((action as RotatePagesAction).RotateType == (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.RotateLeft)) ? (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.RotateRight) : (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.RotateHalf);
+					Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID rotateType = ((action as RotatePagesAction).RotateType == (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.Rotate090)) ? (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.Rotate270) : 
+																								((action as RotatePagesAction).RotateType == (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.Rotate270)) ? (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.Rotate090) : (Galtarix.Eclipse.EclipseScanManagement.CorrectionsSettingsID.Rotate180);
 					this.RotatePages((action as RotatePagesAction).PageIDs, rotateType, false);
 				}
 				else if (action is MovePagesAction)

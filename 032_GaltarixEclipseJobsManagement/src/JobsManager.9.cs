@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Text.RegularExpressions;
+using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using System.Xml.Schema;
 using Galtarix.Eclipse.CommonException;
@@ -252,7 +253,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     ColorMode colorModeBeforeRescan = rescanPagesAction.DiskPage.OutputImageColorMode;
 
                     rescanPagesAction.DiskPage.Rescan(rescanPagesAction.NewPage, rescanPagesAction.NewSeqNumber,
-                        ScannerSetting.SaveMasterImage.RescanSave,
+                        Toolkit.ScannerSetting.SaveMasterImage.Always,
                         rescanPagesAction.NewResult, rescanPagesAction.NewProfile,
                         false);
 
@@ -499,7 +500,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // rethrowing. Every other failure is wrapped in a new-script error that carries
                 // only the inner message.
                 if (ex is EclipseCommonException && (ex as EclipseCommonException).ErrorCode == 593)
-                    EclipseMessageBox.ShowWarning(ex.Message);
+                    EclipseMessageBox.ShowWarning(ex.Message, MessageBoxButtons.OK, MessageBoxDefaultButton.Button1);
                 else
                     throw ExceptionFactory.CreateException(ValidationScriptExceptionEnum.ApplicationNewValidationScriptError,
                                                     new Dictionary
@@ -613,7 +614,7 @@ namespace Galtarix.Eclipse.JobsManagement
             catch (Exception ex)
             {
                 if (ex is EclipseCommonException && (ex as EclipseCommonException).ErrorCode == 597)
-                    EclipseMessageBox.ShowWarning(Resources.Warning_CompileValidationScriptRequired);
+                    EclipseMessageBox.ShowWarning(Resources.Warning_CompileValidationScriptRequired, MessageBoxButtons.OK, MessageBoxDefaultButton.Button1);
             }
             return false;
         }
@@ -666,7 +667,7 @@ namespace Galtarix.Eclipse.JobsManagement
             // the classifier is initialized. All failures are swallowed.
             try
             {
-                byte[] ba = Resources.sample_bw;
+                Bitmap ba = Resources.sample_bw;
                 ZonalOCRHelper.DoZonalOCR(ba, false);
 
                 ZonalOCRHelper.InitializeClassifier();

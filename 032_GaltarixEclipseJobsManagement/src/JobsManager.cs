@@ -85,7 +85,7 @@ namespace Galtarix.Eclipse.JobsManagement
         /// <summary>
         /// State of batch before scanning started.
         /// </summary>
-        private BatchState _preScanState = BatchState.Undefined;
+        private BatchState _preScanState = null;
         
         /// <summary>
         /// The deleted pages

@@ -558,7 +558,7 @@ namespace Galtarix.Eclipse.JobsManagement
                                 {
                                     GetInstance().OnReleaseBatchStopped(
                                         dataItem, job.GetBatch(exportStatusMap.ExportItem.BatchName),
-                                        ReleaseResult.Success, oExportErr, 0);
+                                        ReleaseResult.Succeeded, oExportErr, 0);
                                 }
                                 else if (exportStatusMap.ExportStatus.ExportResult == ExportResult.Started)
                                 {
@@ -574,7 +574,7 @@ namespace Galtarix.Eclipse.JobsManagement
                                 {
                                     GetInstance().OnReleaseBatchStopped(
                                         dataItem, job.GetBatch(exportStatusMap.ExportItem.BatchName),
-                                        ReleaseResult.Cancel, oExportErr, 0);
+                                        ReleaseResult.Cancelled, oExportErr, 0);
                                 }
                                 else if (exportStatusMap.ExportStatus.ExportResult == ExportResult.Failed)
                                 {
@@ -777,7 +777,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // block.
                 if (bAutoExportON)
                     bNormal = false;
-                if (bNormal && result == ReleaseResult.Success)
+                if (bNormal && result == ReleaseResult.Succeeded)
                 {
                     try
                     {
@@ -800,7 +800,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 {
                     try
                     {
-                        if (item.DeleteAfterExport && result == ReleaseResult.Success)
+                        if (item.DeleteAfterExport && result == ReleaseResult.Succeeded)
                         {
                             jobManager.DeleteBatch(theBatch.OfJob.Name, theBatch.Name);
                             bBatchDeleted = true;
@@ -868,7 +868,7 @@ namespace Galtarix.Eclipse.JobsManagement
         private static void UpdateBatchReleaseStatus(DiskBatch theBatch, ReleaseResult result, BatchStatus status)
         {
             theBatch.Header.Status = status;
-            if (result == ReleaseResult.Success)
+            if (result == ReleaseResult.Succeeded)
             {
                 theBatch.State = BatchHeaderState.Exported;
             }
@@ -876,14 +876,14 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 theBatch.State = BatchHeaderState.Faulted;
             }
-            else if (result == ReleaseResult.Cancel)
+            else if (result == ReleaseResult.Cancelled)
             {
                 theBatch.State = BatchHeaderState.Released;
             }
 
             if (Storage.AppMode == AppMode.Client)
             {
-                if (result == ReleaseResult.Success)
+                if (result == ReleaseResult.Succeeded)
                 {
                     theBatch.Header.ExportState = BatchExportState.Done;
                 }
@@ -891,7 +891,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 {
                     theBatch.Header.ExportState = BatchExportState.Error;
                 }
-                else if (result == ReleaseResult.Cancel)
+                else if (result == ReleaseResult.Cancelled)
                 {
                     theBatch.Header.ExportState = BatchExportState.Ready;
                 }
@@ -913,7 +913,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     status.Fault = FaultData.CreateFaultData(err);
                 }
             }
-            else if (result == ReleaseResult.Cancel)
+            else if (result == ReleaseResult.Cancelled)
             {
                 status = BatchStatus.Empty;
             }
@@ -1146,7 +1146,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     Manager.IsReleasing = true;
                 }
                 Exception oExportErr = null;
-                ReleaseResult releaseResult = ReleaseResult.Success;
+                ReleaseResult releaseResult = ReleaseResult.Succeeded;
                 _currentJob = item.TheBatch.OfJob.Name;
                 _currentDiskJob = item.TheBatch.OfJob;
                 _currentBatch = item.TheBatch.Name;

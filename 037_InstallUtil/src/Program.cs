@@ -2202,7 +2202,8 @@ namespace InstallUtil
         {
             // minimize the window while running
             IntPtr hWnd = Process.GetCurrentProcess().MainWindowHandle;
-            ShowWindow(hWnd, SW_MINIMIZE);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) // a console window is Windows only
+                ShowWindow(hWnd, SW_MINIMIZE);
 
             int rc = c_errInvalidArgs;
 

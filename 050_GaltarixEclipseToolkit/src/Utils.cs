@@ -143,16 +143,16 @@ namespace Galtarix.Eclipse.Toolkit
             return GetConfigString(c_CategoryExpress, "SharedElementServer", "localhost");
         }
 
-        /// <summary>The registry key (under HKLM) of the capture host; withVersion adds its version key.</summary>
-        public static string GetAscentCaptureKeyPath(bool withVersion)
+        /// <summary>The registry key (under HKLM) of the capture host; nativeView false gives the 32-bit view on a 64-bit system.</summary>
+        public static string GetAscentCaptureKeyPath(bool nativeView)
         {
-            return @"Software\Galtarix Image Products\Ascent Capture" + (withVersion ? @"\3.0" : String.Empty);
+            return RegistryView32(nativeView) + @"Galtarix Image Products\Ascent Capture";
         }
 
-        /// <summary>The registry key (under HKLM) of the product; wow6432Node gives the 32-bit view on a 64-bit system.</summary>
-        public static string GetExpressKeyPath(bool wow6432Node)
+        /// <summary>The registry key (under HKLM) of the product; nativeView false gives the 32-bit view on a 64-bit system.</summary>
+        public static string GetExpressKeyPath(bool nativeView)
         {
-            return wow6432Node && Environment.Is64BitOperatingSystem ? @"Software\WOW6432Node\Galtarix\Galtarix Express" : @"Software\Galtarix\Galtarix Express";
+            return RegistryView32(nativeView) + @"Galtarix\Galtarix Express";
         }
 
         /// <summary>Whether the capture host is installed: its key is there and was not made by this product's installer.</summary>
@@ -162,6 +162,11 @@ namespace Galtarix.Eclipse.Toolkit
             {
                 return key != null && !1.Equals(key.GetValue("Galtarix Express Installation"));
             }
+        }
+
+        private static string RegistryView32(bool nativeView)
+        {
+            return !nativeView && Environment.Is64BitOperatingSystem ? @"Software\WOW6432Node\" : @"Software\";
         }
 
         private static string GetConfigString(string category, string name, string defaultValue)

@@ -467,7 +467,7 @@ namespace DevExpress.XtraBars
 
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{
-			Panel panel = new Panel { Height = EditHeight > 0 ? EditHeight : 22, BackColor = Color.Transparent };
+			Panel panel = new Panel { Height = EditHeight > 0 ? EditHeight : 22 };
 			Label label = new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(0, 4, 4, 0) };
 			BaseEdit editor = edit != null ? edit.CreateEditor() : new TextEdit();
 			editor.Dock = DockStyle.Fill;
@@ -489,7 +489,7 @@ namespace DevExpress.XtraBars
 			panel.Controls.Add(editor);
 			panel.Controls.Add(label);
 			((BarEditItemLink)link).ActiveEditor = editor;
-			ToolStripControlHost host = new ToolStripControlHost(panel) { AutoSize = false };
+			ToolStripControlHost host = new ToolStripControlHost(panel);
 			return host;
 		}
 
@@ -502,7 +502,8 @@ namespace DevExpress.XtraBars
 			label.Text = link.Caption;
 			label.Visible = !string.IsNullOrEmpty(link.Caption);
 			int w = EditWidth > 0 ? EditWidth : Width > 0 ? Width : 100;
-			t.Width = w + (label.Visible ? label.PreferredWidth : 0);
+			panel.MinimumSize = panel.Size = new Size(w + (label.Visible ? label.PreferredWidth : 0), EditHeight > 0 ? EditHeight : 22);
+			t.Size = panel.Size;
 			t.ToolTipText = SuperTip != null ? SuperTip.GetText() : link.Caption;
 		}
 	}
@@ -520,7 +521,7 @@ namespace DevExpress.XtraBars
 	{
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{
-			ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.None, AutoSize = true, CanOverflow = false, BackColor = Color.Transparent };
+			ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.None, AutoSize = true, CanOverflow = false };
 			LinksView.Fill(strip.Items, ItemLinks, false);
 			ItemLinks.Changed += (s, e) => { if (!strip.IsDisposed) LinksView.Fill(strip.Items, ItemLinks, false); };
 			ToolStripControlHost host = new ToolStripControlHost(strip);

@@ -22,6 +22,8 @@ namespace DevExpress.XtraEditors
 			SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
 		}
 
+		protected override Size DefaultSize { get { return new Size(100, 20); } }
+
 		public SuperToolTip SuperTip
 		{
 			get { return superTip; }
@@ -223,6 +225,8 @@ namespace DevExpress.XtraEditors
 			SetStyle(ControlStyles.StandardDoubleClick, false);
 			imageOptions.Changed = Invalidate;
 		}
+
+		protected override Size DefaultSize { get { return new Size(75, 23); } }
 
 		public DialogResult DialogResult { get; set; }
 		public ImageOptions ImageOptions { get { return imageOptions; } }

@@ -215,6 +215,8 @@ namespace DevExpress.XtraEditors
 
 		public event EventHandler SelectedIndexChanged;
 
+		protected override Size DefaultSize { get { return new Size(120, 95); } }
+
 		public ListBox.ObjectCollection Items { get { return list.Items; } }
 		public int ItemCount { get { return list.Items.Count; } }
 		public int ItemHeight { get { return list.ItemHeight; } set { list.ItemHeight = value; } }

@@ -415,7 +415,8 @@ namespace DevExpress.XtraBars.Ribbon
 
 		ToolStrip NewColumn()
 		{
-			ToolStrip t = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow, Dock = DockStyle.None, AutoSize = true, CanOverflow = false, BackColor = Color.Transparent, Margin = Padding.Empty, Padding = Padding.Empty };
+			ToolStrip t = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.None, AutoSize = true, CanOverflow = false, Margin = Padding.Empty, Padding = Padding.Empty };
+			t.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
 			t.RenderMode = ToolStripRenderMode.System;
 			Forward(t);
 			return t;
@@ -530,9 +531,10 @@ namespace DevExpress.XtraBars.Ribbon
 		{
 			Controls.Add(strip);
 			Dock = DockStyle.Bottom;
-			Height = strip.Height;
 			itemLinks.Changed += (s, e) => Changed();
 		}
+
+		protected override Size DefaultSize { get { return new Size(200, 24); } }
 
 		public BarItemLinkCollection ItemLinks { get { return itemLinks; } }
 		public RibbonControl Ribbon { get; set; }

@@ -26,7 +26,6 @@ namespace DevExpress.XtraEditors
 			AttachInner(box);
 			box.TextChanged += Box_TextChanged;
 			box.KeyPress += Box_KeyPress;
-			Size = new Size(100, 20);
 		}
 
 		internal virtual TextBox CreateTextBox() { return new TextBox { BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle }; }
@@ -370,7 +369,6 @@ namespace DevExpress.XtraEditors
 			AttachInner(spin);
 			spin.ValueChanged += (s, e) => { if (!showing) ChangeValue(spin.Value, true); };
 			EditValue = 0m;
-			Size = new Size(100, 20);
 		}
 
 		public new RepositoryItemSpinEdit Properties { get { return (RepositoryItemSpinEdit)base.Properties; } }

@@ -71,6 +71,8 @@ namespace DevExpress.XtraTreeList
 			BackColor = SystemColors.Window;
 		}
 
+		protected override Size DefaultSize { get { return new Size(200, 150); } }
+
 		public TreeListNodes Nodes { get { return nodes; } }
 		public TreeListColumnCollection Columns { get { return columns; } }
 		public TreeListAppearanceCollection Appearance { get; } = new TreeListAppearanceCollection();

@@ -19,6 +19,14 @@ static int degrees_of(int rotation)
     return rotation == 2 ? 90 : rotation == 4 ? 180 : rotation == 8 ? 270 : 0;
 }
 
+/* Pages of an input: an empty file (one the release scripts made beforehand to claim the name)
+   is a TIFF without pages. */
+static int pages_of(const char *path)
+{
+    struct stat st;
+    return stat(path, &st) == 0 && st.st_size == 0 ? 0 : img_pages(path);
+}
+
 /* Names go into the caller's buffer separated by ';'. */
 static int add_name(char *buf, int buflen, int *used, const char *name)
 {
@@ -63,7 +71,7 @@ static int convert(const char *inputs, const char *outdir, int type, int quality
     for (char *token = strtok_r(list, ";", &save); token && status == KER_OK; token = strtok_r(NULL, ";", &save))
     {
         img_path(in, token, sizeof in);
-        int n = img_pages(in);
+        int n = pages_of(in);
         if (n < 0)
         {
             status = n;
@@ -129,7 +137,7 @@ static int s_OpenPages = -1;
 int ICOpenImage(const char *strInFilename)
 {
     img_path(s_OpenImage, strInFilename, sizeof s_OpenImage);
-    s_OpenPages = img_pages(s_OpenImage);
+    s_OpenPages = pages_of(s_OpenImage);
     return s_OpenPages < 0 ? s_OpenPages : KER_OK;
 }
 

@@ -381,7 +381,7 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
             {
                 // The plain PDF exporter is used only for the PDF-and-text option. Every other
                 // option uses the PDF/A exporter.
-                if (m_oJob.Profile.PDFOptions == PDFOptionsType.PDFOptionsTypePDFandText)
+                if (m_oJob.Profile.PDFOptions == PDFOptionsType.PDF)
                 {
                     m_oActivePDFExporter = (IDocumentOutputConverter)m_oPDFExporter;
                 }
@@ -498,7 +498,7 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
 
         public ReleaseMode WorkingMode
         {
-            get { return ReleaseMode.ReleaseDocumentPerFile; }
+            get { return ReleaseMode.MultiPage; }
         }
 
         /// <summary>
@@ -506,7 +506,7 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
         /// </summary>
         public Boolean IsSupported(ReleaseMode mode)
         {
-            if (mode != ReleaseMode.ReleaseDocumentPerFile)
+            if (mode != ReleaseMode.MultiPage)
             {
                 return false;
             }

@@ -130,11 +130,12 @@ namespace Galtarix.Eclipse.Toolkit.Pages
       m_Data = new ImageData(ImageStorage.OpenHid(m_Filename));
     }
 
-    /// <summary>Writes the image in memory to Filename, unless the file already holds it.</summary>
+    /// <summary>Writes the image in memory to Filename, replacing the file, unless it already holds it.</summary>
     public void Save()
     {
       if (!m_IsSaved && m_Data != null)
       {
+        File.Delete(m_Filename);
         ImageStorage.WriteImage(m_Filename, m_Data.HID);
         m_IsSaved = true;
       }
