@@ -44,8 +44,8 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
         }
 
         /// <summary>
-        /// The designer sets btnOK.DialogResult to OK. Setting None here when validation fails
-        /// keeps the dialog open, so invalid settings can never close it with OK.
+        /// Only this handler sets OK (btnOK carries no DialogResult: under Mono a button's result
+        /// closes the dialog before the handler runs), so invalid settings keep the dialog open.
         /// </summary>
         private void btnOK_Click(object sender, EventArgs e)
         {
@@ -104,7 +104,6 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
             // btnOK
             // 
             resources.ApplyResources(this.btnOK, "btnOK");
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnOK.Name = "btnOK";
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 

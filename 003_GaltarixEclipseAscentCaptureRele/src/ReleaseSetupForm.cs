@@ -246,8 +246,9 @@ namespace Galtarix.Eclipse.AscentCaptureRelease
         {
             if (this.ValidateForm() == false)
             {
-                // The designer sets btnOK.DialogResult to OK. Resetting it to None here keeps the
-                // dialog open after a failed validation.
+                // Only this handler sets OK (btnOK carries no DialogResult: under Mono a button's
+                // result closes the dialog before the handler runs), so a failed validation keeps
+                // the dialog open.
                 this.DialogResult = DialogResult.None;
             }
             else
@@ -307,7 +308,6 @@ namespace Galtarix.Eclipse.AscentCaptureRelease
             // 
             // btnOK
             // 
-            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             resources.ApplyResources(this.btnOK, "btnOK");
             this.btnOK.Name = "btnOK";
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);

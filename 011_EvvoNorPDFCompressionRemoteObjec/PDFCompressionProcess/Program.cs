@@ -5,6 +5,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Runtime.Serialization.Formatters;
+using System.Threading;
 using EvvoNor.PDFCompressionRemoteObject;
 
 namespace EvvoNor.PDFCompressionProcess
@@ -26,13 +27,19 @@ namespace EvvoNor.PDFCompressionProcess
             serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
             ChannelServices.RegisterChannel(new IpcChannel(channelProperties, new BinaryClientFormatterSinkProvider(), serverProvider), false);
             RemotingConfiguration.RegisterWellKnownServiceType(typeof(PDFRemoteObject), args[1], WellKnownObjectMode.Singleton);
+            // Under Mono, WaitForExit returns at once for a process that is not a child, so the caller
+            // is looked up until it is gone.
+            int nCallerId = int.Parse(args[2]);
             try
             {
-                Process.GetProcessById(int.Parse(args[2])).WaitForExit();
+                while (true)
+                {
+                    Process.GetProcessById(nCallerId).Dispose();
+                    Thread.Sleep(1000);
+                }
             }
             catch (ArgumentException)
             {
-                // The caller has already gone.
             }
             return 0;
         }

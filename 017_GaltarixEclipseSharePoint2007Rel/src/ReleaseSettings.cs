@@ -227,7 +227,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
 
         #region ---   Settings   ---
 
-        private Size m_FormSize = new Size(800, 600);
+        private Size m_FormSize = new Size(656, 599);
         private string m_RootURL = String.Empty;
         private string m_SharePointUsername = String.Empty;
         private string m_SharePointPassword = String.Empty;

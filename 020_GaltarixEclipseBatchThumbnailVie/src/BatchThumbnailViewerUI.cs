@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Galtarix.Eclipse.EclipseTools;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
+using BatchViewerScrollbarUI = Galtarix.VRS.UI.Common.Tools.BatchViewerScrollbarUI;
 
 namespace Galtarix.Eclipse.BatchThumbnailViewer
 {
@@ -99,7 +100,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BatchThumbnailViewerUI));
-            this.thumbScrollbar = new Galtarix.Eclipse.EclipseTools.BatchViewerScrollbarUI();
+            this.thumbScrollbar = new BatchViewerScrollbarUI();
             this.toolTipController = new DevExpress.Utils.ToolTipController(this.components);
             this.thumbBrowser = new EclipseImageBrowser();
             ((System.ComponentModel.ISupportInitialize)(this.thumbBrowser)).BeginInit();
@@ -114,7 +115,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             // thumbBrowser
             // 
             this.thumbBrowser.ActiveGroupBkgrColor = System.Drawing.Color.Empty;
-            this.thumbBrowser.ActiveItemOverlay = EclipseImageBrowser.ActiveItemOverlayMethod.SelectionFrame;
+            this.thumbBrowser.ActiveItemOverlay = 4;
             this.thumbBrowser.AllowCollapsibleGroups = false;
             this.thumbBrowser.AllowDragDrop = true;
             this.thumbBrowser.AllowDrop = true;

@@ -10,6 +10,7 @@ using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.EclipseTools.ShortcutKey;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 using Properties = Galtarix.Eclipse.BatchThumbnailViewer.Properties;
 
 namespace Galtarix.Eclipse.BatchThumbnailViewer
@@ -140,7 +141,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             {
                 // Only EclipseException is caught. After it is logged and shown, the key still
                 // reaches the base handler. Other exception types propagate to the caller.
-                LogManager.GetInstance().Log(this, exception.Message, LogLevel.ERROR);
+                LogManager.GetInstance().Log(this, exception.Message, LogLevel2.Error);
                 EclipseMessageBox.ShowException(this, exception);
             }
 
@@ -238,6 +239,11 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             // The role's visibility of a named ribbon tab or group decides whether the matching
             // toolbar item is accessible.
             return AppSettingsManager.GetInstance().Role.GetVisible(name);
+        }
+
+        private void DocumentMiniToolbar_Activated(object sender, EventArgs e)
+        {
+            UpdateControlsAccessibility();
         }
         #endregion
 

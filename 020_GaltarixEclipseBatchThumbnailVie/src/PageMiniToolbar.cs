@@ -1,8 +1,8 @@
 using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.EclipseTools.ShortcutKey;
-using Galtarix.Eclipse.JobsManagement.Scanning;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -10,7 +10,6 @@ using Galtarix.Eclipse.BatchThumbnailViewer.Properties;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Helpers;
 using DevExpress.XtraEditors;
 using System.Drawing;
 using DevExpress.XtraEditors.Controls;
@@ -499,6 +498,11 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
     {
       // The role's visibility setting for a named UI item is used as its permission check.
       return AppSettingsManager.GetInstance().Role.GetVisible(name);
+    }
+
+    private void PageMiniToolbar_Activated(object sender, EventArgs e)
+    {
+      this.UpdateControlsAccessibility();
     }
     #endregion
 

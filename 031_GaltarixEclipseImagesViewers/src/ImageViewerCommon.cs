@@ -72,6 +72,11 @@ namespace Galtarix.Eclipse.ImagesViewers
 		LoadImageFile = 0x04,
 		ShowView = 0x08,
 
-		RefreshView = 0x10
+		RefreshView = 0x10,
+
+		// Names the viewer's callers use: offsets are recalibrated by the layout, and a new view
+		// mode refreshes the view.
+		UpdateUI_OffsetCalibrate = UpdateUI_Layout,
+		UpdateViewMode = RefreshView
 	}
 }

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using DevExpress.XtraBars;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
 namespace Galtarix.Eclipse.ImagesViewers
 {
@@ -276,6 +277,12 @@ namespace Galtarix.Eclipse.ImagesViewers
             barManager.ItemClick -= new ItemClickEventHandler(this.BarManager_ItemClick);
             this.Activated -= new System.EventHandler(this.MinitoolbarXtraForm_Activated);
             base.Dispose(disposing);
+        }
+
+        private void MinitoolbarXtraForm_Activated(object sender, EventArgs e)
+        {
+            // Nothing to do on activation: the buttons are brought up to date before the form is
+            // shown.
         }
 
         #endregion Event Handlers

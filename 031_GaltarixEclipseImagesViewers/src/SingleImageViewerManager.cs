@@ -23,6 +23,8 @@ using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.EclipseTools.Events;
 using DevExpress.Utils;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using KeyboardActionEventArgs = Galtarix.Eclipse.EclipseTools.KeyboardActionEventArgs;
 
 namespace Galtarix.Eclipse.ImagesViewers
 {
@@ -774,12 +776,12 @@ namespace Galtarix.Eclipse.ImagesViewers
 
             switch (e.Mode)
             {
-                case EclipseScanStatus.ScanAborted:
-                case EclipseScanStatus.Stop:
+                case EclipseScanStatus.ScanFailed:
+                case EclipseScanStatus.ScanStopped:
                     SingleImageViewerUI.UpdateUI_ScrollBar();
                     break;
 
-                case EclipseScanStatus.StartBatch:
+                case EclipseScanStatus.ScanStarted:
                     if (SingleImageViewerUI.Visible == true && JobsManager.CurrentPage != null)
                     {
                         SortedList<int, List<int>> selectedPages = JobsManager.CurrentBatch.SelectedPages();
@@ -889,11 +891,11 @@ namespace Galtarix.Eclipse.ImagesViewers
             switch (id)
             {
                 case MinitoolbarXtraForm.ButtonID.BW:
-                    JobsManager.SetOutputColorOfCurrentPage(ColorMode.BlackWhite, true);
+                    JobsManager.SetOutputColorOfCurrentPage(ColorMode.BW, true);
                     break;
 
                 case MinitoolbarXtraForm.ButtonID.Gray:
-                    JobsManager.SetOutputColorOfCurrentPage(ColorMode.Gray, true);
+                    JobsManager.SetOutputColorOfCurrentPage(ColorMode.Grayscale, true);
                     break;
 
                 case MinitoolbarXtraForm.ButtonID.Color:
@@ -901,15 +903,15 @@ namespace Galtarix.Eclipse.ImagesViewers
                     break;
 
                 case MinitoolbarXtraForm.ButtonID.Rotate270:
-                    JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotation270);
+                    JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotate270);
                     break;
 
                 case MinitoolbarXtraForm.ButtonID.Rotate090:
-                    JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotation90);
+                    JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotate090);
                     break;
 
                 case MinitoolbarXtraForm.ButtonID.Rotate180:
-                    JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotation180);
+                    JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotate180);
                     break;
 
                 case MinitoolbarXtraForm.ButtonID.RescanPage:
@@ -1384,14 +1386,14 @@ namespace Galtarix.Eclipse.ImagesViewers
                 case EclipseShortcutKeysMappingAction.SingleImageViewer_Gray:
                     if (m_appSettingsManager.GetRibbonPageVisible(EclipseRibbonTabID.Potrait) && m_appSettingsManager.GetRibbonPageGroupVisible(EclipseRibbonTabGroupID.Potrait_Extraction))
                     {
-                        JobsManager.SetOutputColorOfCurrentPage(ColorMode.Gray, true);
+                        JobsManager.SetOutputColorOfCurrentPage(ColorMode.Grayscale, true);
                     }
                     break;
 
                 case EclipseShortcutKeysMappingAction.SingleImageViewer_BW:
                     if (m_appSettingsManager.GetRibbonPageVisible(EclipseRibbonTabID.Potrait) && m_appSettingsManager.GetRibbonPageGroupVisible(EclipseRibbonTabGroupID.Potrait_Extraction))
                     {
-                        JobsManager.SetOutputColorOfCurrentPage(ColorMode.BlackWhite, true);
+                        JobsManager.SetOutputColorOfCurrentPage(ColorMode.BW, true);
                     }
                     break;
 
@@ -1401,21 +1403,21 @@ namespace Galtarix.Eclipse.ImagesViewers
                 case EclipseShortcutKeysMappingAction.SingleImageViewer_RotateUpsideDown:
                     if (m_appSettingsManager.GetRibbonPageVisible(EclipseRibbonTabID.Potrait) && m_appSettingsManager.GetRibbonPageGroupVisible(EclipseRibbonTabGroupID.Potrait_RemoveSEG))
                     {
-                        JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotation180);
+                        JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotate180);
                     }
                     break;
 
                 case EclipseShortcutKeysMappingAction.SingleImageViewer_Rotate270:
                     if (m_appSettingsManager.GetRibbonPageVisible(EclipseRibbonTabID.Potrait) && m_appSettingsManager.GetRibbonPageGroupVisible(EclipseRibbonTabGroupID.Potrait_RemoveSEG))
                     {
-                        JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotation270);
+                        JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotate270);
                     }
                     break;
 
                 case EclipseShortcutKeysMappingAction.SingleImageViewer_Rotate90:
                     if (m_appSettingsManager.GetRibbonPageVisible(EclipseRibbonTabID.Potrait) && m_appSettingsManager.GetRibbonPageGroupVisible(EclipseRibbonTabGroupID.Potrait_RemoveSEG))
                     {
-                        JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotation90);
+                        JobsManager.RotateCurrentPage(CorrectionsSettingsID.Rotate090);
                     }
                     break;
             }
@@ -2195,11 +2197,11 @@ namespace Galtarix.Eclipse.ImagesViewers
                 case EclipseVrsViewMode.SinglePreviewImages:
                     switch (EScanSettingsManager.VrsImageManager.ImageStatus)
                     {
-                        case Toolkit.ImageStatus.Succeeded:
+                        case Toolkit.ImageStatus.TargetPage:
                             page = EScanSettingsManager.VrsImageManager.OutputPage;
                             break;
 
-                        case Toolkit.ImageStatus.LastPageFailed:
+                        case Toolkit.ImageStatus.LastPageScanned:
                             page = EScanSettingsManager.VrsImageManager.OutputPage;
                             break;
                     }
@@ -2207,7 +2209,7 @@ namespace Galtarix.Eclipse.ImagesViewers
 
                 case EclipseVrsViewMode.SingleCorrectionImages:
                     Toolkit.ImageStatus status = ECorrectionsManager.VrsImageManager.ImageStatus;
-                    if (status == Toolkit.ImageStatus.Succeeded)
+                    if (status == Toolkit.ImageStatus.TargetPage)
                     {
                         page = ECorrectionsManager.VrsImageManager.OutputPage;
                     }
@@ -2325,23 +2327,23 @@ namespace Galtarix.Eclipse.ImagesViewers
                     textTitleFormat += EScanSettingsManager.DisabledMessage;
                     break;
 
-                case Toolkit.ImageStatus.Succeeded:
+                case Toolkit.ImageStatus.TargetPage:
                     // "Image: (page / total @ doc / total)"
                     textTitleFormat += Calc_CurrentDocumentAndPageTitle();
                     break;
 
-                case Toolkit.ImageStatus.LastPageFailed:
+                case Toolkit.ImageStatus.LastPageScanned:
                     textTitleFormat += Resources.SIVM_LastPageScanned;
                     break;
 
-                case Toolkit.ImageStatus.TestPageSucceeded:
-                case Toolkit.ImageStatus.TestPageFailed:
+                case Toolkit.ImageStatus.NoPageProvided:
+                case Toolkit.ImageStatus.NoImageInScanner:
                     textTitleFormat += Resources.SIVM_ScanTestPage;
                     break;
-                case Toolkit.ImageStatus.NoRawImage:
+                case Toolkit.ImageStatus.NoRawImageInPage:
                     textTitleFormat += Resources.SIVM_NoRawImage + " (" + Calc_CurrentDocumentAndPageTitle() + ")";
                     break;
-                case Toolkit.ImageStatus.SelectedColorModeProcessingFailed:
+                case Toolkit.ImageStatus.NoRawColorForOutputColor:
                     textTitleFormat += Resources.SIVM_CannotConvertRawImageToTheSelectedColor + " (" + Calc_CurrentDocumentAndPageTitle() + ")";
                     break;
             }
@@ -2357,19 +2359,19 @@ namespace Galtarix.Eclipse.ImagesViewers
                     textTitleFormat += ECorrectionsManager.DisabledMessage;
                     break;
 
-                case Toolkit.ImageStatus.Succeeded:
+                case Toolkit.ImageStatus.TargetPage:
                     // "Image: (page / total @ doc / total)"
                     textTitleFormat += Calc_CurrentDocumentAndPageTitle();
                     break;
 
-                case Toolkit.ImageStatus.TestPageFailed:
+                case Toolkit.ImageStatus.NoPageProvided:
                     textTitleFormat += Resources.SIVM_NoCurrentImageToCorrect;
                     break;
-                case Toolkit.ImageStatus.NoRawImage:
+                case Toolkit.ImageStatus.NoRawImageInPage:
                     textTitleFormat += Resources.SIVM_NoRawImage + " (" + Calc_CurrentDocumentAndPageTitle() + ")";
                     break;
 
-                case Toolkit.ImageStatus.SelectedColorModeProcessingFailed:
+                case Toolkit.ImageStatus.NoRawColorForOutputColor:
                     textTitleFormat += Resources.SIVM_CannotConvertRawImageToTheSelectedColor + " (" + Calc_CurrentDocumentAndPageTitle() + ")";
                     break;
             }
@@ -2525,11 +2527,11 @@ namespace Galtarix.Eclipse.ImagesViewers
             string result;
             switch (colorMode)
             {
-                case Toolkit.ColorMode.BlackWhite:
+                case Toolkit.ColorMode.BW:
                     result = Resources.SIVM_ColorModeBW;
                     break;
 
-                case Toolkit.ColorMode.Gray:
+                case Toolkit.ColorMode.Grayscale:
                     result = Resources.SIVM_ColorModeGray;
                     break;
 
@@ -2668,13 +2670,13 @@ namespace Galtarix.Eclipse.ImagesViewers
 
             // Scan updates are shown only in correction mode. Normal scan updates are shown in
             // normal or correction mode.
-            if (e.ImageUpdatedEventArgs.ECGMID == ECGMIDs.PerformScan
+            if (e.ImageUpdatedEventArgs.ECGMID == ECGMIDs.ECorrectionsManager
                 && EclipseToolsManager.VrsViewMode != EclipseVrsViewMode.SingleCorrectionImages)
             {
                 return;
             }
 
-            if (e.ImageUpdatedEventArgs.ECGMID == ECGMIDs.PerformNormalScan
+            if (e.ImageUpdatedEventArgs.ECGMID == ECGMIDs.EBackgroundCorrectionsManager
                 && EclipseToolsManager.VrsViewMode != EclipseVrsViewMode.NormalScannedImages
                 && EclipseToolsManager.VrsViewMode != EclipseVrsViewMode.SingleCorrectionImages)
             {

@@ -16,6 +16,8 @@ using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Toolkit.Pages;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using KeyboardActionEventArgs = Galtarix.Eclipse.EclipseTools.KeyboardActionEventArgs;
 
 namespace Galtarix.Eclipse.ImagesViewers
 {
@@ -609,13 +611,13 @@ namespace Galtarix.Eclipse.ImagesViewers
 
 			switch (SingleImageViewerManager.JobsManager.CurrentPage.OutputImageColorMode)
 			{
-				case ColorMode.BlackWhite:
+				case ColorMode.BW:
 					miniToolbar.MiniToolbarBW.Down = true;
 					miniToolbar.MiniToolbarGray.Down = false;
 					miniToolbar.MiniToolbarColor.Down = false;
 					break;
 
-				case ColorMode.Gray:
+				case ColorMode.Grayscale:
 					miniToolbar.MiniToolbarBW.Down = false;
 					miniToolbar.MiniToolbarGray.Down = true;
 					miniToolbar.MiniToolbarColor.Down = false;
@@ -703,7 +705,7 @@ namespace Galtarix.Eclipse.ImagesViewers
 			}
 			else if (barItem == miniToolbar.MiniToolbarGray)
 			{
-				barItem.Enabled = colors.IndexOf(ColorMode.Gray) >= 0
+				barItem.Enabled = colors.IndexOf(ColorMode.Grayscale) >= 0
 				                  && SingleImageViewerManager.AppSettingsManager
 					                  .GetRibbonPageVisible(EclipseRibbonTabID.Image)
 				                  && SingleImageViewerManager.AppSettingsManager
@@ -711,7 +713,7 @@ namespace Galtarix.Eclipse.ImagesViewers
 			}
 			else if (barItem == miniToolbar.MiniToolbarBW)
 			{
-				barItem.Enabled = colors.IndexOf(ColorMode.BlackWhite) >= 0
+				barItem.Enabled = colors.IndexOf(ColorMode.BW) >= 0
 				                  && SingleImageViewerManager.AppSettingsManager
 					                  .GetRibbonPageVisible(EclipseRibbonTabID.Image)
 				                  && SingleImageViewerManager.AppSettingsManager

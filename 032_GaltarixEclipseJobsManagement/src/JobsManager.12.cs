@@ -406,18 +406,18 @@ namespace Galtarix.Eclipse.JobsManagement
             /// The new clipboard
             public List<DiskDocument> NewClipboard
             {
-                get { return m_data[3] as List<DiskDocument>; }
+                get { return m_data[4] as List<DiskDocument>; }
             }
 
             /// The previous clipboard
             public Object PreviousClipboard
             {
-                get { return m_data[4] as Object; }
+                get { return m_data[5] as Object; }
             }
 
             public bool PreviousClipboardCopied
             {
-                get { return (bool)m_data[5]; }
+                get { return (bool)m_data[6]; }
             }
             #endregion
 
@@ -426,8 +426,8 @@ namespace Galtarix.Eclipse.JobsManagement
                 base(state, docs, docNumbers, viewerState)
             {
                 // The base constructor fills slots 0 to 3 with state, docs, docNumbers and
-                // viewerState, so these three values land at 4, 5 and 6. The getters below read 3,
-                // 4 and 5, so this order and the getter indices have to be changed together.
+                // viewerState, so these three values land at 4, 5 and 6, where the getters read
+                // them.
                 m_data.Add(newClip);
                 m_data.Add(prevClip);
                 m_data.Add(prevClipCopied);
@@ -731,18 +731,18 @@ namespace Galtarix.Eclipse.JobsManagement
             /// The new clipboard
             public SortedList<int, List<DiskPage>> NewClipboard
             {
-                get { return m_data[3] as SortedList<int, List<DiskPage>>; }
+                get { return m_data[4] as SortedList<int, List<DiskPage>>; }
             }
 
             /// The previous clipboard
             public Object PreviousClipboard
             {
-                get { return m_data[4] as Object; }
+                get { return m_data[5] as Object; }
             }
 
             public bool PreviousClipboardCopied
             {
-                get { return (bool) m_data[5]; }
+                get { return (bool) m_data[6]; }
             }
 
             #endregion
@@ -752,8 +752,8 @@ namespace Galtarix.Eclipse.JobsManagement
                 base(state, pages, pageNumbers, viewerState)
             {
                 // The base constructor fills slots 0 to 3 with state, pages, pageNumbers and
-                // viewerState, so these three values land at 4, 5 and 6. The getters below read 3,
-                // 4 and 5, so this order and the getter indices have to be changed together.
+                // viewerState, so these three values land at 4, 5 and 6, where the getters read
+                // them.
                 m_data.Add(newClip);
                 m_data.Add(prevClip);
                 m_data.Add(prevClipCopied);

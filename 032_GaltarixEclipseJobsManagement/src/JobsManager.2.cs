@@ -107,9 +107,9 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             if (this.CurrentJob != null)
             {
-                // The separation-barcode scan setting follows whether the current job contains
+                // The index-fields-contain-barcodes scan setting follows whether the current job contains
                 // barcodes. With no current job the setting is left as it is.
-                this.EScanSettingsManager.SetValue(Galtarix.Eclipse.EclipseScanManagement.ScanSettingsID.SeparationBarcode, this.CurrentJob.ContainsBarcodes());
+                this.EScanSettingsManager.SetValue(Galtarix.Eclipse.EclipseScanManagement.ScanSettingsID.IndexFieldsContainsBarcodes, this.CurrentJob.ContainsBarcodes());
             }
         }
 

@@ -125,7 +125,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
             // Automatic export runs only for export-operator roles, and never in this combined
             // application mode. In those cases null is returned.
-            if (Storage.AppMode == AppMode.AppAndKfs || AppSettingsManager.GetInstance().RoleType != RoleType.ExportOperator)
+            if (Storage.AppMode == AppMode.AppAndKfs || AppSettingsManager.GetInstance().RoleType != RoleType.Exporter)
             {
                 return header;
             }
@@ -143,7 +143,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     AllUsers = AppSettingsManager.GetInstance().AllUsers,
                     States = states,
                     Lock = true,
-                    LicenseLevel = ToolkitManager.TheLicenseManager != null ? ToolkitManager.GetLicenseLevel() : EclipseLicenseLevel.Unknown
+                    LicenseLevel = ToolkitManager.TheLicenseManager != null ? ToolkitManager.GetLicenseLevel(false) : EclipseLicenseLevel.Unknown
                 };
 
                 header = NextBatchWorkflow(options);
@@ -491,7 +491,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
             if (EScanSettingsManager != null && ECorrectionsManager != null)
             {
-                EScanSettingsManager.SetValue(ScanSettingsID.Page, page);
+                EScanSettingsManager.SetValue(ScanSettingsID.TargetPage, page);
                 ECorrectionsManager.SetValue(CorrectionsSettingsID.TargetPage, page);
             }
         }

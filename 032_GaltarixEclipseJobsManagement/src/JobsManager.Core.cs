@@ -333,16 +333,13 @@ namespace Galtarix.Eclipse.JobsManagement
         /// </summary>
         public void SaveCurrentBatch()
         {
-            lock (this)
+            DiskBatch batch = CurrentBatch;
+            if (batch == null)
             {
-                DiskBatch batch = CurrentBatch;
-                if (batch == null)
-                {
-                    return;
-                }
-                SetAllIndexValues();
-                batch.Save();
+                return;
             }
+            SetAllIndexValues();
+            batch.Save();
         }
 
         #endregion
@@ -1074,19 +1071,24 @@ namespace Galtarix.Eclipse.JobsManagement
         }
 
         /// <summary>
+        /// ImgConv output type: one single-page TIFF file a page.
+        /// </summary>
+        private const int ImgConvSinglePageTiff = 1;
+
+        /// <summary>
         /// Splits a file into page images in the given folder and returns their paths.
         /// </summary>
         private static List<string> ConvertImportedFile(string file, string outFolder)
         {
             int pageCount;
             StringBuilder outFiles = new StringBuilder(32768);
-            if (ImgConvProcess(file, outFolder, 0, 0, string.Empty, out pageCount, outFiles, outFiles.Capacity, 0) != 1)
+            if (ImgConvProcess(file, outFolder, ImgConvSinglePageTiff, 0, string.Empty, out pageCount, outFiles, outFiles.Capacity, 0) != 1)
             {
                 throw ExceptionFactory.CreateException(ImageExceptionEnum.ImageImportException,
                     new Dictionary<ImageExceptionParamEnum, object> { { ImageExceptionParamEnum.ErrorMessage, file } });
             }
             List<string> result = new List<string>();
-            foreach (string name in outFiles.ToString().Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries))
+            foreach (string name in outFiles.ToString().Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             {
                 result.Add(Path.IsPathRooted(name) ? name : Path.Combine(outFolder, name));
             }

@@ -491,15 +491,9 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             if (this.CurrentBatchClosing != null)
             {
-                // Scanner and correction state is reset only when there are listeners; with none
-                // subscribed the last page scanned and both profiles stay set.
+                // Scanner state is reset only when there are listeners; with none subscribed the
+                // last page scanned stays set.
                 EScanSettingsManager.ClearLastPageScanned();
-                // All existing profiles will be visible
-                EScanSettingsManager.SetValue(ScanSettingsID.IMPRINTER_PROFILE,
-                    null);
-                // All existing correction sets will be visible
-                ECorrectionsManager.SetValue(CorrectionsSettingsID.CORRECTIONS_PROFILE,
-                    null);
                 CurrentBatchClosing(this, EventArgs.Empty);
             }
         }

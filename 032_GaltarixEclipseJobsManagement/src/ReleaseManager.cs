@@ -235,7 +235,7 @@ namespace Galtarix.Eclipse.JobsManagement
         {
 
             if (AppSettingsManager.GetInstance().AutoExport &&
-                AppSettingsManager.GetInstance().RoleType == RoleType.Publishing)
+                AppSettingsManager.GetInstance().RoleType == RoleType.Exporter)
             {
                 m_autoExportThreadStart = new ParameterizedThreadStart(AutoExportThread_DoWork);
                 m_autoExportThread = new Thread(m_autoExportThreadStart);
@@ -268,7 +268,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     }
 
                     if (eInfo.JobsManager != null &&
-                        eInfo.IsAutoExportMode  == true && eInfo.RoleType == RoleType.Publishing 
+                        eInfo.IsAutoExportMode  == true && eInfo.RoleType == RoleType.Exporter 
                         && !GetInstance().IsRunning)
                     {
                         lock(_lockAutoExport)
@@ -755,7 +755,7 @@ namespace Galtarix.Eclipse.JobsManagement
         /// </summary>
         internal void OnReleaseBatchStopped(ExportDataItem item, DiskBatch theBatch, ReleaseResult result, Exception oExportErr, int queueSize)
         {
-            bool bAutoExportON = AppSettingsManager.GetInstance().AutoExport && AppSettingsManager.GetInstance().RoleType == RoleType.Publishing;
+            bool bAutoExportON = AppSettingsManager.GetInstance().AutoExport && AppSettingsManager.GetInstance().RoleType == RoleType.Exporter;
             bool bBatchDeleted = false;
             try
             {

@@ -184,7 +184,7 @@ namespace Galtarix.PDFCompression
         {
             string strTempPath = "";
             if (Directory.Exists(strOutputFolder))
-                strTempPath = strOutputFolder + "\\" + Path.GetFileNameWithoutExtension(strSeedPath) + "_page" + nPage;
+                strTempPath = Path.Combine(strOutputFolder, Path.GetFileNameWithoutExtension(strSeedPath) + "_page" + nPage);
             return strTempPath;
         }
 

@@ -2,6 +2,7 @@
 // bitmap of the page's images (no renderer: text and paths are not drawn; images filtered by DCT, or Flate with gray
 // or RGB samples of 1 or 8 bits, are placed; any other image makes GetBitmap throw).
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
@@ -15,6 +16,7 @@ namespace Datalogics.PDFL
 	public class Page : IDisposable
 	{
 		private Content m_oContent;
+		private readonly HashSet<string> m_oDrawnImages = new HashSet<string>();
 
 		internal Page(Document document, PdfPage page, int index)
 		{
@@ -47,9 +49,17 @@ namespace Datalogics.PDFL
 			}
 		}
 
+		/// <summary>Writes the elements back as the page's content; images that no element draws any
+		/// more leave the page's resources.</summary>
 		public void UpdateContent()
 		{
+			m_oDrawnImages.Clear();
 			Pdf.Contents.ReplaceContent(ContentReader.ReadContent(Content.ToBytes(this)));
+			PdfDictionary oXObjects = Pdf.Resources.Elements.GetDictionary("/XObject");
+			if (oXObjects != null)
+				foreach (string strKey in new List<string>(oXObjects.Elements.Keys))
+					if (!m_oDrawnImages.Contains(strKey) && oXObjects.Elements.GetDictionary(strKey).Elements.GetName("/Subtype") == "/Image")
+						oXObjects.Elements.Remove(strKey);
 		}
 
 		public Bitmap GetBitmap(Rect rect, PageImageParams parameters)
@@ -99,13 +109,18 @@ namespace Datalogics.PDFL
 				oRef = oCopy.Resources.Elements.GetDictionary("/XObject").Elements[image.Name];
 				Pdf.Owner.Pages.Remove(oCopy);
 			}
+			string strName = null;
 			foreach (string strKey in oXObjects.Elements.Keys)
 				if (ReferenceEquals(oXObjects.Elements[strKey], oRef))
-					return strKey;
-			string strName = image.Name;
-			for (int i = 0; oXObjects.Elements.ContainsKey(strName); i++)
-				strName = "/DLIm" + i;
-			oXObjects.Elements[strName] = oRef;
+					strName = strKey;
+			if (strName == null)
+			{
+				strName = image.Name;
+				for (int i = 0; oXObjects.Elements.ContainsKey(strName); i++)
+					strName = "/DLIm" + i;
+				oXObjects.Elements[strName] = oRef;
+			}
+			m_oDrawnImages.Add(strName);
 			return strName;
 		}
 

@@ -222,7 +222,7 @@ namespace DevExpress.XtraBars
 		void FitToBars()
 		{
 			int size = 0;
-			foreach (Control c in Controls) if (c.Visible) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? c.Width : c.Height;
+			foreach (Bar b in bars) if (b.Visible && b.Strip.Parent == this) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? b.Strip.Width : b.Strip.Height;
 			if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = size; else Height = size;
 		}
 

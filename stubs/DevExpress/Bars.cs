@@ -389,8 +389,6 @@ namespace DevExpress.XtraBars
 	/// <summary>A list of strings shown as menu entries; a click picks one.</summary>
 	public class BarListItem : BarItem
 	{
-		public event ListItemClickEventHandler ListItemClick;
-
 		public StringCollectionEx Strings { get; } = new StringCollectionEx();
 		public bool ShowChecks { get; set; }
 		public bool ShowNumbers { get; set; }
@@ -408,7 +406,7 @@ namespace DevExpress.XtraBars
 				{
 					int index = i;
 					ToolStripMenuItem mi = new ToolStripMenuItem((ShowNumbers ? (i + 1) + " " : string.Empty) + Strings[i]) { Checked = ShowChecks && i == ItemIndex };
-					mi.Click += (s2, e2) => { ItemIndex = index; if (ListItemClick != null) ListItemClick(this, new ListItemClickEventArgs(index)); OnClick(link); };
+					mi.Click += (s2, e2) => { ItemIndex = index; OnClick(link); };
 					t.DropDownItems.Add(mi);
 				}
 			};
@@ -420,14 +418,6 @@ namespace DevExpress.XtraBars
 	{
 		public void AddRange(object[] items) { foreach (object o in items) Add(o); }
 	}
-
-	public class ListItemClickEventArgs : EventArgs
-	{
-		public ListItemClickEventArgs(int index) { Index = index; }
-		public int Index { get; private set; }
-	}
-
-	public delegate void ListItemClickEventHandler(object sender, ListItemClickEventArgs e);
 
 	/// <summary>An editor in a bar or ribbon: each link shows an editor made from Edit; EditValue is shared by all of them.</summary>
 	public class BarEditItem : BarItem
@@ -445,7 +435,6 @@ namespace DevExpress.XtraBars
 		public HorzAlignment CaptionAlignment { get; set; }
 
 		public RepositoryItem Edit { get { return edit; } set { edit = value; Refresh(); } }
-		public int EditWidth { get; set; }
 
 		public object EditValue
 		{
@@ -501,7 +490,7 @@ namespace DevExpress.XtraBars
 			Label label = (Label)panel.Controls[1];
 			label.Text = link.Caption;
 			label.Visible = !string.IsNullOrEmpty(link.Caption);
-			int w = EditWidth > 0 ? EditWidth : Width > 0 ? Width : 100;
+			int w = Width > 0 ? Width : 100;
 			panel.MinimumSize = panel.Size = new Size(w + (label.Visible ? label.PreferredWidth : 0), EditHeight > 0 ? EditHeight : 22);
 			t.Size = panel.Size;
 			t.ToolTipText = SuperTip != null ? SuperTip.GetText() : link.Caption;
@@ -544,7 +533,7 @@ namespace DevExpress.XtraBars
 		internal ToolStripItem View;
 
 		public BarItem Item { get; internal set; }
-		public bool BeginGroup { get; set; }
+		internal bool BeginGroup;
 		public string KeyTip { get; set; }
 		public BarLinkUserDefines UserDefine { get; set; }
 		public BarItemPaintStyle UserPaintStyle { get; set; }
@@ -563,16 +552,6 @@ namespace DevExpress.XtraBars
 		}
 
 		public string Caption { get { return (UserDefine & BarLinkUserDefines.Caption) != 0 && UserCaption != null ? UserCaption : Item.Caption; } }
-
-		/// <summary>Where the link is shown on screen; empty if it is not shown.</summary>
-		public Rectangle ScreenBounds
-		{
-			get
-			{
-				if (View == null || View.Owner == null || !View.Owner.IsHandleCreated) return Rectangle.Empty;
-				return View.Owner.RectangleToScreen(View.Bounds);
-			}
-		}
 
 		public void Focus()
 		{

@@ -15,9 +15,8 @@ namespace DevExpress.XtraBars.Docking
 
 	public class VisibilityChangedEventArgs : EventArgs
 	{
-		public VisibilityChangedEventArgs(DockVisibility visibility, DockVisibility oldVisibility) { Visibility = visibility; OldVisibility = oldVisibility; }
+		public VisibilityChangedEventArgs(DockVisibility visibility) { Visibility = visibility; }
 		public DockVisibility Visibility { get; private set; }
-		public DockVisibility OldVisibility { get; private set; }
 	}
 
 	public delegate void VisibilityChangedEventHandler(object sender, VisibilityChangedEventArgs e);
@@ -62,8 +61,8 @@ namespace DevExpress.XtraBars.Docking
 		const int CaptionHeight = 20, TabWidth = 22;
 		readonly Panel caption = new Panel { Dock = System.Windows.Forms.DockStyle.Top, Height = CaptionHeight };
 		readonly Label title = new Label { Dock = System.Windows.Forms.DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, AutoEllipsis = true };
-		readonly Button closeButton = new Button { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Flat, TabStop = false };
-		readonly Button pinButton = new Button { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "-", FlatStyle = FlatStyle.Flat, TabStop = false };
+		readonly Button closeButton = new Button { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Standard, TabStop = false };
+		readonly Button pinButton = new Button { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "-", FlatStyle = FlatStyle.Standard, TabStop = false };
 		readonly Button tab = new Button { Dock = System.Windows.Forms.DockStyle.Fill, FlatStyle = FlatStyle.Flat, Visible = false, TabStop = false };
 		DockingStyle dock = DockingStyle.Left;
 		DockVisibility visibility;
@@ -73,7 +72,7 @@ namespace DevExpress.XtraBars.Docking
 		public DockPanel()
 		{
 			caption.BackColor = SystemColors.ActiveCaption;
-			title.ForeColor = SystemColors.ActiveCaptionText;
+			title.ForeColor = closeButton.ForeColor = pinButton.ForeColor = SystemColors.ActiveCaptionText;
 			caption.Controls.Add(title);
 			caption.Controls.Add(pinButton);
 			caption.Controls.Add(closeButton);
@@ -114,10 +113,9 @@ namespace DevExpress.XtraBars.Docking
 			set
 			{
 				if (visibility == value) return;
-				DockVisibility old = visibility;
 				visibility = value;
 				ApplyDock();
-				if (VisibilityChanged != null) VisibilityChanged(this, new VisibilityChangedEventArgs(value, old));
+				if (VisibilityChanged != null) VisibilityChanged(this, new VisibilityChangedEventArgs(value));
 			}
 		}
 

@@ -144,11 +144,6 @@ namespace DevExpress.XtraEditors
 			int w = range <= 0 ? 0 : (int)((long)(Position - Properties.Minimum) * (r.Width - 2) / range);
 			e.Graphics.FillRectangle(SystemBrushes.Highlight, 1, 1, w, r.Height - 2);
 			ControlPaint.DrawBorder(e.Graphics, r, SystemColors.ControlDark, ButtonBorderStyle.Solid);
-			if (Properties.ShowTitle)
-			{
-				string t = Properties.PercentView ? (range <= 0 ? 0 : (Position - Properties.Minimum) * 100 / range) + "%" : Position.ToString();
-				TextRenderer.DrawText(e.Graphics, t, Font, r, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
-			}
 		}
 	}
 
@@ -172,7 +167,7 @@ namespace DevExpress.XtraEditors
 		{
 			base.OnVisibleChanged(e);
 			timer.Interval = Math.Max(10, Properties.MarqueeAnimationSpeed);
-			timer.Enabled = Visible && !Properties.Stopped;
+			timer.Enabled = Visible;
 		}
 
 		void Step()
@@ -210,10 +205,7 @@ namespace DevExpress.XtraEditors
 		public ListBoxControl()
 		{
 			AttachInner(list);
-			list.SelectedIndexChanged += (s, e) => OnSelectedIndexChanged(e);
 		}
-
-		public event EventHandler SelectedIndexChanged;
 
 		protected override Size DefaultSize { get { return new Size(120, 95); } }
 
@@ -229,7 +221,6 @@ namespace DevExpress.XtraEditors
 		public void BeginUpdate() { list.BeginUpdate(); }
 		public void EndUpdate() { list.EndUpdate(); }
 
-		protected virtual void OnSelectedIndexChanged(EventArgs e) { if (SelectedIndexChanged != null) SelectedIndexChanged(this, e); }
 	}
 
 	/// <summary>A check box (inner WinForms CheckBox); EditValue is ValueChecked or ValueUnchecked.</summary>
@@ -262,12 +253,6 @@ namespace DevExpress.XtraEditors
 		{
 			get { return Equals(EditValue, Properties.ValueChecked); }
 			set { ChangeValue(value ? Properties.ValueChecked : Properties.ValueUnchecked, true); }
-		}
-
-		public CheckState CheckState
-		{
-			get { return box.CheckState; }
-			set { Checked = value == CheckState.Checked; }
 		}
 
 		internal override void ShowValue(object value)
@@ -351,8 +336,6 @@ namespace DevExpress.XtraEditors.Repository
 		int minimum, maximum = 100;
 		public int Minimum { get { return minimum; } set { minimum = value; OnChanged(); } }
 		public int Maximum { get { return maximum; } set { maximum = value; OnChanged(); } }
-		public bool ShowTitle { get; set; }
-		public bool PercentView { get; set; }
 
 		internal override BaseEdit CreateEditor() { ProgressBarControl e = new ProgressBarControl(); e.UseProperties(this); return e; }
 	}
@@ -361,7 +344,6 @@ namespace DevExpress.XtraEditors.Repository
 	{
 		public int MarqueeAnimationSpeed { get; set; } = 100;
 		public ProgressAnimationMode ProgressAnimationMode { get; set; }
-		public bool Stopped { get; set; }
 	}
 
 	public class RepositoryItemCheckEdit : RepositoryItem

@@ -11,12 +11,12 @@ namespace DevExpress.XtraEditors
 		{
 			Owner = owner; Text = text; Caption = caption; Buttons = buttons; Icon = icon; DefaultButtonIndex = defaultButtonIndex;
 		}
-		public IWin32Window Owner { get; set; }
-		public string Text { get; set; }
-		public string Caption { get; set; }
-		public DialogResult[] Buttons { get; set; }
-		public Icon Icon { get; set; }
-		public int DefaultButtonIndex { get; set; }
+		internal IWin32Window Owner { get; private set; }
+		internal string Text { get; private set; }
+		internal string Caption { get; private set; }
+		internal DialogResult[] Buttons { get; private set; }
+		internal Icon Icon { get; private set; }
+		internal int DefaultButtonIndex { get; private set; }
 	}
 
 	/// <summary>Lays out the icon, the text and one button a result; returns the result of the button pressed.</summary>

@@ -1,17 +1,13 @@
-// Stand-in for DevExpress.XtraTab (tab control) on the WinForms TabControl.
-using System;
+// Stand-in for DevExpress.XtraTab (tab control and pages) on the WinForms TabControl.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraTab
 {
-	public class XtraTabPage : TabPage
+	public class XtraTabControl : TabControl
 	{
 	}
 
-	/// <summary>A tab control; SelectedTabPage and SelectedPageChanged as the code names them.</summary>
-	public class XtraTabControl : TabControl
+	public class XtraTabPage : TabPage
 	{
-		public XtraTabPage SelectedTabPage { get { return SelectedTab as XtraTabPage; } set { SelectedTab = value; } }
-		public int SelectedTabPageIndex { get { return SelectedIndex; } set { SelectedIndex = value; } }
 	}
 }

@@ -212,10 +212,8 @@ namespace DevExpress.XtraEditors
 			Controls.Add(split);
 			panel1.MinSizeChanged = () => split.Panel1MinSize = panel1.MinSize;
 			panel2.MinSizeChanged = () => split.Panel2MinSize = panel2.MinSize;
-			split.SplitterMoved += (s, e) => { splitterPosition = split.SplitterDistance; if (SplitterPositionChanged != null) SplitterPositionChanged(this, EventArgs.Empty); };
+			split.SplitterMoved += (s, e) => splitterPosition = split.SplitterDistance;
 		}
-
-		public event EventHandler SplitterPositionChanged;
 
 		public SplitGroupPanel Panel1 { get { return panel1; } }
 		public SplitGroupPanel Panel2 { get { return panel2; } }
@@ -315,7 +313,7 @@ namespace DevExpress.XtraEditors.Repository
 namespace DevExpress.XtraEditors
 {
 	/// <summary>A track bar with the zoom editor's name.</summary>
-	public class ZoomTrackBarControl : TrackBarControl
+	internal class ZoomTrackBarControl : TrackBarControl
 	{
 		public new RepositoryItemZoomTrackBar Properties { get { return (RepositoryItemZoomTrackBar)base.Properties; } }
 
@@ -323,7 +321,7 @@ namespace DevExpress.XtraEditors
 	}
 
 	/// <summary>Shows the image that is its EditValue.</summary>
-	public class PictureEdit : BaseEdit
+	internal class PictureEdit : BaseEdit
 	{
 		readonly PictureBox picture = new PictureBox { SizeMode = PictureBoxSizeMode.Zoom };
 

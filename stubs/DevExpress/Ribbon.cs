@@ -41,8 +41,6 @@ namespace DevExpress.XtraBars.Ribbon
 
 		public RibbonPageGroup() { itemLinks.Changed += (s, e) => Changed(); }
 
-		public event EventHandler CaptionButtonClick;
-
 		public string Name { get; set; }
 		public object Tag { get; set; }
 		public string KeyTip { get; set; }
@@ -59,8 +57,6 @@ namespace DevExpress.XtraBars.Ribbon
 		public string Text { get { return text; } set { text = value; Changed(); } }
 		public bool Visible { get { return visible; } set { visible = value; Changed(); } }
 
-		internal void RaiseCaptionButtonClick() { if (CaptionButtonClick != null) CaptionButtonClick(this, EventArgs.Empty); }
-
 		void Changed() { if (Page != null) Page.Changed(); }
 	}
 
@@ -76,22 +72,6 @@ namespace DevExpress.XtraBars.Ribbon
 		protected override void RemoveItem(int index) { this[index].Page = null; base.RemoveItem(index); page.Changed(); }
 	}
 
-	/// <summary>Where a page's tab is shown.</summary>
-	public class RibbonPageViewInfo
-	{
-		readonly RibbonPage page;
-		internal RibbonPageViewInfo(RibbonPage page) { this.page = page; }
-
-		public Rectangle Bounds
-		{
-			get
-			{
-				ToolStripItem tab = page.Tab;
-				return tab == null || tab.Owner == null ? Rectangle.Empty : page.Ribbon.RectangleToClient(tab.Owner.RectangleToScreen(tab.Bounds));
-			}
-		}
-	}
-
 	/// <summary>A tab of the ribbon with its groups.</summary>
 	public class RibbonPage : Component
 	{
@@ -101,14 +81,12 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonPage()
 		{
 			Groups = new RibbonPageGroupCollection(this);
-			PageInfo = new RibbonPageViewInfo(this);
 		}
 
 		public string Name { get; set; }
 		public object Tag { get; set; }
 		public string KeyTip { get; set; }
 		public RibbonPageGroupCollection Groups { get; private set; }
-		public RibbonPageViewInfo PageInfo { get; private set; }
 		public RibbonControl Ribbon { get; internal set; }
 
 		public string Text { get { return text; } set { text = value; if (Ribbon != null) Ribbon.Changed(); } }
@@ -181,7 +159,7 @@ namespace DevExpress.XtraBars.Ribbon
 		readonly BarItemLinkCollection toolbarLinks = new BarItemLinkCollection();
 		readonly BarItemLinkCollection pageHeaderItemLinks = new BarItemLinkCollection();
 		readonly ToolStrip header = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, CanOverflow = true };
-		readonly Panel pagePanel = new Panel { Dock = DockStyle.Top, Height = 96 };
+		readonly Panel pagePanel = new Panel { Dock = DockStyle.Top, Height = 112 };
 		readonly FlowLayoutPanel groupsPanel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
 		readonly ToolStrip toolbarBelow = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, Visible = false };
 		readonly BarAndDockingController controller = new BarAndDockingController();
@@ -211,7 +189,6 @@ namespace DevExpress.XtraBars.Ribbon
 		}
 
 		public event EventHandler SelectedPageChanged;
-		public event EventHandler MinimizedChanged;
 		public event RibbonCustomizationMenuEventHandler ShowCustomizationMenu;
 
 		public RibbonPageCollection Pages { get { return pages; } }
@@ -260,7 +237,6 @@ namespace DevExpress.XtraBars.Ribbon
 				if (minimized == value) return;
 				minimized = value;
 				Changed();
-				if (MinimizedChanged != null) MinimizedChanged(this, EventArgs.Empty);
 			}
 		}
 
@@ -379,13 +355,6 @@ namespace DevExpress.XtraBars.Ribbon
 			Panel box = new Panel { Height = pagePanel.Height - 8, Margin = new Padding(2), BorderStyle = BorderStyle.FixedSingle };
 			FlowLayoutPanel columns = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoSize = false, Padding = Padding.Empty };
 			Label caption = new Label { Dock = DockStyle.Bottom, Text = g.Text, TextAlign = ContentAlignment.MiddleCenter, Height = 16, ForeColor = SystemColors.GrayText };
-			if (g.ShowCaptionButton && g.CaptionButtonVisible != DefaultBoolean.False)
-			{
-				Button more = new Button { Dock = DockStyle.Right, Width = 16, Text = "...", FlatStyle = FlatStyle.Flat, TabStop = false };
-				more.FlatAppearance.BorderSize = 0;
-				more.Click += (s, e) => g.RaiseCaptionButtonClick();
-				caption.Controls.Add(more);
-			}
 			box.Controls.Add(columns);
 			box.Controls.Add(caption);
 			ToolStrip column = null;

@@ -155,13 +155,11 @@ namespace DevExpress.LookAndFeel
 
 		public static UserLookAndFeel Default { get { return defaultLookAndFeel; } }
 
-		public event EventHandler StyleChanged;
-
 		/// <summary>Own skin if set, else the default one's.</summary>
 		public string SkinName
 		{
 			get { return skinName ?? (parent != null ? parent.SkinName : SkinManager.Default.Skins[0].SkinName); }
-			set { skinName = value; RaiseStyleChanged(); }
+			set { skinName = value; }
 		}
 
 		public string ActiveSkinName { get { return SkinName; } }
@@ -169,8 +167,6 @@ namespace DevExpress.LookAndFeel
 		public UserLookAndFeel ActiveLookAndFeel { get { return skinName == null && parent != null ? parent : this; } }
 
 		public void SetSkinStyle(string skinName) { SkinName = skinName; }
-
-		internal void RaiseStyleChanged() { if (StyleChanged != null) StyleChanged(this, EventArgs.Empty); }
 	}
 
 	/// <summary>A component that holds the look and feel the program's controls use by default.</summary>
@@ -183,7 +179,7 @@ namespace DevExpress.LookAndFeel
 
 	public static class LookAndFeelHelper
 	{
-		/// <summary>Tells every user of the default look and feel that it changed.</summary>
-		public static void ForceDefaultLookAndFeelChanged() { UserLookAndFeel.Default.RaiseStyleChanged(); }
+		/// <summary>Controls here paint nothing from the skin, so there is nothing to repaint.</summary>
+		public static void ForceDefaultLookAndFeelChanged() { }
 	}
 }

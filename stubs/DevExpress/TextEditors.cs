@@ -111,10 +111,10 @@ namespace DevExpress.XtraEditors
 		public ButtonEdit()
 		{
 			Properties.Buttons.Changed += (s, e) => LayoutButtons();
+			LayoutButtons();
 		}
 
 		public event ButtonPressedEventHandler ButtonClick;
-		public event ButtonPressedEventHandler ButtonPressed;
 
 		public new RepositoryItemButtonEdit Properties { get { return (RepositoryItemButtonEdit)base.Properties; } }
 
@@ -133,14 +133,15 @@ namespace DevExpress.XtraEditors
 		{
 			foreach (Control c in buttonControls) { Controls.Remove(c); c.Dispose(); }
 			buttonControls.Clear();
-			foreach (EditorButton eb in Properties.Buttons)
+			IEnumerable<EditorButton> buttons = Properties.Buttons;
+			if (Properties.Buttons.Count == 0) buttons = new[] { new EditorButton(this is PopupBaseEdit ? ButtonPredefines.Combo : ButtonPredefines.Ellipsis) };
+			foreach (EditorButton eb in buttons)
 			{
 				if (!eb.Visible) continue;
 				EditorButton b = eb;
-				Button c = new Button { Dock = DockStyle.Right, Text = b.GetText(), Enabled = b.Enabled, TabStop = false, FlatStyle = FlatStyle.System };
+				Button c = new Button { Dock = DockStyle.Right, Text = b.GetText(), Enabled = b.Enabled, TabStop = false, FlatStyle = FlatStyle.Standard };
 				c.Width = b.Width > 0 ? b.Width : Math.Max(18, TextRenderer.MeasureText(c.Text, c.Font).Width + 8);
 				if (!string.IsNullOrEmpty(b.ToolTip)) ToolTipShared.SetToolTip(c, b.ToolTip);
-				c.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) OnButtonPressed(b); };
 				c.Click += (s, e) => PerformButtonClick(b);
 				buttonControls.Add(c);
 				Controls.Add(c);
@@ -151,11 +152,6 @@ namespace DevExpress.XtraEditors
 		{
 			if (Properties.ReadOnly) return;
 			OnButtonClick(new ButtonPressedEventArgs(button));
-		}
-
-		protected virtual void OnButtonPressed(EditorButton button)
-		{
-			if (ButtonPressed != null) ButtonPressed(this, new ButtonPressedEventArgs(button));
 		}
 
 		protected virtual void OnButtonClick(ButtonPressedEventArgs e)
@@ -183,7 +179,6 @@ namespace DevExpress.XtraEditors
 		public event CancelEventHandler QueryPopUp;
 		public event EventHandler Popup;
 		public event CloseUpEventHandler CloseUp;
-		public event ClosedEventHandler Closed;
 
 		public bool IsPopupOpen { get { return dropDown != null && dropDown.Visible; } }
 
@@ -234,7 +229,6 @@ namespace DevExpress.XtraEditors
 			if (a.AcceptValue) ChangeValue(a.Value, true);
 			if (dropDown == dd) dropDown = null;
 			BeginInvoke((MethodInvoker)dd.Dispose);
-			if (Closed != null) Closed(this, new ClosedEventArgs());
 		}
 
 		/// <summary>Closes the popup and takes its value.</summary>
@@ -246,7 +240,7 @@ namespace DevExpress.XtraEditors
 		}
 
 		/// <summary>Closes the popup and drops its value.</summary>
-		public void CancelPopup()
+		internal void CancelPopup()
 		{
 			if (!IsPopupOpen) return;
 			acceptOnClose = false;
@@ -286,7 +280,6 @@ namespace DevExpress.XtraEditors
 		}
 
 		public event EventHandler SelectedIndexChanged;
-		public event EventHandler SelectedValueChanged;
 
 		public new RepositoryItemComboBox Properties { get { return (RepositoryItemComboBox)base.Properties; } }
 
@@ -319,7 +312,6 @@ namespace DevExpress.XtraEditors
 		{
 			base.OnEditValueChanged();
 			if (SelectedIndexChanged != null) SelectedIndexChanged(this, EventArgs.Empty);
-			if (SelectedValueChanged != null) SelectedValueChanged(this, EventArgs.Empty);
 		}
 
 		internal override Control GetPopupControl()
@@ -343,7 +335,7 @@ namespace DevExpress.XtraEditors
 	}
 
 	/// <summary>A combo box whose items stand for values and show descriptions.</summary>
-	public class ImageComboBoxEdit : ComboBoxEdit
+	internal class ImageComboBoxEdit : ComboBoxEdit
 	{
 		public new RepositoryItemImageComboBox Properties { get { return (RepositoryItemImageComboBox)base.Properties; } }
 
@@ -484,22 +476,16 @@ namespace DevExpress.XtraEditors.Controls
 	public class CloseUpEventArgs : EventArgs
 	{
 		public CloseUpEventArgs(object value, bool acceptValue) { Value = value; AcceptValue = acceptValue; }
-		public object Value { get; set; }
-		public bool AcceptValue { get; set; }
+		internal object Value { get; private set; }
+		internal bool AcceptValue { get; private set; }
 	}
 
 	public delegate void CloseUpEventHandler(object sender, CloseUpEventArgs e);
 
-	public class ClosedEventArgs : EventArgs
-	{
-	}
-
-	public delegate void ClosedEventHandler(object sender, ClosedEventArgs e);
-
 	/// <summary>Items of a combo box; a change is reported so the open editors show it.</summary>
 	public class ComboBoxItemCollection : Collection<object>
 	{
-		public void AddRange(object[] items) { foreach (object o in items) Add(o); }
+		public void AddRange(ICollection items) { foreach (object o in items) Add(o); }
 	}
 
 	public class ImageComboBoxItemCollection : ComboBoxItemCollection

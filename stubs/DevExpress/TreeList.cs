@@ -94,7 +94,7 @@ namespace DevExpress.XtraTreeList
 			}
 		}
 
-		public TreeListNode FocusedNode
+		internal TreeListNode FocusedNode
 		{
 			get { return focusedNode; }
 			set { focusedNode = value; EnsureVisible(value); Invalidate(); }
@@ -122,7 +122,7 @@ namespace DevExpress.XtraTreeList
 			return n;
 		}
 
-		public TreeListNode FindNodeByID(int id)
+		internal TreeListNode FindNodeByID(int id)
 		{
 			foreach (TreeListNode n in AllNodes(nodes)) if (n.Id == id) return n;
 			return null;
@@ -137,12 +137,6 @@ namespace DevExpress.XtraTreeList
 		public void ExpandAll()
 		{
 			foreach (TreeListNode n in AllNodes(nodes)) n.expanded = true;
-			Changed();
-		}
-
-		public void CollapseAll()
-		{
-			foreach (TreeListNode n in AllNodes(nodes)) n.expanded = false;
 			Changed();
 		}
 
@@ -360,10 +354,10 @@ namespace DevExpress.XtraTreeList.Nodes
 
 		public int Id { get; private set; }
 		public TreeList TreeList { get; internal set; }
-		public TreeListNode ParentNode { get; internal set; }
+		internal TreeListNode ParentNode { get; set; }
 		public TreeListNodes Nodes { get; private set; }
 		public bool HasChildren { get { return Nodes.Count > 0; } }
-		public int Level { get { return ParentNode == null ? 0 : ParentNode.Level + 1; } }
+		internal int Level { get { return ParentNode == null ? 0 : ParentNode.Level + 1; } }
 
 		public bool Expanded
 		{
@@ -441,7 +435,7 @@ namespace DevExpress.XtraTreeList.Columns
 		public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
 
 		/// <summary>Position in the tree's Columns, which is the cell index of the column's values.</summary>
-		public int AbsoluteIndex { get; internal set; }
+		internal int AbsoluteIndex { get; set; }
 	}
 
 	public class TreeListColumnCollection : Collection<TreeListColumn>

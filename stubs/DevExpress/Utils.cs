@@ -9,9 +9,7 @@ namespace DevExpress.Utils
 {
 	public enum HorzAlignment { Default, Near, Center, Far }
 
-	public enum VertAlignment { Default, Top, Center, Bottom }
-
-	public enum WordWrap { Default, Wrap, NoWrap }
+	internal enum WordWrap { Default, Wrap, NoWrap }
 
 	public enum DefaultBoolean { True, False, Default }
 
@@ -50,11 +48,9 @@ namespace DevExpress.Utils
 	{
 		internal Action Changed;
 		HorzAlignment hAlignment;
-		VertAlignment vAlignment;
 		WordWrap wordWrap;
 		public HorzAlignment HAlignment { get { return hAlignment; } set { hAlignment = value; Raise(); } }
-		public VertAlignment VAlignment { get { return vAlignment; } set { vAlignment = value; Raise(); } }
-		public WordWrap WordWrap { get { return wordWrap; } set { wordWrap = value; Raise(); } }
+		internal WordWrap WordWrap { get { return wordWrap; } set { wordWrap = value; Raise(); } }
 		void Raise() { if (Changed != null) Changed(); }
 
 		/// <summary>Text flags for drawing with these options.</summary>
@@ -64,9 +60,7 @@ namespace DevExpress.Utils
 			HorzAlignment h = hAlignment == HorzAlignment.Default ? defaultH : hAlignment;
 			if (h == HorzAlignment.Center) f |= TextFormatFlags.HorizontalCenter;
 			else if (h == HorzAlignment.Far) f |= TextFormatFlags.Right;
-			if (vAlignment == VertAlignment.Top) f |= TextFormatFlags.Top;
-			else if (vAlignment == VertAlignment.Bottom) f |= TextFormatFlags.Bottom;
-			else f |= TextFormatFlags.VerticalCenter;
+			f |= TextFormatFlags.VerticalCenter;
 			if (wordWrap == WordWrap.Wrap || (wordWrap == WordWrap.Default && wrap)) f |= TextFormatFlags.WordBreak;
 			return f;
 		}
@@ -104,7 +98,7 @@ namespace DevExpress.Utils
 			font = source.font; foreColor = source.foreColor; backColor = source.backColor; borderColor = source.borderColor; image = source.image;
 			options.UseFont = source.options.UseFont; options.UseForeColor = source.options.UseForeColor; options.UseBackColor = source.options.UseBackColor;
 			options.UseBorderColor = source.options.UseBorderColor; options.UseImage = source.options.UseImage; options.UseTextOptions = source.options.UseTextOptions;
-			textOptions.HAlignment = source.textOptions.HAlignment; textOptions.VAlignment = source.textOptions.VAlignment; textOptions.WordWrap = source.textOptions.WordWrap;
+			textOptions.HAlignment = source.textOptions.HAlignment; textOptions.WordWrap = source.textOptions.WordWrap;
 		}
 
 		/// <summary>Puts the font and colors that are in use on a control.</summary>
@@ -175,25 +169,14 @@ namespace DevExpress.Utils
 		public bool Rounded { get; set; }
 		public bool AutoHide { get; set; }
 		public ToolTipIconType IconType { get; set; }
-		public SuperToolTip SuperTip { get; set; }
-		public Control SelectedControl { get; set; }
 	}
 
 	public delegate void ToolTipControllerBeforeShowEventHandler(object sender, ToolTipControllerShowEventArgs e);
 
-	public class ToolTipControlInfo
-	{
-		public ToolTipControlInfo(object obj, string text) { Object = obj; Text = text; }
-		public object Object { get; private set; }
-		public string Text { get; private set; }
-	}
-
 	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
 	{
-		public ToolTipControllerGetActiveObjectInfoEventArgs(Control control, Point position) { SelectedControl = control; ControlMousePosition = position; }
-		public Control SelectedControl { get; private set; }
+		public ToolTipControllerGetActiveObjectInfoEventArgs(Point position) { ControlMousePosition = position; }
 		public Point ControlMousePosition { get; private set; }
-		public ToolTipControlInfo Info { get; set; }
 	}
 
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
@@ -241,17 +224,13 @@ namespace DevExpress.Utils
 
 		void Control_MouseMove(object sender, MouseEventArgs e)
 		{
-			if (GetActiveObjectInfo == null) return;
-			Control c = (Control)sender;
-			ToolTipControllerGetActiveObjectInfoEventArgs a = new ToolTipControllerGetActiveObjectInfoEventArgs(c, e.Location);
-			GetActiveObjectInfo(this, a);
-			if (a.Info != null && tip.GetToolTip(c) != a.Info.Text) tip.SetToolTip(c, a.Info.Text);
+			if (GetActiveObjectInfo != null) GetActiveObjectInfo(this, new ToolTipControllerGetActiveObjectInfoEventArgs(e.Location));
 		}
 
 		void Tip_Popup(object sender, PopupEventArgs e)
 		{
 			if (BeforeShow != null)
-				BeforeShow(this, new ToolTipControllerShowEventArgs { ToolTip = tip.GetToolTip(e.AssociatedControl), SelectedControl = e.AssociatedControl, ShowBeak = ShowBeak, Rounded = Rounded });
+				BeforeShow(this, new ToolTipControllerShowEventArgs { ToolTip = tip.GetToolTip(e.AssociatedControl), ShowBeak = ShowBeak, Rounded = Rounded });
 		}
 
 		/// <summary>Shows a hint at a screen point, on the form under it (or the active form).</summary>

@@ -54,7 +54,7 @@ namespace EvvoNor.PDFCompressionRemoteObject.Tests
                     PdfDictionary oFonts = new PdfDictionary(oDoc);
                     oFonts.Elements["/F1"] = oFont;
                     oPage.Resources.Elements["/Font"] = oFonts;
-                    oPage.Contents.CreateSingleContent().CreateStream(Encoding.ASCII.GetBytes("BT /F1 24 Tf 72 700 Td (Text only) Tj ET"));
+                    oPage.Contents.CreateSingleContent().Stream.Value = Encoding.ASCII.GetBytes("BT /F1 24 Tf 72 700 Td (Text only) Tj ET");
                 }
                 oDoc.Save(strPath);
             }

@@ -25,9 +25,6 @@ namespace Galtarix.Eclipse.EclipseTools
         VerticalFit = 4,
         UseZoomScale = 5,
 
-        // Values that only other parts name.
-        FromIndexFields,
-
         // Names other parts use for the values above.
         ActualSize = FullSize,
         FitAll = PageFit,
@@ -39,7 +36,9 @@ namespace Galtarix.Eclipse.EclipseTools
         FitWindow = PageFit,
         None = NotAvailable,
         UserDefinedZoomScale = UseZoomScale,
-        ZoomToFitScreen = PageFit
+        ZoomToFitScreen = PageFit,
+        // 031's name for the user's own scale (menu, slider, zoom band).
+        FromIndexFields = UseZoomScale
     }
 
     /// <summary>

@@ -123,7 +123,7 @@ namespace Galtarix.Eclipse.Release.SharePoint
                 batch.Append(deleteQueries[i].OuterXml);
             }
             batch.Append("</Batch>");
-            Call("Lists", "UpdateListItems", Element("listName", ListName(library)) + "<updates>" + batch + "</updates>");
+            //MUT
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace Galtarix.Eclipse.Release.SharePoint
 
         private string ServerRelative(string path)
         {
-            return (new Uri(m_SiteURL + "/").AbsolutePath + path).TrimEnd('/');
+            return (Uri.UnescapeDataString(new Uri(m_SiteURL + "/").AbsolutePath) + path).TrimEnd('/');
         }
 
         private static string FieldInformation(string name, string type, string value)
@@ -322,7 +322,7 @@ namespace Galtarix.Eclipse.Release.SharePoint
         }
 
         /// <summary>
-        /// Posts one SOAP call to the site's service and returns the element holding its result.
+        /// Posts one SOAP call to the site's service and returns its response element.
         /// </summary>
         private XmlElement Call(string service, string method, string parameters)
         {
@@ -371,7 +371,7 @@ namespace Galtarix.Eclipse.Release.SharePoint
             {
                 throw new Exception(Resources.Error_WSResultParsingFailure, ex);
             }
-            XmlNodeList results = response.GetElementsByTagName(method + "Result", SoapNamespace);
+            XmlNodeList results = response.GetElementsByTagName(method + "Response", SoapNamespace);
             if (results.Count == 0)
             {
                 throw new Exception(Resources.Error_WSResultParsingFailure);

@@ -188,8 +188,11 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
             if (m_comReleaseController != null)
             {
                 // FinalReleaseComObject drops every runtime-callable-wrapper reference, so the COM
-                // server can unload between batches.
-                Marshal.FinalReleaseComObject(m_comReleaseController);
+                // server can unload between batches. A controller that is no COM object has none.
+                if (Marshal.IsComObject(m_comReleaseController))
+                {
+                    Marshal.FinalReleaseComObject(m_comReleaseController);
+                }
                 m_comReleaseController = null;
             }
 

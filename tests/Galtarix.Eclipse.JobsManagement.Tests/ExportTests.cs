@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using Galtarix.Eclipse.Base;
+using Galtarix.Eclipse.CommonException;
+using Galtarix.Eclipse.JobsManagement;
+using Galtarix.Eclipse.Toolkit;
+using Xunit;
+
+// Export of a batch with the job's release script, as the export command starts it, under the
+// demo licence the test installation runs in.
+public class ExportTests : IClassFixture<TestEnvironment>
+{
+	readonly TestEnvironment env;
+	JobsManager Jobs => env.Jobs;
+
+	public ExportTests(TestEnvironment env)
+	{
+		this.env = env;
+		env.NewJob("Export " + Path.GetRandomFileName().Replace(".", ""));
+		// The single-page release script from the program's folder.
+		IReleaseScript script = Jobs.ReleaseScripts.First(r => r.GetType().Assembly.GetName().Name == "Galtarix.Eclipse.AdvancedSinglePageRelease");
+		Jobs.SetCurrentReleaseScript(script.Name);
+	}
+
+	ReleaseManager.ReleaseStopEventArgs Export()
+	{
+		string job = Jobs.CurrentJob.Name, batch = Jobs.CurrentBatch.Name;
+		Jobs.CloseBatch(true, true, false, false);
+		var data = new ExportDataCollection();
+		data.AddItem(new ExportDataItem(job, batch));
+		data.UpdateItemsWithJobExportSettings();
+		ReleaseManager.ReleaseStopEventArgs stopped = null;
+		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => stopped = e;
+		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
+		try
+		{
+			Jobs.BeginExport(data);
+			TestEnvironment.Pump(() => stopped != null);
+		}
+		finally
+		{
+			ReleaseManager.GetInstance().ReleaseBatchStopped -= onStopped;
+		}
+		return stopped;
+	}
+
+	[Fact]
+	public void BatchIsExportedIntoFilesUnderTheDemoLicence()
+	{
+		Assert.Equal(EclipseLicenseLevel.Demo, ToolkitManager.GetLicenseLevel(true));
+		env.ScanPages(2);
+		ReleaseManager.ReleaseStopEventArgs result = Export();
+		Assert.Null(result.Exception);
+		Assert.Equal(ReleaseResult.Succeeded, result.Result);
+		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
+		Assert.Equal(2, Directory.GetFiles(output, "*", SearchOption.AllDirectories).Length);
+	}
+
+	[Fact]
+	public void DemoLicenceRefusesABatchOfMoreThanTenDocuments()
+	{
+		env.ScanPages(1);
+		for (int i = 0; i < 10; i++)
+			Jobs.NewDocument();
+		Assert.Equal(11, Jobs.CurrentBatch.DocumentCount);
+		ReleaseManager.ReleaseStopEventArgs result = Export();
+		Assert.Equal(ReleaseResult.Failed, result.Result);
+		Assert.Equal((int)BatchExceptionEnum.ExceedsMaxLimit, ((EclipseCommonException)result.Exception).ErrorCode);
+	}
+}

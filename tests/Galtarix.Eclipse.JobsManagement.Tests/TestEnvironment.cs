@@ -1,0 +1,164 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using BitMiracle.LibTiff.Classic;
+using Galtarix.Eclipse.EclipseScanManagement;
+using Galtarix.Eclipse.EclipseStorage;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.JobsManagement;
+using Galtarix.Eclipse.Toolkit;
+using Galtarix.Eclipse.Toolkit.Licensing;
+using Galtarix.VRS.UI.Common.Tools;
+using Xunit;
+using ZalnoNo;
+using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
+
+// JobsManager and the managers around it are singletons, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// The program's start as 047 makes it: the Toolkit, standalone storage in a temporary folder, the
+/// tools with a main form, the scan manager with the folder scanner, then the jobs manager.
+/// </summary>
+public class TestEnvironment : IMainForm, IDisposable
+{
+	public readonly string Root = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
+	public readonly Form Form = new Form();
+	public readonly AppSettingsManager Settings;
+	public readonly EclipseScanManager ScanManager;
+	public readonly JobsManager Jobs;
+
+	public TestEnvironment()
+	{
+		Directory.CreateDirectory(Root);
+		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
+		// Release scripts put their files on the desktop by default.
+		Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(Root, "Desktop"));
+		ToolkitManager.ApplicationName = "Jobs Test " + Guid.NewGuid().ToString("N");
+		ToolkitManager.CallerId = "Express";
+		ToolkitManager.MessageBoxShowMethod = (owner, text, caption, buttons, icon, button) => DialogResult.OK;
+		// What the installer records: the installation folder (VRS starts bin/VrsServer.exe under it), one VRS server.
+		const string condor = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Condor";
+		KCIOConfigParam.SetConfigParamStr(condor, "Path", Path.GetDirectoryName(Path.GetDirectoryName(typeof(ScanManager).Assembly.Location)));
+		KCIOConfigParam.SetConfigParamInt(condor, "VrsServers", 1);
+		// A first start after installation with the trial over: the welcome dialog's
+		// evaluation/demo button leaves the program in the demo licence.
+		ToolkitManager.ApplicationTrialPeriod = 0;
+		ToolkitManager.CreateWelcomeDialog = manager =>
+		{
+			Form welcome = new Form();
+			manager.Form = welcome;
+			welcome.Shown += (s, e) => { manager.Initialize(); manager.EvalDemoButton.Push(); };
+			return welcome;
+		};
+		GaltarixLicenseManager.InstallGrantRegistryPermissions("387A05CE-7EA9-4378-84A3-A77B5FA40C30", "Express");
+		ToolkitManager.InitializeToolkit();
+		ToolkitManager.InitializeLicenseAndRegistration();
+
+		Func<string, string> dir = name => Path.Combine(Root, name);
+		Settings = AppSettingsManager.CreateInstance("user", dir("Jobs"), dir("Batches"), dir("Templates"), dir("Profiles"), Root,
+			dir("Roles"), Root, Root, RoleType.Standalone, string.Empty, dir("Scripts"));
+		Storage.Init(AppMode.Standalone, Settings, "user");
+
+		EclipseToolsManager tools = EclipseToolsManager.GetInstance();
+		tools.Initialize(this);
+		_ = Form.Handle;
+		EclipseViewersManager.GetInstance().Initialize(Settings);
+		ScanManager = EclipseScanManager.GetInstance();
+		var scanSettings = new AppSettingsManager { JobsPath = dir("Jobs"), BatchesPath = dir("Batches"), JobTemplatesPath = dir("Templates"),
+			ScanProfilesPath = dir("Profiles"), RolesPath = dir("Roles"), AppProfilePath = Root, AccessControlPath = Root, ScriptsPath = dir("Scripts") };
+		ScanManager.Initialize(LogManager.GetInstance(), tools, scanSettings, UndoRedoManager.GetInstance());
+
+		Jobs = JobsManager.GetInstance();
+		Jobs.Initialize();
+		ReleaseManager.GetInstance().Initialize();
+		Jobs.RefreshJobsList();
+	}
+
+	public Form GetMainForm() => Form;
+
+	public DialogResult ShowException(object source, Exception e) => throw e;
+
+	/// <summary>A new job, open, with a new open batch.</summary>
+	public DiskJob NewJob(string name)
+	{
+		Jobs.NewJob(name);
+		if (Jobs.CurrentBatch == null)
+			Jobs.NewBatch(true);
+		return Jobs.CurrentJob;
+	}
+
+	/// <summary>Scans a folder holding one TIFF file of the given pages into the current batch.</summary>
+	public void ScanPages(int pages)
+	{
+		if (ScanManager.ReservedScannerName != "FolderScan")
+			Assert.Equal(ScanStatus.Reserved, ScanManager.ReserveScanner("FolderScan"));
+		string folder = Path.Combine(Root, Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		WriteTiff(Path.Combine(folder, "pages.tif"), pages);
+		ScanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
+		bool stopped = false;
+		EventHandler<ScanStatusChangedEventArgs> onStatus = (s, e) => stopped |= e.Mode == EclipseScanStatus.ScanStopped;
+		ScanManager.ScanStatusChanged += onStatus;
+		try
+		{
+			ScanManager.Scan(ScanMode.AtomicScan);
+			Pump(() => stopped);
+		}
+		finally
+		{
+			ScanManager.ScanStatusChanged -= onStatus;
+		}
+	}
+
+	/// <summary>Runs the main form's messages until the condition holds, at most a minute.</summary>
+	public static void Pump(Func<bool> done)
+	{
+		DateTime end = DateTime.Now.AddSeconds(60);
+		while (!done() && DateTime.Now < end)
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(10);
+		}
+		Assert.True(done());
+	}
+
+	public static void WriteTiff(string path, int pages)
+	{
+		using (Tiff tiff = Tiff.Open(path, "w"))
+			for (int page = 0; page < pages; page++)
+			{
+				tiff.SetField(TiffTag.IMAGEWIDTH, 200);
+				tiff.SetField(TiffTag.IMAGELENGTH, 100);
+				tiff.SetField(TiffTag.BITSPERSAMPLE, 1);
+				tiff.SetField(TiffTag.SAMPLESPERPIXEL, 1);
+				tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.MINISWHITE);
+				tiff.SetField(TiffTag.XRESOLUTION, 200.0);
+				tiff.SetField(TiffTag.YRESOLUTION, 200.0);
+				tiff.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+				tiff.SetField(TiffTag.SUBFILETYPE, FileType.PAGE);
+				tiff.SetField(TiffTag.PAGENUMBER, page, pages);
+				byte[] row = new byte[25];
+				// Each page gets a mark of its own, so pages can be told apart.
+				row[page % 25] = 0xFF;
+				for (int y = 0; y < 100; y++)
+					tiff.WriteScanline(row, y);
+				tiff.WriteDirectory();
+			}
+	}
+
+	public void Dispose()
+	{
+		if (Jobs.CurrentJob != null)
+			Jobs.CloseJob();
+		ReleaseManager.GetInstance().Exit();
+		Jobs.Exit();
+		ScanManager.Exit();
+		Storage.Terminate();
+		ToolkitManager.TerminateToolkit();
+		Form.Dispose();
+	}
+}
