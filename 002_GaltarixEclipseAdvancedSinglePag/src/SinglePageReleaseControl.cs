@@ -159,7 +159,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
                 return Refuse(Properties.Resources.Error_InvalidDocumentFileName, txtDocumentFileName);
             }
             if (chkBatchHeader.Checked
-                && (!IsSaveInValid(cboBatchHeaderSavedIn, txtBatchHeaderFolder) || !IsNameValid(cboBatchHeaderName, txtBatchHeaderName, 1)))
+                && (!IsSaveInValid(cboBatchHeaderSavedIn, txtBatchHeaderFolder) || !IsNameValid(cboBatchHeaderName, txtBatchHeaderName)))
             {
                 return false;
             }
@@ -169,7 +169,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
                 {
                     return Refuse(Properties.Resources.Error_MissingIndexFileType, cboIndexFileType);
                 }
-                if (!IsSaveInValid(cboDocumentIndexSavedIn, txtDocumentIndexFolder) || !IsNameValid(cboDocumentIndexName, txtDocumentIndexName, 1))
+                if (!IsSaveInValid(cboDocumentIndexSavedIn, txtDocumentIndexFolder) || !IsNameValid(cboDocumentIndexName, txtDocumentIndexName))
                 {
                     return false;
                 }
@@ -195,6 +195,7 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
         #region Implementation
 
         private const int SavedInCustomFolder = 2;
+        private const int NameUsingCustomName = 1;
         private const int NameUsingIndexField = 3;
 
         private bool IsSaveInValid(ComboBoxEdit savedIn, ButtonEdit folder)
@@ -217,9 +218,9 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
             return true;
         }
 
-        private bool IsNameValid(ComboBoxEdit nameChoice, TextEdit customName, int customIndex)
+        private bool IsNameValid(ComboBoxEdit nameChoice, TextEdit customName)
         {
-            if (nameChoice.SelectedIndex == customIndex && (customName.Text.Trim().Length == 0 || Utilities.IsContainsInvalidChars(customName.Text)))
+            if (nameChoice.SelectedIndex == NameUsingCustomName && customName.Text.Trim().Length == 0)
             {
                 return Refuse(Properties.Resources.Error_MissingCutomFileName, customName);
             }
@@ -296,14 +297,14 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
             bool header = chkBatchHeader.Checked;
             cboBatchHeaderSavedIn.Enabled = cboBatchHeaderName.Enabled = txtBatchHeaderExtension.Enabled = header;
             txtBatchHeaderFolder.Enabled = header && cboBatchHeaderSavedIn.SelectedIndex == SavedInCustomFolder;
-            txtBatchHeaderName.Enabled = header && cboBatchHeaderName.SelectedIndex == 1;
+            txtBatchHeaderName.Enabled = header && cboBatchHeaderName.SelectedIndex == NameUsingCustomName;
 
             bool index = chkDocumentIndex.Checked;
             IExporter generator = Utilities.GetSelectedValue(cboIndexFileType, m_IndexGenerators);
             cboIndexFileType.Enabled = cboDocumentIndexMode.Enabled = cboDocumentIndexSavedIn.Enabled = cboDocumentIndexName.Enabled = txtDocumentIndexExtension.Enabled = index;
             btnIndexFileTypeSetup.Enabled = index && generator != null && generator.IsCustomizable;
             txtDocumentIndexFolder.Enabled = index && cboDocumentIndexSavedIn.SelectedIndex == SavedInCustomFolder;
-            txtDocumentIndexName.Enabled = index && cboDocumentIndexName.SelectedIndex == 1;
+            txtDocumentIndexName.Enabled = index && cboDocumentIndexName.SelectedIndex == NameUsingCustomName;
             cboDocumentIndexField.Visible = cboDocumentIndexName.SelectedIndex == NameUsingIndexField;
             cboDocumentIndexField.Enabled = index;
             txtDocumentIndexName.Visible = !cboDocumentIndexField.Visible;

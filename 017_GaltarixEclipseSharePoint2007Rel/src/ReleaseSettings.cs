@@ -144,7 +144,8 @@ namespace Galtarix.Eclipse.SharePoint2007Release
         }
 
         /// <summary>
-        /// Settings of the older single-site form become the one default site.
+        /// Settings of the older single-site form become the one default site; the size they
+        /// hold was another dialog's.
         /// </summary>
         internal void AfterDeserialize()
         {
@@ -153,6 +154,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
                 m_OldSite._sDocProperties = m_OldDocProperties;
                 m_RootURL = m_OldSite.SharePointURL;
                 AddSiteSetting(m_OldSite);
+                m_FormSize = DefaultFormSize;
             }
             m_OldSite = null;
             foreach (SiteSetting site in m_SiteSettings)
@@ -227,7 +229,8 @@ namespace Galtarix.Eclipse.SharePoint2007Release
 
         #region ---   Settings   ---
 
-        private Size m_FormSize = new Size(656, 599);
+        private static readonly Size DefaultFormSize = new Size(656, 599);
+        private Size m_FormSize = DefaultFormSize;
         private string m_RootURL = String.Empty;
         private string m_SharePointUsername = String.Empty;
         private string m_SharePointPassword = String.Empty;

@@ -1093,8 +1093,8 @@ namespace Galtarix.Eclipse.ImagesViewers
 
             if (ViewersManager.WorkingMode == EclipseWorkingMode.Indexing)
             {
-                if (e.ChangedType == IndexFieldSettingChangedType.Geometry
-                    || e.ChangedType == IndexFieldSettingChangedType.Visible)
+                if (e.ChangedType == IndexFieldSettingChangedType.Zone
+                    || e.ChangedType == IndexFieldSettingChangedType.OnPage)
                 {
                     UpdateImageViewerCurrentZone();
                     // The draw and remove zone items are refreshed because a change in geometry or

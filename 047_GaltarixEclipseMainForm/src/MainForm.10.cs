@@ -21,10 +21,6 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraGrid.Columns;
 
-using BatchThumbnailViewer;
-using GeneralUI;
-using ImagesViewers;
-using EclipseScanManagement;
 using System.Security;
 using System.Runtime.CompilerServices;
 

@@ -6,18 +6,12 @@ using Galtarix.VRS.UI.OEMBase;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraEditors.ButtonPanel;
 using DevExpress.Utils;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraTreeList.Columns;
 
-using Galtarix.Eclipse.PriteVik;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.JobsManagement;
@@ -26,7 +20,6 @@ using Galtarix.Eclipse.GeneralUI;
 using Galtarix.Eclipse.BatchThumbnailViewer;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.Toolkit;
-using Galtarix.Eclipse.EclipseException;
 
 namespace Galtarix.Eclipse.MainForm
 {

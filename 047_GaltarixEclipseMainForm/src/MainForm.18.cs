@@ -10,13 +10,11 @@ using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Localization;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 
-using GeneralUI;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.Eclipse.BatchThumbnailViewer;
 using Galtarix.Eclipse.EclipseTools;

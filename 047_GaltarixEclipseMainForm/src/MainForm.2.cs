@@ -7,7 +7,6 @@ using DevExpress.Utils;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraBars.Ribbon.ViewInfo;
 using DevExpress.XtraBars;
-using DevExpress.XtraTabbedMdi;
 using DevExpress.XtraBars.Docking;
 using Galtarix.VRS.UI.Common;
 using Galtarix.VRS.UI.Common.Tools;

@@ -9,48 +9,24 @@ namespace Galtarix.Eclipse.MainForm {
     using DevExpress.LookAndFeel;
     using DevExpress.Skins;
     using DevExpress.Utils;
-    using DevExpress.Utils.Menu;
     using DevExpress.XtraBars;
     using DevExpress.XtraBars.Docking;
     using DevExpress.XtraBars.Ribbon;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Repository;
-    using DevExpress.XtraExport;
-    using DevExpress.XtraExport.Pdf;
-    using DevExpress.XtraExport.Xls;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Grid;
-    using DevExpress.XtraGrid.Views.Grid.Handler;
-    using DevExpress.XtraPrinting;
-    using DevExpress.XtraPrintingLinks;
-    using DevExpress.XtraSplashScreen;
-    using ECMEncryption;
-    using Galtarix.ActivProductKey;
-    using Galtarix.ActivProductKey.DataModel;
     using Galtarix.Eclipse.BatchThumbnailViewer;
     using Galtarix.Eclipse.EclipseTools;
     using Galtarix.Eclipse.GeneralUI;
     using Galtarix.Eclipse.ImagesViewers;
     using Galtarix.VRS.UI.Common.Tools;
     using Eclipse;
-    using Galtarix.Eclipse.EclipseEngine;
-    using Galtarix.Eclipse.EclipseEngine.BaseData;
-    using Galtarix.Eclipse.EclipseEngine.ControlData;
-    using Galtarix.Eclipse.EclipseEngine.Interface;
-    using Galtarix.Eclipse.EclipseException;
     using Galtarix.Eclipse.EclipseStorage;
-    using Galtarix.Eclipse.Printing;
     using Galtarix.Eclipse.Toolkit;
     using Galtarix.VRS.UI.Common;
-    using Galtarix.VRS.UI.Common.Emulation;
-    using Galtarix.VRS.UI.Common.Service.Contract;
-    using Galtarix.VRS.UI.Common.Service.Contract.Utility;
-    using Galtarix.VRS.UI.Wrapper;
     using PriteVik;
-    using MagicScanProducts;
-    using MagicScanProducts.Common;
-    using MagicScanProducts.MagicDevice;
 
     /// <summary>
     /// The main form of the application

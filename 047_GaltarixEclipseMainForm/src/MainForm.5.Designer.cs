@@ -15,17 +15,8 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Mask;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
-using BatchThumbnailViewer;
-using ExceptionHandling;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.ImagesViewers;
-using Galtarix.VRS.Colors;
-using Galtarix.VRS.EclipseControl;
-using Galtarix.VRS.Toolkit.ImageProcess;
-using Galtarix.VRS.Toolkit.JobInfo;
-using Galtarix.VRS.Toolkit.Preview;
-using Galtarix.VRS.Toolkit.Scan;
-using JobsManagementControl;
 
 #endregion
 

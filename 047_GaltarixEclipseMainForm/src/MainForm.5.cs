@@ -4,7 +4,6 @@ using System.Drawing;
 using System.ComponentModel;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.EclipseScanManagement;
-using Galtarix.Eclipse.EclipseStorageManagement;
 using Galtarix.Eclipse.BatchThumbnailViewer;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.GeneralUI;
@@ -14,18 +13,12 @@ using DevExpress.XtraBars.Ribbon.ViewInfo;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraBars.Ribbon.Gallery;
-using DevExpress.XtraEditors.ButtonPanel;
-using DevExpress.XtraSplashScreen;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
-using DevExpress.XtraTabbedMdi;
 using DevExpress.XtraTab;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.OEMBase;
 using DevExpress.XtraEditors.Mask;
-using EclipseStorage;
-using Galtarix.Eclipse.EclipseToolkit;
-using GaltarixPredefinedCreation;
 
 namespace Galtarix.Eclipse.MainForm
 {

@@ -9,14 +9,9 @@ using System.Resources;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.OEMBase;
 
-using Galtarix.Eclipse.ScanManagement;
 using Galtarix.Eclipse.GeneralUI;
-using Galtarix.Eclipse.EclipseException;
 using Galtarix.Eclipse.EclipseTools;
-using Galtarix.Eclipse.StorageManagement;
 using Galtarix.Eclipse.JobsManagement;
-using Galtarix.Eclipse.Viewers.BatchThumbnailViewerNS;
-using Galtarix.Eclipse.Viewers.ImagesViewers;
 
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
@@ -24,7 +19,6 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTreeList;
-using DevExpress.Accessibility;
 
 namespace Galtarix.Eclipse.MainForm
 {

@@ -6,11 +6,8 @@ using Galtarix.Eclipse.EclipseTools;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.Eclipse.GeneralUI;
 using Galtarix.Eclipse.EclipseStorage;
-using Galtarix.Eclipse.PriteVik;
-using ImagesBrowser;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.VRS.UI.Common.OEMBase;
-using Galtarix.VRS.UI.Common.OEMBase.OEMEvents;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.BatchThumbnailViewer;
 using System.Collections.Generic;
@@ -19,21 +16,15 @@ using DevExpress.XtraEditors;
 using System.Drawing.Imaging;
 using Galtarix.Eclipse.ImagesViewers;
 using Galtarix.Eclipse.CommonException;
-using EclipseToolsProject;
 using DevExpress.XtraGrid.Columns;
 using System.Threading;
-using Galtarix.Eclipse.DialogBoxes;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraBars;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
-using DevExpress.Export;
 using Galtarix.Eclipse.Toolkit;
-using DevExpress.Data.Filtering;
-using DevExpress.XtraBars.Navigation;
-using Galtarix.VRS.UI.Common.Library;
 
 namespace Galtarix.Eclipse.MainForm
 {

@@ -12,8 +12,12 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraBars
 {
 	/// <summary>Owns the items and bars of a form and runs their shortcuts.</summary>
-	public class BarManager : Component
+	public class BarManager : Component, ISupportInitialize
 	{
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		readonly BarItems items;
 		readonly Bars bars;
 		readonly BarDockControls dockControls;

@@ -693,8 +693,12 @@ namespace DevExpress.XtraBars
 	public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
 
 	/// <summary>Something that pops up at a screen point: a menu or a container of controls.</summary>
-	public abstract class PopupControl : Component
+	public abstract class PopupControl : Component, ISupportInitialize
 	{
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		public event EventHandler Popup;
 		public event EventHandler CloseUp;
 
@@ -739,8 +743,12 @@ namespace DevExpress.XtraBars
 	}
 
 	/// <summary>A panel of controls shown as a drop-down; hidden while not popped up.</summary>
-	public class PopupControlContainer : Panel
+	public class PopupControlContainer : Panel, ISupportInitialize
 	{
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		readonly AppearanceObject appearance = new AppearanceObject();
 		readonly Popper popper;
 		bool inPopup;
@@ -783,11 +791,12 @@ namespace DevExpress.XtraBars
 		public void ShowPopup(Point screenPoint) { popper.ShowPopup(screenPoint); }
 		public void HidePopup() { popper.HidePopup(); }
 
-		/// <summary>Hosts the container in a ToolStripDropDown.</summary>
+		/// <summary>Hosts the container in a ToolStripDropDown, made once and kept.</summary>
 		internal class Popper : PopupControl
 		{
 			readonly PopupControlContainer owner;
 			ToolStripDropDown dropDown;
+			ToolStripControlHost host;
 
 			internal Popper(PopupControlContainer owner) { this.owner = owner; }
 
@@ -796,19 +805,19 @@ namespace DevExpress.XtraBars
 				HidePopup();
 				owner.inPopup = true;
 				owner.Visible = true;
-				ToolStripControlHost host = new ToolStripControlHost(owner) { AutoSize = false, Size = owner.Size, Margin = Padding.Empty, Padding = Padding.Empty };
-				dropDown = new ToolStripDropDown { Padding = Padding.Empty };
-				dropDown.Items.Add(host);
-				ToolStripDropDown mine = dropDown;
-				dropDown.Closed += (s, e) =>
+				if (dropDown == null)
 				{
-					owner.inPopup = false;
-					owner.Visible = false;
-					host.Control.Parent = null;
-					RaiseCloseUp();
-					mine.BeginInvoke((MethodInvoker)mine.Dispose);
-					if (dropDown == mine) dropDown = null;
-				};
+					host = new ToolStripControlHost(owner) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
+					dropDown = new ToolStripDropDown { Padding = Padding.Empty };
+					dropDown.Items.Add(host);
+					dropDown.Closed += (s, e) =>
+					{
+						owner.inPopup = false;
+						owner.Visible = false;
+						RaiseCloseUp();
+					};
+				}
+				host.Size = owner.Size;
 				RaisePopup();
 				dropDown.Show(screenPoint);
 			}

@@ -61,8 +61,8 @@ namespace DevExpress.XtraBars.Docking
 		const int CaptionHeight = 20, TabWidth = 22;
 		readonly Panel caption = new Panel { Dock = System.Windows.Forms.DockStyle.Top, Height = CaptionHeight };
 		readonly Label title = new Label { Dock = System.Windows.Forms.DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, AutoEllipsis = true };
-		readonly Button closeButton = new Button { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "x", FlatStyle = FlatStyle.Standard, TabStop = false };
-		readonly Button pinButton = new Button { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "-", FlatStyle = FlatStyle.Standard, TabStop = false };
+		readonly Control closeButton = new DevExpress.XtraEditors.GlyphButton { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "x" };
+		readonly Control pinButton = new DevExpress.XtraEditors.GlyphButton { Dock = System.Windows.Forms.DockStyle.Right, Width = 20, Text = "-" };
 		readonly Button tab = new Button { Dock = System.Windows.Forms.DockStyle.Fill, FlatStyle = FlatStyle.Flat, Visible = false, TabStop = false };
 		DockingStyle dock = DockingStyle.Left;
 		DockVisibility visibility;
@@ -72,7 +72,7 @@ namespace DevExpress.XtraBars.Docking
 		public DockPanel()
 		{
 			caption.BackColor = SystemColors.ActiveCaption;
-			title.ForeColor = closeButton.ForeColor = pinButton.ForeColor = SystemColors.ActiveCaptionText;
+			title.ForeColor = SystemColors.ActiveCaptionText;
 			caption.Controls.Add(title);
 			caption.Controls.Add(pinButton);
 			caption.Controls.Add(closeButton);
@@ -184,8 +184,12 @@ namespace DevExpress.XtraBars.Docking
 	}
 
 	/// <summary>Keeps the form's dock panels; removing one takes it off the form.</summary>
-	public class DockManager : Component
+	public class DockManager : Component, ISupportInitialize
 	{
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		public DockManager() { }
 		public DockManager(IContainer container) { if (container != null) container.Add(this); }
 

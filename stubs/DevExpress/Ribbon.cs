@@ -300,7 +300,7 @@ namespace DevExpress.XtraBars.Ribbon
 		void BuildHeader()
 		{
 			LinksView.Clear(header.Items);
-			ToolStripItem appButton = ApplicationButtonDropDownControl == null ? null : new ToolStripButton(ApplicationButtonImageOptions.Image == null ? "Menu" : null, ApplicationButtonImageOptions.Image) { DisplayStyle = ApplicationButtonImageOptions.Image == null ? ToolStripItemDisplayStyle.Text : ToolStripItemDisplayStyle.Image, ToolTipText = "Menu" };
+			ToolStripItem appButton = ApplicationButtonDropDownControl == null ? null : new ToolStripButton("Menu", ApplicationButtonImageOptions.Image) { ToolTipText = "Menu" };
 			if (appButton != null)
 			{
 				appButton.Click += (s, e) => ApplicationButtonDropDownControl.ShowPopup(header.PointToScreen(new Point(appButton.Bounds.Left, appButton.Bounds.Bottom)));

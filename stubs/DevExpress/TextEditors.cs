@@ -110,7 +110,6 @@ namespace DevExpress.XtraEditors
 
 		public ButtonEdit()
 		{
-			Properties.Buttons.Changed += (s, e) => LayoutButtons();
 			LayoutButtons();
 		}
 
@@ -139,7 +138,7 @@ namespace DevExpress.XtraEditors
 			{
 				if (!eb.Visible) continue;
 				EditorButton b = eb;
-				Button c = new Button { Dock = DockStyle.Right, Text = b.GetText(), Enabled = b.Enabled, TabStop = false, FlatStyle = FlatStyle.Standard };
+				GlyphButton c = new GlyphButton { Dock = DockStyle.Right, Text = b.GetText(), Enabled = b.Enabled };
 				c.Width = b.Width > 0 ? b.Width : Math.Max(18, TextRenderer.MeasureText(c.Text, c.Font).Width + 8);
 				if (!string.IsNullOrEmpty(b.ToolTip)) ToolTipShared.SetToolTip(c, b.ToolTip);
 				c.Click += (s, e) => PerformButtonClick(b);
@@ -160,10 +159,29 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
+	/// <summary>A small button of an editor: draws its glyph text itself and clicks on the mouse.</summary>
+	internal class GlyphButton : Control
+	{
+		bool pressed;
+
+		public GlyphButton() { SetStyle(ControlStyles.Selectable, false); SetStyle(ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true); }
+
+		protected override void OnMouseDown(MouseEventArgs e) { pressed = e.Button == MouseButtons.Left; Invalidate(); base.OnMouseDown(e); }
+
+		protected override void OnMouseUp(MouseEventArgs e) { pressed = false; Invalidate(); base.OnMouseUp(e); }
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			ControlPaint.DrawButton(e.Graphics, ClientRectangle, !Enabled ? ButtonState.Inactive : pressed ? ButtonState.Pushed : ButtonState.Normal);
+			TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+		}
+	}
+
 	/// <summary>An editor that drops a popup below itself from its Combo button, F4 or Alt+Down.</summary>
 	public class PopupBaseEdit : ButtonEdit
 	{
 		ToolStripDropDown dropDown;
+		ToolStripControlHost host;
 		bool acceptOnClose;
 
 		public PopupBaseEdit()
@@ -197,6 +215,7 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
+		/// <summary>Drops the popup control down; the drop-down that hosts it is kept for the next time.</summary>
 		public void ShowPopup()
 		{
 			if (IsPopupOpen || Properties.ReadOnly || !Enabled) return;
@@ -205,30 +224,29 @@ namespace DevExpress.XtraEditors
 			if (q.Cancel) return;
 			Control content = GetPopupControl();
 			if (content == null) return;
+			if (host == null || host.Control != content)
+			{
+				host = new ToolStripControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false };
+				dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
+				dropDown.Items.Add(host);
+				dropDown.Closed += (s, e) => OnDropDownClosed();
+			}
 			PopupContainerControl pc = content as PopupContainerControl;
 			if (pc != null) pc.InPopup = true;
 			content.Visible = true;
-			ToolStripControlHost host = new ToolStripControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false, Size = content.Size };
-			dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
-			dropDown.Items.Add(host);
+			host.Size = content.Size;
 			acceptOnClose = false;
-			ToolStripDropDown mine = dropDown;
-			dropDown.Closed += (s, e) => OnDropDownClosed(mine, host, content);
 			dropDown.Show(this, new Point(0, Height));
 			if (Popup != null) Popup(this, EventArgs.Empty);
 		}
 
-		void OnDropDownClosed(ToolStripDropDown dd, ToolStripControlHost host, Control content)
+		void OnDropDownClosed()
 		{
-			PopupContainerControl pc = content as PopupContainerControl;
+			PopupContainerControl pc = host.Control as PopupContainerControl;
 			if (pc != null) pc.InPopup = false;
-			host.Control.Parent = null;
-			object value = GetPopupValue();
-			CloseUpEventArgs a = new CloseUpEventArgs(value, acceptOnClose);
+			CloseUpEventArgs a = new CloseUpEventArgs(GetPopupValue(), acceptOnClose);
 			if (CloseUp != null) CloseUp(this, a);
 			if (a.AcceptValue) ChangeValue(a.Value, true);
-			if (dropDown == dd) dropDown = null;
-			BeginInvoke((MethodInvoker)dd.Dispose);
 		}
 
 		/// <summary>Closes the popup and takes its value.</summary>

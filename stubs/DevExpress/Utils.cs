@@ -273,8 +273,12 @@ namespace DevExpress.Utils
 	}
 
 	/// <summary>A list of images, as a component of a form.</summary>
-	public class ImageCollection : Component
+	public class ImageCollection : Component, ISupportInitialize
 	{
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		public ImageCollection() { }
 		public ImageCollection(IContainer container) { if (container != null) container.Add(this); }
 		public Images Images { get; } = new Images();

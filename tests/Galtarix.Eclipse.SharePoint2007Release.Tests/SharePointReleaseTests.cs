@@ -7,6 +7,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.Release.SharePoint;
@@ -170,6 +171,40 @@ public class SharePointReleaseTests : IDisposable
 		XElement item = Items().Single();
 		Assert.Equal("Shared Documents/My Scanned Documents/Acme" + Tif, (string)item.Attribute("FileRef"));
 		Assert.Equal("Acme", Value(item, "Customer"));
+	}
+
+	// The setup dialog connects with what is typed, offers the site's libraries and content types,
+	// and OK stores them with the password encrypted.
+	[Fact]
+	public void SetupConnectsToTheSiteAndStoresTheChoice()
+	{
+		var script = (IReleaseScript)Activator.CreateInstance(Scripts.Single(s => s.Id == new Guid("{EBC7ED66-99F2-44e2-AE0E-B65B23FAB6CB}")).GetType());
+		Application.Idle += Fill;
+		void Fill(object sender, EventArgs e)
+		{
+			Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+			if (form == null)
+				return;
+			Application.Idle -= Fill;
+			Control Find(string name) => form.Controls.Find(name, true).Single();
+			Find("txtSharePointURL").Text = server.Url;
+			Find("txtSharePointUsername").Text = "scan";
+			Find("txtSharePointPassword").Text = "secret";
+			((IButtonControl)Find("btnFolderValidate")).PerformClick();
+			((IButtonControl)Find("btnOK")).PerformClick();
+			if (form.DialogResult != DialogResult.OK)
+				form.Close();
+		}
+		script.Setup(Exporters, new IIndexField[] { new Field("Customer") }, new Dictionary<string, string>());
+		var saved = new MemoryStream();
+		script.SerializeSettings(saved);
+
+		XElement settings = XElement.Parse(Encoding.UTF8.GetString(saved.ToArray()));
+		XElement siteSetting = settings.Element("SiteSettings").Element("SiteSetting");
+		Assert.Equal(server.Url, (string)siteSetting.Element("SharePointURL"));
+		Assert.Equal("Documents", (string)siteSetting.Element("Images_SharePointFolder"));
+		Assert.Equal("Invoice", (string)siteSetting.Element("ContentType").Element("Name"));
+		Assert.Equal("secret", AesCryptoUtils.DecryptText((string)settings.Element("SharePointPassword")));
 	}
 
 	class Field : IIndexField

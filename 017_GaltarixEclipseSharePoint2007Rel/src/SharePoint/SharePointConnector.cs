@@ -123,7 +123,7 @@ namespace Galtarix.Eclipse.Release.SharePoint
                 batch.Append(deleteQueries[i].OuterXml);
             }
             batch.Append("</Batch>");
-            //MUT
+            Call("Lists", "UpdateListItems", Element("listName", ListName(library)) + "<updates>" + batch + "</updates>");
         }
 
         /// <summary>
