@@ -10,14 +10,15 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         /// </summary>
         public VrsCorrectionData SetBackgroundCorrectionsValue(Page page, CorrectionsSettingsID vrsSettingsType, object oValue)
         {
-            // Captures the state before the change so the returned data holds both before and
-            // after states.
-            ControllerState oOldState = State;
+            // Captures the page's state before the change, once the page is targeted and its
+            // settings loaded, so the returned data holds both before and after states.
+            ControllerState oOldState = null;
 
             Transaction(
                 () =>
                 {
                     SetValue(CorrectionsSettingsID.TargetPage, page);
+                    oOldState = State;
                     SeValueEx(vrsSettingsType, oValue);
                     return;
                 }

@@ -52,9 +52,9 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         }
 
         /// <summary>
-        /// This does nothing unless scan settings exist, they are dirty or empty, and the manager
-        /// is in one of the three SETUP modes. In any other mode, edits stay marked dirty until a
-        /// setup mode is entered.
+        /// This does nothing unless scan settings exist, they are dirty or empty, and no scan runs
+        /// (the settings are being set up). While a scan runs, edits stay marked dirty until it
+        /// ends.
         /// </summary>
         public void CheckToRefreshScanSettings()
         {
@@ -62,9 +62,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             {
                 if ((IsScanSettingsControllerValueChanged) || (CurrentScanSettings.ScanSettingsControllerStates.Count == 0))
                 {
-                    if ((this.EclipseScanManager.CurrentScanMode == ScanMode.SETUP)
-                     || (this.EclipseScanManager.CurrentScanMode == ScanMode.SETUP4TWAIN)
-                     || (this.EclipseScanManager.CurrentScanMode == ScanMode.SETUP4ISIS))
+                    if (this.EclipseScanManager.CurrentScanMode == ScanMode.Normal)
                     {
                         Refresh_ScanSettings();
                     }

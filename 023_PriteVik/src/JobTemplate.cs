@@ -4,13 +4,13 @@ using System.Text;
 using System.Xml.Serialization;
 
 using Galtarix.Eclipse.CommonException;
-using Galtarix.Eclipse.EclipseDataContract.Interface;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
 namespace PriteVik
 {
@@ -280,7 +280,7 @@ namespace PriteVik
 
             // Scan Options
             JobSettings jobSettings = new JobSettings();
-            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.CreateNewBatch));
+            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.ApplyDefaultJobsSettings));
 
             // ScanOptions Load option
             jobSettings.FolderScan = new FolderScan();
@@ -293,7 +293,7 @@ namespace PriteVik
             List<LoadAction> loadActions = new List<LoadAction>();
             // The Legacy profile is loaded both as a load action on the scan settings and directly
             // below, so both paths end up with the same profile.
-            loadActions.Add(new LoadAction(LoadActionID.LoadScanProfile, PredefineScanProfileID.Legacy));
+            loadActions.Add(new LoadAction(LoadActionID.ApplyPredefineScanProfile, PredefineScanProfileID.Default));
 
             ScanSettings scanSettings = new ScanSettings(ScannerName, loadActions);
             jobSettings.AddScanSettings(scanSettings);
@@ -310,8 +310,8 @@ namespace PriteVik
 
             // This value is set before LoadScanProfile. If the load overwrites it, the value is
             // lost, so keep this order unless that is confirmed.
-            scanSettingMgr.SetValue(ScanSettingsID.FL_EnableAutoSeparationSheetDetection, false);
-            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Legacy), ScannerName);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationEnable, false);
+            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Default), ScannerName);
             
             scanSettingMgr.CheckToRefreshJobSettings();
 
@@ -381,7 +381,7 @@ namespace PriteVik
             disk.IndexFields[0].OnPage = 1;
             disk.IndexFields[0].Sticky = false;
             disk.IndexFields[0].ReadOnly = false;
-            disk.IndexFields[0].FieldType = Galtarix.Eclipse.EclipseStorage.Metadata.IndexFieldInfo.Type.String;
+            disk.IndexFields[0].FieldType = Galtarix.Eclipse.EclipseStorage.Metadata.IndexFieldInfo.Type.SingleLine;
             disk.IndexFields[0].Format = String.Empty;
             disk.IndexFields[0].MinimumLength = 0;
             // Required, with a minimum length of 0 and an empty default.
@@ -389,7 +389,7 @@ namespace PriteVik
 
             // Scan Options
             JobSettings jobSettings = new JobSettings();
-            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.CreateNewBatch));
+            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.ApplyDefaultJobsSettings));
 
             // ScanOptions Load option
             jobSettings.FolderScan = new FolderScan();
@@ -399,7 +399,7 @@ namespace PriteVik
             scanSettingMgr.Initialize(EclipseScanManager.GetInstance(), profileDir5);
 
             List<LoadAction> loadActions = new List<LoadAction>();
-            loadActions.Add(new LoadAction(LoadActionID.LoadScanProfile, PredefineScanProfileID.Legacy));
+            loadActions.Add(new LoadAction(LoadActionID.ApplyPredefineScanProfile, PredefineScanProfileID.Default));
 
             ScanSettings scanSettings = new ScanSettings(ScannerName, loadActions);
             jobSettings.AddScanSettings(scanSettings);
@@ -414,9 +414,9 @@ namespace PriteVik
             }
 
             // One document per batch, with separation sheet detection turned on.
-            scanSettingMgr.SetValue(ScanSettingsID.FL_SeparationMode, DocumentSeparationMode.SingleDocumentPerBatch);
-            scanSettingMgr.SetValue(ScanSettingsID.FL_EnableAutoSeparationSheetDetection, true);
-            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Legacy), ScannerName);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationMode, DocumentSeparationMode.PatchCode);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationEnable, true);
+            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Default), ScannerName);
             scanSettingMgr.CheckToRefreshJobSettings();
 
             disk.Settings.ScanSettings = jobSettings;
@@ -476,19 +476,19 @@ namespace PriteVik
             disk.IndexFields = indexFieldTemp;
             disk.IndexFields[0].Label = "Bar Code";
             // The default is filled from all barcodes found on the document.
-            disk.IndexFields[0].SetDefault("{All Bar Codes}");
+            disk.IndexFields[0].SetDefault("{All Barcodes}");
             disk.IndexFields[0].ShowInDocTitle = true;
             disk.IndexFields[0].OnPage = 1;
             disk.IndexFields[0].Sticky = false;
             disk.IndexFields[0].ReadOnly = false;
-            disk.IndexFields[0].FieldType = Galtarix.Eclipse.EclipseStorage.Metadata.IndexFieldInfo.Type.String;
+            disk.IndexFields[0].FieldType = Galtarix.Eclipse.EclipseStorage.Metadata.IndexFieldInfo.Type.SingleLine;
             disk.IndexFields[0].Format = String.Empty;
             disk.IndexFields[0].MinimumLength = 0;
             disk.IndexFields[0].Required = true;
 
             // Scan Options
             JobSettings jobSettings = new JobSettings();
-            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.CreateNewBatch));
+            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.ApplyDefaultJobsSettings));
 
             // ScanOptions Load option
             jobSettings.FolderScan = new FolderScan();
@@ -498,7 +498,7 @@ namespace PriteVik
             scanSettingMgr.Initialize(EclipseScanManager.GetInstance(), profileDir5);
 
             List<LoadAction> loadActions = new List<LoadAction>();
-            loadActions.Add(new LoadAction(LoadActionID.LoadScanProfile, PredefineScanProfileID.Legacy));
+            loadActions.Add(new LoadAction(LoadActionID.ApplyPredefineScanProfile, PredefineScanProfileID.Default));
 
             ScanSettings scanSettings = new ScanSettings(ScannerName, loadActions);
             jobSettings.AddScanSettings(scanSettings);
@@ -511,31 +511,22 @@ namespace PriteVik
                 scanSettingMgr.CheckToRefreshScanSettings();
             }
 
-            scanSettingMgr.SetValue(ScanSettingsID.FL_SeparationMode, DocumentSeparationMode.BarcodeSheet);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationMode, DocumentSeparationMode.BarCode);
             // A frequency of 1 with barcode sheet separation makes each barcode sheet start a new
             // document.
-            scanSettingMgr.SetValue(ScanSettingsID.FL_BarcodeSheetFrequency, 1);
-            scanSettingMgr.SetValue(ScanSettingsID.FL_EnableAutoSeparationSheetDetection, true);
-            // These flags select the barcode types to read. O_ENABLE_RECOVER_SLANTED_PDF_417 and
-            // O_HIGH_ACCURACY also change how the reading is done.
-            scanSettingMgr.SetValue(ScanSettingsID.FL_BarcodeTypeFlags, BarcodeTypeFlags.O_CODE_39
-                | BarcodeTypeFlags.O_CODE_39_EXTENDED
-                | BarcodeTypeFlags.O_INTERLEAVED_2_OF_5
-                | BarcodeTypeFlags.O_CODE_128
-                | BarcodeTypeFlags.O_POSTNET
-                | BarcodeTypeFlags.O_PDF_417
-                | BarcodeTypeFlags.O_EXTENDED
-                | BarcodeTypeFlags.O_ENABLE_RECOVER_SLANTED_PDF_417
-                | BarcodeTypeFlags.O_DATAMATRIX
-                | BarcodeTypeFlags.O_QRCODE
-                | BarcodeTypeFlags.O_HIGH_ACCURACY);
-            scanSettingMgr.SetValue(ScanSettingsID.FL_RemoveTextWith1DBarcode, false);
-            scanSettingMgr.SetValue(ScanSettingsID.FL_InputImageOrientation, 1);
-            // An empty search area is passed here.
-            scanSettingMgr.SetValue(ScanSettingsID.FL_BarcodeSearchArea, String.Empty);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationSheetCount, 1);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationEnable, true);
+            // These flags select the barcode types the index field reads.
+            scanSettingMgr.SetValue(ScanSettingsID.IndexFieldsBarcodeTypeFlags, BarcodeTypeFlags.Code3of9
+                | BarcodeTypeFlags.Interleaved2of5
+                | BarcodeTypeFlags.Code128
+                | BarcodeTypeFlags.Postnet
+                | BarcodeTypeFlags.PDF_417
+                | BarcodeTypeFlags.Datamatrix
+                | BarcodeTypeFlags.QRCode);
 
 
-            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Legacy), ScannerName);
+            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Default), ScannerName);
             scanSettingMgr.CheckToRefreshJobSettings();
             disk.Settings.ScanSettings = jobSettings;
 
@@ -594,7 +585,7 @@ namespace PriteVik
             disk.IndexFields[0].OnPage = 1;
             disk.IndexFields[0].Sticky = false;
             disk.IndexFields[0].ReadOnly = false;
-            disk.IndexFields[0].FieldType = Galtarix.Eclipse.EclipseStorage.Metadata.IndexFieldInfo.Type.String;
+            disk.IndexFields[0].FieldType = Galtarix.Eclipse.EclipseStorage.Metadata.IndexFieldInfo.Type.SingleLine;
             disk.IndexFields[0].Format = String.Empty;
             // Unlike Manual Indexing, a minimum length of 1 blocks an empty name, which matters
             // because the name becomes the SharePoint file name.
@@ -603,7 +594,7 @@ namespace PriteVik
 
             // Scan Options
             JobSettings jobSettings = new JobSettings();
-            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.CreateNewBatch));
+            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.ApplyDefaultJobsSettings));
 
             // ScanOptions Load option
             jobSettings.FolderScan = new FolderScan();
@@ -613,7 +604,7 @@ namespace PriteVik
             scanSettingMgr.Initialize(EclipseScanManager.GetInstance(), profileDir5);
 
             List<LoadAction> loadActions = new List<LoadAction>();
-            loadActions.Add(new LoadAction(LoadActionID.LoadScanProfile, PredefineScanProfileID.Legacy));
+            loadActions.Add(new LoadAction(LoadActionID.ApplyPredefineScanProfile, PredefineScanProfileID.Default));
 
             ScanSettings scanSettings = new ScanSettings(ScannerName, loadActions);
             jobSettings.AddScanSettings(scanSettings);
@@ -627,12 +618,12 @@ namespace PriteVik
                 scanSettingMgr.CheckToRefreshScanSettings();
             }
 
-            scanSettingMgr.SetValue(ScanSettingsID.FL_SeparationMode, DocumentSeparationMode.SingleDocumentPerBatch);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationMode, DocumentSeparationMode.PatchCode);
             // The barcode sheet frequency is set even though separation here is one document per
             // batch.
-            scanSettingMgr.SetValue(ScanSettingsID.FL_BarcodeSheetFrequency, 1);
-            scanSettingMgr.SetValue(ScanSettingsID.FL_EnableAutoSeparationSheetDetection, true);
-            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Legacy), ScannerName);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationSheetCount, 1);
+            scanSettingMgr.SetValue(ScanSettingsID.DocumentSeparationEnable, true);
+            scanSettingMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Default), ScannerName);
             scanSettingMgr.CheckToRefreshJobSettings();
 
             disk.Settings.ScanSettings = jobSettings;

@@ -2,17 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using FormatString = Galtarix.Eclipse.EclipseTools.FormatString;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.EclipseTools;
-using Galtarix.Eclipse.EclipseTools.ReleaseManagement;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.Toolkit;
 using PriteVik.Properties;
-using Galtarix.Eclipse.EclipseTools.SessionManagement;
-using ScannerId = Galtarix.Eclipse.EclipseTools.ScannerId;
 
 namespace PriteVik
 {
@@ -232,23 +231,20 @@ namespace PriteVik
             
             // Index Fields
 
-            job.IndexFields = new IndexField[3];
-
-            job.IndexFields[0] = new IndexField();
-            job.IndexFields[1] = new IndexField();
-            job.IndexFields[2] = new IndexField();
+            // The job hands out a copy of its fields, so the fields are made before they are set.
+            job.IndexFields = new IndexField[3] { new IndexField(), new IndexField(), new IndexField() };
 
             job.IndexFields[0].Label = "Department";
-            job.IndexFields[0].SetDefault(@"{Bar Code 1}");
+            job.IndexFields[0].SetDefault(@"{Barcode 1}");
             job.IndexFields[0].ShowInDocTitle = true;
             job.IndexFields[1].Label = "Name";
             // The Name field combines bar codes 2 and 3 with a space between them; Sticky is set
             // on Name and Birth Date but not on Department.
-            job.IndexFields[1].SetDefault(@"{Bar Code 2} {Bar Code 3}");
+            job.IndexFields[1].SetDefault(@"{Barcode 2} {Barcode 3}");
             job.IndexFields[1].ShowInDocTitle = true;
             job.IndexFields[1].Sticky = true;
             job.IndexFields[2].Label = "Birth Date";
-            job.IndexFields[2].SetDefault(@"{Bar Code 4}");
+            job.IndexFields[2].SetDefault(@"{Barcode 4}");
             job.IndexFields[2].ShowInDocTitle = true;
             job.IndexFields[2].Sticky = true;
             // The triple-quoted pieces add literal dashes to the format string, so with the sample
@@ -260,7 +256,7 @@ namespace PriteVik
             // Scan Settings
 
             JobSettings jobSettings = new JobSettings();
-            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.TwainControl));
+            jobSettings.LoadActionList.Add(new LoadAction(LoadActionID.ApplyDefaultJobsSettings));
             jobSettings.FolderScan = new FolderScan();
 
             EScanSettingsManager settingsMgr = new EScanSettingsManager();
@@ -270,7 +266,7 @@ namespace PriteVik
             settingsMgr.Initialize(EclipseScanManager.GetInstance(), scanProfilesPath);
 
             List<LoadAction> loadActionList = new List<LoadAction>();
-            loadActionList.Add(new LoadAction(LoadActionID.ScanProfile, PredefineScanProfileID.Standard));
+            loadActionList.Add(new LoadAction(LoadActionID.ApplyPredefineScanProfile, PredefineScanProfileID.Default));
 
             ScanSettings scanSettings = new ScanSettings(JobTemplate.ScannerName, loadActionList);
             jobSettings.AddScanSettings(scanSettings);
@@ -287,12 +283,12 @@ namespace PriteVik
                 settingsMgr.CheckToRefreshScanSettings();
             }
 
-            settingsMgr.SetValue(ScanSettingsID.DoubleFeedDetection, DocumentSeparationMode.DoubleFeedDetection);
-            settingsMgr.SetValue(ScanSettingsID.AutoRotation, true);
-            settingsMgr.SetValue(ScanSettingsID.ColorMode, ColorMode.Grayscale);
+            settingsMgr.SetValue(ScanSettingsID.DocumentSeparationMode, DocumentSeparationMode.DoubleFeedOrJam);
+            settingsMgr.SetValue(ScanSettingsID.AutoOrientation, true);
+            settingsMgr.SetValue(ScanSettingsID.EOutputColorMode, ColorMode.Grayscale);
             // The HighQuality profile is loaded after the three values above are set, and the job
             // settings are then refreshed once more.
-            settingsMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.HighQuality), JobTemplate.ScannerName);
+            settingsMgr.LoadScanProfile(EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Color), JobTemplate.ScannerName);
             settingsMgr.CheckToRefreshJobSettings();
 
             job.Settings.ScanSettings = jobSettings;

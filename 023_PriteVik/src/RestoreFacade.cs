@@ -4,7 +4,6 @@ using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.VRS.UI.Common.Tools;
-using Galtarix.Eclipse.EclipseTools.ReleaseManagement;
 using PriteVik.Properties;
 
 namespace PriteVik

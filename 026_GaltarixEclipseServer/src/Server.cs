@@ -8,7 +8,6 @@ using Galtarix.Eclipse.Tools;
 using System.Reflection;
 using Galtarix.Eclipse.Toolkit;
 using System.IO;
-using Galtarix.Eclipse.EclipseException;
 using PriteVik;
 
 namespace Galtarix.Eclipse.Server
@@ -104,8 +103,8 @@ namespace Galtarix.Eclipse.Server
                             m_strSvrDataPath + "\\JobTemplates", // Server Job Template Folder
                             m_strSvrDataPath + "\\Scanners\\Profiles", // Server Scan Profile Folder
                             m_strSvrDataPath,
-                            "",
-                            "",
+                            m_strSvrDataPath + "\\Roles", // Server Roles Folder
+                            m_strAppDataPath, // Folder of App.AppProfile
                             "",
                             RoleType.Administrator,
                             "",
@@ -167,7 +166,7 @@ namespace Galtarix.Eclipse.Server
             {
                 // GetJobNames(true) counts templates and GetJobNames(false) counts jobs; each set
                 // is restored only when empty.
-                if (Storage.GetJob().GetJobNames(true).Count == 0)
+                if (Storage.GetJob(StorageMode.Auto).GetJobNames(true).Count == 0)
                 {
                     RestoreFacade.RestorePredefinedJobTemplates(true);
                     LogHelper.Logger.Log(null, "Restored predefined job templates.");
@@ -181,7 +180,7 @@ namespace Galtarix.Eclipse.Server
             // Jobs Restore
             try
             {
-                if (Storage.GetJob().GetJobNames(false).Count == 0)
+                if (Storage.GetJob(StorageMode.Auto).GetJobNames(false).Count == 0)
                 {
                     RestoreFacade.RestorePredefinedJobs(true);
                     LogHelper.Logger.Log(null, "Restored predefined jobs.");

@@ -944,8 +944,8 @@ namespace Galtarix.Eclipse.ImagesViewers
 		}
 
 		/// <summary>
-		/// The wheel pages through the batch instead of zooming. A negative delta means PageDown
-		/// and anything else means PageUp. The wheel is ignored during a drag.
+		/// The wheel pages through the batch instead of zooming. A negative delta means one window
+		/// down and anything else one window up. The wheel is ignored during a drag.
 		/// </summary>
 		private void SingleImageViewerUI_MouseWheel(object sender, MouseEventArgs e)
 		{
@@ -958,11 +958,11 @@ namespace Galtarix.Eclipse.ImagesViewers
 
 			if (e.Delta < 0)
 			{
-				action = EclipseShortcutKeysMappingAction.PageDown;
+				action = EclipseShortcutKeysMappingAction.GoToNextWindowDown;
 			}
 			else
 			{
-				action = EclipseShortcutKeysMappingAction.PageUp;
+				action = EclipseShortcutKeysMappingAction.GoToNextWindowUp;
 			}
 
 			if (MouseCommand != null)
@@ -1262,12 +1262,19 @@ namespace Galtarix.Eclipse.ImagesViewers
 				var action = m_shortcuts[keyData];
 				switch (action)
 				{
-					case EclipseShortcutKeysMappingAction.FirstPage:
-					case EclipseShortcutKeysMappingAction.PreviousPage:
-					case EclipseShortcutKeysMappingAction.NextPage:
-					case EclipseShortcutKeysMappingAction.LastPage:
-					case EclipseShortcutKeysMappingAction.PageUp:
-					case EclipseShortcutKeysMappingAction.PageDown:
+					case EclipseShortcutKeysMappingAction.GoToTop:
+					case EclipseShortcutKeysMappingAction.GoToPrevPage:
+					case EclipseShortcutKeysMappingAction.GoToNextPage:
+					case EclipseShortcutKeysMappingAction.GoToBottom:
+					case EclipseShortcutKeysMappingAction.GoToPageUp:
+					case EclipseShortcutKeysMappingAction.GoToPageDown:
+					case EclipseShortcutKeysMappingAction.GoToPrevDoc:
+					case EclipseShortcutKeysMappingAction.GoToNextDoc:
+					case EclipseShortcutKeysMappingAction.GoToBeginningofDocument:
+					case EclipseShortcutKeysMappingAction.GoToEndofDocument:
+					case EclipseShortcutKeysMappingAction.GoToNextWindowUp:
+					case EclipseShortcutKeysMappingAction.GoToNextWindowDown:
+					case EclipseShortcutKeysMappingAction.GoToForm:
 					case EclipseShortcutKeysMappingAction.PanLeft:
 					case EclipseShortcutKeysMappingAction.PanRight:
 					case EclipseShortcutKeysMappingAction.PanUp:
@@ -1292,12 +1299,12 @@ namespace Galtarix.Eclipse.ImagesViewers
 
 						break;
 
-					// ZoomIn and ZoomOut are forwarded as PageDown and PageUp, the same commands
+					// ZoomIn and ZoomOut are forwarded as one window down and up, the same commands
 					// the mouse wheel raises.
 					case EclipseShortcutKeysMappingAction.ZoomIn:
 						if (KeyboardCommand != null)
 						{
-							KeyboardCommand(this, new KeyboardActionEventArgs(EclipseShortcutKeysMappingAction.PageDown));
+							KeyboardCommand(this, new KeyboardActionEventArgs(EclipseShortcutKeysMappingAction.GoToNextWindowDown));
 						}
 
 						break;
@@ -1306,12 +1313,12 @@ namespace Galtarix.Eclipse.ImagesViewers
 						if (KeyboardCommand != null)
 						{
 							KeyboardCommand(this,
-								new KeyboardActionEventArgs(EclipseShortcutKeysMappingAction.PageUp));
+								new KeyboardActionEventArgs(EclipseShortcutKeysMappingAction.GoToNextWindowUp));
 						}
 
 						break;
 
-					case EclipseShortcutKeysMappingAction.ShowQAMiniToolbar:
+					case EclipseShortcutKeysMappingAction.ShowMiniToolbar:
 
 						if (SingleImageViewerManager.JobsManager.CurrentBatch != null)
 						{

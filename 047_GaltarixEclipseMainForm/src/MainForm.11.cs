@@ -540,7 +540,7 @@ namespace Galtarix.Eclipse.MainForm
         {
             EclipseScanStatus processStatus = e.Mode;
 
-            if (processStatus == EclipseScanStatus.STOPPED && CloseApplicationAfterScan)
+            if (processStatus == EclipseScanStatus.ScanStopped && CloseApplicationAfterScan)
             {
                 // Re-arm the closing checks before closing again. Without this, FormClosing would
                 // take its else branch and cancel the close that was deferred for the scan.

@@ -261,7 +261,7 @@ namespace Galtarix.Eclipse.MainForm
 
         private void Initialize()
         {
-			this.ApplicationStatus = InitStatus.InitializingModules;
+			ApplicationStatus = InitStatus.InitializingModules;
 
 			Control.CheckForIllegalCrossThreadCalls = true;
 
@@ -312,39 +312,39 @@ namespace Galtarix.Eclipse.MainForm
 			Eclipse.Toolkit.ToolkitManager.MessageBoxShowMethod = EclipseMessageBox.ShowMessage;
 			Eclipse.Toolkit.ToolkitManager.CreateSelectScannerDialog = delegate(Eclipse.Toolkit.SelectScannerManager manager)
 			{
-				return new SelectScannerDialog(manager);
+				return new Eclipse.Toolkit.SelectScanner(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateAutoResolveDialog = delegate(Eclipse.Toolkit.AutoResolveDialogManager manager)
 			{
-				return new AutoResolveDialog(manager);
+				return new Eclipse.Toolkit.AutoResolveDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateRegistrationDialog = delegate(Eclipse.Toolkit.RegistrationDialogManager manager)
 			{
-				return new RegistrationDialog(manager);
+				return new Eclipse.Toolkit.RegistrationDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateActivationDialog = delegate(Eclipse.Toolkit.ActivationDialogManager manager)
 			{
-				return new ActivationDialog(manager);
+				return new Eclipse.Toolkit.ActivationDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateActivationNoConnectionDialog = delegate(Eclipse.Toolkit.ActivationNoConnectionDialogManager manager)
 			{
-				return new ActivationNoConnectionDialog(manager);
+				return new Eclipse.Toolkit.ActivationNoConnectionDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateDeactivationDialog = delegate(Eclipse.Toolkit.DeactivationDialogManager manager)
 			{
-				return new DeactivationDialog(manager);
+				return new Eclipse.Toolkit.DeactivationDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateDeactivationNoConnectionDialog = delegate(Eclipse.Toolkit.DeactivationNoConnectionDialogManager manager)
 			{
-				return new DeactivationNoConnectionDialog(manager);
+				return new Eclipse.Toolkit.DeactivationNoConnectionDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateWelcomeDialog = delegate(Eclipse.Toolkit.Licensing.WelcomeDialogManager manager)
 			{
-				return new WelcomeDialog(manager);
+				return new Eclipse.Toolkit.Licensing.WelcomeDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CreateFolderScanDialog = delegate(Eclipse.Toolkit.FolderScanDialogManager manager)
 			{
-				return new GeneralUI.Dialog_boxes.FolderScanDialog(manager);
+				return new Eclipse.Toolkit.FolderScanDialog(manager);
 			};
 			Eclipse.Toolkit.ToolkitManager.CallerId = "Express";
 			Eclipse.Toolkit.ToolkitManager.InitializeToolkit();
@@ -373,9 +373,9 @@ namespace Galtarix.Eclipse.MainForm
             this.UpdateUI_ToolbarLocation();
             this.ribbonControlMain.Minimized = m_appSettingsManager.IsRibbonMinimized;
 
-            m_viewersManager.SetCurrentWorkingMode(EclipseWorkingMode.Scan);
+            m_ViewersManager.SetCurrentWorkingMode(EclipseWorkingMode.Scan);
 
-            this.ApplicationStatus = InitStatus.InitializingCompleted;
+            ApplicationStatus = InitStatus.InitializingCompleted;
 
             MainForm.Instance = this;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.Collections.Generic;
@@ -23,6 +24,7 @@ using Galtarix.Eclipse.Tools;
 using Galtarix.VRS.UI.Common;
 using Galtarix.VRS.UI.Common.Tools;
 using System.Text;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 
 namespace Galtarix.Eclipse.MainForm
 {
@@ -448,7 +450,7 @@ namespace Galtarix.Eclipse.MainForm
 
             // waiting dialog manager
             WaitingDialogManager = WaitingDialogManager.GetInstance();
-            WaitingDialogManager.Initialize(EclipseToolsManager, LogManager);
+            WaitingDialogManager.Initialize(Galtarix.VRS.UI.Common.Tools.EclipseToolsManager.GetInstance(), LogManager);
 
             // undo/redo manager
             UndoRedoManager = UndoRedoManager.GetInstance();
@@ -600,8 +602,8 @@ namespace Galtarix.Eclipse.MainForm
             // Event for forwarding to Eclipse Tools that the Menu has closed anyway.
             this.menuApplication.CloseUp += new EventHandler(ApplicationMenu_CloseUp);
 
-            // item press and click
-            foreach (EclipseRibbonItemID barItemID in Enum.GetValues(typeof(EclipseRibbonItemID)))
+            // item press and click (a value with several names is listed once per name: once each)
+            foreach (EclipseRibbonItemID barItemID in Enum.GetValues(typeof(EclipseRibbonItemID)).Cast<EclipseRibbonItemID>().Distinct())
             {
                 // bar icons belong to a button group
                 BarItem barItem = GetRibbonItem(barItemID);
@@ -793,9 +795,10 @@ namespace Galtarix.Eclipse.MainForm
         /// </summary>
         private void Initialize_LoadAllSuperTips()
         {
-            // One resource lookup per enum value.
-            foreach (EclipseRibbonItemID barItemID in Enum.GetValues(typeof(EclipseRibbonItemID)))
+            // One resource lookup per enum name: a value with several names is found under any of them.
+            foreach (string barItemName in Enum.GetNames(typeof(EclipseRibbonItemID)))
             {
+                EclipseRibbonItemID barItemID = (EclipseRibbonItemID)Enum.Parse(typeof(EclipseRibbonItemID), barItemName);
 
                 //.NET resource manager handles all exceptions and simply returns null so there is no
                 //need to prevalidate that the matching resource exists (which is going to be true anyway).
@@ -803,7 +806,7 @@ namespace Galtarix.Eclipse.MainForm
                 // The resource key is the enum member's name, so renaming a member cuts it off
                 // from its tooltip. When the culture argument is null, the resource manager falls
                 // back to the current UI culture.
-                strSupertip = TooltipsResources.ResourceManager.GetString(barItemID.ToString(), TooltipsResources.Culture);
+                strSupertip = TooltipsResources.ResourceManager.GetString(barItemName, TooltipsResources.Culture);
 
                 // When the key is missing, the item keeps whatever supertip it already had.
                 if (strSupertip != null)

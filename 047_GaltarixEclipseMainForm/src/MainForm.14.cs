@@ -17,6 +17,7 @@ using Galtarix.Eclipse.Tools;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.OEMBase;
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -72,7 +73,7 @@ namespace Galtarix.Eclipse.MainForm
         /// </summary>
         void Initalize_StoreAllSuperTips()
         {
-            foreach (EclipseRibbonItemID ribbonItemID in Enum.GetValues(typeof(EclipseRibbonItemID)))
+            foreach (EclipseRibbonItemID ribbonItemID in Enum.GetValues(typeof(EclipseRibbonItemID)).Cast<EclipseRibbonItemID>().Distinct())
             {
                 // Store Mainfom Original SuperTip .
                 m_OriginalRibbonItemsSuperTips.Add(ribbonItemID, GetSupertip(ribbonItemID, SupertipType.NORMAL));

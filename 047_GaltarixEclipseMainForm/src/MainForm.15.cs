@@ -24,6 +24,7 @@ using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.Common.Tools.Events;
+using TaskEvents = Galtarix.Eclipse.EclipseTools.Events.TaskEvents;
 
 
 namespace Galtarix.Eclipse.MainForm

@@ -23,6 +23,7 @@ using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.ImagesViewers;
 using Galtarix.Eclipse.JobsManagement;
+using UndoRedoMenu = Galtarix.Eclipse.Tools.UndoRedoMenu;
 
 namespace Galtarix.Eclipse.MainForm
 {

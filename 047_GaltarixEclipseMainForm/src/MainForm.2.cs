@@ -19,6 +19,8 @@ using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 
 
 namespace Galtarix.Eclipse.MainForm
@@ -773,7 +775,7 @@ namespace Galtarix.Eclipse.MainForm
                     EclipseCommonException eclipseCommonException = (EclipseCommonException)e.Exception;
                     // A missing-files error is treated as information. It is logged at Information
                     // level and shows the imported-files form instead of an error box.
-                    if (eclipseCommonException.ErrorCode == (int)ErrorEnum.DocumentContainingFilesNotFound)
+                    if (eclipseCommonException.ErrorCode == (int)ImageExceptionEnum.DocumentContainingFilesNotFound)
                     {
                         LogManager.GetInstance().Log(this, e.Exception, LogLevel2.Information);
 

@@ -20,6 +20,9 @@ using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Tools;
 using Galtarix.VRS.UI.Common.OEMBase;
 using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
+using UndoRedoMenu = Galtarix.Eclipse.Tools.UndoRedoMenu;
 
 namespace Galtarix.Eclipse.MainForm
 {

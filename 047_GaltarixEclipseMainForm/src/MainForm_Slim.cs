@@ -25,6 +25,7 @@ using DevExpress.XtraTreeList.Columns;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using Galtarix.Eclipse.Toolkit;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
 namespace Galtarix.Eclipse.MainForm
 {
@@ -750,6 +751,27 @@ namespace Galtarix.Eclipse.MainForm
         {
             DevExpress.XtraBars.BarItem barItem = this.GetRibbonItem(ribbonToolID);
             return this.GetText(barItem);
+        }
+
+        /// <summary>
+        /// Related to IRibbonForm.SetFocus
+        /// </summary>
+        /// <param name="ribbonItemID"></param>
+        public void SetFocus(EclipseRibbonItemID ribbonItemID)
+        {
+            if (InvokeRequired)
+            {
+                SetFocusCallback d = new SetFocusCallback(SetFocus);
+                this.BeginInvoke(d, new object[] { ribbonItemID });
+            }
+            else
+            {
+                BarItem item = GetRibbonItem(ribbonItemID);
+                if (item != null && item.Links.Count > 0)
+                {
+                    item.Links[0].Focus();
+                }
+            }
         }
 
         /// <summary>

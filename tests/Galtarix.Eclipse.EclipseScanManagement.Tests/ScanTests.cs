@@ -55,6 +55,7 @@ public class ScanFixture : IMainForm, IDisposable
 		Storage.Terminate();
 		ToolkitManager.TerminateToolkit();
 		Form.Dispose();
+		Directory.Delete(Root, true);
 	}
 }
 
@@ -120,13 +121,114 @@ public class ScanTests : IClassFixture<ScanFixture>
 		return sheets;
 	}
 
-	[Fact]
-	public void FolderIsScannedIntoSheetsThroughTheScanManagersEvents()
+	/// <summary>A job opened as 032's JobsManager opens one: its scan settings created and made current.</summary>
+	void OpenJob()
 	{
-		Assert.Equal(Galtarix.Eclipse.Toolkit.ScanStatus.Reserved, Manager.ReserveScanner("FolderScan"));
-		List<Sheet> sheets = ScanFolder(3, 1);
-		Page[] pages = sheets.SelectMany(s => s.Pages).ToArray();
-		Assert.Equal(new[] { "a.tif:1/3", "a.tif:2/3", "a.tif:3/3", "b.tif:1/1" },
-			pages.Select(p => Path.GetFileName(p.InputFilePath) + ":" + p.InputFilePageNumber + "/" + p.InputFilePageCount));
+		Galtarix.Eclipse.Toolkit.ScanStatus status;
+		Settings.SetCurrentJobSettings(Settings.JobsSettings_Create(out status));
+		Assert.Equal(Galtarix.Eclipse.Toolkit.ScanStatus.Reserved, status);
+	}
+
+	static string Layout(List<Sheet> sheets) =>
+		string.Join(" ", sheets.Select(s => string.Join("+", s.Pages.Select(p => Path.GetFileName(p.InputFilePath) + ":" + p.InputFilePageNumber))));
+
+	[Fact]
+	public void FolderIsScannedPageByPageThroughTheScanManagersEvents()
+	{
+		OpenJob();
+		// A multi-page TIFF gives one page an image page.
+		Assert.Equal("a.tif:1 a.tif:2 a.tif:3 b.tif:1", Layout(ScanFolder(3, 1)).Replace('+', ' '));
+	}
+
+	[Fact]
+	public void SidesSetInTheScanSettingsReachTheScan()
+	{
+		OpenJob();
+		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex);
+		Assert.Equal("a.tif:1+a.tif:2 a.tif:3 b.tif:1", Layout(ScanFolder(3, 1)));
+		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+		Assert.Equal("a.tif:1 a.tif:2", Layout(ScanFolder(2)));
+	}
+
+	[Fact]
+	public void BarcodeSeparationThatConflictsWithTheIndexBarcodesIsRefused()
+	{
+		OpenJob();
+		// UPC-A index barcodes rule out EAN separator barcodes.
+		Settings.SetValue(ScanSettingsID.IndexFieldsBarcodeTypeFlags, BarcodeTypeFlags.UPC_A);
+		Settings.SetValue(ScanSettingsID.DocumentSeparationBarcodeTypeFlags, BarcodeTypeFlags.EAN);
+		Settings.SetValue(ScanSettingsID.DocumentSeparationMode, DocumentSeparationMode.BarCode);
+		var error = Assert.Throws<Galtarix.Eclipse.CommonException.EclipseCommonException>(() => Settings.SetValue(ScanSettingsID.DocumentSeparationEnable, true));
+		Assert.Equal((int)Galtarix.Eclipse.CommonException.IndexingExceptionEnum.DocumentSeparation_Error, error.ErrorCode);
+		Assert.False(Settings.DocumentSeparationEnable.Value);
+	}
+
+	[Fact]
+	public void ScanProfileIsSavedLoadedRenamedAndDeleted()
+	{
+		OpenJob();
+		Func<string[]> names = () => Settings.GetScanProfileNameList(Settings.CurrentScannerName).Select(p => p.ProfileName).ToArray();
+		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex);
+		Settings.SaveCurrentScanSettingsToNewScanProfile("Both sides");
+		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
+		Settings.LoadScanProfile("Both sides", Settings.CurrentScannerName);
+		Assert.Equal(Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex, Settings.Sides.Value);
+		// A profile is not renamed onto another one.
+		string predefined = EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Default);
+		Assert.Throws<Galtarix.Eclipse.CommonException.EclipseCommonException>(() => Settings.RenameCurrentScanProfileAs(predefined));
+		Settings.RenameCurrentScanProfileAs("Duplex");
+		Assert.Contains("Duplex", names());
+		Assert.DoesNotContain("Both sides", names());
+		Settings.DeleteCurrentScanProfile();
+		Assert.DoesNotContain("Duplex", names());
+		Assert.Contains(predefined, names());
+	}
+
+	[Fact]
+	public void LoadActionKeepsItsProfileWhenTheScanSettingsAreStored()
+	{
+		var settings = new ScanSettings("FolderScan", new List<LoadAction> { new LoadAction(LoadActionID.CheckToUsePredefineScanProfile, PredefineScanProfileID.Color) });
+		ScanSettings read;
+		using (Stream stream = settings.ScanSettingsData)
+			read = TextDeserializer.ReadStream<ScanSettings>(stream, "ScanSettings", true);
+		Assert.Equal(PredefineScanProfileID.Color, read.LoadActionList.Single().LoadActionData);
+	}
+
+	[Fact]
+	public void ScannedPageIsRotatedThroughTheCorrectionsManager()
+	{
+		OpenJob();
+		Page page = ScanFolder(1)[0].Front;
+		EBackgroundCorrectionsManager corrections = Manager.EBackgroundCorrectionsManager;
+		var corrected = new List<Page>();
+		EventHandler<PageArgs> onCorrected = (s, e) => corrected.Add(e.Page);
+		// As 032's DiskBatch follows the pages the background corrections change.
+		corrections.VrsImageManager.PageCorrected += onCorrected;
+		try
+		{
+			corrections.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.Rotate090, null);
+			Assert.Equal(new[] { page }, corrected);
+			Assert.Null(corrections.TargetPage.Value);
+		}
+		finally
+		{
+			corrections.VrsImageManager.PageCorrected -= onCorrected;
+		}
+	}
+
+	[Fact]
+	public void CorrectionIsUndoneWithThePagesSettingsBeforeIt()
+	{
+		OpenJob();
+		List<Sheet> sheets = ScanFolder(1, 1);
+		EBackgroundCorrectionsManager corrections = Manager.EBackgroundCorrectionsManager;
+		corrections.SetBackgroundCorrectionsValue(sheets[0].Front, CorrectionsSettingsID.OutputColor, ColorMode.Grayscale);
+		Page page = sheets[1].Front;
+		int? colour = page.VrsCmdSettings.UserColorMode;
+		VrsCorrectionData data = corrections.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.OutputColor, ColorMode.Color);
+		Assert.NotEqual(colour, page.VrsCmdSettings.UserColorMode);
+		// 032 undoes a page's correction so: the state before it, put back on the page.
+		corrections.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.AutoOrient, data.OldSettingValues);
+		Assert.Equal(colour, page.VrsCmdSettings.UserColorMode);
 	}
 }

@@ -161,6 +161,23 @@ public class DocumentsTests : IClassFixture<TestEnvironment>
 		Assert.Null(second.GetIndexValueData(plain).Value);
 	}
 
+	[Fact]
+	public void IndexFieldZoneIsReadThroughTheOcrEngine()
+	{
+		ScanNewJob(1);
+		Jobs.InitOCREngineAndClassifier();
+		Jobs.NewIndexField();
+		Guid id = Jobs.CurrentIndexField.Id;
+		Jobs.SetIndexValue(id, "typed", 100, true);
+		Jobs.SetCurrentPage(new PageID(1, 1));
+
+		// The engine stand-in recognises no text, so the typed value stays and the zone is not
+		// shown as read.
+		Jobs.SetCurrentIndexFieldZone(new System.Drawing.Rectangle(10, 10, 100, 50), false);
+		Assert.Equal("typed", Jobs.CurrentDocument.GetIndexValueData(id).Value);
+		Assert.False(Jobs.IsIndexFieldZoneVisibleOnCurrentPage(id));
+	}
+
 	// The scanner's image processing here finds no blank pages, patch codes or barcodes, so the
 	// separator sheets come the way the scan manager hands a sheet on.
 	void Separator(Sheet sheet, bool barcodeSeparatorFound)

@@ -126,23 +126,24 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
         private InstanceContext _instanceContext;
 
         #region - svc uris and endpoints -
+        // One port a service (Mono has no net.tcp port sharing), the ports of the server's host configuration.
 
-        private const string c_ClientSvcUri = "net.tcp://{0}/EvvoNorServer/Client";
+        private const string c_ClientSvcUri = "net.tcp://{0}:8731/EvvoNorServer/Client";
         private const string c_ClientEndPointSvc = "NetTcpBinding_IClientService";
 
-        private const string c_JobSvcUri = "net.tcp://{0}/EvvoNorServer/Job";
+        private const string c_JobSvcUri = "net.tcp://{0}:8732/EvvoNorServer/Job";
         private const string c_JobEndPointSvc = "NetTcpBinding_IJobService";
 
-        private const string c_BatchSvcUri = "net.tcp://{0}/EvvoNorServer/Batch";
+        private const string c_BatchSvcUri = "net.tcp://{0}:8733/EvvoNorServer/Batch";
         private const string c_BatchEndPointSvc = "NetTcpBinding_IBatchService";
 
-        private const string c_ImageSvcUri = "net.tcp://{0}/EvvoNorServer/Image";
+        private const string c_ImageSvcUri = "net.tcp://{0}:8734/EvvoNorServer/Image";
         private const string c_ImageEndPointSvc = "NetTcpBinding_IImageService";
 
-        private const string c_ProfileSvcUri = "net.tcp://{0}/EvvoNorServer/Profile";
+        private const string c_ProfileSvcUri = "net.tcp://{0}:8735/EvvoNorServer/Profile";
         private const string c_ProfileEndPointSvc = "NetTcpBinding_IProfileService";
 
-        private const string c_ConnectorSvcUri = "net.tcp://{0}/EvvoNorServer/Connector";
+        private const string c_ConnectorSvcUri = "net.tcp://{0}:8736/EvvoNorServer/Connector";
         private const string c_ConnectorEndPointSvc = "NetTcpBinding_IConnectorService";
 
         #endregion - svc uris and endpoints -

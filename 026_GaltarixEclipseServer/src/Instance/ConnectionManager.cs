@@ -159,7 +159,7 @@ namespace Galtarix.Eclipse.Server.Instance
         /// </summary>
         /// <param name="type"></param>
         /// <param name="args"></param>
-        public void SendCallBack(CallBackType type, BatchCallBackArgs args, bool bSendToAll)
+        public void SendCallBack(CallBackType type, BatchCallBackArgs args, bool bSendToAll = true)
         {
             try
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Galtarix.Eclipse.EclipseCommand;
 using Galtarix.Eclipse.DataContract;
 using System.ServiceModel;
 using System.ServiceModel.Description;
@@ -10,10 +9,7 @@ using System.ServiceModel.Dispatcher;
 using Galtarix.Eclipse.Server.Utilities;
 using System.Data;
 using System.Collections.Specialized;
-using Galtarix.Eclipse.EclipseSettings;
 using Galtarix.Eclipse.EclipseScanManagement;
-using Galtarix.Eclipse.PriteVik;
-using Galtarix.Eclipse.EclipseException;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 
 namespace Galtarix.Eclipse.Server.Instance
@@ -482,7 +478,7 @@ namespace Galtarix.Eclipse.Server.Instance
         {
             try
             {
-                string[] arrJobNames = EclipseStorage.Storage.GetJob(StorageMode.DataBaseMode).GetJobNames(isTemplate);
+                string[] arrJobNames = EclipseStorage.Storage.GetJob(StorageMode.DataBaseMode).GetJobNames(isTemplate).ToArray();
 
                 foreach (string strJobName in arrJobNames)
                 {

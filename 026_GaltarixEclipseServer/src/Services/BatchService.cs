@@ -4,6 +4,7 @@ using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.Server.Instance;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using Galtarix.Eclipse.Server.Utilities;
 using System;
 using System.Collections.Generic;
@@ -259,7 +260,7 @@ namespace Galtarix.Eclipse.Server.Services
                 BatchData data;
                 lock (oJobData)
                 {
-                    m_oDataMan.AcquireJobWriterLock(jobName);
+                    m_oDataMan.AcquireJobWriterLock(jobName, false);
                     try
                     {
                         newHeader = m_oStorage.New(jobName, batchesPath, batchName);
@@ -275,7 +276,7 @@ namespace Galtarix.Eclipse.Server.Services
                     }
                     finally
                     {
-                        m_oDataMan.ReleaseJobWriterLock(jobName);
+                        m_oDataMan.ReleaseJobWriterLock(jobName, false);
                     }
 
                     m_oConnMan.SendCallBack(CallBackType.Create, new BatchCallBackArgs(connectionID, data.Header));

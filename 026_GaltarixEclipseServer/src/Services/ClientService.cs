@@ -10,7 +10,6 @@ using System.ServiceModel.Dispatcher;
 using Galtarix.Eclipse.Server.Instance;
 using Galtarix.Eclipse.Server.Utilities;
 using Galtarix.Eclipse.Tools;
-using DCEC = Galtarix.Eclipse.DataContract.Common;
 using DCOMM = Galtarix.Eclipse.DataContract;
 
 namespace Galtarix.Eclipse.Server.Services {

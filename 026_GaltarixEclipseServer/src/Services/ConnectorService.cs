@@ -5,9 +5,9 @@ using System.IO;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using Galtarix.Eclipse.Server.Instance;
 using Galtarix.Eclipse.Server.Utilities;
-using DCOMMLib = Galtarix.Eclipse.DataContract.Common;
 
 namespace Galtarix.Eclipse.Server.Services {
     [ErrorHandlingBehavior]

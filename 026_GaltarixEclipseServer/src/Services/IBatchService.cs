@@ -1,6 +1,7 @@
 using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;

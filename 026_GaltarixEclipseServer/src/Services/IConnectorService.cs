@@ -1,5 +1,6 @@
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using System;
 using System.ServiceModel;
 

@@ -1,5 +1,4 @@
 using Galtarix.Eclipse.DataContract;
-using Galtarix.Eclipse.EclipseStorage.Enums;
 using Galtarix.Eclipse.Server.Instance;
 using Galtarix.Eclipse.Server.Services.Message;
 using System;

@@ -2,6 +2,7 @@ using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using Galtarix.Eclipse.Server.Utilities;
 using System;
 using System.Collections.Generic;

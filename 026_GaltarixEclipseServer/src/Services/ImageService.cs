@@ -6,6 +6,7 @@ using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.Server.Instance;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.Eclipse.Server.Utilities;
 using Galtarix.VRS.UI.Common.Tools;
@@ -22,8 +23,8 @@ namespace Galtarix.Eclipse.Server.Services
     public class ImageService : IImageService
     {
         #region Image Management
-        private ConnectionManager m_oConnMan = ConnectionManager.Instance;
-        private DataManager m_oDataMan = DataManager.Instance;
+        private ConnectionManager m_oConnMan = Server.Instance.ConnectionManager;
+        private DataManager m_oDataMan = Server.Instance.DataManager;
         private IImageStorage m_oStorage = Storage.GetImage(StorageMode.FileSystem);
         /// <summary>
         /// The free-space check always uses the volume that holds the database path, not the volume

@@ -6,8 +6,8 @@ using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.Server.Instance;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using Galtarix.Eclipse.Server.Utilities;
-using Galtarix.Eclipse.Server.Workflow;
 using PriteVik;
 namespace Galtarix.Eclipse.Server.Services {
     /// <summary>

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ServiceModel;
 using Galtarix.Eclipse.Server.Services.Message;
+using RemoteStream = Galtarix.Eclipse.Server.Services.Message.RemoteStream;
 using Galtarix.Eclipse.Server.Utilities;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.VRS.UI.Common.Tools;

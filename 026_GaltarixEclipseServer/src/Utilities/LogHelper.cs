@@ -20,6 +20,13 @@ namespace Galtarix.Eclipse.Server.Utilities {
             private set;
         }
 
+        /// <summary>
+        /// Logs a message at the information level.
+        /// </summary>
+        public static void Log(this LogManager logger, object source, string message) {
+            logger.Log(source, message, LogLevel2.Info);
+        }
+
         public static void LogServerDBInfo(EclipseStorage.Shared.StorageInfo info) {
             string msgFormat = "Server Storage Paths:" + Environment.NewLine + "   Database Root Path: {0}" + Environment.NewLine +
                 "   Jobs Path         : {1}" + Environment.NewLine +

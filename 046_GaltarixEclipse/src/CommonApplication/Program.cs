@@ -7,7 +7,6 @@ using System.Security.Principal;
 using System.Security.AccessControl;
 using System.IO;
 using DevExpress.LookAndFeel;
-using DevExpress.UserSkins;
 
 using Galtarix.VRS.UI.Common.Tools;
 using Galtarix.VRS.UI.Common.OEMExpress;
@@ -110,8 +109,9 @@ namespace Galtarix.Eclipse.CommonApplication
                 strScriptPath = Path.Combine(sm_strAppDataPath, "Scripts");
             }
 
+            // The profile and the access-control file are looked for in the folders that hold them.
             sm_AppSettingsManager = AppSettingsManager.CreateInstance(strUser, strJobsPath, strBatchesPath, strTemplatesPath, strScannerProfilesPath, strReportsPath, strRolesPath,
-                strExportPath, strImagesPath, roleType, strDefaultThemeName, strScriptPath);
+                Path.GetDirectoryName(sm_strAppProfile), Path.GetDirectoryName(sm_strExpressAccess), roleType, strDefaultThemeName, strScriptPath);
 
             if (m_args != null)
             {
@@ -475,10 +475,18 @@ namespace Galtarix.Eclipse.CommonApplication
             }            
         }
 
+        [System.Runtime.InteropServices.DllImport("libc", SetLastError = true)]
+        private static extern int access(string path, int mode);
+
         private static bool CheckFileSystemRightsAccess(WindowsIdentity user, WindowsPrincipal principal, DirectoryInfo directory, FileSystemRights right)
         {
             bool allowed = false;
             bool deny = false;
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // No Windows ACLs here: the POSIX write permission of the folder decides.
+                return access(directory.FullName.Replace('\\', '/'), 2) == 0;
+            }
             // Both explicit and inherited rules are read.
             AuthorizationRuleCollection coll = directory.GetAccessControl().GetAccessRules(true, true, typeof(SecurityIdentifier));
 

@@ -1,0 +1,248 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Galtarix.Eclipse.EclipseStorage.Metadata;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.EclipseTools.ShortcutKey;
+using Galtarix.Eclipse.JobsManagement;
+using Galtarix.VRS.UI.Common.Tools;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+
+namespace Galtarix.Eclipse.GeneralUI
+{
+    /// <summary>
+    /// The key-from-image pane: one row an index field of the current document (label and
+    /// value; a drop-down for a field with a list of values).
+    /// </summary>
+    public class KeyFromImageUI : UserControl
+    {
+        public readonly TableLayoutPanel FieldsPanel = new TableLayoutPanel();
+
+        public KeyFromImageUI()
+        {
+            FieldsPanel.Dock = DockStyle.Fill;
+            FieldsPanel.AutoScroll = true;
+            FieldsPanel.ColumnCount = 2;
+            FieldsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            FieldsPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            Controls.Add(FieldsPanel);
+        }
+    }
+
+    /// <summary>
+    /// Keys the index values of the current document from the image: fills the pane with the
+    /// job's index fields and the document's values, stores a value typed in (validated by the
+    /// jobs manager), and finds the next document whose index values are not valid. The
+    /// first/previous/next/last document requests of the ribbon go out as events.
+    /// </summary>
+    public class KeyFromImageManager
+    {
+        private static KeyFromImageManager sm_instance;
+
+        private KeyFromImageUI m_ui;
+        private JobsManager m_jobsManager;
+        private bool m_filling;
+
+        public event EventHandler GoToFirstDocument;
+        public event EventHandler GoToPreviousDocument;
+        public event EventHandler GoToNextDocument;
+        public event EventHandler GoToLastDocument;
+
+        public static KeyFromImageManager GetInstance()
+        {
+            if (sm_instance == null)
+            {
+                sm_instance = new KeyFromImageManager();
+            }
+            return sm_instance;
+        }
+
+        public void Initialize(KeyFromImageUI keyFromImageUI, EclipseToolsManager eclipseToolsManager, AppSettingsManager appSettingsManager,
+            LogManager logManager, ShortcutKeysManager shortcutKeysManager, JobsManager jobsManager, EclipseViewersManager viewersManager)
+        {
+            m_ui = keyFromImageUI;
+            m_jobsManager = jobsManager;
+            m_jobsManager.CurrentJobChanged += JobsManager_Changed;
+            m_jobsManager.CurrentBatchChanged += JobsManager_Changed;
+            m_jobsManager.CurrentDocumentChanged += JobsManager_Changed;
+            m_jobsManager.IndexFieldsListChanged += JobsManager_Changed;
+            m_jobsManager.IndexValueChanged += JobsManager_Changed;
+            FillFields();
+        }
+
+        public void Exit()
+        {
+            if (m_jobsManager != null)
+            {
+                m_jobsManager.CurrentJobChanged -= JobsManager_Changed;
+                m_jobsManager.CurrentBatchChanged -= JobsManager_Changed;
+                m_jobsManager.CurrentDocumentChanged -= JobsManager_Changed;
+                m_jobsManager.IndexFieldsListChanged -= JobsManager_Changed;
+                m_jobsManager.IndexValueChanged -= JobsManager_Changed;
+                m_jobsManager = null;
+            }
+            sm_instance = null;
+        }
+
+        public void RaiseGoToFirstDocument(object sender, EventArgs e)
+        {
+            Raise(GoToFirstDocument, sender, e);
+        }
+
+        public void RaiseGoToPreviousDocument(object sender, EventArgs e)
+        {
+            Raise(GoToPreviousDocument, sender, e);
+        }
+
+        public void RaiseGoToNextDocument(object sender, EventArgs e)
+        {
+            Raise(GoToNextDocument, sender, e);
+        }
+
+        public void RaiseGoToLastDocument(object sender, EventArgs e)
+        {
+            Raise(GoToLastDocument, sender, e);
+        }
+
+        /// <summary>
+        /// Moves to the next document after the current one (from the start again at the end)
+        /// whose index values are not valid, and makes its first invalid field the current one;
+        /// with focusField its value box takes the focus. Returns false when every document is valid.
+        /// </summary>
+        public bool GoToNextInvalidFieldInBatch(bool focusField)
+        {
+            DiskBatch batch = m_jobsManager.CurrentBatch;
+            if (batch == null || batch.DocumentCount == 0)
+            {
+                return false;
+            }
+            List<DiskDocument> documents = batch.Documents.ToList();
+            int current = documents.FindIndex(document => document.Number == m_jobsManager.CurrentDocumentNumber);
+            for (int i = 1; i <= documents.Count; i++)
+            {
+                DiskDocument document = documents[(current + i + documents.Count) % documents.Count];
+                if (!string.IsNullOrEmpty(document.DocumentInfo.ErrorMessage))
+                {
+                    m_jobsManager.MoveToDocument(document.Number);
+                    Guid fieldId = document.DocumentInfo.InvalidIndexFieldId;
+                    if (fieldId != Guid.Empty)
+                    {
+                        m_jobsManager.SetCurrentIndexField(fieldId);
+                        if (focusField)
+                        {
+                            FillFields();
+                            Control box = m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => fieldId.Equals(control.Tag));
+                            if (box != null)
+                            {
+                                box.Focus();
+                            }
+                        }
+                    }
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static void Raise(EventHandler handler, object sender, EventArgs e)
+        {
+            if (handler != null)
+            {
+                handler(sender, e);
+            }
+        }
+
+        private void JobsManager_Changed(object sender, EventArgs e)
+        {
+            if (m_ui.InvokeRequired)
+            {
+                m_ui.BeginInvoke(new EventHandler(JobsManager_Changed), sender, e);
+                return;
+            }
+            // A value typed in comes back as IndexValueChanged while its box still has the focus.
+            if (m_jobsManager != null && !m_ui.FieldsPanel.ContainsFocus)
+            {
+                FillFields();
+            }
+        }
+
+        /// <summary>
+        /// One row an index field of the job, with the current document's value.
+        /// </summary>
+        private void FillFields()
+        {
+            m_filling = true;
+            TableLayoutPanel panel = m_ui.FieldsPanel;
+            panel.SuspendLayout();
+            foreach (Control control in panel.Controls.Cast<Control>().ToList())
+            {
+                control.Dispose();
+            }
+            panel.RowCount = 0;
+            DiskDocument document = m_jobsManager.CurrentDocument;
+            IndexField[] fields = m_jobsManager.IndexFieldsList;
+            if (fields != null && document != null)
+            {
+                foreach (IndexField field in fields)
+                {
+                    IndexValueData value = document.GetIndexValueData(field.Id);
+                    Label label = new Label { Text = field.Label, AutoSize = true, Anchor = AnchorStyles.Left };
+                    Control box;
+                    if (field.AvailableValues != null && field.AvailableValues.Count > 0)
+                    {
+                        ComboBox combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown };
+                        combo.Items.AddRange(field.AvailableValues.ToArray());
+                        combo.SelectedIndexChanged += Box_ValueEntered;
+                        box = combo;
+                    }
+                    else
+                    {
+                        box = new TextBox { ReadOnly = field.ReadOnly };
+                    }
+                    box.Text = value == null ? string.Empty : value.Value;
+                    box.Tag = field.Id;
+                    box.Dock = DockStyle.Fill;
+                    box.Validated += Box_ValueEntered;
+                    if (value != null && !string.IsNullOrEmpty(value.ErrorMessage))
+                    {
+                        box.BackColor = Color.MistyRose;
+                    }
+                    panel.RowCount++;
+                    panel.Controls.Add(label, 0, panel.RowCount - 1);
+                    panel.Controls.Add(box, 1, panel.RowCount - 1);
+                }
+            }
+            panel.ResumeLayout();
+            m_filling = false;
+        }
+
+        private void Box_ValueEntered(object sender, EventArgs e)
+        {
+            Control box = (Control)sender;
+            DiskDocument document = m_jobsManager == null ? null : m_jobsManager.CurrentDocument;
+            if (m_filling || document == null)
+            {
+                return;
+            }
+            Guid id = (Guid)box.Tag;
+            IndexValueData value = document.GetIndexValueData(id);
+            if (value != null && value.Value == box.Text)
+            {
+                return;
+            }
+            try
+            {
+                m_jobsManager.SetIndexValue(id, box.Text, 100, true);
+                box.BackColor = SystemColors.Window;
+            }
+            catch (Exception ex)
+            {
+                box.BackColor = Color.MistyRose;
+                LogManager.GetInstance().Log(this, ex, LogLevel2.Warning);
+                EclipseMessageBox.ShowException(m_ui, ex);
+            }
+        }
+    }
+}
