@@ -75,6 +75,20 @@ public class TestEnvironment : IMainForm, IDisposable
 		Jobs = JobsManager.GetInstance();
 		Jobs.Initialize();
 		ReleaseManager.GetInstance().Initialize();
+		// The background export process Initialize starts takes a moment before it answers, as
+		// it does at the program's start.
+		Pump(() =>
+		{
+			try
+			{
+				Jobs.IsExportingOrQueued();
+				return true;
+			}
+			catch (System.Runtime.Remoting.RemotingException)
+			{
+				return false;
+			}
+		});
 		Jobs.RefreshJobsList();
 	}
 

@@ -357,9 +357,9 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
       if ((this.m_Initialized ? 0 : (!this.m_Initializing ? 1 : 0)) == 0)
         return;
       this.m_Initializing = true;
-      // Marks every change except the value so that attached controls pick up their whole state
+      // Marks every change except the value and a push so that attached controls pick up their whole state
       // the first time.
-      this.InvokeAction((Controller.ChangeAction) (() => new Changes(Changes.AllChanges.Flags & ~ChangeFlags.Value)));
+      this.InvokeAction((Controller.ChangeAction) (() => new Changes(Changes.AllChanges.Flags & ~(ChangeFlags.Value | ChangeFlags.Pushed))));
       this.m_Initialized = true;
       this.m_Initializing = false;
     }
