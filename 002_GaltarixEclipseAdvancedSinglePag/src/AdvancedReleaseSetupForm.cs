@@ -7,7 +7,6 @@ using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.EclipseTools;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
-using DevExpress.XtraNavBar;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 

@@ -218,7 +218,7 @@ namespace Galtarix.Eclipse.BackgroundExportProcess
                               }
 
                               Console.WriteLine(string.Concat("Wait for complete... Export Status ", m_RemoteExportTask.Status.ExportResult));
-                              while (m_RemoteExportTask.Status.ExportResult == ExportResult.AsyncProcessing)
+                              while (m_RemoteExportTask.Status.ExportResult == ExportResult.InProgress)
                               {
                                  Thread.Sleep(1000);
                                  Console.WriteLine(string.Concat("Wait for complete... Export Status ", m_RemoteExportTask.Status.ExportResult));

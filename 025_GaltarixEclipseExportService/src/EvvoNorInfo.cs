@@ -36,11 +36,14 @@ namespace Galtarix.Eclipse.ExportService
                 var licenseLevel = ToolkitManager.TheLicenseManager != null ? ToolkitManager.GetLicenseLevel(false) : default(EclipseLicenseLevel);
 
                 // Each test needs every bit of that flag; any one matching flag is enough.
-                var hasStandard = (licenseLevel & EclipseLicenseLevel.All) == EclipseLicenseLevel.All;
-                var hasPlus = (licenseLevel & EclipseLicenseLevel.EclipseLicense_Plus) == EclipseLicenseLevel.EclipseLicense_Plus;
-                var hasPlusRedirect = (licenseLevel & EclipseLicenseLevel.EclipseLicense_Plus_Redirect) == EclipseLicenseLevel.EclipseLicense_Plus_Redirect;
-                var hasAdvanced = (licenseLevel & EclipseLicenseLevel.EclipseLicense_Advanced) == EclipseLicenseLevel.EclipseLicense_Advanced;
-                var hasAdvancedRedirect = (licenseLevel & EclipseLicenseLevel.EclipseLicense_Advanced_Redirect) == EclipseLicenseLevel.EclipseLicense_Advanced_Redirect;
+                // The flags under this enum's names: All is every bit (BlankPage, int.MaxValue); Plus is the
+                // workgroup (client-server) level, Advanced the workstation level (Desktop|Workgroup); a
+                // redirected licence has the level of the licence it is redirected to.
+                var hasStandard = (licenseLevel & EclipseLicenseLevel.BlankPage) == EclipseLicenseLevel.BlankPage;
+                var hasPlus = (licenseLevel & EclipseLicenseLevel.Workgroup) == EclipseLicenseLevel.Workgroup;
+                var hasPlusRedirect = (licenseLevel & EclipseLicenseLevel.Workgroup) == EclipseLicenseLevel.Workgroup;
+                var hasAdvanced = (licenseLevel & EclipseLicenseLevel.Workstation) == EclipseLicenseLevel.Workstation;
+                var hasAdvancedRedirect = (licenseLevel & EclipseLicenseLevel.Workstation) == EclipseLicenseLevel.Workstation;
                 return (hasAdvanced || hasPlusRedirect || hasPlus || hasAdvancedRedirect || hasStandard);
             }
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Galtarix.Eclipse.ExportService.Properties;
 
 namespace Galtarix.Eclipse.ExportService
 {

@@ -16,6 +16,9 @@ using System.IO;
 using System.ServiceProcess;
 using System.Text;
 using System.Threading;
+using StatusChangedEventArgs = Galtarix.Eclipse.EclipseStorage.Remote.StatusChangedEventArgs;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
+using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
 namespace Galtarix.Eclipse.ExportService
 {
@@ -77,7 +80,7 @@ namespace Galtarix.Eclipse.ExportService
                     WriteEvent(message, e.Exception, EventLogEntryType.Error);
                     break;
                 // Export was cancelled
-                case Base.ReleaseResult.Canceled:
+                case Base.ReleaseResult.Cancelled:
                     // The batch state is included so the log shows what the batch was in when the
                     // export was cancelled.
                     message = string.Format(Resources.LogBatchExportCanceled, e.Batch.Name, e.OfJob.Name, e.Batch.State.ToString());

@@ -1563,10 +1563,11 @@ namespace Galtarix.Eclipse.JobsManagement
 
 		public bool CanSave()
 		{
-			if (Storage.AppMode == AppMode.Standalone)
+			// The server saves the jobs it builds itself (the predefined jobs it restores).
+			if (Storage.AppMode == AppMode.Standalone || Storage.AppMode == AppMode.Server)
 				return true;
 			
-            // Outside standalone mode, only the Indexe and Worker roles may save.
+            // Outside standalone and server mode, only the Indexe and Worker roles may save.
             if (AppSettingsManager.GetInstance().RoleType == RoleType.Indexe ||
                 AppSettingsManager.GetInstance().RoleType == RoleType.Worker)
 			{

@@ -770,7 +770,7 @@ namespace Galtarix.Eclipse.MainForm
 
                 switch (barItemID)
                 {
-                    case EclipseRibbonItemID.SettingsPage_ComboBoxMasterImageColormode:
+                    case EclipseRibbonItemID.MasterImageColorMode:
                         barItem = GetRibbonItem(barItemID);
                         // These supertips come from Resources rather than TooltipsResources. This
                         // one also has a footer.
@@ -780,7 +780,7 @@ namespace Galtarix.Eclipse.MainForm
                         Resources.Tooltip_barButtonItemMasterImageColorModeColor_Footer);
                         break;
 
-                    case EclipseRibbonItemID.IndexSetup_BarItemEditSticky:
+                    case EclipseRibbonItemID.IndexSetupStickyValue:
                         barItem = GetRibbonItem(barItemID);
                         barItem.SuperTip = Galtarix.Eclipse.EclipseTools.EclipseToolsManager.CreateSuperTip(
                             Resources.Tooltip_barButtonItemIndexSetupStickyValue_Title,

@@ -354,7 +354,8 @@ namespace Galtarix.Eclipse.MainForm
         }
         public bool IsEnable(BarItem barItem)
         {
-            return barItem.Enabled;
+            // An ID this ribbon has no item for (another version's mirrored items) is not enabled.
+            return barItem != null && barItem.Enabled;
         }
 
         #endregion

@@ -30,6 +30,8 @@ public class TestEnvironment : IMainForm, IDisposable
 	public readonly AppSettingsManager Settings;
 	public readonly EclipseScanManager ScanManager;
 	public readonly JobsManager Jobs;
+	/// <summary>The texts of the message boxes the program showed; each was answered OK.</summary>
+	public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
 
 	public TestEnvironment()
 	{
@@ -40,6 +42,8 @@ public class TestEnvironment : IMainForm, IDisposable
 		ToolkitManager.ApplicationName = "Jobs Test " + Guid.NewGuid().ToString("N");
 		ToolkitManager.CallerId = "Express";
 		ToolkitManager.MessageBoxShowMethod = (owner, text, caption, buttons, icon, button) => DialogResult.OK;
+		new Galtarix.VRS.UI.Common.OEMExpress.ExpressResources();
+		Application.Idle += AnswerMessageBoxes;
 		// What the installer records: the installation folder (VRS starts bin/VrsServer.exe under it), one VRS server.
 		const string condor = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Condor";
 		KCIOConfigParam.SetConfigParamStr(condor, "Path", Path.GetDirectoryName(Path.GetDirectoryName(typeof(ScanManager).Assembly.Location)));
@@ -81,7 +85,7 @@ public class TestEnvironment : IMainForm, IDisposable
 		{
 			try
 			{
-				Jobs.IsExportingOrQueued();
+				Jobs.IsExportingOrQueued(string.Empty, string.Empty);
 				return true;
 			}
 			catch (System.Runtime.Remoting.RemotingException)
@@ -93,6 +97,16 @@ public class TestEnvironment : IMainForm, IDisposable
 	}
 
 	public Form GetMainForm() => Form;
+
+	/// <summary>Reads and closes a message box as a user would.</summary>
+	void AnswerMessageBoxes(object sender, EventArgs e)
+	{
+		foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Visible && f.Modal).ToList())
+		{
+			Messages.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
+			box.DialogResult = DialogResult.OK;
+		}
+	}
 
 	public DialogResult ShowException(object source, Exception e) => throw e;
 
@@ -173,6 +187,7 @@ public class TestEnvironment : IMainForm, IDisposable
 		ScanManager.Exit();
 		Storage.Terminate();
 		ToolkitManager.TerminateToolkit();
+		Application.Idle -= AnswerMessageBoxes;
 		Form.Dispose();
 	}
 }

@@ -106,7 +106,9 @@ public class ServerTests : IClassFixture<ServerFixture>
 
 	static EclipseCommonException Fault(Action call)
 	{
-		return ExceptionFactory.CreateException(Assert.ThrowsAny<FaultException>(call));
+		var f = Assert.ThrowsAny<FaultException>(call);
+		Console.WriteLine("DEBUG code=" + f.Code.Name + " ns=" + f.Code.Namespace + " sub=" + (f.Code.SubCode == null ? "-" : f.Code.SubCode.Name) + " reason=" + f.Message + " type=" + f.GetType());
+		return ExceptionFactory.CreateException(f);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.Server.Services;
 using System;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using Galtarix.Eclipse.Server.Utilities;
 
 namespace Galtarix.Eclipse.Server.Instance
@@ -23,33 +24,33 @@ namespace Galtarix.Eclipse.Server.Instance
             try
             {
 
-                // No base addresses are passed, so endpoints must come from configuration for each
-                // service type.
-                m_oJobSvc = new ServiceHost(typeof(Services.JobService), new Uri[0]);
+                // No base addresses are passed (CreateHost), so endpoints must come from
+                // configuration for each service type.
+                m_oJobSvc = CreateHost(typeof(Services.JobService));
                 m_oJobSvc.Open();
                 LogHelper.Logger.Log(this, "Job Service started.");
 
-                m_oBatchSvc = new ServiceHost(typeof(Services.BatchService), new Uri[0]);
+                m_oBatchSvc = CreateHost(typeof(Services.BatchService));
                 m_oBatchSvc.Open();
                 LogHelper.Logger.Log(this, "Batch Service started.");
 
-                m_oWorkflowSvc = new ServiceHost(typeof(Services.WorkflowService), new Uri[0]);
+                m_oWorkflowSvc = CreateHost(typeof(Services.WorkflowService));
                 m_oWorkflowSvc.Open();
                 LogHelper.Logger.Log(this, "Workflow Service started.");
 
-                m_oImageSvc = new ServiceHost(typeof(Services.ImageService), new Uri[0]);
+                m_oImageSvc = CreateHost(typeof(Services.ImageService));
                 m_oImageSvc.Open();
                 LogHelper.Logger.Log(this, "Image Service started.");
 
-                m_oProfileSvc = new ServiceHost(typeof(Services.ProfileService), new Uri[0]);
+                m_oProfileSvc = CreateHost(typeof(Services.ProfileService));
                 m_oProfileSvc.Open();
                 LogHelper.Logger.Log(this, "Scan Profile Service started.");
 
-                m_oConnectorSvc = new ServiceHost(typeof(Services.ConnectorService), new Uri[0]);
+                m_oConnectorSvc = CreateHost(typeof(Services.ConnectorService));
                 m_oConnectorSvc.Open();
                 LogHelper.Logger.Log(this, "Connector Service started.");
 
-                m_oClientSvc = new ServiceHost(typeof(Services.ClientService), new Uri[0]);
+                m_oClientSvc = CreateHost(typeof(Services.ClientService));
                 m_oClientSvc.Open();
                 LogHelper.Logger.Log(this, "Client Service started.");
 
@@ -174,6 +175,24 @@ namespace Galtarix.Eclipse.Server.Instance
             }
 
             State = CommunicationState.Closed;
+        }
+
+        /// <summary>
+        /// A host of the service type with no base addresses, its endpoints from configuration. Mono
+        /// leaves the service's own behaviour attributes (ErrorHandlingBehavior) out of the
+        /// description, so they are added here when missing.
+        /// </summary>
+        private static ServiceHost CreateHost(Type serviceType)
+        {
+            ServiceHost host = new ServiceHost(serviceType, new Uri[0]);
+            foreach (IServiceBehavior behavior in serviceType.GetCustomAttributes(typeof(IServiceBehavior), true))
+            {
+                if (!host.Description.Behaviors.Contains(behavior.GetType()))
+                {
+                    host.Description.Behaviors.Add(behavior);
+                }
+            }
+            return host;
         }
 
         #region Internal Members

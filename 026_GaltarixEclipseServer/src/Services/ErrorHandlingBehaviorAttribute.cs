@@ -6,6 +6,7 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using System.ServiceModel.Dispatcher;
+using System.Xml;
 using Galtarix.Eclipse.CommonException;
 
 namespace Galtarix.Eclipse.Server.Services
@@ -13,7 +14,7 @@ namespace Galtarix.Eclipse.Server.Services
     /// <summary>
     /// Turns every exception a service throws into the fault the client reads back into an
     /// exception (ExceptionFactory.CreateException(FaultException)): the fault code's name is the
-    /// error code, the detail the exception's data under string keys. Any other exception goes as
+    /// error code (encoded as an XML name), the detail the exception's data under string keys. Any other exception goes as
     /// code 0 with its message as the reason.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
@@ -34,7 +35,9 @@ namespace Galtarix.Eclipse.Server.Services
                 }
             }
             int code = eclipseError != null ? eclipseError.ErrorCode : 0;
-            MessageFault messageFault = MessageFault.CreateFault(new FaultCode(code.ToString()), new FaultReason(error.Message),
+            // A fault code is an XML name, which cannot begin with a digit: the number goes encoded
+            // (Mono's reader refuses "1042"; "_x0031_042" decodes back to it).
+            MessageFault messageFault = MessageFault.CreateFault(new FaultCode(XmlConvert.EncodeLocalName(code.ToString())), new FaultReason(error.Message),
                 detail, new DataContractSerializer(typeof(IDictionary)));
             fault = System.ServiceModel.Channels.Message.CreateMessage(version, messageFault, c_FaultAction);
         }

@@ -3849,7 +3849,7 @@ namespace Galtarix.Eclipse.MainForm.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Keep the master image in color..
+        ///   Looks up a localized string similar to Keep the master image of each page: off, in grayscale or in color..
         /// </summary>
         internal static string Tooltip_barButtonItemMasterImageColorModeColor_Content {
             get {
@@ -3867,7 +3867,7 @@ namespace Galtarix.Eclipse.MainForm.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Color.
+        ///   Looks up a localized string similar to Master Image Color Mode.
         /// </summary>
         internal static string Tooltip_barButtonItemMasterImageColorModeColor_Title {
             get {
