@@ -118,7 +118,14 @@ namespace Galtarix.Eclipse.BackgroundExportProcess
             // process and we want it to go faster.  It probably also makes sense for the
             // main window be be lower than normal since the main window isn't doing any much
             // processing in this case.
-            System.Diagnostics.Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.AboveNormal;
+            try
+            {
+               System.Diagnostics.Process.GetCurrentProcess().PriorityClass = ProcessPriorityClass.AboveNormal;
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+               // Linux: raising the priority needs root; without it the export runs at normal priority.
+            }
 
             // Determine the Galtarix Express application data folder.
             // NOTE: This an hard-wired assumption. Use of registry or other mechanism needs to be explored 
@@ -413,7 +420,11 @@ namespace Galtarix.Eclipse.BackgroundExportProcess
 
             using (Process parentProcess = Process.GetProcessById(sm_nParentProcessID))
             {
-               parentProcess.WaitForExit();
+               // Polled: under Mono, WaitForExit returns at once for a process that this one did not start.
+               while (!parentProcess.HasExited)
+               {
+                  Thread.Sleep(500);
+               }
 
                lock (sm_oLock)
                {

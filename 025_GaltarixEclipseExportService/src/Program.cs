@@ -80,7 +80,10 @@ namespace Galtarix.Eclipse.ExportService
 
             // Interactive means a command line or debug run; otherwise the service control manager
             // started the process.
-            if (Environment.UserInteractive)
+            // Mono: UserInteractive is always false; there the service is the process that mono-service
+            // started, which sets ServiceBase's RunService hook before it calls Main.
+            if (Environment.UserInteractive || (Type.GetType("Mono.Runtime") != null
+                && typeof(ServiceBase).GetField("RunService", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null) == null))
             {
                 // Help is shown before the toolkit is initialized, so it works even when licensing
                 // would fail.

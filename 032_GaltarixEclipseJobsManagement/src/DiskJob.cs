@@ -1888,7 +1888,7 @@ namespace Galtarix.Eclipse.JobsManagement
 			}
 
 			Setting<ColorMode>.SettingState setting = 
-                (Setting<ColorMode>.SettingState)Settings.ScanSettings.JobSettingsControllerStates[ScanSettingsID.OutputColorMode];
+                (Setting<ColorMode>.SettingState)Settings.ScanSettings.JobSettingsControllerStates[ScanSettingsID.MasterImageColorMode];
 
 			// Images are re-saved for the Validator role, or when the job's color mode is Binary
 			// or GrayScale.

@@ -154,7 +154,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 RemoteExportTask oRemoteExportTask = null;
                 oProc = GetProcess();
                 // Waits in one-second steps until the new helper's remote task can be reached.
-                while (oRemoteExportTask == null)
+                while (oProc != null && oRemoteExportTask == null)
                 {
                     System.Threading.Thread.Sleep(1000);
                     oRemoteExportTask = oProc.GetRemoteExportTask();
@@ -165,7 +165,9 @@ namespace Galtarix.Eclipse.JobsManagement
         }
         private RemoteExport GetProcess()
         {
-            if (!m_bProcessesStarted)
+            // No helper could be started (e.g. the helper executable is missing): give null
+            // instead of waiting for ever on an empty queue.
+            if (!m_bProcessesStarted || m_oAllStartedProcesses.Count == 0)
                 return null;
 
             lock (m_lock)

@@ -168,12 +168,10 @@ namespace Galtarix.Eclipse.JobsManagement
 
                 oProc = GetProcess();
                 // GetPDFRemoteObject only returns non-null, so this loop runs once, after a
-                // one-second pause.
-                while (oTask == null)
+                // one-second pause; it is skipped when the restart failed (oProc null).
+                while (oProc != null && oTask == null)
                 {
                     Thread.Sleep(1000);
-                    // If the restart failed, GetProcess blocks waiting for a queue that stays
-                    // empty.
                     oTask = oProc.GetPDFRemoteObject();
                 }
             }
@@ -183,7 +181,9 @@ namespace Galtarix.Eclipse.JobsManagement
 
         private RemotePDFCompressionProcess GetProcess()
         {
-            if (!m_bProcessesStarted)
+            // No process could be started (e.g. the executable is missing): give null instead of
+            // waiting for ever on an empty queue.
+            if (!m_bProcessesStarted || m_oAllStartedProcesses.Count == 0)
             {
                 return null;
             }

@@ -10,6 +10,9 @@ using Galtarix.Eclipse.JobsManagement;
 using Xunit;
 using ThumbBrowser = Galtarix.Eclipse.BatchThumbnailViewer.ImageBrowser<Galtarix.Eclipse.BatchThumbnailViewer.GroupId, Galtarix.Eclipse.BatchThumbnailViewer.ItemId>;
 
+// The viewers and JobsManager are singletons, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The thumbnail pane joined as 047's MainForm joins it: created, then its manager initialized.
 /// </summary>

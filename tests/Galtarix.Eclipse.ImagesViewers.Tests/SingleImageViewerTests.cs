@@ -14,6 +14,9 @@ using Moq;
 using Xunit;
 using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 
+// The viewers and JobsManager are singletons, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The single-page viewer joined as 047's MainForm joins it: its manager initialized with the
 /// program's managers, the viewer on the ribbon main form.
@@ -173,12 +176,10 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		TestEnvironment.Pump(() => Jobs.CurrentPage.OutputImageColorMode == colour);
 
 		// Crop: the crop tool, a band on the page, then the toolbar's crop button.
-		EclipseToolsManager.GetInstance().VrsViewMode = EclipseVrsViewMode.VrsView;
 		Manager.Zoom_SetZoomMode(EclipseZoomMode.ActualSize);
 		Manager.OnCommand(EclipseViewerCommand.CroppingNone);
 		Drag(new Point(10, 20), new Point(60, 100));
 		viewer.UI.miniToolbar.MiniToolbarCrop.PerformClick();
 		TestEnvironment.Pump(() => Jobs.CurrentPage.OutputImageSize == new Size(50, 80));
-		EclipseToolsManager.GetInstance().VrsViewMode = EclipseVrsViewMode.ActualView;
 	}
 }

@@ -7,7 +7,8 @@ using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 
 // Cut, copy and paste of pages and documents as the image viewer asks for them: queued to the
 // jobs manager's thread, undone and redone through the undo manager.
-public class ClipboardTests : IClassFixture<TestEnvironment>
+[Collection("Jobs")]
+public class ClipboardTests
 {
 	readonly TestEnvironment env;
 	JobsManager Jobs => env.Jobs;
@@ -64,7 +65,7 @@ public class ClipboardTests : IClassFixture<TestEnvironment>
 		env.ScanPages(2);
 		Jobs.NewDocument();
 		Assert.Equal(2, Jobs.CurrentBatch.DocumentCount);
-		Jobs.SelectDocuments(new List<int> { 1 });
+		Jobs.MoveToDocument(1);
 		Run(Jobs.Cut);
 		Assert.Equal(1, Jobs.CurrentBatch.DocumentCount);
 		Assert.Equal(0, Jobs.CurrentBatch.PageCount);

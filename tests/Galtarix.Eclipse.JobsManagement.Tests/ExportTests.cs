@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.JobsManagement;
@@ -9,7 +10,8 @@ using Xunit;
 
 // Export of a batch with the job's release script, as the export command starts it, under the
 // demo licence the test installation runs in.
-public class ExportTests : IClassFixture<TestEnvironment>
+[Collection("Jobs")]
+public class ExportTests
 {
 	readonly TestEnvironment env;
 	JobsManager Jobs => env.Jobs;
@@ -21,10 +23,19 @@ public class ExportTests : IClassFixture<TestEnvironment>
 		// The single-page release script from the program's folder.
 		IReleaseScript script = Jobs.ReleaseScripts.First(r => r.GetType().Assembly.GetName().Name == "Galtarix.Eclipse.AdvancedSinglePageRelease");
 		Jobs.SetCurrentReleaseScript(script.Name);
+		// The script's default settings, stored in the job as its setup stores them: a job whose
+		// script was never set up has none, and the script keeps "%Desktop%" unexpanded.
+		using (var stream = new MemoryStream())
+		{
+			((IReleaseScript)Activator.CreateInstance(script.GetType())).SerializeSettings(stream);
+			Jobs.CurrentJob.CurrentReleaseScriptData.Settings = Encoding.UTF8.GetString(stream.ToArray());
+		}
 	}
 
-	ReleaseManager.ReleaseStopEventArgs Export()
+	ReleaseManager.ReleaseStopEventArgs Export(bool background)
 	{
+		Jobs.CurrentJob.Profile.IsBackgroundExport = background;
+		Jobs.SaveCurrentJob();
 		string job = Jobs.CurrentJob.Name, batch = Jobs.CurrentBatch.Name;
 		Jobs.CloseBatch(true, true, false, false);
 		var data = new ExportDataCollection();
@@ -45,12 +56,14 @@ public class ExportTests : IClassFixture<TestEnvironment>
 		return stopped;
 	}
 
+	// The export runs in the background export process; its status comes back over IPC when the
+	// process posts its message to the main form.
 	[Fact]
-	public void BatchIsExportedIntoFilesUnderTheDemoLicence()
+	public void BatchIsExportedIntoFilesByTheBackgroundProcessUnderTheDemoLicence()
 	{
 		Assert.Equal(EclipseLicenseLevel.Demo, ToolkitManager.GetLicenseLevel(true));
 		env.ScanPages(2);
-		ReleaseManager.ReleaseStopEventArgs result = Export();
+		ReleaseManager.ReleaseStopEventArgs result = Export(true);
 		Assert.Null(result.Exception);
 		Assert.Equal(ReleaseResult.Succeeded, result.Result);
 		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
@@ -64,7 +77,7 @@ public class ExportTests : IClassFixture<TestEnvironment>
 		for (int i = 0; i < 10; i++)
 			Jobs.NewDocument();
 		Assert.Equal(11, Jobs.CurrentBatch.DocumentCount);
-		ReleaseManager.ReleaseStopEventArgs result = Export();
+		ReleaseManager.ReleaseStopEventArgs result = Export(false);
 		Assert.Equal(ReleaseResult.Failed, result.Result);
 		Assert.Equal((int)BatchExceptionEnum.ExceedsMaxLimit, ((EclipseCommonException)result.Exception).ErrorCode);
 	}

@@ -6,7 +6,8 @@ using Galtarix.Eclipse.JobsManagement;
 using Xunit;
 
 // Jobs and batches as the main form works them, through JobsManager.
-public class JobsBatchesTests : IClassFixture<TestEnvironment>
+[Collection("Jobs")]
+public class JobsBatchesTests
 {
 	readonly TestEnvironment env;
 	JobsManager Jobs => env.Jobs;

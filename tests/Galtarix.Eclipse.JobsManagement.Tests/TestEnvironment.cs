@@ -16,8 +16,14 @@ using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
 using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 
-// JobsManager and the managers around it are singletons, so the tests run one at a time.
+// JobsManager and the managers around it are singletons: the tests share one program start and
+// run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("Jobs")]
+public class JobsCollection : ICollectionFixture<TestEnvironment>
+{
+}
 
 /// <summary>
 /// The program's start as 047 makes it: the Toolkit, standalone storage in a temporary folder, the
@@ -25,16 +31,24 @@ using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 /// </summary>
 public class TestEnvironment : IMainForm, IDisposable
 {
-	public readonly string Root = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
-	public readonly Form Form = new Form();
+	public readonly string Root;
+	public readonly Form Form = new MainForm();
 	public readonly AppSettingsManager Settings;
+	public readonly string Data;
+	readonly System.Collections.Generic.List<string> jobs = new System.Collections.Generic.List<string>();
 	public readonly EclipseScanManager ScanManager;
 	public readonly JobsManager Jobs;
 	/// <summary>The texts of the message boxes the program showed; each was answered OK.</summary>
 	public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
 
-	public TestEnvironment()
+	public TestEnvironment() : this(Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N")))
 	{
+	}
+
+	/// <summary>The same start with the program's folders under root.</summary>
+	protected TestEnvironment(string root)
+	{
+		Root = root;
 		Directory.CreateDirectory(Root);
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
 		// Release scripts put their files on the desktop by default.
@@ -62,19 +76,23 @@ public class TestEnvironment : IMainForm, IDisposable
 		ToolkitManager.InitializeToolkit();
 		ToolkitManager.InitializeLicenseAndRegistration();
 
-		Func<string, string> dir = name => Path.Combine(Root, name);
-		Settings = AppSettingsManager.CreateInstance("user", dir("Jobs"), dir("Batches"), dir("Templates"), dir("Profiles"), Root,
-			dir("Roles"), Root, Root, RoleType.Standalone, string.Empty, dir("Scripts"));
+		// The program's data folder, where the background export process finds the jobs too.
+		Data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express 3.3");
+		string roles = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Galtarix Express");
+		Func<string, string> dir = name => Path.Combine(Data, name);
+		Settings = AppSettingsManager.CreateInstance("user", dir("Jobs"), dir("Batches"), Path.Combine(Data, "Templates", "Jobs"), Path.Combine(Data, "Scanners", "Profiles"),
+			Data, dir("Roles"), Data, roles, RoleType.Standalone, string.Empty, dir("Scripts"));
 		Storage.Init(AppMode.Standalone, Settings, "user");
 
 		EclipseToolsManager tools = EclipseToolsManager.GetInstance();
 		tools.Initialize(this);
+		Galtarix.VRS.UI.Common.Tools.EclipseToolsManager.GetInstance().Initialize(this);
+		WaitingDialogManager.GetInstance().Initialize(Galtarix.VRS.UI.Common.Tools.EclipseToolsManager.GetInstance(), LogManager.GetInstance());
 		_ = Form.Handle;
 		EclipseViewersManager.GetInstance().Initialize(Settings);
 		ScanManager = EclipseScanManager.GetInstance();
-		var scanSettings = new AppSettingsManager { JobsPath = dir("Jobs"), BatchesPath = dir("Batches"), JobTemplatesPath = dir("Templates"),
-			ScanProfilesPath = dir("Profiles"), RolesPath = dir("Roles"), AppProfilePath = Root, AccessControlPath = Root, ScriptsPath = dir("Scripts") };
-		ScanManager.Initialize(LogManager.GetInstance(), tools, scanSettings, UndoRedoManager.GetInstance());
+		ScanManager.Initialize(LogManager.GetInstance(), tools, Settings, UndoRedoManager.GetInstance());
+		Assert.Equal(ScanStatus.Reserved, ScanManager.ReserveScanner("FolderScan"));
 
 		Jobs = JobsManager.GetInstance();
 		Jobs.Initialize();
@@ -93,10 +111,22 @@ public class TestEnvironment : IMainForm, IDisposable
 				return false;
 			}
 		});
+		RemoteExportManager.GetInstance().ResetMainFormHandleForRemoteTask(Form.Handle.ToInt32());
 		Jobs.RefreshJobsList();
 	}
 
 	public Form GetMainForm() => Form;
+
+	/// <summary>The main form's part in background export: the export process posts message 8888 when status waits.</summary>
+	class MainForm : Form
+	{
+		protected override void WndProc(ref Message msg)
+		{
+			base.WndProc(ref msg);
+			if (msg.Msg == 8888)
+				ReleaseManager.GetInstance().UpdateExportedBatchStatus();
+		}
+	}
 
 	/// <summary>Reads and closes a message box as a user would.</summary>
 	void AnswerMessageBoxes(object sender, EventArgs e)
@@ -113,17 +143,21 @@ public class TestEnvironment : IMainForm, IDisposable
 	/// <summary>A new job, open, with a new open batch.</summary>
 	public DiskJob NewJob(string name)
 	{
+		jobs.Add(name);
 		Jobs.NewJob(name);
 		if (Jobs.CurrentBatch == null)
 			Jobs.NewBatch(true);
 		return Jobs.CurrentJob;
 	}
 
-	/// <summary>Scans a folder holding one TIFF file of the given pages into the current batch.</summary>
+	/// <summary>
+	/// Scans a folder holding one TIFF file of the given pages into the current document; a new
+	/// document is started first when there is none, as the scan command does.
+	/// </summary>
 	public void ScanPages(int pages)
 	{
-		if (ScanManager.ReservedScannerName != "FolderScan")
-			Assert.Equal(ScanStatus.Reserved, ScanManager.ReserveScanner("FolderScan"));
+		if (Jobs.CurrentDocument == null)
+			Jobs.NewDocument();
 		string folder = Path.Combine(Root, Path.GetRandomFileName());
 		Directory.CreateDirectory(folder);
 		WriteTiff(Path.Combine(folder, "pages.tif"), pages);
@@ -188,6 +222,11 @@ public class TestEnvironment : IMainForm, IDisposable
 		Storage.Terminate();
 		ToolkitManager.TerminateToolkit();
 		Application.Idle -= AnswerMessageBoxes;
+		// The jobs the tests made leave the program's data folder.
+		foreach (string job in jobs)
+			foreach (string folder in new[] { Path.Combine(Data, "Jobs", job), Path.Combine(Data, "Batches", job) })
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
 		Form.Dispose();
 	}
 }

@@ -70,12 +70,10 @@ public class ServerFixture : IDisposable
 	/// <summary>A second client: another user's connection to the same server.</summary>
 	public Connection Connect(string user, string version)
 	{
-		var connection = new Connection(Toolkit_ServerName, 10000d);
+		var connection = new Connection(Galtarix.Eclipse.Toolkit.Utils.GetServerName(), 10000d);
 		connection.Connect(new Client { UserName = user, ComputerName = "second-station", Version = version });
 		return connection;
 	}
-
-	static string Toolkit_ServerName => Galtarix.Eclipse.Toolkit.Utils.GetServerName();
 
 	public void Dispose()
 	{
@@ -106,9 +104,7 @@ public class ServerTests : IClassFixture<ServerFixture>
 
 	static EclipseCommonException Fault(Action call)
 	{
-		var f = Assert.ThrowsAny<FaultException>(call);
-		Console.WriteLine("DEBUG code=" + f.Code.Name + " ns=" + f.Code.Namespace + " sub=" + (f.Code.SubCode == null ? "-" : f.Code.SubCode.Name) + " reason=" + f.Message + " type=" + f.GetType());
-		return ExceptionFactory.CreateException(f);
+		return ExceptionFactory.CreateException(Assert.ThrowsAny<FaultException>(call));
 	}
 
 	[Fact]

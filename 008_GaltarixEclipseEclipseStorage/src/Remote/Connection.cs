@@ -711,6 +711,13 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
                 this._profileService = new ProfileServiceClient( ( c_ProfileEndPointSvc ), profileSvcUri );
                 this._connectorService = new ConnectorServiceClient( ( c_ConnectorEndPointSvc ), connectorSvcUri );
 
+                // Mono reads a fault's detail only as a fault type the operation declares (else as an
+                // ExceptionDetail): declare the server's, the error's data as a dictionary.
+                foreach ( ServiceEndpoint endpoint in new ServiceEndpoint[] { this._clientSvc.Endpoint, this._jobService.Endpoint, this._batchService.Endpoint,
+                    this._imageService.Endpoint, this._profileService.Endpoint, this._connectorService.Endpoint } )
+                    foreach ( OperationDescription operation in endpoint.Contract.Operations )
+                        operation.Faults.Add( new FaultDescription( "http://www.w3.org/2005/08/addressing/soap/fault" ) { DetailType = typeof( System.Collections.IDictionary ) } );
+
                 //"open" them
                 this._clientSvc.Open();
                 this._jobService.Open();

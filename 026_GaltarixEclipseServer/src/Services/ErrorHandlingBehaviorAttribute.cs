@@ -21,6 +21,7 @@ namespace Galtarix.Eclipse.Server.Services
     public sealed class ErrorHandlingBehaviorAttribute : Attribute, IServiceBehavior, IErrorHandler
     {
         private const string c_FaultAction = "http://www.w3.org/2005/08/addressing/soap/fault";
+        private const string c_Namespace = "http://tempuri.org/";
 
         public void ProvideFault(Exception error, MessageVersion version, ref System.ServiceModel.Channels.Message fault)
         {
@@ -35,9 +36,10 @@ namespace Galtarix.Eclipse.Server.Services
                 }
             }
             int code = eclipseError != null ? eclipseError.ErrorCode : 0;
-            // A fault code is an XML name, which cannot begin with a digit: the number goes encoded
-            // (Mono's reader refuses "1042"; "_x0031_042" decodes back to it).
-            MessageFault messageFault = MessageFault.CreateFault(new FaultCode(XmlConvert.EncodeLocalName(code.ToString())), new FaultReason(error.Message),
+            // A fault code is a qualified XML name, which cannot begin with a digit: the number goes
+            // encoded, in the services' namespace (Mono's reader refuses "1042"; "_x0031_042" decodes
+            // back to it).
+            MessageFault messageFault = MessageFault.CreateFault(new FaultCode(XmlConvert.EncodeLocalName(code.ToString()), c_Namespace), new FaultReason(error.Message),
                 detail, new DataContractSerializer(typeof(IDictionary)));
             fault = System.ServiceModel.Channels.Message.CreateMessage(version, messageFault, c_FaultAction);
         }

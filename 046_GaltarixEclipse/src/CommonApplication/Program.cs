@@ -130,7 +130,7 @@ namespace Galtarix.Eclipse.CommonApplication
             string strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
             // CreateDirectory also creates missing parent folders. The folder is machine-wide and
             // shared by all users.
-            sm_strAppDataPath = System.IO.Path.Combine(strPath, "Galtarix\\EvvoNor 3.3");
+            sm_strAppDataPath = System.IO.Path.Combine(strPath, "Galtarix\\Galtarix Express 3.3");
             if (!Directory.Exists(sm_strAppDataPath))
             {
                 Directory.CreateDirectory(sm_strAppDataPath);
@@ -356,7 +356,10 @@ namespace Galtarix.Eclipse.CommonApplication
                 // Once an unhandled exception has been recorded, this wait is skipped and the save
                 // goes ahead. If the check itself throws, the error is logged and the save also
                 // proceeds.
-                if ((!m_isUnhandledException) && (jobsManager.IsExportingOrQueued() || jobsManager.IsRunning) )//Prevent the user from opening a job while it exports.
+                // Asked only when a job save is due: Mono raises Idle again and again while the queue is empty,
+                // and the question goes to the background export process.
+                if ((!m_isUnhandledException) && curDateTime.Subtract(lastJobIdle).TotalSeconds >= sm_AppSettingsManager.AutoSaveJobIdleTimeout &&
+                    (jobsManager.IsExportingOrQueued() || jobsManager.IsRunning) )//Prevent the user from opening a job while it exports.
                 {
                     return;
                 }
@@ -401,7 +404,7 @@ namespace Galtarix.Eclipse.CommonApplication
             string strAppDataPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
                // This is the same folder CalcAppDataPaths computes, and the two must be kept in
                // step.
-               string strAppPath = System.IO.Path.Combine(strAppDataPath, "Galtarix\\EvvoNor 3.3");
+               string strAppPath = System.IO.Path.Combine(strAppDataPath, "Galtarix\\Galtarix Express 3.3");
             string strProfileFilePath = Path.Combine(strAppPath, "App.AppProfile");
 
             // Application Arguments

@@ -2,11 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.GeneralUI;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Toolkit;
+using Galtarix.Eclipse.Toolkit.Controllers;
 using Galtarix.VRS.UI.Common.Tools;
 using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
 
@@ -32,18 +35,31 @@ namespace Galtarix.Eclipse.MainForm
             View
         }
 
+        private static EclipseRibbonItemID[] sm_commandIDs;
+
         /// <summary>
         /// The ribbon items that have a command, found once.
         /// </summary>
-        private static readonly EclipseRibbonItemID[] sm_commandIDs = Enum.GetValues(typeof(EclipseRibbonItemID)).Cast<EclipseRibbonItemID>()
-            .Distinct().Where(id => new RibbonBarManager().GetCommand(id) != null).ToArray();
+        private static EclipseRibbonItemID[] CommandIDs
+        {
+            get
+            {
+                if (sm_commandIDs == null)
+                {
+                    RibbonBarManager manager = new RibbonBarManager();
+                    sm_commandIDs = Enum.GetValues(typeof(EclipseRibbonItemID)).Cast<EclipseRibbonItemID>().Distinct()
+                        .Where(id => manager.GetCommand(id) != null).ToArray();
+                }
+                return sm_commandIDs;
+            }
+        }
 
         /// <summary>
         /// Whether a ribbon item has a command (false: its doing exists nowhere in the program).
         /// </summary>
         public static bool HasCommand(EclipseRibbonItemID id)
         {
-            return Array.IndexOf(sm_commandIDs, id) >= 0;
+            return Array.IndexOf(CommandIDs, id) >= 0;
         }
 
         public static CommandNeeds GetCommandNeeds(EclipseRibbonItemID id)
@@ -70,6 +86,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.HelpIndex:
                 case EclipseRibbonItemID.HelpSearch:
                 case EclipseRibbonItemID.ImprintingHelp:
+                case EclipseRibbonItemID.BarStaticItemBarCodesTutorial:
                 case EclipseRibbonItemID.RegisterNow:
                 case EclipseRibbonItemID.RegistrationRegister:
                 case EclipseRibbonItemID.RegistrationActivate:
@@ -120,6 +137,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToGrayscale:
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToColor:
                 case EclipseRibbonItemID.VRSAutoRotate:
+                case EclipseRibbonItemID.VRSCorrectionsReset:
                 case EclipseRibbonItemID.VRSCorrectionsSettings:
                 case EclipseRibbonItemID.VRSCorrectionsColorSettings:
                 case EclipseRibbonItemID.ViewerModeVRS:
@@ -213,6 +231,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToGrayscale: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.Grayscale, true);
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToColor: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.Color, true);
                 case EclipseRibbonItemID.VRSAutoRotate: return () => m_jobsManager.AutoRotateSelectedPages();
+                case EclipseRibbonItemID.VRSCorrectionsReset: return () => ((ButtonController)m_eclipseScanManager.ECorrectionsManager.GetController(CorrectionsSettingsID.OriginalSettings)).Push();
                 case EclipseRibbonItemID.VRSCorrectionsSettings:
                 case EclipseRibbonItemID.VRSCorrectionsColorSettings:
                 case EclipseRibbonItemID.ViewerModeVRS: return () => m_viewersManager.SwitchToVRSCorrection(true);
@@ -257,6 +276,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.HelpIndex: return () => m_helpManager.ShowHelp(HelpID.HelpTabIndex);
                 case EclipseRibbonItemID.HelpSearch: return () => m_helpManager.ShowHelp(HelpID.HelpTabSearch);
                 case EclipseRibbonItemID.ImprintingHelp: return () => m_helpManager.ShowHelp(HelpID.JobSetupTab);
+                case EclipseRibbonItemID.BarStaticItemBarCodesTutorial: return () => URLManager.Open(URLId.Tutorial);
                 case EclipseRibbonItemID.RegisterNow:
                 case EclipseRibbonItemID.RegistrationRegister: return () => m_eclipseScanManager.RegisterLicense();
                 case EclipseRibbonItemID.RegistrationActivate: return () => m_eclipseScanManager.ActivateLicense();
@@ -427,6 +447,15 @@ namespace Galtarix.Eclipse.MainForm
             }
         }
 
+        private void SaveScanProfileAs()
+        {
+            string profileName = JobDialogs.AskName(RibbonForm.GetMainForm(), "Save Scan Profile As", ScanSettingsManager.CurrentScanProfileName);
+            if (profileName != null)
+            {
+                ScanSettingsManager.SaveCurrentScanSettingsToNewScanProfile(profileName);
+            }
+        }
+
         private void DeleteJob()
         {
             if (JobDialogs.Confirm(RibbonForm.GetMainForm(), "Delete the job " + m_jobsManager.CurrentJob.Name + "?"))
@@ -492,7 +521,7 @@ namespace Galtarix.Eclipse.MainForm
             options.AllUsers = m_appSettingsManager.AllUsers;
             options.Lock = true;
             options.LicenseLevel = ToolkitManager.GetLicenseLevel(false);
-            Galtarix.Eclipse.DataContract.BatchHeader next = m_jobsManager.NextBatchWorkflow(options);
+            BatchHeader next = m_jobsManager.NextBatchWorkflow(options);
             if (next != null)
             {
                 m_jobsManager.OpenJob(next.JobName, next.BatchName, true);

@@ -325,7 +325,8 @@ namespace Galtarix.Eclipse.MainForm
         public bool IsCommandEnabled(EclipseRibbonItemID id)
         {
             DiskBatch batch = m_jobsManager.CurrentBatch;
-            return IsCommandEnabled(id, m_viewersManager.WorkingMode, IsJobOpen, batch != null, batch != null && batch.PageCount > 0, IsScanning);
+            return IsCommandEnabled(id, m_viewersManager.WorkingMode, IsJobOpen, batch != null, batch != null && batch.PageCount > 0, IsScanning)
+                && (id != EclipseRibbonItemID.Paste || m_jobsManager.CanPaste());
         }
 
         /// <summary>
@@ -411,7 +412,7 @@ namespace Galtarix.Eclipse.MainForm
             try
             {
                 IRibbonForm form = RibbonForm;
-                foreach (EclipseRibbonItemID id in sm_commandIDs)
+                foreach (EclipseRibbonItemID id in CommandIDs)
                 {
                     if (form.GetRibbonItem(id) != null)
                     {
@@ -466,9 +467,11 @@ namespace Galtarix.Eclipse.MainForm
                         visible = true;
                         break;
                 }
-                form.SetVisible(tab, visible && m_appSettingsManager.GetRibbonPageVisible(tab));
+                // The form also hides what the role hides.
+                form.SetVisible(tab, visible);
             }
-            if (isResetSelectedTab || !form.IsVisible(form.GetSelectedRibbonTab()))
+            EclipseRibbonTabID selected = form.GetSelectedRibbonTab();
+            if (isResetSelectedTab || form.GetRibbonTab(selected) == null || !form.IsVisible(selected))
             {
                 bool updating = m_updatingUI;
                 m_updatingUI = true;
@@ -634,7 +637,7 @@ namespace Galtarix.Eclipse.MainForm
 
         private void ViewersManager_RibbonTabChanged(object sender, EclipseRibbonTabChangedEventArgs e)
         {
-            if (RibbonForm.GetSelectedRibbonTab() != e.RibbonTabID && RibbonForm.IsVisible(e.RibbonTabID))
+            if (RibbonForm.GetSelectedRibbonTab() != e.RibbonTabID && RibbonForm.GetRibbonTab(e.RibbonTabID) != null && RibbonForm.IsVisible(e.RibbonTabID))
             {
                 bool updating = m_updatingUI;
                 m_updatingUI = true;

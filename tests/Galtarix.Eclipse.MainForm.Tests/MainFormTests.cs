@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.Toolkit;
+using Galtarix.Eclipse.Toolkit.Licensing;
+using Galtarix.VRS.UI.Common.OEMBase;
+using Galtarix.VRS.UI.Common.OEMExpress;
+using Galtarix.VRS.UI.Common.Tools;
+using Xunit;
+using EclipseMainForm = Galtarix.Eclipse.MainForm.MainForm;
+
+/// <summary>
+/// The main window started as 046's Program starts it: branding, log, application settings and theme,
+/// then MainForm.InitMainForm and Show, whose Load initializes the Toolkit, the managers and the licence.
+/// What the installer leaves is put in a temporary folder: configuration store, registry, data folders.
+/// </summary>
+public sealed class MainWindow : IDisposable
+{
+	public readonly string Root = Path.Combine(Path.GetTempPath(), "mainform-" + Guid.NewGuid().ToString("N"));
+	public readonly EclipseMainForm Form;
+	public readonly AppSettingsManager Settings;
+	public readonly List<string> Dialogs = new List<string>();
+
+	public MainWindow()
+	{
+		Directory.CreateDirectory(Root);
+		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
+		// The helper programs' IPC sockets live in the temporary folder.
+		Environment.SetEnvironmentVariable("TMPDIR", Root);
+		const string condor = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Condor";
+		ZalnoNo.KCIOConfigParam.SetConfigParamStr(condor, "Path", Path.GetDirectoryName(Path.GetDirectoryName(typeof(EclipseMainForm).Assembly.Location)));
+		ZalnoNo.KCIOConfigParam.SetConfigParamInt(condor, "VrsServers", 1);
+		ZalnoNo.KCIOConfigParam.SetConfigParamStr(@"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Galtarix Express", "InstallType", "STANDALONE");
+		GaltarixLicenseManager.InstallGrantRegistryPermissions("387A05CE-7EA9-4378-84A3-A77B5FA40C30", "Express");
+		ToolkitManager.ApplicationName = "MainForm Test " + Guid.NewGuid().ToString("N");
+
+		new ExpressResources();
+		LogManager log = LogManager.GetInstance();
+		log.Initialize("MainForm Test", Root, LogLevel2.Application);
+		Func<string, string> dir = name => Path.Combine(Root, name);
+		Settings = AppSettingsManager.CreateInstance("user", dir("Jobs"), dir("Batches"), dir(@"Templates\Jobs"), dir(@"Scanners\Profiles"), Root,
+			dir("Roles"), Root, Root, RoleType.Admin, OEMResourceManager.Instance.DefaultThemeName, dir("Scripts"));
+		ThemesManager.GetInstance().LoadTheme(Settings.ThemeName);
+
+		// A first start with no licence shows the welcome dialog; it is closed as a user closes it,
+		// which leaves the program without an activated licence. Any other dialog is recorded and closed.
+		Timer closer = new Timer { Interval = 500 };
+		closer.Tick += delegate
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+			{
+				if (f != Form && f.Visible && f.Modal)
+				{
+					Dialogs.Add(f.GetType().Name);
+					f.Close();
+				}
+			}
+		};
+		closer.Start();
+		Form = new EclipseMainForm();
+		Form.InitMainForm(ThemesManager.GetInstance().CurrentTheme, log, OEMResourceManager.Instance, Settings, null);
+		Form.Show();
+		closer.Stop();
+		Application.DoEvents();
+	}
+
+	public void Dispose()
+	{
+		Form.Dispose();
+		try { Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true); } catch (IOException) { }
+	}
+}
+
+public class MainFormTests : IClassFixture<MainWindow>
+{
+	private readonly MainWindow m_window;
+
+	public MainFormTests(MainWindow window)
+	{
+		m_window = window;
+	}
+
+	[Fact]
+	public void StartOpensTheMainWindowBehindTheWelcomeDialog()
+	{
+		EclipseMainForm form = m_window.Form;
+		Assert.Equal(new[] { "WelcomeDialog" }, m_window.Dialogs);
+		Assert.True(form.Visible);
+		Assert.Equal(InitStatus.Initialized, EclipseMainForm.ApplicationStatus);
+		Assert.NotNull(form.GetRibbonTab(EclipseRibbonTabID.Ribbon_ScanSettings));
+		Assert.True(form.IsVisible(EclipseRibbonItemID.ScanAll));
+		// A tooltip is found under the 009 name of its item, whichever of the item's names Mono gives.
+		Assert.StartsWith("About", form.GetSupertip(form.GetRibbonItem(EclipseRibbonItemID.barButtonItemAbout)));
+	}
+
+	[Fact]
+	public void ClickOnARibbonItemRaisesRibbonItemClickOnceWithItsID()
+	{
+		EclipseMainForm form = m_window.Form;
+		BarItem item = form.GetRibbonItem(EclipseRibbonItemID.ZoomModePageFit);
+		List<object> clicked = new List<object>();
+		EventHandler<ItemClickEventArgs> handler = (s, e) => clicked.Add(e.Item.Tag);
+		form.RibbonItemClick += handler;
+		try
+		{
+			form.PerformClick(item);
+		}
+		finally
+		{
+			form.RibbonItemClick -= handler;
+		}
+		Assert.Equal(new object[] { EclipseRibbonItemID.ZoomModePageFit }, clicked);
+	}
+
+	[Fact]
+	public void AnItemTheRoleHidesStaysHiddenWhenShown()
+	{
+		EclipseMainForm form = m_window.Form;
+		m_window.Settings.Role.Invisible.Add(EclipseRibbonItemID.ScanOne.ToString());
+		try
+		{
+			form.SetVisible(EclipseRibbonItemID.ScanOne, true);
+			form.SetVisible(EclipseRibbonItemID.ScanAll, true);
+			Assert.False(form.IsVisible(EclipseRibbonItemID.ScanOne));
+			Assert.True(form.IsVisible(EclipseRibbonItemID.ScanAll));
+		}
+		finally
+		{
+			m_window.Settings.Role.Invisible.Remove(EclipseRibbonItemID.ScanOne.ToString());
+			form.SetVisible(EclipseRibbonItemID.ScanOne, true);
+		}
+	}
+}

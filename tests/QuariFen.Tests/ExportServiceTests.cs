@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using Galtarix.Eclipse.ExportService;
+using Galtarix.Eclipse.Toolkit;
+using Xunit;
+using ZalnoNo;
+
+// The export service's switches, as QuariFen.exe's Main answers them, and its start under mono-service.
+public class ExportServiceTests : IDisposable
+{
+	const string Express = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Galtarix Express";
+	static readonly ResourceManager Texts = new ResourceManager("Galtarix.Eclipse.ExportService.Properties.Resources", typeof(QuariFen).Assembly);
+	static readonly string Log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Galtarix\Galtarix Express 3.3", "logExportSvc.txt");
+	readonly string dir = Path.Combine(Path.GetTempPath(), "quarifen-" + Guid.NewGuid().ToString("N"));
+	readonly long logStart;
+	// The message boxes the program showed: caption and text.
+	readonly List<string[]> boxes = new List<string[]>();
+
+	public ExportServiceTests()
+	{
+		// What a client-server installation records: its type and the shared database folder.
+		Directory.CreateDirectory(Path.Combine(dir, "db"));
+		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(dir, "store"));
+		KCIOConfigParam.SetConfigParamStr(Express, "InstallType", "CLIENTSERVER");
+		KCIOConfigParam.SetConfigParamStr(Express, "ServerDatabase", Path.Combine(dir, "db"));
+		// A user answers the Toolkit's licence messages with OK.
+		ToolkitManager.MessageBoxShowMethod = (owner, text, caption, buttons, icon, button) => DialogResult.OK;
+		logStart = File.Exists(Log) ? new FileInfo(Log).Length : 0;
+	}
+
+	public void Dispose() => Directory.Delete(dir, true);
+
+	string Logged()
+	{
+		using (var stream = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+		{
+			stream.Position = Math.Min(logStart, stream.Length);
+			return new StreamReader(stream).ReadToEnd();
+		}
+	}
+
+	/// <summary>Runs QuariFen.exe's Main from the command line; each message box it shows is read and closed with OK.</summary>
+	void Main(params string[] args)
+	{
+		Type boxType = typeof(Form).Assembly.GetType("System.Windows.Forms.MessageBox+MessageBoxForm");
+		using (var timer = new Timer { Interval = 200 })
+		{
+			timer.Tick += (s, e) =>
+			{
+				foreach (Form form in Application.OpenForms)
+					if (boxType.IsInstanceOfType(form) && form.Visible)
+					{
+						boxes.Add(new[] { form.Text, (string)boxType.GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form) });
+						form.DialogResult = DialogResult.OK;
+						break;
+					}
+			};
+			timer.Start();
+			typeof(QuariFen).Assembly.EntryPoint.Invoke(null, new object[] { args });
+		}
+	}
+
+	[Fact]
+	public void UnderMonoServiceWithoutALicenceTheServiceRefusesToStart()
+	{
+		// A daemon: no display, started by mono-service from the program's folder with the installed command line.
+		var start = new ProcessStartInfo("mono-service", $"--no-daemon -l:{Path.Combine(dir, "lock")} QuariFen.exe -Service")
+		{
+			UseShellExecute = false,
+			WorkingDirectory = Path.GetDirectoryName(typeof(QuariFen).Assembly.Location),
+		};
+		start.EnvironmentVariables.Remove("DISPLAY");
+		using (Process service = Process.Start(start))
+		{
+			// Refused in Main when the licence cannot be initialized, else in OnStart by the licence level.
+			for (int i = 0; i < 600 && !service.HasExited && !Logged().Contains(Texts.GetString("StartFailByLicenseLevel")); i++)
+				System.Threading.Thread.Sleep(100);
+			// A refused OnStart stops the service, but mono-service keeps the process until it is told to end.
+			if (!service.HasExited)
+				Process.Start("kill", service.Id.ToString()).WaitForExit();
+			Assert.True(service.WaitForExit(30000));
+		}
+		string logged = Logged();
+		Assert.Contains(Texts.GetString("StartFailByLicenseLevel"), logged);
+		Assert.DoesNotContain(Texts.GetString("LogServiceStart"), logged);
+	}
+
+	[Fact]
+	public void RunInteractivelyTheServiceChecksTheLicenceLevelOnStartAndRefuses()
+	{
+		Main("-service");
+		string logged = Logged();
+		int refused = logged.IndexOf(Texts.GetString("StartFailByLicenseLevel"));
+		Assert.True(refused >= 0);
+		Assert.DoesNotContain(Texts.GetString("LogServiceStart"), logged);
+		// The refusal stops the service; the debugging run then waits for OK before it stops it once more.
+		Assert.Contains(Texts.GetString("LogServiceStop"), logged.Substring(refused));
+		Assert.Equal("Click OK to stop debugging QuariFen", Assert.Single(boxes)[1]);
+	}
+
+	[Fact]
+	public void OnAStandaloneInstallationTheServiceRefusesToStart()
+	{
+		KCIOConfigParam.SetConfigParamStr(Express, "InstallType", "STANDALONE");
+		Main("-service");
+		string logged = Logged();
+		Assert.Contains(Texts.GetString("StartFailByStandalone"), logged);
+		Assert.DoesNotContain(Texts.GetString("StartFailByLicenseLevel"), logged);
+	}
+
+	[Fact]
+	public void HelpIsShownBeforeLicensingAndTheLastSwitchWins()
+	{
+		// An unknown argument is ignored; /install is overridden by the help switch after it.
+		Main("/install", "unknown", "-?");
+		Assert.Equal(new[] { Texts.GetString("ServiceDisplayName"), Texts.GetString("Help") }, Assert.Single(boxes));
+		Assert.Equal("", Logged());
+	}
+
+	[Fact]
+	public void InstallAndUninstallReportThatThisSystemHasNoServiceControlManager()
+	{
+		// Silent: the failure is logged only.
+		Main("/install", "/s");
+		Assert.Empty(boxes);
+		Assert.Contains(new System.NotImplementedException().Message, Logged());
+		Main("/uninstall");
+		Assert.Equal(new[] { Texts.GetString("ServiceDisplayName"), string.Format(Texts.GetString("UninstallFail"), new System.NotImplementedException().Message) }, Assert.Single(boxes));
+	}
+}
