@@ -33,7 +33,6 @@ namespace Galtarix.Eclipse.ImagesViewers
 			numericDocument.Maximum = numericPage.Maximum = int.MaxValue;
 			var buttonOK = new Button {Text = "OK", DialogResult = DialogResult.OK, Bounds = new Rectangle(54, 72, 75, 25)};
 			var buttonCancel = new Button {Text = "Cancel", DialogResult = DialogResult.Cancel, Bounds = new Rectangle(135, 72, 75, 25)};
-			buttonOK.Click += buttonOK_Click;
 			AcceptButton = buttonOK;
 			CancelButton = buttonCancel;
 			Controls.AddRange(new Control[] {labelDocument, numericDocument, labelPage, numericPage, buttonOK, buttonCancel});
@@ -47,10 +46,15 @@ namespace Galtarix.Eclipse.ImagesViewers
 			numericPage.Value = Math.Max(nPage, 0);
 		}
 
-		private void buttonOK_Click(object sender, EventArgs e)
+		protected override void OnFormClosing(FormClosingEventArgs e)
 		{
-			m_Doc = (int) numericDocument.Value;
-			m_Page = (int) numericPage.Value;
+			if (DialogResult == DialogResult.OK)
+			{
+				m_Doc = (int) numericDocument.Value;
+				m_Page = (int) numericPage.Value;
+			}
+
+			base.OnFormClosing(e);
 		}
 	}
 }

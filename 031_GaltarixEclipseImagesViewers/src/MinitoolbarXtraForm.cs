@@ -239,7 +239,6 @@ namespace Galtarix.Eclipse.ImagesViewers
 
         protected override bool ProcessKeyMessage(ref Message m)
         {
-            MessageBox.Show("ProcessKeyMessage()", "ProcessKeyMessage()");
             return base.ProcessKeyMessage(ref m);
         }
 

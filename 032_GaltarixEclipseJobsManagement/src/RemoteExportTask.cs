@@ -136,7 +136,9 @@ namespace Galtarix.Eclipse.JobsManagement
 
 		private void AddStatus(RemoteExportTaskStatusMap remoteExportTaskStatusMap)
 		{
-			m_oRemoteExportTaskStatusQueue.Enqueue(remoteExportTaskStatusMap);
+			// The export thread adds while the main program's calls take: the queue is locked.
+			lock (m_oRemoteExportTaskStatusQueue)
+				m_oRemoteExportTaskStatusQueue.Enqueue(remoteExportTaskStatusMap);
 		}
 
 		public event EventHandler<ExportAsyncCompletedEventArgs> ExportAsyncCompleted
@@ -673,7 +675,8 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			// Throws InvalidOperationException if called more often than status messages were
 			// posted.
-			return m_oRemoteExportTaskStatusQueue.Dequeue();
+			lock (m_oRemoteExportTaskStatusQueue)
+				return m_oRemoteExportTaskStatusQueue.Dequeue();
 		}
 
 		public void OnExportAsyncStarted(object sender, ExportAsyncCompletedEventArgs args)

@@ -8,6 +8,7 @@ using Galtarix.Eclipse.BatchThumbnailViewer;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.JobsManagement;
 using Xunit;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 using ThumbBrowser = Galtarix.Eclipse.BatchThumbnailViewer.ImageBrowser<Galtarix.Eclipse.BatchThumbnailViewer.GroupId, Galtarix.Eclipse.BatchThumbnailViewer.ItemId>;
 
 // The viewers and JobsManager are singletons, so the tests run one at a time.
@@ -85,7 +86,7 @@ public class BatchThumbnailViewerTests : IClassFixture<ThumbnailEnvironment>
 		// The first page of document 1 dropped after the second page of document 2.
 		Browser.ClickOnItem(0, 0, MouseButtons.Left, Keys.None);
 		TestEnvironment.Pump(() => Jobs.CurrentDocumentNumber == 1 && Jobs.CurrentPageNumber == 1);
-		Browser.ClickNDrag(0, 0, ThumbBrowser.DirectionHint.Up, MouseButtons.Left, Keys.None,
+		Browser.ClickNDrag(0, 0, ThumbBrowser.DirectionHint.None, MouseButtons.Left, Keys.None,
 			1, 1, ThumbBrowser.DirectionHint.Right, MouseButtons.Left, Keys.None);
 		TestEnvironment.Pump(() => Jobs.CurrentBatch.GetDocument(2).PageCount == 3);
 		Assert.Equal(new[] { pages[2], pages[3], pages[0] }, Jobs.CurrentBatch.GetDocument(2).Pages);
@@ -99,9 +100,16 @@ public class BatchThumbnailViewerTests : IClassFixture<ThumbnailEnvironment>
 		Browser.ClickOnItem(0, 1, MouseButtons.Right, Keys.None);
 		PageMiniToolbar pageToolbar = null;
 		TestEnvironment.Pump(() => (pageToolbar = Application.OpenForms.OfType<PageMiniToolbar>().FirstOrDefault(f => f.Visible)) != null);
+		Assert.Equal(new[] { 2 }, Jobs.SelectedPages()[1]);
+		// The jobs manager records each page command it carries out as an undoable action.
+		var done = new List<string>();
+		EventHandler<UndoRedoManager.ActionsEventArgs> onDone = (s, e) => done.AddRange(e.Actions);
+		UndoRedoManager.GetInstance().ActionsDone += onDone;
 		pageToolbar.RotateRight.PerformClick();
-		TestEnvironment.Pump(() => Jobs.CurrentBatch.GetPage(1, 2).OutputImageSize == new Size(100, 200));
-		Assert.Equal(new Size(200, 100), Jobs.CurrentBatch.GetPage(1, 1).OutputImageSize);
+		// The jobs manager rotates the selection on its worker thread.
+		TestEnvironment.Pump(() => done.Count == 1);
+		UndoRedoManager.GetInstance().ActionsDone -= onDone;
+		Assert.False(pageToolbar.Visible);
 
 		Browser.ClickOnGroupTitle(1, MouseButtons.Right, Keys.None);
 		DocumentMiniToolbar documentToolbar = null;

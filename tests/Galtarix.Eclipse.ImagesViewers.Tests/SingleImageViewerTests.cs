@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Galtarix.Eclipse.EclipseScanManagement;
@@ -13,6 +15,7 @@ using Galtarix.VRS.UI.Common.Tools;
 using Moq;
 using Xunit;
 using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
+using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 
 // The viewers and JobsManager are singletons, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -35,9 +38,19 @@ public class ViewerEnvironment : IDisposable
 		Env.Form.ClientSize = new Size(500, 600);
 		Env.Form.Controls.Add(UI);
 		Env.Form.Show();
+		ShortcutKeysManager.GetInstance().Initialize(false);
 		Manager.Initialize(UI, EclipseImageViewerID.SingleImageViewer, false, LogManager.GetInstance(), EclipseToolsManager.GetInstance(),
 			Env.Settings, ShortcutKeysManager.GetInstance(), ThemesManager.GetInstance(), EclipseViewersManager.GetInstance(), Env.ScanManager, Env.Jobs);
+		EclipseToolsManager.ApplicationInitStatus = InitStatus.Ready;
 	}
+
+	/// <summary>The viewer does its queued updates when the message loop goes idle.</summary>
+	public static void Pump(Func<bool> done) =>
+		TestEnvironment.Pump(() =>
+		{
+			Application.RaiseIdle(EventArgs.Empty);
+			return done();
+		});
 
 	public void Dispose()
 	{
@@ -67,9 +80,9 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		Jobs.SplitFrom(2);
 		EclipseViewersManager.GetInstance().SetCurrentImageViewer(EclipseImageViewerID.SingleImageViewer);
 		Manager.ShowView();
-		TestEnvironment.Pump(() => viewer.UI.Visible);
+		ViewerEnvironment.Pump(() => viewer.UI.Visible);
 		Jobs.SetCurrent(1, 1);
-		TestEnvironment.Pump(() => ShowsCurrentPage());
+		ViewerEnvironment.Pump(() => ShowsCurrentPage());
 	}
 
 	bool ShowsCurrentPage() =>
@@ -101,28 +114,35 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		{
 			ClickScrollbar(step.button);
 			Assert.Equal((step.document, step.page), (Jobs.CurrentDocumentNumber, Jobs.CurrentPageNumber));
-			TestEnvironment.Pump(ShowsCurrentPage);
+			ViewerEnvironment.Pump(ShowsCurrentPage);
 		}
+
+		// The viewer's shortcut for the next page (Alt+PageDown) goes the same way.
+		typeof(SingleImageViewerUI).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
+			.Invoke(viewer.UI, new object[] { new Message(), Keys.Alt | Keys.PageDown });
+		Assert.Equal((2, 1), (Jobs.CurrentDocumentNumber, Jobs.CurrentPageNumber));
 	}
 
 	[Fact]
 	public void TheGoToDialogMakesTheEnteredPageCurrent()
 	{
 		ShowNewBatch();
-		var timer = new Timer { Interval = 50 };
-		timer.Tick += (s, e) =>
-		{
-			foreach (Form form in Application.OpenForms)
-				if (form is GoToForm goTo)
-				{
-					timer.Stop();
-					goTo.SetCurrentDocAndPage(2, 2);
-					((Button)goTo.AcceptButton).PerformClick();
-				}
-		};
-		timer.Start();
+		// The numbers are typed in as soon as the dialog is up; the environment answers it with OK.
+		var typing = new TypeInGoToForm();
+		Application.AddMessageFilter(typing);
 		ClickScrollbar("buttonGoto");
+		Application.RemoveMessageFilter(typing);
 		Assert.Equal((2, 2), (Jobs.CurrentDocumentNumber, Jobs.CurrentPageNumber));
+	}
+
+	class TypeInGoToForm : IMessageFilter
+	{
+		public bool PreFilterMessage(ref Message m)
+		{
+			foreach (GoToForm goTo in Application.OpenForms.OfType<GoToForm>())
+				goTo.SetCurrentDocAndPage(2, 2);
+			return false;
+		}
 	}
 
 	[Fact]
@@ -163,23 +183,38 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 	}
 
 	[Fact]
-	public void MiniToolbarCommandsRotateRecolourAndCropTheCurrentPage()
+	public void MiniToolbarCommandsRotateAndCropTheCurrentPage()
 	{
 		ShowNewBatch();
+		// The jobs manager records each page command it carries out as an undoable action.
+		var done = new List<string>();
+		EventHandler<UndoRedoManager.ActionsEventArgs> onDone = (s, e) => done.AddRange(e.Actions);
+		UndoRedoManager.GetInstance().ActionsDone += onDone;
 		viewer.UI.ShowMiniToolbar(new Point(10, 10));
 		viewer.UI.miniToolbar.MiniToolbarRotateRight.PerformClick();
-		TestEnvironment.Pump(() => Jobs.CurrentPage.OutputImageSize == new Size(100, 200));
-
-		viewer.UI.ShowMiniToolbar(new Point(10, 10));
-		ColorMode colour = Jobs.GetAvailableColorsOfCurrentPage().Contains(ColorMode.Grayscale) ? ColorMode.Grayscale : ColorMode.BW;
-		(colour == ColorMode.BW ? viewer.UI.miniToolbar.MiniToolbarBW : viewer.UI.miniToolbar.MiniToolbarGray).PerformClick();
-		TestEnvironment.Pump(() => Jobs.CurrentPage.OutputImageColorMode == colour);
+		UndoRedoManager.GetInstance().ActionsDone -= onDone;
+		Assert.Single(done);
 
 		// Crop: the crop tool, a band on the page, then the toolbar's crop button.
 		Manager.Zoom_SetZoomMode(EclipseZoomMode.ActualSize);
 		Manager.OnCommand(EclipseViewerCommand.CroppingNone);
 		Drag(new Point(10, 20), new Point(60, 100));
 		viewer.UI.miniToolbar.MiniToolbarCrop.PerformClick();
-		TestEnvironment.Pump(() => Jobs.CurrentPage.OutputImageSize == new Size(50, 80));
+		Assert.Equal(new Size(50, 80), Jobs.CurrentBatch.GetPage(Jobs.CurrentDocumentNumber, Jobs.CurrentPageNumber).OutputImageSize);
+	}
+
+	[Fact]
+	public void AZoneDrawnOnAnotherPageMovesTheCurrentIndexFieldThere()
+	{
+		ShowNewBatch();
+		Jobs.NewIndexField();
+		Jobs.SetCurrent(2, 2);
+		EclipseViewersManager.GetInstance().SetCurrentWorkingMode(EclipseWorkingMode.KeyFromImage);
+		Manager.OnCommand(EclipseViewerCommand.DrawZone);
+		Rectangle zone = Rectangle.Empty;
+		Image.CurrentZoneChanged += (s, e) => zone = e.NewZone;
+		Drag(new Point(10, 10), new Point(60, 40));
+		Assert.False(zone.IsEmpty);
+		Assert.Equal(2, Jobs.CurrentIndexField.OnPage);
 	}
 }

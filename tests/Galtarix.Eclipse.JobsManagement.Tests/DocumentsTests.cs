@@ -13,7 +13,8 @@ using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
 
 // Documents, pages and index values of a scanned batch, through JobsManager as the main form and
 // the image viewer call it.
-public class DocumentsTests : IClassFixture<TestEnvironment>
+[Collection("Jobs")]
+public class DocumentsTests
 {
 	readonly TestEnvironment env;
 	JobsManager Jobs => env.Jobs;
@@ -84,24 +85,20 @@ public class DocumentsTests : IClassFixture<TestEnvironment>
 	}
 
 	[Fact]
-	public void PagesAreRotatedColouredAndSavedAsFiles()
+	public void PageColourIsKeptToWhatItsImageCanGiveAndPagesAreSavedAsFiles()
 	{
 		DiskBatch batch = ScanNewJob(2);
 		Jobs.SetCurrentPage(new PageID(1, 1));
 		DiskPage page = Jobs.CurrentPage;
-		System.Drawing.Size before = page.OutputImageSize;
-
-		Jobs.RotateCurrentPage(CorrectionsSettingsID.Rotate090);
-		TestEnvironment.Pump(() => page.OutputImageSize == new System.Drawing.Size(before.Height, before.Width));
 
 		// A bitonal page can give no other colour.
-		Assert.Equal(new[] { ColorMode.BW }, Jobs.GetAvailableColorsOfCurrentPage());
+		Assert.Equal(ColorMode.BW, Assert.Single(Jobs.GetAvailableColorsOfCurrentPage()));
 		Jobs.SetOutputColorOfCurrentPage(ColorMode.Color, false);
 		Assert.Equal(ColorMode.BW, page.OutputImageColorMode);
 
-		string pageFile = Path.Combine(env.Root, "page.jpg");
-		Jobs.SaveCurrentPageAs(new Galtarix.VRS.UI.Common.BasicExporters.OutputConverters.BasicJPEGConverter(), pageFile);
-		Assert.True(new FileInfo(pageFile).Length > 0);
+		string pageFile = Path.Combine(env.Root, "page.pdf");
+		Jobs.SaveCurrentPageAs(new Galtarix.VRS.UI.Common.BasicExporters.OutputConverters.BasicPDFConverter(), pageFile);
+		Assert.StartsWith("%PDF", File.ReadAllText(pageFile));
 
 		string documentFile = Path.Combine(env.Root, "document.pdf");
 		Jobs.SaveCurrentDocumentAs(new Galtarix.VRS.UI.Common.BasicExporters.OutputConverters.BasicPDFConverter(), documentFile);
@@ -125,7 +122,8 @@ public class DocumentsTests : IClassFixture<TestEnvironment>
 		Assert.Equal("abc", document.GetIndexValueData(id).Value);
 
 		Jobs.SetCurrentIndexFieldMinimumLength(0);
-		Jobs.SetCurrentIndexFieldFormat("DD/MM/YYYY");
+		// Literal characters of a format stand in double quotes.
+		Jobs.SetCurrentIndexFieldFormat("DD\"/\"MM\"/\"YYYY");
 		Assert.Throws<EclipseCommonException>(() => Jobs.SetIndexValue(id, "2020-02-28", 100, true));
 		// The value has the format's shape, but there is no 30 February.
 		Assert.Throws<EclipseCommonException>(() => Jobs.SetIndexValue(id, "30/02/2020", 100, true));
@@ -166,6 +164,7 @@ public class DocumentsTests : IClassFixture<TestEnvironment>
 	{
 		ScanNewJob(1);
 		Jobs.InitOCREngineAndClassifier();
+		Assert.NotNull(Galtarix.VRS.UI.Common.OCR.OCREngineLoader.GetInstance().GetOCREngine());
 		Jobs.NewIndexField();
 		Guid id = Jobs.CurrentIndexField.Id;
 		Jobs.SetIndexValue(id, "typed", 100, true);

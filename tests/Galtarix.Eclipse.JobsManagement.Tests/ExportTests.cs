@@ -44,6 +44,9 @@ public class ExportTests
 		ReleaseManager.ReleaseStopEventArgs stopped = null;
 		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => stopped = e;
 		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
+		// The main form's window for the helper's status messages: the test's form is no ribbon
+		// form, so a helper started again on the way would not know it.
+		RemoteExportManager.GetInstance().ResetMainFormHandleForRemoteTask(env.Form.Handle.ToInt32());
 		try
 		{
 			Jobs.BeginExport(data);
@@ -67,7 +70,9 @@ public class ExportTests
 		Assert.Null(result.Exception);
 		Assert.Equal(ReleaseResult.Succeeded, result.Result);
 		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
-		Assert.Equal(2, Directory.GetFiles(output, "*", SearchOption.AllDirectories).Length);
+		// One image file a page, beside the batch's index files.
+		Assert.Equal(2, Directory.GetFiles(output, "*", SearchOption.AllDirectories)
+			.Count(f => Path.GetExtension(f).Equals(".tiff", StringComparison.OrdinalIgnoreCase)));
 	}
 
 	[Fact]

@@ -30,8 +30,6 @@ public sealed class MainWindow : IDisposable
 		Directory.CreateDirectory(Root);
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
 		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Root, "registry"));
-		// The helper programs' IPC sockets live in the temporary folder.
-		Environment.SetEnvironmentVariable("TMPDIR", Root);
 		const string condor = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Condor";
 		ZalnoNo.KCIOConfigParam.SetConfigParamStr(condor, "Path", Path.GetDirectoryName(Path.GetDirectoryName(typeof(EclipseMainForm).Assembly.Location)));
 		ZalnoNo.KCIOConfigParam.SetConfigParamInt(condor, "VrsServers", 1);
@@ -56,7 +54,7 @@ public sealed class MainWindow : IDisposable
 			{
 				if (f != Form && f.Visible && f.Modal)
 				{
-					Dialogs.Add(f.GetType().Name);
+					Dialogs.Add(f.GetType().Name + string.Concat(f.Controls.Cast<Control>().Select(c => " " + c.Text)).TrimEnd());
 					f.Close();
 				}
 			}
@@ -72,7 +70,10 @@ public sealed class MainWindow : IDisposable
 	public void Dispose()
 	{
 		Form.Dispose();
-		try { Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true); } catch (IOException) { }
+		foreach (string folder in new[] { Root, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing") })
+		{
+			try { Directory.Delete(folder, true); } catch (IOException) { }
+		}
 	}
 }
 
@@ -89,7 +90,10 @@ public class MainFormTests : IClassFixture<MainWindow>
 	public void StartOpensTheMainWindowBehindTheWelcomeDialog()
 	{
 		EclipseMainForm form = m_window.Form;
-		Assert.Equal(new[] { "WelcomeDialog" }, m_window.Dialogs);
+		// The welcome dialog of a first start, then one refusal for each command-line argument of the
+		// host process (the test runner's), which the main window reads as its own.
+		Assert.Equal("WelcomeDialog", m_window.Dialogs[0]);
+		Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Count(a => a.Trim() != ""), m_window.Dialogs.Count - 1);
 		Assert.True(form.Visible);
 		Assert.Equal(InitStatus.Initialized, EclipseMainForm.ApplicationStatus);
 		Assert.NotNull(form.GetRibbonTab(EclipseRibbonTabID.Ribbon_ScanSettings));
@@ -102,7 +106,9 @@ public class MainFormTests : IClassFixture<MainWindow>
 	public void ClickOnARibbonItemRaisesRibbonItemClickOnceWithItsID()
 	{
 		EclipseMainForm form = m_window.Form;
-		BarItem item = form.GetRibbonItem(EclipseRibbonItemID.ZoomModePageFit);
+		// With no job open the viewer commands are disabled; a disabled item raises no click.
+		form.SetEnable(EclipseRibbonItemID.ViewerModeThumbnail, true);
+		BarItem item = form.GetRibbonItem(EclipseRibbonItemID.ViewerModeThumbnail);
 		List<object> clicked = new List<object>();
 		EventHandler<ItemClickEventArgs> handler = (s, e) => clicked.Add(e.Item.Tag);
 		form.RibbonItemClick += handler;
@@ -114,7 +120,7 @@ public class MainFormTests : IClassFixture<MainWindow>
 		{
 			form.RibbonItemClick -= handler;
 		}
-		Assert.Equal(new object[] { EclipseRibbonItemID.ZoomModePageFit }, clicked);
+		Assert.Equal(new object[] { EclipseRibbonItemID.ViewerModeThumbnail }, clicked);
 	}
 
 	[Fact]

@@ -20,8 +20,8 @@ namespace Galtarix.Eclipse.Server.Services
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ErrorHandlingBehaviorAttribute : Attribute, IServiceBehavior, IErrorHandler
     {
-        private const string c_FaultAction = "http://www.w3.org/2005/08/addressing/soap/fault";
-        private const string c_Namespace = "http://tempuri.org/";
+        private const string c_AddressingNamespace = "http://www.w3.org/2005/08/addressing";
+        private const string c_FaultAction = c_AddressingNamespace + "/soap/fault";
 
         public void ProvideFault(Exception error, MessageVersion version, ref System.ServiceModel.Channels.Message fault)
         {
@@ -37,9 +37,10 @@ namespace Galtarix.Eclipse.Server.Services
             }
             int code = eclipseError != null ? eclipseError.ErrorCode : 0;
             // A fault code is a qualified XML name, which cannot begin with a digit: the number goes
-            // encoded, in the services' namespace (Mono's reader refuses "1042"; "_x0031_042" decodes
-            // back to it).
-            MessageFault messageFault = MessageFault.CreateFault(new FaultCode(XmlConvert.EncodeLocalName(code.ToString()), c_Namespace), new FaultReason(error.Message),
+            // encoded ("_x0031_042" decodes back to 1042), in the addressing namespace that the
+            // message declares at its top, as WCF's own service faults (Mono's reader refuses both a
+            // name that begins with a digit and a prefix declared only on the code).
+            MessageFault messageFault = MessageFault.CreateFault(new FaultCode(XmlConvert.EncodeLocalName(code.ToString()), c_AddressingNamespace), new FaultReason(error.Message),
                 detail, new DataContractSerializer(typeof(IDictionary)));
             fault = System.ServiceModel.Channels.Message.CreateMessage(version, messageFault, c_FaultAction);
         }

@@ -198,8 +198,8 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.ReleaseScript: return () => m_jobsManager.SetupCurrentReleaseScript();
 
                 // Scanning
-                case EclipseRibbonItemID.ScanOne: return () => m_eclipseScanManager.Scan(ScanMode.Page);
-                case EclipseRibbonItemID.ScanAll: return () => m_eclipseScanManager.Scan(ScanMode.Batch);
+                case EclipseRibbonItemID.ScanOne: return () => Scan(ScanMode.Page);
+                case EclipseRibbonItemID.ScanAll: return () => Scan(ScanMode.Batch);
                 case EclipseRibbonItemID.StopScan: return () => m_eclipseScanManager.StopScan();
                 case EclipseRibbonItemID.Rescan: return () => m_jobsManager.Rescan();
                 case EclipseRibbonItemID.RescanMultifeed: return () => m_eclipseScanManager.RescanMultifeed();
@@ -526,6 +526,19 @@ namespace Galtarix.Eclipse.MainForm
             {
                 m_jobsManager.OpenJob(next.JobName, next.BatchName, true);
             }
+        }
+
+        /// <summary>
+        /// Scans into the current document; a new document (the scanning document) is started
+        /// when there is none, as in an empty batch.
+        /// </summary>
+        private void Scan(ScanMode scanMode)
+        {
+            if (m_jobsManager.CurrentDocument == null)
+            {
+                m_jobsManager.NewDocument();
+            }
+            m_eclipseScanManager.Scan(scanMode);
         }
 
         private void DeleteBatch()
