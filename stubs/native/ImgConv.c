@@ -123,6 +123,13 @@ int ImgConvSameNameEx(const char *strInFilename, const char *strOutDirname, int 
     return convert(strInFilename, strOutDirname, nOutType, nCompressionQuality, nRotType, nNumPages, sbOutFileBuf, nOutFileBufLen, 0);
 }
 
+/* The file import's entry: 1 when every page was converted, else 0. */
+int ImgConvProcess(const char *strInFilename, const char *strOutDirname, int nOutType, int nCompressionQuality,
+                   const char *ip_ops, int *nNumPages, char *sbOutFileBuf, int nOutFileBufLen, int nNameType)
+{
+    return convert(strInFilename, strOutDirname, nOutType, nCompressionQuality, 0, nNumPages, sbOutFileBuf, nOutFileBufLen, 0) == KER_OK ? 1 : 0;
+}
+
 int ImgConvSameNameExWithCompr(const char *strInFilename, const char *strOutDirname, int nOutType, int nCompressionQuality,
                                int nRotType, int *nNumPages, char *sbOutFileBuf, int nOutFileBufLen, int nNameType,
                                int nCompressionFormat, int hGlobalBag)
