@@ -1,6 +1,8 @@
-/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through unchanged, copying it to its output file, and reports each output image's size, depth, resolution and compression in the engine's XML results. */
+/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through unchanged, copying it to its output file, and reports each output image's size, depth, resolution, compression and rotation in the engine's XML results. */
+#define _GNU_SOURCE
 #include "imagefile.h"
 #include <stdint.h>
+#include <dlfcn.h>
 
 /* Engine statuses of the callers (VrsCmd.Status). */
 #define VRS_OK 0
@@ -60,14 +62,47 @@ static int copy_file(const char *from, const char *to)
     return status;
 }
 
+/* The rotation the settings ask for a side ("@name=" or ",name="), which the engine reports as
+   its final rotation; 1 (none) when the settings name none. */
+static int rotation(const char *settings, const char *name)
+{
+    size_t n = strlen(name);
+    for (const char *p = settings ? strstr(settings, name) : NULL; p; p = strstr(p + 1, name))
+        if (p > settings && (p[-1] == '@' || p[-1] == ',') && p[n] == '=')
+            return atoi(p + n + 1);
+    return 1;
+}
+
+/* Whether a single image is the back side: "scan_backside" in the global bag, which VrsCmd sets
+   through the KAS stand-in beside this library (the same loaded copy). */
+static int back_only(void)
+{
+    Dl_info info;
+    char path[4096];
+    const char *slash;
+    int front = 1;
+    if (dladdr((void *)back_only, &info) && info.dli_fname && (slash = strrchr(info.dli_fname, '/')))
+    {
+        snprintf(path, sizeof path, "%.*slibKAS.so", (int)(slash - info.dli_fname + 1), info.dli_fname);
+        void *kas = dlopen(path, RTLD_LAZY | RTLD_NOLOAD);
+        int (*isFront)(intptr_t, int *) = kas ? (int (*)(intptr_t, int *))dlsym(kas, "KAS_UtilIsCurrentFront") : NULL;
+        if (isFront)
+            isFront(VRS_GLOBAL_BAG, &front);
+        if (kas)
+            dlclose(kas);
+    }
+    return !front;
+}
+
 /* InputImagePath and OutputImagePath hold the front and back images, separated by ';'. The
-   control string and the settings do not change a passed-through image. */
+   control string and the settings do not change a passed-through image; the final rotation
+   reported for each side is the one its settings ask for. */
 int ProcessImage(const char *InputImagePath, const char *control, const char *settings, const char *OutputImagePath, char *results, int bufsize)
 {
     char *inputs = strdup(InputImagePath ? InputImagePath : ""), *outputs = strdup(OutputImagePath ? OutputImagePath : "");
     char *saveIn = NULL, *saveOut = NULL, in[4096], out[4096], page[1024];
     char *text = malloc(65536);
-    int status = inputs && outputs && text ? VRS_OK : VRS_FAIL, id = 0;
+    int status = inputs && outputs && text ? VRS_OK : VRS_FAIL, id = 0, back = back_only();
     size_t used = 0;
 
     if (text)
@@ -85,12 +120,14 @@ int ProcessImage(const char *InputImagePath, const char *control, const char *se
             status = VRS_FAIL;
         if (status == VRS_OK)
         {
+            ++id;
             int n = snprintf(page, sizeof page,
                              "<page id='%d'><ImageWidth>%d</ImageWidth><ImageLength>%d</ImageLength><ImageCmpFormat>%d</ImageCmpFormat>"
                              "<ImageDataSize>%ld</ImageDataSize><ImageHDPI>%d</ImageHDPI><ImageVDPI>%d</ImageVDPI>"
                              "<ImageSamplesPerPixel>%d</ImageSamplesPerPixel><ImageBitsPerSample>%d</ImageBitsPerSample>"
-                             "<FinalRotation>1</FinalRotation></page>",
-                             ++id, r.width, r.height, r.format, (long)st.st_size, r.xdpi, r.ydpi, r.spp, r.bps);
+                             "<FinalRotation>%d</FinalRotation></page>",
+                             id, r.width, r.height, r.format, (long)st.st_size, r.xdpi, r.ydpi, r.spp, r.bps,
+                             rotation(settings, id > 1 || back ? "RotateBack" : "RotateFront"));
             if (used + (size_t)n + 16 < 65536)
             {
                 memcpy(text + used, page, (size_t)n + 1);

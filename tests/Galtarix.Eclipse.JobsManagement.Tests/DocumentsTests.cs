@@ -112,10 +112,6 @@ public class DocumentsTests
 		Jobs.SetCurrentPage(new PageID(1, 1));
 		Page page = (Page)Jobs.CurrentPage.Page;
 
-		var vim = env.ScanManager.EBackgroundCorrectionsManager.VrsImageManager; //DBG
-		vim.Rotate090.ChangePropagated += (s, e) => Console.WriteLine("DBG r090 prop pushed=" + e.Changes.Pushed + " tp=" + (vim.TargetPage.Value != null) + " same=" + ReferenceEquals(vim.VrsCmdSettings, page.VrsCmdSettings) + "\n" + Environment.StackTrace); //DBG
-		vim.RotateFront.ChangePropagated += (s, e) => Console.WriteLine("DBG rf prop " + vim.RotateFront.Value + " page=" + page.VrsCmdSettings.RotateFront + " same=" + ReferenceEquals(vim.VrsCmdSettings, page.VrsCmdSettings) + "\n" + Environment.StackTrace); //DBG
-		vim.TargetPage.ChangePropagated += (s, e) => Console.WriteLine("DBG tp " + (vim.TargetPage.Value != null) + " page=" + page.VrsCmdSettings.RotateFront); //DBG
 		Jobs.RotateCurrentPage(CorrectionsSettingsID.Rotate090);
 		Assert.Equal((int)Rotation.Rotate_90, page.VrsCmdSettings.RotateFront);
 

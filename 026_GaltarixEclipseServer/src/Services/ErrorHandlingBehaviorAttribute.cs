@@ -14,8 +14,8 @@ namespace Galtarix.Eclipse.Server.Services
     /// <summary>
     /// Turns every exception a service throws into the fault the client reads back into an
     /// exception (ExceptionFactory.CreateException(FaultException)): the fault code's name is the
-    /// error code (encoded as an XML name), the detail the exception's data under string keys. Any other exception goes as
-    /// code 0 with its message as the reason.
+    /// error code (encoded as an XML name), the detail the exception's data under string keys. Any
+    /// other exception goes as code 0 with its message as the reason.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ErrorHandlingBehaviorAttribute : Attribute, IServiceBehavior, IErrorHandler
@@ -36,13 +36,16 @@ namespace Galtarix.Eclipse.Server.Services
                 }
             }
             int code = eclipseError != null ? eclipseError.ErrorCode : 0;
-            // A fault code is a qualified XML name, which cannot begin with a digit: the number goes
-            // encoded ("_x0031_042" decodes back to 1042), in the addressing namespace that the
-            // message declares at its top, as WCF's own service faults (Mono's reader refuses both a
-            // name that begins with a digit and a prefix declared only on the code).
+            // A fault code is a qualified XML name, which cannot begin with a digit (Mono's reader
+            // refuses it): the number goes encoded, "_x0031_042" decodes back to 1042; in the
+            // addressing namespace, as WCF's own service faults.
             MessageFault messageFault = MessageFault.CreateFault(new FaultCode(XmlConvert.EncodeLocalName(code.ToString()), c_AddressingNamespace), new FaultReason(error.Message),
                 detail, new DataContractSerializer(typeof(IDictionary)));
-            fault = System.ServiceModel.Channels.Message.CreateMessage(version, messageFault, c_FaultAction);
+            // The fault goes under the request's action, as WCF's own service faults under Mono: a
+            // duplex client there takes as the reply only a message whose action its contract knows.
+            OperationContext context = OperationContext.Current;
+            string action = context != null && context.IncomingMessageHeaders != null ? context.IncomingMessageHeaders.Action : c_FaultAction;
+            fault = System.ServiceModel.Channels.Message.CreateMessage(version, messageFault, action);
         }
 
         public bool HandleError(Exception error)
