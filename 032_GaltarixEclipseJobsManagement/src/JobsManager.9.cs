@@ -671,6 +671,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 ZonalOCRHelper.DoZonalOCR(ba, false);
 
                 ZonalOCRHelper.InitializeClassifier();
+                m_ocrEngineInitialized = true;
             }
             catch { }
         }

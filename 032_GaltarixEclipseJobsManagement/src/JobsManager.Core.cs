@@ -1191,6 +1191,7 @@ namespace Galtarix.Eclipse.JobsManagement
             OnPagesChanged(new PagesChangedEventArgs(ids));
             if (CurrentDocumentNumber == document.Number && CurrentPageNumber == number)
             {
+                batch.SetCurrent(document.Number, number);
                 OnCurrentPageChanged();
             }
         }

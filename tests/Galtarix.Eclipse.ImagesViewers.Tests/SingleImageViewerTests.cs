@@ -12,10 +12,12 @@ using Galtarix.Eclipse.ImagesViewers;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.Toolkit;
 using Galtarix.VRS.UI.Common.Tools;
+using BitMiracle.LibTiff.Classic;
 using Moq;
 using Xunit;
 using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
+using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
 
 // The viewers and JobsManager are singletons, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -216,5 +218,56 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		Drag(new Point(10, 10), new Point(60, 40));
 		Assert.False(zone.IsEmpty);
 		Assert.Equal(2, Jobs.CurrentIndexField.OnPage);
+	}
+
+	/// <summary>Scans one 8-bit gray page into the current document, as TestEnvironment.ScanPages scans bitonal ones.</summary>
+	void ScanGrayPage()
+	{
+		string folder = Path.Combine(viewer.Env.Root, Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		using (Tiff tiff = Tiff.Open(Path.Combine(folder, "gray.tif"), "w"))
+		{
+			tiff.SetField(TiffTag.IMAGEWIDTH, 200);
+			tiff.SetField(TiffTag.IMAGELENGTH, 100);
+			tiff.SetField(TiffTag.BITSPERSAMPLE, 8);
+			tiff.SetField(TiffTag.SAMPLESPERPIXEL, 1);
+			tiff.SetField(TiffTag.PHOTOMETRIC, Photometric.MINISBLACK);
+			tiff.SetField(TiffTag.XRESOLUTION, 200.0);
+			tiff.SetField(TiffTag.YRESOLUTION, 200.0);
+			tiff.SetField(TiffTag.RESOLUTIONUNIT, ResUnit.INCH);
+			for (int y = 0; y < 100; y++)
+				tiff.WriteScanline(new byte[200], y);
+		}
+		EclipseScanManager scanner = viewer.Env.ScanManager;
+		scanner.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
+		bool stopped = false;
+		EventHandler<ScanStatusChangedEventArgs> onStatus = (s, e) => stopped |= e.Mode == EclipseScanStatus.ScanStopped;
+		scanner.ScanStatusChanged += onStatus;
+		scanner.Scan(ScanMode.AtomicScan);
+		ViewerEnvironment.Pump(() => stopped);
+		scanner.ScanStatusChanged -= onStatus;
+	}
+
+	[Fact]
+	public void TheColourButtonsSetAnotherAvailableColourOfThePage()
+	{
+		ShowNewBatch();
+		ScanGrayPage();
+		// The gray page follows the first page, in document 1.
+		Jobs.SetCurrent(1, 2);
+		ViewerEnvironment.Pump(ShowsCurrentPage);
+		Assert.Equal(ColorMode.Grayscale, Jobs.CurrentPage.OutputImageColorMode);
+		Assert.Contains(ColorMode.BW, Jobs.GetAvailableColorsOfCurrentPage());
+		var done = new List<string>();
+		EventHandler<UndoRedoManager.ActionsEventArgs> onDone = (s, e) => done.AddRange(e.Actions);
+		UndoRedoManager.GetInstance().ActionsDone += onDone;
+		// The button of the page's own colour is down; clicking it again sends nothing.
+		viewer.UI.ShowMiniToolbar(new Point(10, 10));
+		viewer.UI.miniToolbar.MiniToolbarGray.PerformClick();
+		Assert.Empty(done);
+		viewer.UI.ShowMiniToolbar(new Point(10, 10));
+		viewer.UI.miniToolbar.MiniToolbarBW.PerformClick();
+		UndoRedoManager.GetInstance().ActionsDone -= onDone;
+		Assert.Single(done);
 	}
 }

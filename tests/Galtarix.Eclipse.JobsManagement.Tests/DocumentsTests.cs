@@ -120,6 +120,22 @@ public class DocumentsTests
 	}
 
 	[Fact]
+	public void CroppedPageBecomesTheCurrentPageAndUndoPutsTheOldOneBack()
+	{
+		DiskBatch batch = ScanNewJob(1);
+		Jobs.SetCurrentPage(new PageID(1, 1));
+		DiskPage scanned = Jobs.CurrentPage;
+
+		Jobs.Crop(scanned, new System.Drawing.Rectangle(0, 0, 20, 10));
+		Assert.NotSame(scanned, Jobs.CurrentPage);
+		Assert.Same(batch.GetDocument(1).GetPage(1), Jobs.CurrentPage);
+		Assert.Equal(new System.Drawing.Size(20, 10), Jobs.CurrentPage.OutputImageSize);
+
+		UndoRedoManager.GetInstance().Undo(1);
+		Assert.Same(scanned, Jobs.CurrentPage);
+	}
+
+	[Fact]
 	public void IndexValuesAreValidatedAgainstTheFieldsRules()
 	{
 		ScanNewJob(1);
@@ -179,6 +195,8 @@ public class DocumentsTests
 		ScanNewJob(1);
 		Jobs.InitOCREngineAndClassifier();
 		Assert.NotNull(Galtarix.VRS.UI.Common.OCR.OCREngineLoader.GetInstance().GetOCREngine());
+		int reads = 0;
+		Jobs.OcrStarted += (s, e) => reads++;
 		Jobs.NewIndexField();
 		Guid id = Jobs.CurrentIndexField.Id;
 		Jobs.SetIndexValue(id, "typed", 100, true);
@@ -187,6 +205,7 @@ public class DocumentsTests
 		// The engine stand-in recognises no text, so the typed value stays and the zone is not
 		// shown as read.
 		Jobs.SetCurrentIndexFieldZone(new System.Drawing.Rectangle(10, 10, 100, 50), false);
+		Assert.Equal(1, reads);
 		Assert.Equal("typed", Jobs.CurrentDocument.GetIndexValueData(id).Value);
 		Assert.False(Jobs.IsIndexFieldZoneVisibleOnCurrentPage(id));
 	}

@@ -41,6 +41,7 @@ namespace Galtarix.Eclipse.MainForm
         private UndoRedoManager m_undoRedoManager;
         private JobsManager m_jobsManager;
         private ReleaseManager m_releaseManager;
+        private ClipboardManager m_clipboardManager;
         private KeyFromImageManager m_keyFromImageManager;
         private AppOptionsDialogManager m_appOptionsDialogManager;
         private BatchesListManager m_batchesListManager;
@@ -90,6 +91,7 @@ namespace Galtarix.Eclipse.MainForm
             m_undoRedoManager = undoRedoManager;
             m_jobsManager = jobsManager;
             m_releaseManager = releaseManager;
+            m_clipboardManager = clipboardManager;
             m_keyFromImageManager = keyFromImageManager;
             m_appOptionsDialogManager = appOptionsDialogManager;
             m_batchesListManager = batchesListManager;
@@ -130,6 +132,7 @@ namespace Galtarix.Eclipse.MainForm
             m_jobsManager.IndexFieldsListChanged += State_Changed;
             m_jobsManager.CurrentIndexFieldChanged += State_Changed;
             m_jobsManager.CurrentIndexFieldSettingsChanged += State_Changed;
+            m_clipboardManager.ClipboardChanged += State_Changed;
             m_eclipseScanManager.ScanStatusChanged += State_Changed;
             m_eclipseScanManager.EScanSettingsManager.ControllerChanged += State_Changed;
             m_viewersManager.WorkingModeChanged += State_Changed;
@@ -178,6 +181,7 @@ namespace Galtarix.Eclipse.MainForm
             m_jobsManager.IndexFieldsListChanged -= State_Changed;
             m_jobsManager.CurrentIndexFieldChanged -= State_Changed;
             m_jobsManager.CurrentIndexFieldSettingsChanged -= State_Changed;
+            m_clipboardManager.ClipboardChanged -= State_Changed;
             m_eclipseScanManager.ScanStatusChanged -= State_Changed;
             m_eclipseScanManager.EScanSettingsManager.ControllerChanged -= State_Changed;
             m_viewersManager.WorkingModeChanged -= State_Changed;
