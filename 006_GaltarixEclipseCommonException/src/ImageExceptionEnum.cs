@@ -22,6 +22,8 @@ namespace Galtarix.Eclipse.CommonException
         ThumbnailCreateFailedException,
         ThumbnailLoadFailedException,
         PageSequenceNumberInvalidException,
+        // Read by the main form's import: the files of a document were not found.
+        DocumentContainingFilesNotFound,
 
         // Names the map and the callers use for the errors above.
         Image_SyncBatchDataFail = PageNotFoundException,

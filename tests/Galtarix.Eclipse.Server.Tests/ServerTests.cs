@@ -82,6 +82,13 @@ public class ServerFixture : IDisposable
 		Process.Start("kill", host.Id.ToString()).WaitForExit();
 		if (!host.WaitForExit(30000))
 			host.Kill();
+		try
+		{
+			Directory.Delete(Root, true);
+		}
+		catch (IOException)
+		{
+		}
 	}
 }
 
@@ -152,6 +159,14 @@ public class ServerTests : IClassFixture<ServerFixture>
 		string path = Paths.GetBatchPath(BatchesPath(job), name);
 		batches.New(job, BatchesPath(job), name);
 		Assert.True(batches.Open(job, path, "first", Galtarix.VRS.UI.Common.Tools.Utilities.GetStationID()).Locked);
+
+		// A scanned page of the locked batch goes to the server in one buffered message.
+		byte[] page = new byte[300000];
+		new Random(1).NextBytes(page);
+		string scanned = Path.Combine(server.Root, name + ".tif");
+		File.WriteAllBytes(scanned, page);
+		Storage.GetImage(StorageMode.Auto).SavePageImage(scanned, job, path, "Page0001.tif", true, PageMetaData.Output);
+		Assert.Equal(page, File.ReadAllBytes(Paths.PageImagePath(path, "Page0001.tif", PageMetaData.Output, ShortPathConversion.Off)));
 
 		Connection second = server.Connect("second", server.Version);
 		try

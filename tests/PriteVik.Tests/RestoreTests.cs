@@ -58,6 +58,13 @@ public class RestoreFixture : IMainForm, IDisposable
 		Storage.Terminate();
 		ToolkitManager.TerminateToolkit();
 		form.Dispose();
+		try
+		{
+			Directory.Delete(Root, true);
+		}
+		catch (IOException)
+		{
+		}
 	}
 }
 

@@ -485,7 +485,9 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
                     this.ConnectorService.InnerChannel.Faulted -= this.ServiceFaulted;
 
                     this._clientSvc.Disconnect();
-                    this._clientSvc.Close();
+                    // Aborted, not closed: Mono's duplex channel waits out its close timeout (a minute)
+                    // for a session end the server does not send; the server has ended the session above.
+                    this._clientSvc.Abort();
                     this._clientSvc = null;
                     this.JobService.Close();
                     this.JobService = null;
