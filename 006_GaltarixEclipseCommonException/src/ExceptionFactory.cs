@@ -40,9 +40,9 @@ namespace Galtarix.Eclipse.CommonException
         {
             int errorcode = -1;
             // Only faults whose code name parses as an integer are converted; a name such as
-            // "1042" becomes error code 1042, and any other name yields null, so callers must
+            // "1042" (or its XML-encoded form "_x0031_042") becomes error code 1042, and any other name yields null, so callers must
             // check the result before throwing it.
-            if (Int32.TryParse(fault.Code.Name, out errorcode))
+            if (Int32.TryParse(System.Xml.XmlConvert.DecodeName(fault.Code.Name), out errorcode))
             {
                 // The detail dictionary travels inside the fault message, so the fault is rebuilt
                 // as a MessageFault to read it back.

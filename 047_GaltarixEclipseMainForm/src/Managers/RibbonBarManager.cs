@@ -330,8 +330,23 @@ namespace Galtarix.Eclipse.MainForm
         {
             DiskBatch batch = m_jobsManager.CurrentBatch;
             return IsCommandEnabled(id, m_viewersManager.WorkingMode, IsJobOpen, batch != null, batch != null && batch.PageCount > 0, IsScanning)
-                && (id != EclipseRibbonItemID.Paste || m_jobsManager.CanPaste());
+                && (id != EclipseRibbonItemID.Paste || m_jobsManager.CanPaste())
+                && (Array.IndexOf(sm_indexFieldCommands, id) < 0 || m_jobsManager.CurrentIndexField != null);
         }
+
+        /// <summary>
+        /// The commands on the current index field: keying from the image starts on it too.
+        /// </summary>
+        private static readonly EclipseRibbonItemID[] sm_indexFieldCommands =
+        {
+            EclipseRibbonItemID.IndexKeyfromImage, EclipseRibbonItemID.ZonalOCRDrawZone, EclipseRibbonItemID.ZonalOCRRemoveZone,
+            EclipseRibbonItemID.BarButtonItemIndexSetupDeleteIndexField, EclipseRibbonItemID.IndexSetupStickyValue,
+            EclipseRibbonItemID.BarEditItemIndexSetupEntryLabel, EclipseRibbonItemID.BarEditItemIndexSetupEntryDefault,
+            EclipseRibbonItemID.BarEditItemIndexFieldFormat, EclipseRibbonItemID.BarEditItemIndexSetupType,
+            EclipseRibbonItemID.BarEditItemIndexSetupIndexLocatedOnPage, EclipseRibbonItemID.BarEditItemIndexSetupEntryReadOnly,
+            EclipseRibbonItemID.BarCheckEditIndexFieldRequired, EclipseRibbonItemID.IndexSetupCheckEditShowInDocTitle,
+            EclipseRibbonItemID.IndexSetupSpinEditMinLength
+        };
 
         /// <summary>
         /// The rule: what a command needs (nothing, an open job, an open batch, pages) against the
