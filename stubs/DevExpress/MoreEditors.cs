@@ -190,8 +190,12 @@ namespace DevExpress.XtraEditors
 	}
 
 	/// <summary>One side of a SplitContainerControl.</summary>
-	public class SplitGroupPanel : Panel
+	public class SplitGroupPanel : Panel, ISupportInitialize
 	{
+		public void BeginInit() { }
+
+		public void EndInit() { }
+
 		internal Action MinSizeChanged;
 		int minSize = 10;
 		public int MinSize { get { return minSize; } set { minSize = value; if (MinSizeChanged != null) MinSizeChanged(); } }

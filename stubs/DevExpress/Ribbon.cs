@@ -176,7 +176,7 @@ namespace DevExpress.XtraBars.Ribbon
 			Toolbar = new RibbonQuickAccessToolbar(toolbarLinks);
 			ExpandCollapseItem = new BarButtonItem { Caption = "^" };
 			ExpandCollapseItem.ItemClick += (s, e) => Minimized = !Minimized;
-			SearchEditItem = new BarEditItem();
+			SearchEditItem = new BarEditItem { Edit = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit() };
 			toolbarLinks.Changed += (s, e) => Changed();
 			pageHeaderItemLinks.Changed += (s, e) => Changed();
 			pagePanel.Controls.Add(groupsPanel);

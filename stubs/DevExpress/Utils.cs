@@ -282,7 +282,18 @@ namespace DevExpress.Utils
 		public ImageCollection() { }
 		public ImageCollection(IContainer container) { if (container != null) container.Add(this); }
 		public Images Images { get; } = new Images();
-		public ImageCollectionStreamer ImageStream { get; set; }
+		ImageCollectionStreamer imageStream;
+
+		public ImageCollectionStreamer ImageStream
+		{
+			get { return imageStream; }
+			set
+			{
+				imageStream = value;
+				if (value != null)
+					Images.AddRange(value.Images);
+			}
+		}
 	}
 }
 
@@ -292,6 +303,17 @@ namespace DevExpress.Utils
 	[Serializable]
 	public class ImageCollectionStreamer
 	{
+		public readonly List<Image> Images = new List<Image>();
+
+		public ImageCollectionStreamer() { }
+
+		/// <summary>One bitmap holding square images side by side, as many as its width is a multiple of its height.</summary>
+		public ImageCollectionStreamer(System.IO.Stream stream)
+		{
+			using (Bitmap strip = new Bitmap(stream))
+				for (int x = 0; x + strip.Height <= strip.Width; x += strip.Height)
+					Images.Add(strip.Clone(new Rectangle(x, 0, strip.Height, strip.Height), strip.PixelFormat));
+		}
 	}
 }
 

@@ -227,6 +227,7 @@ public class TestEnvironment : IMainForm, IDisposable
 			foreach (string folder in new[] { Path.Combine(Data, "Jobs", job), Path.Combine(Data, "Batches", job) })
 				if (Directory.Exists(folder))
 					Directory.Delete(folder, true);
+		Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true);
 		Form.Dispose();
 	}
 }

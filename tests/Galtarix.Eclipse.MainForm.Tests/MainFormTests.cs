@@ -24,6 +24,10 @@ public sealed class MainWindow : IDisposable
 	public readonly EclipseMainForm Form;
 	public readonly AppSettingsManager Settings;
 	public readonly List<string> Dialogs = new List<string>();
+	readonly Timer closer = new Timer { Interval = 500 };
+	bool started;
+	/// <summary>The dialogs of the start.</summary>
+	public readonly List<string> StartDialogs;
 
 	public MainWindow()
 	{
@@ -46,13 +50,13 @@ public sealed class MainWindow : IDisposable
 		ThemesManager.GetInstance().LoadTheme(Settings.ThemeName);
 
 		// A first start with no licence shows the welcome dialog; it is closed as a user closes it,
-		// which leaves the program without an activated licence. Any other dialog is recorded and closed.
-		Timer closer = new Timer { Interval = 500 };
+		// which leaves the program without an activated licence. Any other dialog of the start, and
+		// any message box after it, is recorded and closed.
 		closer.Tick += delegate
 		{
 			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 			{
-				if (f != Form && f.Visible && f.Modal)
+				if (f != Form && f.Visible && f.Modal && (!started || f is DevExpress.XtraEditors.XtraMessageBoxForm))
 				{
 					Dialogs.Add(f.GetType().Name + string.Concat(f.Controls.Cast<Control>().Select(c => " " + c.Text)).TrimEnd());
 					f.Close();
@@ -63,12 +67,14 @@ public sealed class MainWindow : IDisposable
 		Form = new EclipseMainForm();
 		Form.InitMainForm(ThemesManager.GetInstance().CurrentTheme, log, OEMResourceManager.Instance, Settings, null);
 		Form.Show();
-		closer.Stop();
+		started = true;
 		Application.DoEvents();
+		StartDialogs = Dialogs.ToList();
 	}
 
 	public void Dispose()
 	{
+		closer.Dispose();
 		Form.Dispose();
 		foreach (string folder in new[] { Root, Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing") })
 		{
@@ -77,7 +83,8 @@ public sealed class MainWindow : IDisposable
 	}
 }
 
-public class MainFormTests : IClassFixture<MainWindow>
+[Collection("MainWindow")]
+public class MainFormTests
 {
 	private readonly MainWindow m_window;
 
@@ -92,8 +99,8 @@ public class MainFormTests : IClassFixture<MainWindow>
 		EclipseMainForm form = m_window.Form;
 		// The welcome dialog of a first start, then one refusal for each command-line argument of the
 		// host process (the test runner's), which the main window reads as its own.
-		Assert.Equal("WelcomeDialog", m_window.Dialogs[0]);
-		Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Count(a => a.Trim() != ""), m_window.Dialogs.Count - 1);
+		Assert.Equal("WelcomeDialog", m_window.StartDialogs[0]);
+		Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Count(a => a.Trim() != ""), m_window.StartDialogs.Count - 1);
 		Assert.True(form.Visible);
 		Assert.Equal(InitStatus.Initialized, EclipseMainForm.ApplicationStatus);
 		Assert.NotNull(form.GetRibbonTab(EclipseRibbonTabID.Ribbon_ScanSettings));

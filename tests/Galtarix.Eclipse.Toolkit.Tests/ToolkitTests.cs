@@ -17,6 +17,12 @@ public class ToolkitTests
 {
 	const string ExpressKey = @"SOFTWARE\Classes\CLSID\{47B642BD-134D-4077-9E62-7CF47FF39555}";
 
+	// The machine's registry stays as it is: the tests keep theirs in a temporary folder.
+	static ToolkitTests()
+	{
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "toolkit-registry-" + Guid.NewGuid().ToString("N")));
+	}
+
 	/// <summary>A fresh configuration store and application name; message boxes are answered OK.</summary>
 	internal static void NewInstallation()
 	{

@@ -30,6 +30,7 @@ public class InstallUtilTests
 		Directory.CreateDirectory(Path.Combine(install, "bin"));
 		File.WriteAllText(Path.Combine(install, "bin", "Galtarix.Eclipse.pdb"), "");
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(temp, "kcio.store"));
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(temp, "registry"));
 		// What the MSI leaves in the registry.
 		string expressKey = Utils.GetExpressKeyPath(false);
 		using (RegistryKey key = Registry.LocalMachine.CreateSubKey(expressKey))

@@ -33,7 +33,16 @@ public class ExportServiceTests : IDisposable
 		logStart = File.Exists(Log) ? new FileInfo(Log).Length : 0;
 	}
 
-	public void Dispose() => Directory.Delete(dir, true);
+	// The licence the service's first start leaves, unless the machine had one before.
+	static readonly string Licensing = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express Licensing");
+	readonly bool licensed = Directory.Exists(Licensing);
+
+	public void Dispose()
+	{
+		Directory.Delete(dir, true);
+		if (!licensed && Directory.Exists(Licensing))
+			Directory.Delete(Licensing, true);
+	}
 
 	string Logged()
 	{

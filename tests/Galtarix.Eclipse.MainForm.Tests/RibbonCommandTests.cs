@@ -1,0 +1,274 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using Galtarix.Eclipse.EclipseScanManagement;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.ImagesViewers;
+using Galtarix.Eclipse.JobsManagement;
+using Galtarix.Eclipse.MainForm;
+using Xunit;
+using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
+
+// The main window's managers are singletons: one window for all the tests of the main form.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+[CollectionDefinition("MainWindow")]
+public class MainWindowCollection : ICollectionFixture<MainWindow>
+{
+}
+
+// The ribbon's commands as the program joins them: a click on a ribbon item of the main window
+// runs through RibbonBarManager into the managers that do the work.
+[Collection("MainWindow")]
+public class RibbonCommandTests
+{
+	readonly MainWindow m_window;
+	static JobsManager Jobs => JobsManager.GetInstance();
+	IRibbonForm Form => m_window.Form;
+
+	public RibbonCommandTests(MainWindow window)
+	{
+		m_window = window;
+	}
+
+	/// <summary>Runs the window's messages until the condition holds, at most a minute.</summary>
+	static void Pump(Func<bool> done)
+	{
+		DateTime end = DateTime.Now.AddSeconds(60);
+		while (!done() && DateTime.Now < end)
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(10);
+		}
+		Assert.True(done());
+	}
+
+	/// <summary>
+	/// Answers the modal dialog a command opens: the answer gets the dialog, the command's click
+	/// returns when the dialog is closed. Returns the dialog's type name.
+	/// </summary>
+	string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer)
+	{
+		string seen = null;
+		Timer timer = new Timer { Interval = 100 };
+		timer.Tick += delegate
+		{
+			Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f != m_window.Form && !(f is DevExpress.XtraEditors.XtraMessageBoxForm));
+			if (dialog != null && seen == null)
+			{
+				seen = dialog.GetType().Name;
+				answer(dialog);
+			}
+		};
+		timer.Start();
+		try
+		{
+			Click(id);
+			Pump(() => seen != null);
+		}
+		finally
+		{
+			timer.Dispose();
+		}
+		return seen;
+	}
+
+	static Control Find(Control parent, string name)
+	{
+		return parent.Controls.Find(name, true).FirstOrDefault();
+	}
+
+	void Click(EclipseRibbonItemID id)
+	{
+		Form.GetRibbonItem(id).PerformClick();
+		Settle();
+	}
+
+	static string NewName(string prefix) => prefix + " " + Path.GetRandomFileName().Replace(".", "");
+
+	/// <summary>A new open job with an open batch, made by the jobs manager itself.</summary>
+	void OpenJobWithBatch()
+	{
+		Jobs.NewJob(NewName("Job"));
+		if (Jobs.CurrentBatch == null)
+			Jobs.NewBatch(true);
+		Settle();
+	}
+
+	/// <summary>Lets the window take the managers' changes (they come on its message queue).</summary>
+	static void Settle()
+	{
+		for (int i = 0; i < 20; i++)
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(10);
+		}
+	}
+
+	/// <summary>Scans a folder of TIFF pages with the ribbon's Scan All through the folder scanner.</summary>
+	void ScanFolder(int pages)
+	{
+		EclipseScanManager scanManager = EclipseScanManager.GetInstance();
+		if (scanManager.ReservedScannerName != "FolderScan")
+			Assert.Equal(Galtarix.Eclipse.Toolkit.ScanStatus.Reserved, scanManager.ReserveScanner("FolderScan"));
+		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		for (int page = 0; page < pages; page++)
+			using (Bitmap bitmap = new Bitmap(200, 100))
+			{
+				bitmap.SetPixel(page, 0, Color.Black);
+				bitmap.Save(Path.Combine(folder, "page" + page + ".tif"), ImageFormat.Tiff);
+			}
+		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
+		int before = Jobs.CurrentBatch.PageCount;
+		Click(EclipseRibbonItemID.ScanAll);
+		Pump(() => scanManager.CurrentScanMode == ScanMode.None && Jobs.CurrentBatch.PageCount == before + pages);
+	}
+
+	[Fact]
+	public void NewJobCommandCreatesTheNamedJobAndOpensIt()
+	{
+		string name = NewName("New");
+		ClickAnswering(EclipseRibbonItemID.NewJob, dialog =>
+		{
+			Find(dialog, "textBoxName").Text = name;
+			dialog.DialogResult = DialogResult.OK;
+		});
+		Pump(() => Jobs.CurrentJob != null && Jobs.CurrentJob.Name == name);
+		Assert.Contains(Jobs.JobsList, job => job.Name == name);
+		Assert.Equal(name, Form.GetValue(EclipseRibbonItemID.BarEditItemCurrentJob));
+	}
+
+	[Fact]
+	public void BatchCommandsMakeANewBatchAndCloseIt()
+	{
+		Jobs.NewJob(NewName("Batches"));
+		if (Jobs.CurrentBatch != null)
+			Click(EclipseRibbonItemID.Close);
+		Assert.Null(Jobs.CurrentBatch);
+		string next = Jobs.NextBatchName;
+		Click(EclipseRibbonItemID.NewBatch);
+		Assert.Equal(next, Jobs.CurrentBatch.Name);
+		Click(EclipseRibbonItemID.Close);
+		Assert.Null(Jobs.CurrentBatch);
+		Assert.Contains(Jobs.CurrentJob.Batches, batch => batch.Name == next);
+	}
+
+	[Fact]
+	public void ScanAllFromAFolderPutsItsPagesInTheBatch()
+	{
+		OpenJobWithBatch();
+		ScanFolder(3);
+		Assert.Equal(3, Jobs.CurrentBatch.PageCount);
+	}
+
+	[Fact]
+	public void DocumentCommandsAddAndDeleteADocumentAndUndoRedoFollow()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		int documents = Jobs.CurrentBatch.DocumentCount;
+		Click(EclipseRibbonItemID.NewDocument);
+		Assert.Equal(documents + 1, Jobs.CurrentBatch.DocumentCount);
+
+		Click(EclipseRibbonItemID.Undo);
+		Pump(() => Jobs.CurrentBatch.DocumentCount == documents);
+		Click(EclipseRibbonItemID.Redo);
+		Pump(() => Jobs.CurrentBatch.DocumentCount == documents + 1);
+	}
+
+	[Fact]
+	public void CopyAndPasteCommandsPutACopyOfTheDocumentInTheBatch()
+	{
+		OpenJobWithBatch();
+		ScanFolder(2);
+		Click(EclipseRibbonItemID.Copy);
+		Pump(() => Jobs.CanPaste());
+		// The ribbon's Paste runs the command as its click does.
+		Assert.True(RibbonBarManager.GetInstance().ExecuteCommand(new EclipseCommand(EclipseRibbonItemID.Paste)));
+		Pump(() => Jobs.CurrentBatch.PageCount == 4);
+		Assert.Equal(2, Jobs.CurrentBatch.DocumentCount);
+	}
+
+	[Fact]
+	public void IndexSetupAddsAFieldWhoseLabelIsTypedInTheRibbon()
+	{
+		OpenJobWithBatch();
+		int fields = Jobs.IndexFieldsList.Length;
+		Click(EclipseRibbonItemID.IndexSetupNewIndexField);
+		Assert.Equal(fields + 1, Jobs.IndexFieldsList.Length);
+		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemIndexSetupEntryLabel)).EditValue = "Invoice number";
+		Assert.Equal("Invoice number", Jobs.CurrentIndexField.Label);
+	}
+
+	[Fact]
+	public void ViewAndZoomCommandsSwitchToTheSingleImageAndItsZoom()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		Click(EclipseRibbonItemID.ViewerModeThumbnail);
+		Assert.Equal(EclipseImageViewerID.BatchThumbnail, EclipseViewersManager.GetInstance().CurrentImageViewerID);
+		Click(EclipseRibbonItemID.ZoomModeHorizontalFit);
+		Assert.Equal(EclipseImageViewerID.SingleImage, EclipseViewersManager.GetInstance().CurrentImageViewerID);
+		Assert.Equal(EclipseZoomMode.HorizontalFit, SingleImageViewerManager.GetInstance().Zoom_GetZoomMode());
+	}
+
+	[Fact]
+	public void ThemeGalleryPickSwitchesTheTheme()
+	{
+		SkinRibbonGalleryBarItem gallery = (SkinRibbonGalleryBarItem)Form.GetRibbonItem(EclipseRibbonItemID.SkinRibbonGalleryBarItemMain);
+		DevExpress.XtraBars.Ribbon.GalleryItem item = gallery.Gallery.GetAllItems().First(i => (string)i.Value != ThemesManager.GetInstance().CurrentTheme.Name);
+		// The pick of a gallery entry, as its menu entry's click makes it.
+		typeof(SkinRibbonGalleryBarItem).GetMethod("OnGalleryItemClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+			.Invoke(gallery, new object[] { item });
+		Assert.Equal((string)item.Value, ThemesManager.GetInstance().CurrentTheme.Name);
+	}
+
+	[Fact]
+	public void ActivateCommandOpensTheToolkitsActivationDialog()
+	{
+		string seen = ClickAnswering(EclipseRibbonItemID.RegistrationActivate, dialog => dialog.DialogResult = DialogResult.Cancel);
+		Assert.Equal("ActivationDialog", seen);
+	}
+
+	[Fact]
+	public void KeyingFromTheImageLeavesOutScanningUntilItEnds()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		// Keying from the image needs an index field to key.
+		Assert.False(Form.IsEnable(EclipseRibbonItemID.IndexKeyfromImage));
+		Click(EclipseRibbonItemID.IndexSetupNewIndexField);
+		Assert.True(Form.IsEnable(EclipseRibbonItemID.ScanAll));
+		Click(EclipseRibbonItemID.IndexKeyfromImage);
+		Assert.Equal(EclipseWorkingMode.KeyFromImage, EclipseViewersManager.GetInstance().WorkingMode);
+		Assert.False(Form.IsEnable(EclipseRibbonItemID.ScanAll));
+		Assert.False(RibbonBarManager.GetInstance().ExecuteCommand(new EclipseCommand(EclipseKeysAction.ScanAll)));
+		Click(EclipseRibbonItemID.IndexKeyfromImage);
+		Assert.Equal(EclipseWorkingMode.Normal, EclipseViewersManager.GetInstance().WorkingMode);
+		Assert.True(Form.IsEnable(EclipseRibbonItemID.ScanAll));
+	}
+
+	[Fact]
+	public void WithoutAJobOnlyTheCommandsThatNeedNoneRun()
+	{
+		OpenJobWithBatch();
+		Click(EclipseRibbonItemID.CloseJob);
+		Assert.Null(Jobs.CurrentJob);
+		Assert.False(Form.IsEnable(EclipseRibbonItemID.NewBatch));
+		Assert.True(Form.IsEnable(EclipseRibbonItemID.OpenJob));
+		Click(EclipseRibbonItemID.NewBatch);
+		Assert.Null(Jobs.CurrentJob);
+		// A running scan leaves only Stop and the viewers; Stop needs a running scan.
+		Assert.True(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.StopScan, EclipseWorkingMode.Normal, true, true, true, true));
+		Assert.False(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.NewDocument, EclipseWorkingMode.Normal, true, true, true, true));
+		Assert.True(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.ZoomModePageFit, EclipseWorkingMode.Normal, true, true, true, true));
+		Assert.False(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.StopScan, EclipseWorkingMode.Normal, true, true, true, false));
+		// Page commands need pages.
+		Assert.False(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.Cut, EclipseWorkingMode.Normal, true, true, false, false));
+	}
+}
