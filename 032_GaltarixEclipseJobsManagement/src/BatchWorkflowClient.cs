@@ -13,7 +13,8 @@ namespace Galtarix.Eclipse.JobsManagement
     /// </summary>
     internal static class BatchWorkflowClient
     {
-        private const string c_WorkflowSvcUri = "net.tcp://{0}/EvvoNorServer/Workflow";
+        private const string c_WorkflowSvcUri = "net.tcp://{0}:8737/EvvoNorServer/Workflow";
+        private const string c_WorkflowEndPointSvc = "NetTcpBinding_IWorkflowService";
 
         private static readonly object m_lock = new object();
         private static WorkflowServiceClient m_client;
@@ -31,8 +32,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 {
                     if (m_client == null || m_client.State == CommunicationState.Faulted || m_client.State == CommunicationState.Closed)
                     {
-                        m_client = new WorkflowServiceClient(new NetTcpBinding(),
-                            new EndpointAddress(string.Format(c_WorkflowSvcUri, Storage.Connection.ServerID)));
+                        m_client = new WorkflowServiceClient(c_WorkflowEndPointSvc, string.Format(c_WorkflowSvcUri, Storage.Connection.ServerID));
                     }
                     return m_client;
                 }

@@ -27,6 +27,127 @@ namespace Galtarix.Eclipse.Toolkit
       InitializeComponent();
 
       m_DialogManager = mgr;
+      this.Text = String.Format( Resources.ActivateCaption, mgr.ActivationState.OEMName );
+
+      // Entry fields are text boxes whose edits go back into their controllers; the product
+      // information is shown as labels.
+      AddField( "textBoxUserName", "Name:", mgr.UserName, true );
+      AddField( "textBoxCompany", "Company:", mgr.Company, true );
+      AddField( "textBoxEmail", "E-mail:", mgr.Email, true );
+      AddField( "textBoxPartNumber", "Part number:", mgr.PartNumber, true );
+      AddField( "textBoxSerialNumber", "Serial number:", mgr.SerialNumber, true );
+      AddField( "textBoxProductCode", "Product code:", mgr.ProductCode, true );
+      AddField( "labelVersion", "Version:", mgr.Version, false );
+      AddField( "labelVrsVersion", "VRS version:", mgr.VrsVersion, false );
+      AddField( "labelScanner", "Scanner:", mgr.Scanner, false );
+      AddField( "labelMachineID", "Machine ID:", mgr.MachineID, false );
+      mgr.LicenseCodeLabel.AddControl( labelLicenseCode, FieldChanged );
+      mgr.LicenseCodeLabelActive.AddControl( labelLicenseCodeActive, FieldChanged );
+      mgr.LicenseCode.AddControl( textBoxLicenseCode, FieldChanged );
+      textBoxLicenseCode.TextChanged += delegate { mgr.LicenseCode.Value = textBoxLicenseCode.Text; };
+      tableLayoutPanel.Controls.Add( labelLicenseCode );
+      tableLayoutPanel.Controls.Add( labelLicenseCodeActive );
+      tableLayoutPanel.Controls.Add( textBoxLicenseCode );
+      tableLayoutPanel.Controls.Add( flowLayoutPanelButtons );
+      foreach ( Control control in new Control[] { labelLicenseCode, labelLicenseCodeActive, textBoxLicenseCode, flowLayoutPanelButtons } )
+      {
+        tableLayoutPanel.SetColumnSpan( control, 2 );
+      }
+
+      mgr.ActivateButton.AddControl( buttonActivate, ButtonChanged );
+      mgr.CancelButton.AddControl( buttonCancel, ButtonChanged );
+      mgr.ProdInfoHelpButton.AddControl( buttonProdInfoHelp, ButtonChanged );
+      mgr.LicenseCodeHelpButton.AddControl( buttonLicenseCodeHelp, ButtonChanged );
+      mgr.Form = this;
+      mgr.Initialize();
+    }
+
+    /// <summary>
+    /// Adds a caption and the control that shows the setting; an entry field's edits set the
+    /// setting's value.
+    /// </summary>
+    private void AddField( string name, string caption, StringSetting setting, bool entry )
+    {
+      Label label = new Label();
+      label.AutoSize = true;
+      label.Anchor = AnchorStyles.Left;
+      label.Text = caption;
+      Control control = entry ? (Control)new TextBox() : new Label();
+      control.Name = name;
+      control.Dock = DockStyle.Fill;
+      if ( entry )
+      {
+        control.TextChanged += delegate { setting.Value = control.Text; };
+      }
+      setting.AddControl( control, FieldChanged );
+      tableLayoutPanel.Controls.Add( label );
+      tableLayoutPanel.Controls.Add( control );
+    }
+
+    private void FieldChanged( object sender, ChangedEventArgs e )
+    {
+      Control control = (Control)e.Control;
+      Setting<string> setting = (Setting<string>)e.Controller;
+      if ( control.Text != setting.Value )
+      {
+        control.Text = setting.Value;
+      }
+      control.Enabled = setting.Enabled;
+      toolTip.SetToolTip( control, setting.Tooltip );
+      TextBox textBox = control as TextBox;
+      if ( textBox != null )
+      {
+        textBox.ReadOnly = setting.ReadOnly;
+      }
+    }
+
+    private void ButtonChanged( object sender, ChangedEventArgs e )
+    {
+      Button button = (Button)e.Control;
+      button.Enabled = e.Controller.Enabled;
+      toolTip.SetToolTip( button, e.Controller.Tooltip );
+      // Only the Activate/Update button takes its caption from the controller.
+      if ( e.Controller.Name != null )
+      {
+        button.Text = e.Controller.Name;
+      }
+    }
+
+    /// <summary>
+    /// The manager acts on the activation state, so the entered values go there before a push.
+    /// </summary>
+    private void SaveEntries()
+    {
+      ActivationState state = m_DialogManager.ActivationState;
+      state.UserName = m_DialogManager.UserName.Value;
+      state.Company = m_DialogManager.Company.Value;
+      state.Email = m_DialogManager.Email.Value;
+      state.PartNumber = m_DialogManager.PartNumber.Value;
+      state.SerialNumber = m_DialogManager.SerialNumber.Value;
+      state.ProductCode = m_DialogManager.ProductCode.Value;
+      state.LicenseCode = m_DialogManager.LicenseCode.Value;
+    }
+
+    private void buttonActivate_Click( object sender, EventArgs e )
+    {
+      SaveEntries();
+      m_DialogManager.ActivateButton.Push();
+    }
+
+    private void buttonCancel_Click( object sender, EventArgs e )
+    {
+      SaveEntries();
+      m_DialogManager.CancelButton.Push();
+    }
+
+    private void buttonProdInfoHelp_Click( object sender, EventArgs e )
+    {
+      m_DialogManager.ProdInfoHelpButton.Push();
+    }
+
+    private void buttonLicenseCodeHelp_Click( object sender, EventArgs e )
+    {
+      m_DialogManager.LicenseCodeHelpButton.Push();
     }
 
     #region Windows Form Designer generated code
@@ -37,11 +158,91 @@ namespace Galtarix.Eclipse.Toolkit
     private void InitializeComponent()
     {
       this.components = new System.ComponentModel.Container();
+      this.toolTip = new ToolTip( this.components );
+      this.tableLayoutPanel = new TableLayoutPanel();
+      this.labelLicenseCode = new Label();
+      this.labelLicenseCodeActive = new Label();
+      this.textBoxLicenseCode = new TextBox();
+      this.flowLayoutPanelButtons = new FlowLayoutPanel();
+      this.buttonActivate = new Button();
+      this.buttonCancel = new Button();
+      this.buttonProdInfoHelp = new Button();
+      this.buttonLicenseCodeHelp = new Button();
+      this.tableLayoutPanel.SuspendLayout();
+      this.flowLayoutPanelButtons.SuspendLayout();
+      this.SuspendLayout();
+      //
+      // tableLayoutPanel
+      //
+      this.tableLayoutPanel.ColumnCount = 2;
+      this.tableLayoutPanel.ColumnStyles.Add( new ColumnStyle( SizeType.AutoSize ) );
+      this.tableLayoutPanel.ColumnStyles.Add( new ColumnStyle( SizeType.Percent, 100F ) );
+      this.tableLayoutPanel.Dock = DockStyle.Fill;
+      this.tableLayoutPanel.Padding = new Padding( 8 );
+      this.tableLayoutPanel.Name = "tableLayoutPanel";
+      //
+      // labelLicenseCode, labelLicenseCodeActive: one of them holds the text above the licence code
+      //
+      this.labelLicenseCode.AutoSize = true;
+      this.labelLicenseCode.Name = "labelLicenseCode";
+      this.labelLicenseCodeActive.AutoSize = true;
+      this.labelLicenseCodeActive.Name = "labelLicenseCodeActive";
+      //
+      // textBoxLicenseCode
+      //
+      this.textBoxLicenseCode.Dock = DockStyle.Fill;
+      this.textBoxLicenseCode.Name = "textBoxLicenseCode";
+      //
+      // flowLayoutPanelButtons
+      //
+      this.flowLayoutPanelButtons.AutoSize = true;
+      this.flowLayoutPanelButtons.Controls.AddRange( new Control[] { this.buttonActivate, this.buttonCancel, this.buttonProdInfoHelp, this.buttonLicenseCodeHelp } );
+      this.flowLayoutPanelButtons.Dock = DockStyle.Fill;
+      this.flowLayoutPanelButtons.Name = "flowLayoutPanelButtons";
+      //
+      // buttonActivate
+      //
+      this.buttonActivate.AutoSize = true;
+      this.buttonActivate.Name = "buttonActivate";
+      this.buttonActivate.Click += new EventHandler( this.buttonActivate_Click );
+      //
+      // buttonCancel
+      //
+      this.buttonCancel.AutoSize = true;
+      this.buttonCancel.Name = "buttonCancel";
+      this.buttonCancel.Text = "Cancel";
+      this.buttonCancel.Click += new EventHandler( this.buttonCancel_Click );
+      //
+      // buttonProdInfoHelp
+      //
+      this.buttonProdInfoHelp.AutoSize = true;
+      this.buttonProdInfoHelp.Name = "buttonProdInfoHelp";
+      this.buttonProdInfoHelp.Text = "Product Information Help";
+      this.buttonProdInfoHelp.Click += new EventHandler( this.buttonProdInfoHelp_Click );
+      //
+      // buttonLicenseCodeHelp
+      //
+      this.buttonLicenseCodeHelp.AutoSize = true;
+      this.buttonLicenseCodeHelp.Name = "buttonLicenseCodeHelp";
+      this.buttonLicenseCodeHelp.Text = "License Code Help";
+      this.buttonLicenseCodeHelp.Click += new EventHandler( this.buttonLicenseCodeHelp_Click );
       //
       // ActivationDialog
       //
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+      this.ClientSize = new System.Drawing.Size( 480, 420 );
+      // Cancel is left to the Cancel button, which runs the manager's cancel rules.
+      this.ControlBox = false;
+      this.Controls.Add( this.tableLayoutPanel );
+      this.FormBorderStyle = FormBorderStyle.FixedDialog;
+      this.Name = "ActivationDialog";
+      this.StartPosition = FormStartPosition.CenterParent;
       this.Text = "ActivationDialog";
+      this.flowLayoutPanelButtons.ResumeLayout( false );
+      this.flowLayoutPanelButtons.PerformLayout();
+      this.tableLayoutPanel.ResumeLayout( false );
+      this.tableLayoutPanel.PerformLayout();
+      this.ResumeLayout( false );
     }
     #endregion
 
@@ -59,6 +260,16 @@ namespace Galtarix.Eclipse.Toolkit
 
     #region Instance Data
     private System.ComponentModel.IContainer components = null;
+    private ToolTip toolTip;
+    private TableLayoutPanel tableLayoutPanel;
+    private Label labelLicenseCode;
+    private Label labelLicenseCodeActive;
+    private TextBox textBoxLicenseCode;
+    private FlowLayoutPanel flowLayoutPanelButtons;
+    private Button buttonActivate;
+    private Button buttonCancel;
+    private Button buttonProdInfoHelp;
+    private Button buttonLicenseCodeHelp;
     #endregion
   }
 

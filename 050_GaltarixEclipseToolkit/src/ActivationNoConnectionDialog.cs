@@ -22,6 +22,21 @@ namespace Galtarix.Eclipse.Toolkit
       InitializeComponent();
 
       m_DialogManager = mgr;
+      this.Text = Resources.ActivateConnectionFailedCaption;
+      mgr.LicenseFile.AddControl( textBoxLicenseFile, LicenseFileChanged );
+      mgr.OKButton.AddControl( buttonOK );
+      mgr.Form = this;
+      mgr.Initialize();
+    }
+
+    private void LicenseFileChanged( object sender, ChangedEventArgs e )
+    {
+      textBoxLicenseFile.Text = m_DialogManager.LicenseFile.Value;
+    }
+
+    private void buttonOK_Click( object sender, EventArgs e )
+    {
+      m_DialogManager.OKButton.Push();
     }
 
     #region Designer generated code
@@ -31,8 +46,52 @@ namespace Galtarix.Eclipse.Toolkit
     private void InitializeComponent()
     {
       this.components = new System.ComponentModel.Container();
+      this.flowLayoutPanel = new FlowLayoutPanel();
+      this.labelLicenseFile = new Label();
+      this.textBoxLicenseFile = new TextBox();
+      this.buttonOK = new Button();
+      this.flowLayoutPanel.SuspendLayout();
+      this.SuspendLayout();
+      //
+      // flowLayoutPanel
+      //
+      this.flowLayoutPanel.Controls.AddRange( new Control[] { this.labelLicenseFile, this.textBoxLicenseFile, this.buttonOK } );
+      this.flowLayoutPanel.Dock = DockStyle.Fill;
+      this.flowLayoutPanel.FlowDirection = FlowDirection.TopDown;
+      this.flowLayoutPanel.Padding = new Padding( 8 );
+      this.flowLayoutPanel.WrapContents = false;
+      this.flowLayoutPanel.Name = "flowLayoutPanel";
+      //
+      // labelLicenseFile
+      //
+      this.labelLicenseFile.AutoSize = true;
+      this.labelLicenseFile.Name = "labelLicenseFile";
+      this.labelLicenseFile.Text = "License file:";
+      //
+      // textBoxLicenseFile
+      //
+      this.textBoxLicenseFile.Name = "textBoxLicenseFile";
+      this.textBoxLicenseFile.ReadOnly = true;
+      this.textBoxLicenseFile.Width = 400;
+      //
+      // buttonOK
+      //
+      this.buttonOK.Name = "buttonOK";
+      this.buttonOK.Text = "OK";
+      this.buttonOK.Click += new EventHandler( this.buttonOK_Click );
+      //
+      // ActivationNoConnectionDialog
+      //
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+      this.ClientSize = new System.Drawing.Size( 430, 110 );
+      this.Controls.Add( this.flowLayoutPanel );
+      this.FormBorderStyle = FormBorderStyle.FixedDialog;
+      this.Name = "ActivationNoConnectionDialog";
+      this.StartPosition = FormStartPosition.CenterParent;
       this.Text = "ActivationNoConnectionDialog";
+      this.flowLayoutPanel.ResumeLayout( false );
+      this.flowLayoutPanel.PerformLayout();
+      this.ResumeLayout( false );
     }
     #endregion
 
@@ -50,6 +109,10 @@ namespace Galtarix.Eclipse.Toolkit
 
     #region Instance Data
     private IContainer components = null;
+    private FlowLayoutPanel flowLayoutPanel;
+    private Label labelLicenseFile;
+    private TextBox textBoxLicenseFile;
+    private Button buttonOK;
     #endregion
   }
 

@@ -25,8 +25,68 @@ namespace Galtarix.Eclipse.Toolkit
     private void InitializeComponent()
     {
         this.components = new System.ComponentModel.Container();
+        this.flowLayoutPanel = new System.Windows.Forms.FlowLayoutPanel();
+        this.labelTop = new System.Windows.Forms.Label();
+        this.labelLicenseInfo = new System.Windows.Forms.Label();
+        this.labelBottom = new System.Windows.Forms.Label();
+        this.flowLayoutPanelButtons = new System.Windows.Forms.FlowLayoutPanel();
+        this.buttonDeactivate = new System.Windows.Forms.Button();
+        this.buttonCancel = new System.Windows.Forms.Button();
+        this.flowLayoutPanel.SuspendLayout();
+        this.flowLayoutPanelButtons.SuspendLayout();
+        this.SuspendLayout();
+        // 
+        // flowLayoutPanel
+        // 
+        this.flowLayoutPanel.Controls.AddRange(new System.Windows.Forms.Control[] { this.labelTop, this.labelLicenseInfo, this.labelBottom, this.flowLayoutPanelButtons });
+        this.flowLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
+        this.flowLayoutPanel.FlowDirection = System.Windows.Forms.FlowDirection.TopDown;
+        this.flowLayoutPanel.Padding = new System.Windows.Forms.Padding(8);
+        this.flowLayoutPanel.WrapContents = false;
+        this.flowLayoutPanel.Name = "flowLayoutPanel";
+        // 
+        // labelTop, labelLicenseInfo, labelBottom
+        // 
+        this.labelTop.AutoSize = true;
+        this.labelTop.MaximumSize = new System.Drawing.Size(400, 0);
+        this.labelTop.Name = "labelTop";
+        this.labelLicenseInfo.AutoSize = true;
+        this.labelLicenseInfo.MaximumSize = new System.Drawing.Size(400, 0);
+        this.labelLicenseInfo.Name = "labelLicenseInfo";
+        this.labelBottom.AutoSize = true;
+        this.labelBottom.MaximumSize = new System.Drawing.Size(400, 0);
+        this.labelBottom.Name = "labelBottom";
+        // 
+        // flowLayoutPanelButtons
+        // 
+        this.flowLayoutPanelButtons.AutoSize = true;
+        this.flowLayoutPanelButtons.Controls.AddRange(new System.Windows.Forms.Control[] { this.buttonDeactivate, this.buttonCancel });
+        this.flowLayoutPanelButtons.Name = "flowLayoutPanelButtons";
+        // 
+        // buttonDeactivate
+        // 
+        this.buttonDeactivate.Name = "buttonDeactivate";
+        this.buttonDeactivate.Click += new System.EventHandler(this.buttonDeactivate_Click);
+        // 
+        // buttonCancel
+        // 
+        this.buttonCancel.Name = "buttonCancel";
+        this.buttonCancel.Text = "Cancel";
+        this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+        // 
+        // DeactivationDialog
+        // 
         this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+        this.ClientSize = new System.Drawing.Size(430, 200);
+        this.Controls.Add(this.flowLayoutPanel);
+        this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+        this.Name = "DeactivationDialog";
+        this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
         this.Text = "DeactivationDialog";
+        this.flowLayoutPanelButtons.ResumeLayout(false);
+        this.flowLayoutPanel.ResumeLayout(false);
+        this.flowLayoutPanel.PerformLayout();
+        this.ResumeLayout(false);
     }
 
     #endregion
@@ -34,6 +94,13 @@ namespace Galtarix.Eclipse.Toolkit
 
     #region "Fields"
     private System.ComponentModel.IContainer components;
+    private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel;
+    private System.Windows.Forms.Label labelTop;
+    private System.Windows.Forms.Label labelLicenseInfo;
+    private System.Windows.Forms.Label labelBottom;
+    private System.Windows.Forms.FlowLayoutPanel flowLayoutPanelButtons;
+    private System.Windows.Forms.Button buttonDeactivate;
+    private System.Windows.Forms.Button buttonCancel;
     #endregion
   }
 }

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Galtarix.Eclipse.Toolkit.Controllers;
 
 namespace Galtarix.Eclipse.Toolkit
 {
@@ -13,8 +14,29 @@ namespace Galtarix.Eclipse.Toolkit
       InitializeComponent();
 
       m_DialogManager = mgr;
+      Text = Resources.DeactivateConnectionFailedCaption;
+      mgr.LicenseFile.AddControl(textBoxLicenseFile, LicenseFileChanged);
+      mgr.DeactivateButton.AddControl(buttonDeactivate);
+      mgr.CancelButton.AddControl(buttonCancel);
+      mgr.Form = this;
+      mgr.Initialize();
     }
     #endregion
+
+    private void LicenseFileChanged(object sender, ChangedEventArgs e)
+    {
+      textBoxLicenseFile.Text = m_DialogManager.LicenseFile.Value;
+    }
+
+    private void buttonDeactivate_Click(object sender, System.EventArgs e)
+    {
+      m_DialogManager.DeactivateButton.Push();
+    }
+
+    private void buttonCancel_Click(object sender, System.EventArgs e)
+    {
+      m_DialogManager.CancelButton.Push();
+    }
 
     DeactivationNoConnectionDialogManager m_DialogManager;
   }

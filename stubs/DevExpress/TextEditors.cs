@@ -44,7 +44,8 @@ namespace DevExpress.XtraEditors
 
 		public override string Text
 		{
-			get { return box.Text; }
+			// WinForms reads Text from the base constructor, before the box exists.
+			get { return box?.Text ?? ""; }
 			set { box.Text = value; }
 		}
 

@@ -409,7 +409,7 @@ static int tiff_write(const char *path, const Raster *r, int compression, int qu
     if (!t)
         return KER_FAIL;
     uint16_t comp = COMPRESSION_LZW;
-    if (r->bps == 1)
+    if (r->bps == 1 && !(compression & CF_LZW))
         comp = compression & (CF_GROUP31D | CF_GROUP32D) ? COMPRESSION_CCITTFAX3 : COMPRESSION_CCITTFAX4;
     else if (compression & (CF_JPEG | CF_JPEG_CLASSIC | CF_JPEG_NOTE2))
         comp = COMPRESSION_JPEG;

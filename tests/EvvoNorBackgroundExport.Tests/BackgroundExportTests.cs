@@ -96,8 +96,9 @@ public class ExportProcessTests
 	[Fact]
 	public void TheProcessServesItsExportTaskUntilThePartyThatStartedItEnds()
 	{
-		if (ChannelServices.RegisteredChannels.Length == 0)
-			ChannelServices.RegisterChannel(new IpcClientChannel(), false);
+		// A channel of its own name: the program's channel ("ipc", the Toolkit's VRS) may come after it.
+		if (ChannelServices.GetChannel("export test") == null)
+			ChannelServices.RegisterChannel(new IpcClientChannel(new System.Collections.Hashtable { ["name"] = "export test" }, null), false);
 		string port = Guid.NewGuid().ToString(), uri = Guid.NewGuid().ToString();
 		using (Process parent = Process.Start("sleep", "600"))
 		using (Process export = Start($"{port} {uri} {parent.Id} 0"))

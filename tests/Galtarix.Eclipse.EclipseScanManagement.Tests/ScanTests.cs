@@ -168,13 +168,20 @@ public class ScanTests : IClassFixture<ScanFixture>
 	{
 		OpenJob();
 		Func<string[]> names = () => Settings.GetScanProfileNameList(Settings.CurrentScannerName).Select(p => p.ProfileName).ToArray();
-		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex);
-		Settings.SaveCurrentScanSettingsToNewScanProfile("Both sides");
-		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.SingleSided);
-		Settings.LoadScanProfile("Both sides", Settings.CurrentScannerName);
-		Assert.Equal(Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex, Settings.Sides.Value);
-		// A profile is not renamed onto another one.
 		string predefined = EScanSettingsManager.GetPredefineScanProfileName(PredefineScanProfileID.Default);
+		Func<object[]> values = () => new[] { ScanSettingsID.Sides, ScanSettingsID.OutputColorMode, ScanSettingsID.ActiveDPI, ScanSettingsID.RotateFront }.Select(Settings.GetValue).ToArray();
+		Settings.SetValue(ScanSettingsID.Sides, Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex);
+		Settings.SetValue(ScanSettingsID.EOutputColorMode, ColorMode.Grayscale);
+		Settings.SetValue(ScanSettingsID.ActiveDPI, 300);
+		Settings.SetValue(ScanSettingsID.RotateFront, Rotation.Rotate_90);
+		object[] changed = values();
+		Settings.SaveCurrentScanSettingsToNewScanProfile("Both sides");
+		Settings.LoadScanProfile(predefined, Settings.CurrentScannerName);
+		Assert.NotEqual(changed, values());
+		Settings.LoadScanProfile("Both sides", Settings.CurrentScannerName);
+		Assert.Equal(new object[] { Galtarix.Eclipse.Toolkit.ScannerSetting.Sides.Duplex, ColorMode.Grayscale, 300, Rotation.Rotate_90 }, changed);
+		Assert.Equal(changed, values());
+		// A profile is not renamed onto another one.
 		Assert.Throws<Galtarix.Eclipse.CommonException.EclipseCommonException>(() => Settings.RenameCurrentScanProfileAs(predefined));
 		Settings.RenameCurrentScanProfileAs("Duplex");
 		Assert.Contains("Duplex", names());
@@ -195,7 +202,7 @@ public class ScanTests : IClassFixture<ScanFixture>
 	}
 
 	[Fact]
-	public void ScannedPageIsRotatedThroughTheCorrectionsManager()
+	public void ScannedPageIsRotatedDeskewedAndCroppedThroughTheCorrectionsManager()
 	{
 		OpenJob();
 		Page page = ScanFolder(1)[0].Front;
@@ -209,6 +216,10 @@ public class ScanTests : IClassFixture<ScanFixture>
 			corrections.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.Rotate090, null);
 			Assert.Equal(new[] { page }, corrected);
 			Assert.Null(corrections.TargetPage.Value);
+			corrections.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.AutoDeskew, true);
+			corrections.SetBackgroundCorrectionsValue(page, CorrectionsSettingsID.AutoCrop, true);
+			Assert.Equal(new[] { page, page, page }, corrected);
+			Assert.Equal((1, 1), (page.VrsCmdSettings.AutoDeskew, page.VrsCmdSettings.AutoCrop));
 		}
 		finally
 		{

@@ -206,6 +206,28 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 	}
 
 	[Fact]
+	public void SavePageAsWritesTheCurrentPageWithTheChosenConverter()
+	{
+		ShowNewBatch();
+		string file = Path.Combine(viewer.Env.Root, Guid.NewGuid().ToString("N"));
+		// The user types a name without its extension in the save dialog and saves.
+		viewer.Env.Dialog = dialog =>
+		{
+			List<Control> controls = Descendants(dialog).ToList();
+			controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+			controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+		};
+		viewer.UI.ShowMiniToolbar(new Point(10, 10));
+		viewer.UI.miniToolbar.MiniToolbarSave.PerformClick();
+		// The first page converter (BMP) is chosen; the name gets its extension.
+		using (var saved = new Bitmap(file + ".BMP"))
+			Assert.Equal(200, saved.Width);
+	}
+
+	static IEnumerable<Control> Descendants(Control parent) =>
+		parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+	[Fact]
 	public void AZoneDrawnOnAnotherPageMovesTheCurrentIndexFieldThere()
 	{
 		ShowNewBatch();

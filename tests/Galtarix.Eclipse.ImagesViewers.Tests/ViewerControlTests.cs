@@ -7,7 +7,7 @@ using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.ImagesViewers;
 using Xunit;
 
-// The rules of the page image control: fit scales, offset limits, zoom and crop bands.
+// The rules of the page image control: fit scales, zoom steps, offset limits, zoom and crop bands.
 public class ViewerControlTests
 {
 	static ViewerControl NewViewer(int width, int height)
@@ -47,6 +47,22 @@ public class ViewerControlTests
 		viewer.SetFitWidth(true);
 		Assert.Equal(0.4, viewer.ZoomScale, 3);
 		Assert.True(viewer.FitWidth && !viewer.FitHeight);
+	}
+
+	[Fact]
+	public void AFinerZoomStepIsAQuarterAndStopsAtTheLimits()
+	{
+		ViewerControl viewer = NewViewer(100, 100);
+		viewer.Zoom_SetZoomScale(1.0);
+		Assert.Equal(1.25, viewer.Zoom_GetNextZoomScale(true), 3);
+		Assert.Equal(0.8, viewer.Zoom_GetNextZoomScale(false), 3);
+		viewer.Zoom_SetZoomScale(7.0);
+		Assert.Equal(8.0, viewer.Zoom_GetNextZoomScale(true));
+		viewer.Zoom_SetZoomScale(8.0);
+		Assert.False(viewer.IsZoomInCapable);
+		viewer.Zoom_SetZoomScale(0.11);
+		Assert.Equal(0.1, viewer.Zoom_GetNextZoomScale(false));
+		Assert.True(viewer.IsZoomOutCapable);
 	}
 
 	[Fact]

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using Galtarix.Eclipse.Base;
 using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.JobsManagement;
@@ -73,6 +75,43 @@ public class ExportTests
 		// One image file a page, beside the batch's index files.
 		Assert.Equal(2, Directory.GetFiles(output, "*", SearchOption.AllDirectories)
 			.Count(f => Path.GetExtension(f).Equals(".tiff", StringComparison.OrdinalIgnoreCase)));
+	}
+
+	// From the main window: the script is chosen for the job, its setup dialog gets an output
+	// folder (001 also PDF as its file type), and a batch of two documents is exported with it.
+	[Theory]
+	// 001: a PDF per document, the batch header and the index file; 002: a TIFF per page and the
+	// same two; 003: the import file and a TIFF per document.
+	[InlineData("Galtarix.Eclipse.AdvancedMultiPagesRelease", "txtReleasePath", "*.PDF", 2, 4)]
+	[InlineData("Galtarix.Eclipse.AdvancedSinglePageRelease", "txtReleasePath", "*.TIFF", 3, 5)]
+	[InlineData("Galtarix.Eclipse.AscentCaptureRelease", "txtXMLOutputFolder", "KE-*.XML", 1, 3)]
+	public void ChosenScriptIsSetUpAndExportsABatchOfTwoDocuments(string assembly, string folderBox, string files, int count, int total)
+	{
+		string output = Path.Combine(env.Root, Path.GetRandomFileName());
+		Jobs.SetCurrentReleaseScript(Jobs.ReleaseScripts.Single(r => r.GetType().Assembly.GetName().Name == assembly).Name);
+		env.Dialog = form =>
+		{
+			// Mono's Controls.Find fails on a control without a name, as the forms' labels are.
+			Control Find(string name, Control parent = null) => (parent ?? form).Controls.Cast<Control>().Select(c => c.Name == name ? c : Find(name, c)).FirstOrDefault(c => c != null);
+			Find(folderBox).Text = output;
+			if (files == "*.PDF")
+			{
+				var fileType = (ComboBoxEdit)Find("cboImageFileType");
+				fileType.SelectedIndex = fileType.Properties.Items.IndexOf(Jobs.Exporters.Single(x => x.Id == new Guid("{2B1F36CB-D295-45c4-85CB-11D743DFDBE4}")).Name);
+			}
+			((IButtonControl)Find("btnOK")).PerformClick();
+		};
+		Jobs.SetupCurrentReleaseScript();
+		Assert.Null(env.Dialog);
+		env.ScanPages(2);
+		Jobs.NewDocument();
+		env.ScanPages(1);
+
+		ReleaseManager.ReleaseStopEventArgs result = Export(false);
+
+		Assert.Null(result.Exception);
+		Assert.Equal(count, Directory.GetFiles(output, files, SearchOption.AllDirectories).Length);
+		Assert.Equal(total, Directory.GetFiles(output, "*", SearchOption.AllDirectories).Length);
 	}
 
 	[Fact]

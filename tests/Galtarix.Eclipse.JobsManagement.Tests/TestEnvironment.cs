@@ -56,7 +56,7 @@ public class TestEnvironment : IMainForm, IDisposable
 		ToolkitManager.ApplicationName = "Jobs Test " + Guid.NewGuid().ToString("N");
 		ToolkitManager.CallerId = "Express";
 		ToolkitManager.MessageBoxShowMethod = (owner, text, caption, buttons, icon, button) => DialogResult.OK;
-		new Galtarix.VRS.UI.Common.OEMExpress.ExpressResources();
+		var oem = new Galtarix.VRS.UI.Common.OEMExpress.ExpressResources();
 		Application.Idle += AnswerMessageBoxes;
 		// What the installer records: the installation folder (VRS starts bin/VrsServer.exe under it), one VRS server.
 		const string condor = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Condor";
@@ -76,13 +76,18 @@ public class TestEnvironment : IMainForm, IDisposable
 		ToolkitManager.InitializeToolkit();
 		ToolkitManager.InitializeLicenseAndRegistration();
 
-		// The program's data folder, where the background export process finds the jobs too.
-		Data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express 3.3");
+		// The program's data folder, where the background export process finds the jobs too; a
+		// client of a server keeps its copies under the test's folder.
+		bool standalone = Utils.GetInstallationType() == "STANDALONE";
+		Data = standalone ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express 3.3") : Path.Combine(Root, "client");
 		string roles = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Galtarix Express");
 		Func<string, string> dir = name => Path.Combine(Data, name);
 		Settings = AppSettingsManager.CreateInstance("user", dir("Jobs"), dir("Batches"), Path.Combine(Data, "Templates", "Jobs"), Path.Combine(Data, "Scanners", "Profiles"),
 			Data, dir("Roles"), Data, roles, RoleType.Standalone, string.Empty, dir("Scripts"));
-		Storage.Init(AppMode.Standalone, Settings, "user");
+		// As 047 InitializeStorage: the installation type chooses the storage.
+		Settings.ProductVersion = oem.ProductVersion;
+		Storage.Init(standalone ? AppMode.Standalone : AppMode.Client, Settings, "user");
+		Storage.RegisterCallBacks();
 
 		EclipseToolsManager tools = EclipseToolsManager.GetInstance();
 		tools.Initialize(this);
@@ -128,11 +133,27 @@ public class TestEnvironment : IMainForm, IDisposable
 		}
 	}
 
+	/// <summary>When set, answers the next dialog that is no message box, as a user would.</summary>
+	public Action<Form> Dialog;
+	bool answering;
+
 	/// <summary>Reads and closes a message box as a user would.</summary>
 	void AnswerMessageBoxes(object sender, EventArgs e)
 	{
 		foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != Form && f.Visible && f.Modal).ToList())
 		{
+			if (box.GetType().Name != "MessageBoxForm" && (Dialog != null || answering))
+			{
+				// While the dialog's answer runs, only the message boxes it opens are answered.
+				if (answering)
+					continue;
+				Action<Form> answer = Dialog;
+				Dialog = null;
+				answering = true;
+				try { answer(box); }
+				finally { answering = false; }
+				continue;
+			}
 			Messages.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text)));
 			box.DialogResult = DialogResult.OK;
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -51,7 +52,9 @@ public class RibbonCommandTests
 	/// Answers the modal dialog a command opens: the answer gets the dialog, the command's click
 	/// returns when the dialog is closed. Returns the dialog's type name.
 	/// </summary>
-	string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer)
+	string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer) => Answering(() => Click(id), answer);
+
+	string Answering(Action click, Action<Form> answer)
 	{
 		string seen = null;
 		Timer timer = new Timer { Interval = 100 };
@@ -67,7 +70,7 @@ public class RibbonCommandTests
 		timer.Start();
 		try
 		{
-			Click(id);
+			click();
 			Pump(() => seen != null);
 		}
 		finally
@@ -109,12 +112,18 @@ public class RibbonCommandTests
 		}
 	}
 
-	/// <summary>Scans a folder of TIFF pages with the ribbon's Scan All through the folder scanner.</summary>
-	void ScanFolder(int pages)
+	static EclipseScanManager ReserveFolderScan()
 	{
 		EclipseScanManager scanManager = EclipseScanManager.GetInstance();
 		if (scanManager.ReservedScannerName != "FolderScan")
 			Assert.Equal(Galtarix.Eclipse.Toolkit.ScanStatus.Reserved, scanManager.ReserveScanner("FolderScan"));
+		return scanManager;
+	}
+
+	/// <summary>Scans a folder of TIFF pages with the ribbon's Scan All (or Scan One) through the folder scanner.</summary>
+	void ScanFolder(int pages, EclipseRibbonItemID scan = EclipseRibbonItemID.ScanAll)
+	{
+		EclipseScanManager scanManager = ReserveFolderScan();
 		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
 		Directory.CreateDirectory(folder);
 		for (int page = 0; page < pages; page++)
@@ -125,7 +134,7 @@ public class RibbonCommandTests
 			}
 		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
 		int before = Jobs.CurrentBatch.PageCount;
-		Click(EclipseRibbonItemID.ScanAll);
+		Click(scan);
 		Pump(() => scanManager.CurrentScanMode == ScanMode.None && Jobs.CurrentBatch.PageCount == before + pages);
 	}
 
@@ -159,11 +168,119 @@ public class RibbonCommandTests
 	}
 
 	[Fact]
-	public void ScanAllFromAFolderPutsItsPagesInTheBatch()
+	public void ScanOneIntoAnEmptyBatchStartsItsFirstDocument()
 	{
 		OpenJobWithBatch();
-		ScanFolder(3);
+		Assert.Null(Jobs.CurrentDocument);
+		ScanFolder(3, EclipseRibbonItemID.ScanOne);
 		Assert.Equal(3, Jobs.CurrentBatch.PageCount);
+		Assert.Equal(1, Jobs.CurrentBatch.DocumentCount);
+	}
+
+	[Fact]
+	public void ScanSettingsSeparationAndProfileCommandsSetTheScanSettings()
+	{
+		OpenJobWithBatch();
+		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
+		Settle();
+		Click(EclipseRibbonItemID.ScanSettingsColorModeGrayscale);
+		Assert.Equal("Grayscale", settings.GetValue(ScanSettingsID.OutputColorMode).ToString());
+		Click(EclipseRibbonItemID.DocumentSeparationSetup);
+		Assert.Equal(true, settings.GetValue(ScanSettingsID.DocumentSeparationEnable));
+		object types = settings.GetValue(ScanSettingsID.BarcodeTypes);
+		Click(EclipseRibbonItemID.BarCode39);
+		Assert.NotEqual(types, settings.GetValue(ScanSettingsID.BarcodeTypes));
+		Click(EclipseRibbonItemID.BarCode39);
+		Assert.Equal(types, settings.GetValue(ScanSettingsID.BarcodeTypes));
+		string name = NewName("Profile");
+		ClickAnswering(EclipseRibbonItemID.SaveScanProfileAs, dialog =>
+		{
+			Find(dialog, "textBoxName").Text = name;
+			dialog.DialogResult = DialogResult.OK;
+		});
+		Assert.Equal(name, settings.CurrentScanProfileName);
+	}
+
+	[Fact]
+	public void ImprintingCommandsSetTheScannersImprinter()
+	{
+		OpenJobWithBatch();
+		Galtarix.Eclipse.Toolkit.ScannerSettingsManager scanner = ReserveFolderScan().EScanSettingsManager.ScannerSettingsManager;
+		Settle();
+		object imprinter = scanner.Imprinter.ValueObject;
+		Click(EclipseRibbonItemID.Imprinting);
+		Assert.NotEqual(imprinter, scanner.Imprinter.ValueObject);
+		Click(EclipseRibbonItemID.ImprintingAnnotationVerticalDown);
+		Assert.Equal("Vertical_Down", scanner.ImprinterTextOrientationR.ValueObject.ToString());
+	}
+
+	[Fact]
+	public void CorrectionCommandsRotateAndDeskewThePage()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		DiskPage page = Jobs.CurrentPage;
+		// The page is picked in the thumbnails, as a user picks it.
+		Jobs.SelectPages(new SortedList<int, List<int>> { { Jobs.CurrentDocumentNumber, new List<int> { page.Number } } });
+		Click(EclipseRibbonItemID.PageEditingRotateRight);
+		Pump(() => ((Galtarix.Eclipse.Toolkit.Pages.Page)page.Page).VrsCmdSettings.RotateFront == (int)Galtarix.Eclipse.Toolkit.Rotation.Rotate_90);
+		ECorrectionsManager corrections = EclipseScanManager.GetInstance().ECorrectionsManager;
+		object deskew = corrections.GetValue(CorrectionsSettingsID.AutoDeskew);
+		Click(EclipseRibbonItemID.VRSCorrectionsDeskew);
+		Assert.NotEqual(deskew, corrections.GetValue(CorrectionsSettingsID.AutoDeskew));
+	}
+
+	[Fact]
+	public void ZonalOCRDrawZoneShowsTheSingleImageToDrawOn()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		Click(EclipseRibbonItemID.IndexSetupNewIndexField);
+		Click(EclipseRibbonItemID.ViewerModeThumbnail);
+		Click(EclipseRibbonItemID.ZonalOCRDrawZone);
+		Assert.Equal(EclipseImageViewerID.SingleImage, EclipseViewersManager.GetInstance().CurrentImageViewerID);
+	}
+
+	[Fact]
+	public void OptionsDialogOpensFromItsShortcutKey()
+	{
+		string title = null;
+		Answering(() => RibbonBarManager.GetInstance().ExecuteCommand(new EclipseCommand(EclipseKeysAction.OptionsDialog)), dialog =>
+		{
+			title = dialog.Text;
+			dialog.DialogResult = DialogResult.Cancel;
+		});
+		Assert.Equal("Options", title);
+	}
+
+	[Fact]
+	public void AboutShowsTheProductAndTheQuickAccessToolbarHoldsUndoRedo()
+	{
+		int dialogs = m_window.Dialogs.Count;
+		Click(EclipseRibbonItemID.ApplicationMenuAbout);
+		Pump(() => m_window.Dialogs.Count > dialogs);
+		Assert.Contains(Galtarix.VRS.UI.Common.OEMBase.OEMResourceManager.Instance.ApplicationName, m_window.Dialogs.Last());
+		Assert.Contains(Form.GetRibbonControl().Toolbar.ItemLinks.Cast<BarItemLink>(), link => link.Item == Form.GetRibbonItem(EclipseRibbonItemID.Undo));
+		Assert.Equal(EclipseRibbonItemID.Redo, RibbonBarManager.GetRibbonItemIDBy(" Redo "));
+		Assert.Equal(EclipseRibbonItemID.None, RibbonBarManager.GetRibbonItemIDBy("NoSuchItem"));
+	}
+
+	[Fact]
+	public void OnlyTheRolesThatSetJobsUpSeeTemplatesAndPublishing()
+	{
+		RoleType role = m_window.Settings.RoleType;
+		try
+		{
+			m_window.Settings.RoleType = RoleType.Operator;
+			RibbonBarManager.GetInstance().UpdateUI_ApplicationMenuMode();
+			Assert.False(Form.IsVisible(EclipseRibbonItemID.DeleteJobTemplate));
+		}
+		finally
+		{
+			m_window.Settings.RoleType = role;
+			RibbonBarManager.GetInstance().UpdateUI_ApplicationMenuMode();
+		}
+		Assert.True(Form.IsVisible(EclipseRibbonItemID.DeleteJobTemplate));
 	}
 
 	[Fact]

@@ -11,31 +11,43 @@ using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Remote;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.JobsManagement;
 using Xunit;
 using ZalnoNo;
 
 /// <summary>
 /// A client-server installation on this machine: the installation settings, the server's host
 /// program (bin/Galtarix.Eclipse.Server.Host.exe under mono-service) on its own data folder, and
-/// the client's storage connected to it as the main program starts it.
+/// the main program's start (the jobs tests' TestEnvironment) as a client of it.
 /// </summary>
-public class ServerFixture : IDisposable
+public class ServerFixture : TestEnvironment, IDisposable
 {
-	public readonly string Root = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N"));
 	public readonly string Version = typeof(ServerFixture).Assembly.GetName().Version.ToString();
-	readonly Process host;
+	static Process host;
+	static string root;
 
-	public ServerFixture()
+	public ServerFixture() : base(Install(Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N"))))
 	{
-		Directory.CreateDirectory(Root);
-		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
+	}
+
+	/// <summary>What the installer records for a client-server installation, in the store the program reads; then the server's start.</summary>
+	static string Install(string folder)
+	{
+		root = folder;
+		Directory.CreateDirectory(root);
+		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(root, "store"));
 		const string express = @"KFXREGISTRY\Registry\HKEY_LOCAL_MACHINE\Software\Galtarix\Galtarix Express";
 		KCIOConfigParam.SetConfigParamStr(express, "InstallType", "CLIENTSERVER");
 		KCIOConfigParam.SetConfigParamStr(express, "SharedElementServer", "localhost");
-		KCIOConfigParam.SetConfigParamStr(express, "ServerDatabase", Path.Combine(Root, "data"));
+		KCIOConfigParam.SetConfigParamStr(express, "ServerDatabase", Path.Combine(root, "data"));
+		StartHost();
+		return root;
+	}
 
+	public static void StartHost()
+	{
 		string bin = Path.GetDirectoryName(typeof(ServerFixture).Assembly.Location);
-		var start = new ProcessStartInfo("mono-service", "--no-daemon -l:" + Path.Combine(Root, "lock") + " Galtarix.Eclipse.Server.Host.exe")
+		var start = new ProcessStartInfo("mono-service", "--no-daemon -l:" + Path.Combine(root, "lock") + " Galtarix.Eclipse.Server.Host.exe")
 			{ WorkingDirectory = bin, UseShellExecute = false };
 		start.EnvironmentVariables["MONO_IOMAP"] = "all";
 		host = Process.Start(start);
@@ -46,12 +58,14 @@ public class ServerFixture : IDisposable
 			Assert.False(host.HasExited || DateTime.Now > end, "the server did not start");
 			Thread.Sleep(500);
 		}
+	}
 
-		Func<string, string> dir = name => Path.Combine(Root, "client", name);
-		Storage.Init(AppMode.Client, new AppSettingsManager { JobsPath = dir("Jobs"), BatchesPath = dir("Batches"),
-			JobTemplatesPath = dir("Templates"), ScanProfilesPath = dir("Profiles"), RolesPath = dir("Roles"),
-			AppProfilePath = dir(""), AccessControlPath = dir(""), ScriptsPath = dir("Scripts"), ProductVersion = Version }, "first");
-		Storage.RegisterCallBacks();
+	public static void StopHost()
+	{
+		// The service ends on SIGTERM, as mono-service's documentation says.
+		Process.Start("kill", host.Id.ToString()).WaitForExit();
+		if (!host.WaitForExit(30000))
+			host.Kill();
 	}
 
 	static bool Listening(int port)
@@ -75,19 +89,22 @@ public class ServerFixture : IDisposable
 		return connection;
 	}
 
-	public void Dispose()
+	public new void Dispose()
 	{
-		Storage.Terminate();
-		// The service ends on SIGTERM, as mono-service's documentation says.
-		Process.Start("kill", host.Id.ToString()).WaitForExit();
-		if (!host.WaitForExit(30000))
-			host.Kill();
 		try
 		{
-			Directory.Delete(Root, true);
+			base.Dispose();
 		}
-		catch (IOException)
+		finally
 		{
+			StopHost();
+			try
+			{
+				Directory.Delete(Root, true);
+			}
+			catch (IOException)
+			{
+			}
 		}
 	}
 }
@@ -115,12 +132,33 @@ public class ServerTests : IClassFixture<ServerFixture>
 	}
 
 	[Fact]
-	public void JobsListComesFromTheServerWithThePredefinedJobs()
+	public void MainProgramScansABatchFromAFolderIntoAServerJobThatTheSecondClientSees()
 	{
-		var names = Storage.GetJob(StorageMode.Auto).GetJobNames(false);
-		Assert.Contains("Scan to Desktop", names);
-		Assert.Contains("Scan to SharePoint", names);
-		Assert.Contains("Patient Records", names);
+		Connection second = server.Connect("second", server.Version);
+		try
+		{
+			BatchCallBackArgs updated = null;
+			second.BatchUpdated += (s, e) => updated = e;
+			second.RegisterCallBacks();
+
+			JobsManager jobs = server.Jobs;
+			jobs.RefreshJobsList();
+			Assert.Contains(jobs.JobsList, j => j.Name == "Patient Records");
+			jobs.OpenJob("Patient Records");
+			jobs.NewBatch(true);
+			string name = jobs.CurrentBatch.Name;
+			server.ScanPages(2);
+			// The main window's Close command: the batch is saved, closed and handed to the server's workflow.
+			Assert.Equal(name, jobs.ProcessBatchWorkflow().BatchName);
+
+			TestEnvironment.Pump(() => updated != null && updated.Batch.BatchName == name);
+			BatchHeader header = second.BatchService.GetBatchHeaders(second.ID, "Patient Records").Single(h => h.BatchName == name);
+			Assert.Equal(2, header.PageCount);
+		}
+		finally
+		{
+			second.Disconnect();
+		}
 	}
 
 	[Fact]
@@ -141,7 +179,7 @@ public class ServerTests : IClassFixture<ServerFixture>
 				Thread.Sleep(100);
 			Assert.NotNull(created);
 			Assert.Equal(name, created.Batch.BatchName);
-			Assert.Equal("first", created.Batch.Owner);
+			Assert.Equal("user", created.Batch.Owner);
 			Assert.Contains(second.BatchService.GetBatchHeaders(second.ID, "Scan to Desktop"), h => h.BatchName == name);
 		}
 		finally
@@ -158,7 +196,7 @@ public class ServerTests : IClassFixture<ServerFixture>
 		IBatchStorage batches = Storage.GetBatch(StorageMode.Auto);
 		string path = Paths.GetBatchPath(BatchesPath(job), name);
 		batches.New(job, BatchesPath(job), name);
-		Assert.True(batches.Open(job, path, "first", Galtarix.VRS.UI.Common.Tools.Utilities.GetStationID()).Locked);
+		Assert.True(batches.Open(job, path, "user", Galtarix.VRS.UI.Common.Tools.Utilities.GetStationID()).Locked);
 
 		// A scanned page of the locked batch goes to the server in one buffered message.
 		byte[] page = new byte[300000];
@@ -184,6 +222,28 @@ public class ServerTests : IClassFixture<ServerFixture>
 		{
 			second.Disconnect();
 		}
+	}
+
+	[Fact]
+	public void ConnectionDropsWhenTheHostStopsAndRecoversWhenItStartsAgain()
+	{
+		Connection connection = Storage.Connection;
+		ConnectionRecoveredArgs recovered = null;
+		connection.ConnectionRecovered += (s, e) => recovered = e;
+		ServerFixture.StopHost();
+		// The keep-alive ping finds the server gone: the connection faults and retries.
+		DateTime end = DateTime.Now.AddSeconds(60);
+		while (connection.State == ConnectionState.Connected && DateTime.Now < end)
+			Thread.Sleep(100);
+		Assert.NotEqual(ConnectionState.Connected, connection.State);
+
+		ServerFixture.StartHost();
+		end = DateTime.Now.AddSeconds(60);
+		while (recovered == null && DateTime.Now < end)
+			Thread.Sleep(100);
+		Assert.NotNull(recovered);
+		Assert.Equal(ConnectionState.Connected, connection.State);
+		Assert.Contains("Scan to Desktop", Storage.GetJob(StorageMode.Auto).GetJobNames(false));
 	}
 
 	[Fact]

@@ -30,6 +30,13 @@ public class ToolkitTests
 		ToolkitManager.ApplicationName = "Toolkit Test " + Guid.NewGuid().ToString("N");
 		ToolkitManager.CallerId = "Express";
 		ToolkitManager.MessageBoxShowMethod = (owner, text, caption, buttons, icon, button) => DialogResult.OK;
+		// A welcome dialog that the test does not answer takes the demo.
+		ToolkitManager.CreateWelcomeDialog = manager =>
+		{
+			Form form = new WelcomeDialog(manager);
+			form.Shown += delegate { manager.EvalDemoButton.Push(); };
+			return form;
+		};
 	}
 
 	// The first start after installation shows the welcome dialog; its evaluation/demo button

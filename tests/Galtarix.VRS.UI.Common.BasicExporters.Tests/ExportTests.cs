@@ -63,22 +63,32 @@ public class ExportTests : IDisposable
 		return (T)Activator.CreateInstance(found.GetType());
 	}
 
+	// PDF and PDF/A; TIFF G4 and LZW (TIFF tag 259: 4 is G4, 5 is LZW).
 	[Fact]
 	public void DocumentBecomesOnePdfAndOneMultiPageTiff()
 	{
-		string pdf = Path.Combine(dir, "out", "doc.pdf"), tiff = Path.Combine(dir, "doc.tif");
-		Fresh<IDocumentOutputConverter>("{2B1F36CB-D295-45c4-85CB-11D743DFDBE4}").Convert(doc, pdf);
-		Fresh<IDocumentOutputConverter>("{DE32AE85-FF8D-42e5-A8E7-D8EF23684E27}").Convert(doc, tiff);
-
-		using (var read = PdfReader.Open(pdf, PdfDocumentOpenMode.Import))
-			Assert.Equal(2, read.PageCount);
-		using (var image = Image.FromFile(tiff))
-			Assert.Equal(2, image.GetFrameCount(FrameDimension.Page));
+		foreach (string id in new[] { "{2B1F36CB-D295-45c4-85CB-11D743DFDBE4}", "{B8ED3080-72C5-4f2b-976D-3629DD70CD48}" })
+		{
+			string pdf = Path.Combine(dir, "out", id + ".pdf");
+			Fresh<IDocumentOutputConverter>(id).Convert(doc, pdf);
+			using (var read = PdfReader.Open(pdf, PdfDocumentOpenMode.Import))
+				Assert.Equal(2, read.PageCount);
+		}
+		foreach (var (id, compression) in new[] { ("{DE32AE85-FF8D-42e5-A8E7-D8EF23684E27}", 4), ("{E6E0BEC6-E7DC-4F72-896B-578B9DE56825}", 5) })
+		{
+			string tiff = Path.Combine(dir, id + ".tif");
+			Fresh<IDocumentOutputConverter>(id).Convert(doc, tiff);
+			using (var image = Image.FromFile(tiff))
+			{
+				Assert.Equal(2, image.GetFrameCount(FrameDimension.Page));
+				Assert.Equal(compression, BitConverter.ToUInt16(image.GetPropertyItem(259).Value, 0));
+			}
+		}
 	}
 
 	// A bi-tonal page cannot be a JPEG: it is written as TIFF under the .tif name.
 	[Fact]
-	public void JpegConverterWritesAFilePerPageAndBitonalPagesAsTiff()
+	public void JpegAndBmpConvertersWriteAFilePerPageAndBitonalPagesAsTiff()
 	{
 		var jpeg = Fresh<IPageOutputConverter>("{CD232002-0FA5-4d13-BC79-10722434B54A}");
 		for (int i = 1; i <= 2; i++)
@@ -89,6 +99,9 @@ public class ExportTests : IDisposable
 			Assert.Equal(ImageFormat.Tiff.Guid, image.RawFormat.Guid);
 		using (var image = Image.FromFile(Path.Combine(dir, "page2.jpg")))
 			Assert.Equal(ImageFormat.Jpeg.Guid, image.RawFormat.Guid);
+		Fresh<IPageOutputConverter>("{9C284E8E-F292-4f2b-A822-A0593A3E7C08}").Convert(doc.GetPage(2), Path.Combine(dir, "page2.bmp"));
+		using (var image = Image.FromFile(Path.Combine(dir, "page2.bmp")))
+			Assert.Equal(ImageFormat.Bmp.Guid, image.RawFormat.Guid);
 	}
 
 	// Fields with the delimiter or quotes are quoted, quotes doubled; in per-page mode only the

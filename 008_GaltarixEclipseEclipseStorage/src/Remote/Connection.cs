@@ -774,9 +774,13 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
                 // Faulted event rather than here.
                 this._clientSvc.Ping();
             }
-            catch ( System.Exception )
+            catch ( System.Exception ex )
             {
-                //do absolutely nothing here.
+                // Mono's net.tcp channel does not fault when the link drops: a failed ping stands for the Faulted event.
+                if ( !( ex is FaultException ) && this.State == ConnectionState.Connected )
+                {
+                    ServiceFaulted( this, EventArgs.Empty );
+                }
             }
         }
 

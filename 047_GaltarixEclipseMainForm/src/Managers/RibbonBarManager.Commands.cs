@@ -102,6 +102,11 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.SaveScanProfile:
                 case EclipseRibbonItemID.SaveScanProfileAs:
                 case EclipseRibbonItemID.PublishScanProfiles:
+                case EclipseRibbonItemID.NewScanProfileButton:
+                case EclipseRibbonItemID.SaveScanProfileButton:
+                case EclipseRibbonItemID.SaveScanProfileAsButton:
+                case EclipseRibbonItemID.DeleteScanProfile:
+                case EclipseRibbonItemID.DeleteScanProfileButton:
                     return CommandNeeds.ScanSettings;
 
                 case EclipseRibbonItemID.NewBatch:
@@ -133,6 +138,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.PageEditingRotateRight:
                 case EclipseRibbonItemID.PageEditingRotate180:
                 case EclipseRibbonItemID.PageEditingCrop:
+                case EclipseRibbonItemID.PageEditingCropCancel:
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToBlackAndWhite:
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToGrayscale:
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToColor:
@@ -198,8 +204,8 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.ReleaseScript: return () => m_jobsManager.SetupCurrentReleaseScript();
 
                 // Scanning
-                case EclipseRibbonItemID.ScanOne: return () => Scan(ScanMode.Page);
-                case EclipseRibbonItemID.ScanAll: return () => Scan(ScanMode.Batch);
+                case EclipseRibbonItemID.ScanOne:
+                case EclipseRibbonItemID.ScanAll: return Scan;
                 case EclipseRibbonItemID.StopScan: return () => m_eclipseScanManager.StopScan();
                 case EclipseRibbonItemID.Rescan: return () => m_jobsManager.Rescan();
                 case EclipseRibbonItemID.RescanMultifeed: return () => m_eclipseScanManager.RescanMultifeed();
@@ -210,7 +216,12 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.VRSScanSettings:
                 case EclipseRibbonItemID.VRSScanColorSettings: return () => m_viewersManager.SwitchToVRSScanSetting();
                 case EclipseRibbonItemID.NewScanProfile:
+                case EclipseRibbonItemID.NewScanProfileButton:
+                case EclipseRibbonItemID.SaveScanProfileAsButton:
                 case EclipseRibbonItemID.SaveScanProfileAs: return SaveScanProfileAs;
+                case EclipseRibbonItemID.DeleteScanProfile:
+                case EclipseRibbonItemID.DeleteScanProfileButton: return () => ScanSettingsManager.DeleteCurrentScanProfile();
+                case EclipseRibbonItemID.SaveScanProfileButton:
                 case EclipseRibbonItemID.SaveScanProfile: return () => m_eclipseScanManager.EScanSettingsManager.SaveCurrentScanSettingsToCurrentScanProfile(true);
                 case EclipseRibbonItemID.PublishScanProfiles: return () => m_eclipseScanManager.EScanSettingsManager.PublishCurrentScanProfile();
 
@@ -227,6 +238,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.PageEditingRotateRight: return () => m_jobsManager.RotateSelectedPages(CorrectionsSettingsID.Rotate090);
                 case EclipseRibbonItemID.PageEditingRotate180: return () => m_jobsManager.RotateSelectedPages(CorrectionsSettingsID.Rotate180);
                 case EclipseRibbonItemID.PageEditingCrop: return () => ViewerCommand(EclipseViewerCommand.cmdDrawCropRectangle);
+                case EclipseRibbonItemID.PageEditingCropCancel: return () => m_singleImageViewerManager.SingleImageViewerUI.ImageViewer_ClearCropping();
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToBlackAndWhite: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.BW, true);
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToGrayscale: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.Grayscale, true);
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToColor: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.Color, true);
@@ -529,16 +541,18 @@ namespace Galtarix.Eclipse.MainForm
         }
 
         /// <summary>
-        /// Scans into the current document; a new document (the scanning document) is started
-        /// when there is none, as in an empty batch.
+        /// Scans into the current document; the jobs manager appends scanned sheets only to a
+        /// current document, so in an empty batch a new document (the scanning document) is
+        /// started first. The scan manager has one scan mode for the ribbon's scans (AtomicScan:
+        /// it scans what the feeder holds), for Scan One as for Scan All.
         /// </summary>
-        private void Scan(ScanMode scanMode)
+        private void Scan()
         {
             if (m_jobsManager.CurrentDocument == null)
             {
                 m_jobsManager.NewDocument();
             }
-            m_eclipseScanManager.Scan(scanMode);
+            m_eclipseScanManager.Scan(ScanMode.AtomicScan);
         }
 
         private void DeleteBatch()

@@ -25,9 +25,9 @@ namespace Galtarix.Eclipse.MainForm
         /// </summary>
         private static readonly Dictionary<EclipseRibbonItemID, KeyValuePair<ScanSettingsID, object>> sm_scanSettingsButtons = new Dictionary<EclipseRibbonItemID, KeyValuePair<ScanSettingsID, object>>
         {
-            { EclipseRibbonItemID.ScanSettingsColorModeBW, Pair(ScanSettingsID.OutputColorMode, ColorMode.BW) },
-            { EclipseRibbonItemID.ScanSettingsColorModeGrayscale, Pair(ScanSettingsID.OutputColorMode, ColorMode.Grayscale) },
-            { EclipseRibbonItemID.ScanSettingsColorModeColor, Pair(ScanSettingsID.OutputColorMode, ColorMode.Color) },
+            { EclipseRibbonItemID.ScanSettingsColorModeBW, Pair(ScanSettingsID.EOutputColorMode, ColorMode.BW) },
+            { EclipseRibbonItemID.ScanSettingsColorModeGrayscale, Pair(ScanSettingsID.EOutputColorMode, ColorMode.Grayscale) },
+            { EclipseRibbonItemID.ScanSettingsColorModeColor, Pair(ScanSettingsID.EOutputColorMode, ColorMode.Color) },
             { EclipseRibbonItemID.ScanSettingsColorDropOutOff_ForBW, Pair(ScanSettingsID.BWColorDropout, ScannerSetting.ColorDropout.None) },
             { EclipseRibbonItemID.ScanSettingsRedColorDropOut_ForBW, Pair(ScanSettingsID.BWColorDropout, ScannerSetting.ColorDropout.Red) },
             { EclipseRibbonItemID.ScanSettingsGreenColorDropOut_ForBW, Pair(ScanSettingsID.BWColorDropout, ScannerSetting.ColorDropout.Green) },
@@ -224,6 +224,19 @@ namespace Galtarix.Eclipse.MainForm
             { EclipseRibbonItemID.ImprintingRight, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Right) },
             { EclipseRibbonItemID.ImprintingDown, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Down) },
             { EclipseRibbonItemID.ImprintingLeft, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Left) },
+            { EclipseRibbonItemID.ImprintingAnnotationHorizontalUp, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Up) },
+            { EclipseRibbonItemID.ImprintingAnnotationHorizontalRight, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Right) },
+            { EclipseRibbonItemID.ImprintingAnnotationHorizontalDown, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Down) },
+            { EclipseRibbonItemID.ImprintingAnnotationHorizontalLeft, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Horizontal_Left) },
+            { EclipseRibbonItemID.ImprintingAnnotationVerticalUp, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Vertical_Up) },
+            { EclipseRibbonItemID.ImprintingAnnotationVerticalRight, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Vertical_Right) },
+            { EclipseRibbonItemID.ImprintingAnnotationVerticalDown, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Vertical_Down) },
+            { EclipseRibbonItemID.ImprintingAnnotationVerticalLeft, Scanner(m => m.ScannerSettingsManager.ImprinterTextOrientationR, ScannerSetting.TextOrientationIA.Vertical_Left) },
+            { EclipseRibbonItemID.ScanSettingsFeedModeUseSoftwareScanButtons, Scanner(m => m.ScannerSettingsManager.FeederMode, ScannerSetting.FeederMode.UseAppScanButton) },
+            { EclipseRibbonItemID.ScanSettingsFeedModeSheetbySheet, Scanner(m => m.ScannerSettingsManager.FeederMode, ScannerSetting.FeederMode.SheetBySheet) },
+            { EclipseRibbonItemID.ScanSettingsFeedModeUseScannerButton, Scanner(m => m.ScannerSettingsManager.FeederMode, ScannerSetting.FeederMode.UseScannerScanButton) },
+            { EclipseRibbonItemID.ScanSettingsFeedModeStartWhenFeedingPaper, Scanner(m => m.ScannerSettingsManager.FeederMode, ScannerSetting.FeederMode.StartWhenFeedPaper) },
+            { EclipseRibbonItemID.ScanSettingsContinuousPaper, Scanner(m => m.ScannerSettingsManager.ContinuousPaper, null) },
         };
 
         private static readonly Dictionary<EclipseRibbonItemID, Func<EScanSettingsManager, Setting>> sm_scannerEdits = new Dictionary<EclipseRibbonItemID, Func<EScanSettingsManager, Setting>>
@@ -232,6 +245,7 @@ namespace Galtarix.Eclipse.MainForm
             { EclipseRibbonItemID.BarEditItemImprintingStartNumber, m => m.ScannerSettingsManager.ImprinterStartNumber },
             { EclipseRibbonItemID.BarEditItemIndexSetupCounterIncrement, m => m.ScannerSettingsManager.ImprinterCounterStep },
             { EclipseRibbonItemID.BarEditItemIndexSetupCounterLength, m => m.ScannerSettingsManager.ImprinterCounterLength },
+            { EclipseRibbonItemID.BarEditItemImprintingAnnotationFontSize, m => m.ScannerSettingsManager.ImprinterFontSizeR },
         };
 
         private static KeyValuePair<ScanSettingsID, object> Pair(ScanSettingsID id, object value)
