@@ -48,6 +48,24 @@ public class JobsBatchesTests
 	}
 
 	[Fact]
+	public void JobIsSavedAsTemplateAndANewJobIsMadeFromIt()
+	{
+		env.NewJob(NewName("Model"));
+		string template = NewName("Template");
+		Jobs.SaveCurrentJobAsTemplate(template, false);
+		Assert.Contains(Jobs.JobTemplatesList, t => t.Name == template);
+
+		string name = NewName("FromTemplate");
+		Jobs.NewJobFromTemplate(name, template);
+		Assert.Equal(name, Jobs.CurrentJob.Name);
+		Assert.True(Jobs.JobExists(name));
+
+		Jobs.DeleteJobTemplate(template);
+		Assert.False(Jobs.JobTemplateExists(template));
+		Jobs.DeleteCurrentJob();
+	}
+
+	[Fact]
 	public void BatchesAreCreatedUnderTheNextNameOpenedClosedRenamedAndDeleted()
 	{
 		DiskJob job = env.NewJob(NewName("Batches"));
