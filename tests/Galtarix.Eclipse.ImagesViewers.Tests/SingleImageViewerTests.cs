@@ -17,7 +17,6 @@ using Moq;
 using Xunit;
 using EclipseToolsManager = Galtarix.Eclipse.EclipseTools.EclipseToolsManager;
 using UndoRedoManager = Galtarix.Eclipse.Tools.UndoRedoManager;
-using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
 
 // The viewers and JobsManager are singletons, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -213,7 +212,7 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		// The user types a name without its extension in the save dialog and saves.
 		viewer.Env.Dialog = dialog =>
 		{
-			List<Control> controls = Descendants(dialog).ToList();
+			List<Control> controls = TestEnvironment.Descendants(dialog).ToList();
 			controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
 			controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
 		};
@@ -223,9 +222,6 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		using (var saved = new Bitmap(file + ".BMP"))
 			Assert.Equal(200, saved.Width);
 	}
-
-	static IEnumerable<Control> Descendants(Control parent) =>
-		parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
 	[Fact]
 	public void AZoneDrawnOnAnotherPageMovesTheCurrentIndexFieldThere()
@@ -260,14 +256,7 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 			for (int y = 0; y < 100; y++)
 				tiff.WriteScanline(new byte[200], y);
 		}
-		EclipseScanManager scanner = viewer.Env.ScanManager;
-		scanner.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
-		bool stopped = false;
-		EventHandler<ScanStatusChangedEventArgs> onStatus = (s, e) => stopped |= e.Mode == EclipseScanStatus.ScanStopped;
-		scanner.ScanStatusChanged += onStatus;
-		scanner.Scan(ScanMode.AtomicScan);
-		ViewerEnvironment.Pump(() => stopped);
-		scanner.ScanStatusChanged -= onStatus;
+		viewer.Env.ScanFolder(folder);
 	}
 
 	[Fact]

@@ -92,7 +92,7 @@ public class ExportTests
 		env.Dialog = form =>
 		{
 			// Mono's Controls.Find fails on a control without a name, as the forms' labels are.
-			Control Find(string name, Control parent = null) => (parent ?? form).Controls.Cast<Control>().Select(c => c.Name == name ? c : Find(name, c)).FirstOrDefault(c => c != null);
+			Control Find(string name) => TestEnvironment.Descendants(form).First(c => c.Name == name);
 			Find(folderBox).Text = output;
 			if (files == "*.PDF")
 			{

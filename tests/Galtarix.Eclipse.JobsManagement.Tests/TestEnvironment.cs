@@ -177,11 +177,17 @@ public class TestEnvironment : IMainForm, IDisposable
 	/// </summary>
 	public void ScanPages(int pages)
 	{
-		if (Jobs.CurrentDocument == null)
-			Jobs.NewDocument();
 		string folder = Path.Combine(Root, Path.GetRandomFileName());
 		Directory.CreateDirectory(folder);
 		WriteTiff(Path.Combine(folder, "pages.tif"), pages);
+		ScanFolder(folder);
+	}
+
+	/// <summary>Scans the image files of a folder with the folder scanner into the current document, a new one in an empty batch.</summary>
+	public void ScanFolder(string folder)
+	{
+		if (Jobs.CurrentDocument == null)
+			Jobs.NewDocument();
 		ScanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
 		bool stopped = false;
 		EventHandler<ScanStatusChangedEventArgs> onStatus = (s, e) => stopped |= e.Mode == EclipseScanStatus.ScanStopped;
@@ -196,6 +202,10 @@ public class TestEnvironment : IMainForm, IDisposable
 			ScanManager.ScanStatusChanged -= onStatus;
 		}
 	}
+
+	/// <summary>A control's children, theirs, and so on.</summary>
+	public static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
+		parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
 	/// <summary>Runs the main form's messages until the condition holds, at most a minute.</summary>
 	public static void Pump(Func<bool> done)
