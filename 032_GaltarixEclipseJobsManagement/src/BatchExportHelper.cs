@@ -51,7 +51,7 @@ namespace Galtarix.Eclipse.JobsManagement
 				lock (page.SyncRoot)
 				{
 					// In case the job is renamed while the release is in progress.
-					Storage.GetImage(StorageMode.Local).GetPageImage(page.OfBatch.OfJob.Name, batchPath, Path.GetFileName(page.OutputFileName), PageMetaData.Default);
+					Storage.GetImage(StorageMode.Auto).GetPageImage(page.OfBatch.OfJob.Name, batchPath, Path.GetFileName(page.OutputFileName), PageMetaData.Default);
 				}
 			}
 		}

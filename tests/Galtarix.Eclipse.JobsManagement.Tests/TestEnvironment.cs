@@ -260,5 +260,6 @@ public class TestEnvironment : IMainForm, IDisposable
 					Directory.Delete(folder, true);
 		Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true);
 		Form.Dispose();
+		try { Directory.Delete(Root, true); } catch (IOException) { }
 	}
 }

@@ -26,6 +26,8 @@ public sealed class MainWindow : IDisposable
 	public readonly List<string> Dialogs = new List<string>();
 	readonly Timer closer = new Timer { Interval = 500 };
 	bool started;
+	/// <summary>Set while a test answers a message box itself.</summary>
+	public bool Answering;
 	/// <summary>The dialogs of the start.</summary>
 	public readonly List<string> StartDialogs;
 
@@ -56,7 +58,7 @@ public sealed class MainWindow : IDisposable
 		{
 			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
 			{
-				if (f != Form && f.Visible && f.Modal && (!started || f is DevExpress.XtraEditors.XtraMessageBoxForm))
+				if (f != Form && f.Visible && f.Modal && (!started || f is DevExpress.XtraEditors.XtraMessageBoxForm && !Answering))
 				{
 					Dialogs.Add(f.GetType().Name + string.Concat(f.Controls.Cast<Control>().Select(c => " " + c.Text)).TrimEnd());
 					f.Close();

@@ -52,15 +52,34 @@ public class RibbonCommandTests
 	/// Answers the modal dialog a command opens: the answer gets the dialog, the command's click
 	/// returns when the dialog is closed. Returns the dialog's type name.
 	/// </summary>
-	string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer) => Answering(() => Click(id), answer);
+	string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer, bool messageBox = false) => Answering(() => Click(id), answer, messageBox);
 
-	string Answering(Action click, Action<Form> answer)
+	/// <summary>The text of the message box a command shows, which is then closed.</summary>
+	string MessageBoxText(EclipseRibbonItemID id)
+	{
+		string text = null;
+		ClickAnswering(id, dialog =>
+		{
+			text = string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != ""));
+			dialog.DialogResult = DialogResult.OK;
+		}, true);
+		return text;
+	}
+
+	/// <summary>Answers a name dialog of the ribbon's job commands with the name.</summary>
+	static void AnswerName(Form dialog, string name)
+	{
+		Find(dialog, "textBoxName").Text = name;
+		dialog.DialogResult = DialogResult.OK;
+	}
+
+	string Answering(Action click, Action<Form> answer, bool messageBox = false)
 	{
 		string seen = null;
 		Timer timer = new Timer { Interval = 100 };
 		timer.Tick += delegate
 		{
-			Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f != m_window.Form && !(f is DevExpress.XtraEditors.XtraMessageBoxForm));
+			Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && f != m_window.Form && messageBox == f is DevExpress.XtraEditors.XtraMessageBoxForm);
 			if (dialog != null && seen == null)
 			{
 				seen = dialog.GetType().Name;
@@ -68,6 +87,7 @@ public class RibbonCommandTests
 			}
 		};
 		timer.Start();
+		m_window.Answering = messageBox;
 		try
 		{
 			click();
@@ -76,6 +96,7 @@ public class RibbonCommandTests
 		finally
 		{
 			timer.Dispose();
+			m_window.Answering = false;
 		}
 		return seen;
 	}
@@ -124,6 +145,15 @@ public class RibbonCommandTests
 	void ScanFolder(int pages, EclipseRibbonItemID scan = EclipseRibbonItemID.ScanAll)
 	{
 		EclipseScanManager scanManager = ReserveFolderScan();
+		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, PagesFolder(pages));
+		int before = Jobs.CurrentBatch.PageCount;
+		Click(scan);
+		Pump(() => scanManager.CurrentScanMode == ScanMode.None && Jobs.CurrentBatch.PageCount == before + pages);
+	}
+
+	/// <summary>A folder of TIFF pages.</summary>
+	string PagesFolder(int pages)
+	{
 		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
 		Directory.CreateDirectory(folder);
 		for (int page = 0; page < pages; page++)
@@ -132,32 +162,43 @@ public class RibbonCommandTests
 				bitmap.SetPixel(page, 0, Color.Black);
 				bitmap.Save(Path.Combine(folder, "page" + page + ".tif"), ImageFormat.Tiff);
 			}
-		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
-		int before = Jobs.CurrentBatch.PageCount;
-		Click(scan);
-		Pump(() => scanManager.CurrentScanMode == ScanMode.None && Jobs.CurrentBatch.PageCount == before + pages);
+		return folder;
 	}
 
 	[Fact]
-	public void NewJobCommandCreatesTheNamedJobAndOpensIt()
+	public void JobCommandsMakeSaveCloseOpenAndDeleteJobs()
 	{
-		string name = NewName("New");
-		ClickAnswering(EclipseRibbonItemID.NewJob, dialog =>
-		{
-			Find(dialog, "textBoxName").Text = name;
-			dialog.DialogResult = DialogResult.OK;
-		});
+		string name = NewName("New"), copy = NewName("Copy"), template = NewName("Template");
+		ClickAnswering(EclipseRibbonItemID.NewJob, dialog => AnswerName(dialog, name));
 		Pump(() => Jobs.CurrentJob != null && Jobs.CurrentJob.Name == name);
 		Assert.Contains(Jobs.JobsList, job => job.Name == name);
 		Assert.Equal(name, Form.GetValue(EclipseRibbonItemID.BarEditItemCurrentJob));
+		ClickAnswering(EclipseRibbonItemID.SaveJobAs, dialog => AnswerName(dialog, copy));
+		Assert.Contains(Jobs.JobsList, job => job.Name == copy);
+		ClickAnswering(EclipseRibbonItemID.SaveJobAsTemplate, dialog => AnswerName(dialog, template));
+		Assert.Contains(Jobs.JobTemplatesList, job => job.Name == template);
+		Click(EclipseRibbonItemID.CloseJob);
+		Assert.Null(Jobs.CurrentJob);
+		ClickAnswering(EclipseRibbonItemID.OpenJob, dialog =>
+		{
+			((ListBox)Find(dialog, "listNames")).SelectedItem = copy;
+			dialog.DialogResult = DialogResult.OK;
+		});
+		Pump(() => Jobs.CurrentJob != null && Jobs.CurrentJob.Name == copy);
+		// A job of the application menu's recent jobs opens with a click on it.
+		Galtarix.Eclipse.GeneralUI.AppMenuFileLabel recent = Find(m_window.Form, "mruJobsList").Controls.OfType<Galtarix.Eclipse.GeneralUI.AppMenuFileLabel>().Single(label => (string)label.Tag == name);
+		typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(recent, new object[] { EventArgs.Empty });
+		Pump(() => Jobs.CurrentJob != null && Jobs.CurrentJob.Name == name);
+		ClickAnswering(EclipseRibbonItemID.DeleteJob, dialog => dialog.DialogResult = DialogResult.Yes, true);
+		Assert.Null(Jobs.CurrentJob);
+		Assert.DoesNotContain(Jobs.JobsList, job => job.Name == name);
 	}
 
 	[Fact]
-	public void BatchCommandsMakeANewBatchAndCloseIt()
+	public void BatchCommandsMakeCloseSuspendDeleteAndReleaseBatches()
 	{
-		Jobs.NewJob(NewName("Batches"));
-		if (Jobs.CurrentBatch != null)
-			Click(EclipseRibbonItemID.Close);
+		OpenJobWithBatch();
+		Click(EclipseRibbonItemID.Close);
 		Assert.Null(Jobs.CurrentBatch);
 		string next = Jobs.NextBatchName;
 		Click(EclipseRibbonItemID.NewBatch);
@@ -165,16 +206,69 @@ public class RibbonCommandTests
 		Click(EclipseRibbonItemID.Close);
 		Assert.Null(Jobs.CurrentBatch);
 		Assert.Contains(Jobs.CurrentJob.Batches, batch => batch.Name == next);
+		// Suspend closes the batch and leaves it out of the job's session.
+		Click(EclipseRibbonItemID.NewBatch);
+		string suspended = Jobs.CurrentBatch.Name;
+		Click(EclipseRibbonItemID.Suspend);
+		Assert.Null(Jobs.CurrentBatch);
+		Assert.Contains(Jobs.CurrentJob.Batches, batch => batch.Name == suspended);
+		Assert.Equal("", Jobs.CurrentJob.Session.LastBatchOpened);
+		// Next hands the batch on and opens the next one of the job.
+		Click(EclipseRibbonItemID.NewBatch);
+		string current = Jobs.CurrentBatch.Name;
+		Click(EclipseRibbonItemID.Next);
+		Assert.NotNull(Jobs.CurrentBatch);
+		Assert.NotEqual(current, Jobs.CurrentBatch.Name);
+		string deleted = Jobs.CurrentBatch.Name;
+		ClickAnswering(EclipseRibbonItemID.DeleteBatch, dialog => dialog.DialogResult = DialogResult.Yes, true);
+		Assert.Null(Jobs.CurrentBatch);
+		Assert.DoesNotContain(Jobs.CurrentJob.Batches, batch => batch.Name == deleted);
+		// Release closes the batch and exports it, in the release window.
+		OpenJobWithBatch();
+		ScanFolder(1);
+		string released = Jobs.CurrentBatch.Name;
+		DiskJob job = Jobs.CurrentJob;
+		Click(EclipseRibbonItemID.ReleaseBatch);
+		Assert.Equal(Galtarix.Eclipse.DataContract.BatchHeaderState.Exporting, job.Batches.Single(batch => batch.Name == released).State);
+		Form release = Application.OpenForms.Cast<Form>().Single(f => f.Text == "Release" && f.Visible);
+		Assert.Contains(release.Controls.OfType<ListBox>().Single().Items.Cast<string>(), line => line.Contains(released));
+		release.Close();
 	}
 
 	[Fact]
-	public void ScanOneIntoAnEmptyBatchStartsItsFirstDocument()
+	public void ScanCommandsScanIntoTheBatchFromTheFolderTheScannerIsSetTo()
 	{
 		OpenJobWithBatch();
 		Assert.Null(Jobs.CurrentDocument);
 		ScanFolder(3, EclipseRibbonItemID.ScanOne);
 		Assert.Equal(3, Jobs.CurrentBatch.PageCount);
 		Assert.Equal(1, Jobs.CurrentBatch.DocumentCount);
+		// Scan all from a folder set in the folder scanner's dialog, which Scan Settings opens.
+		EclipseScanManager scanManager = EclipseScanManager.GetInstance();
+		string folder = PagesFolder(2);
+		Assert.Equal("FolderScanDialog", ClickAnswering(EclipseRibbonItemID.ScanSettings, dialog =>
+		{
+			// The typed folder is taken as the focus leaves its box for OK.
+			dialog.ActiveControl = Find(dialog, "textBoxFolder");
+			dialog.ActiveControl.Text = folder;
+			dialog.ActiveControl = Find(dialog, "buttonOK");
+			((Button)dialog.ActiveControl).PerformClick();
+		}));
+		Click(EclipseRibbonItemID.ScanAll);
+		Pump(() => scanManager.CurrentScanMode == ScanMode.None && Jobs.CurrentBatch.PageCount == 5);
+		// Rescan puts the folder's page in place of the current page's sheet.
+		var page = Jobs.CurrentPage;
+		string image = page.OutputFileName;
+		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, PagesFolder(1));
+		Click(EclipseRibbonItemID.Rescan);
+		Pump(() => scanManager.CurrentScanMode == ScanMode.None && page.OutputFileName != image);
+		Assert.Equal(5, Jobs.CurrentBatch.PageCount);
+		// Stop ends a running scan before the feeder is empty.
+		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, PagesFolder(40));
+		Click(EclipseRibbonItemID.ScanAll);
+		Click(EclipseRibbonItemID.StopScan);
+		Pump(() => scanManager.CurrentScanMode == ScanMode.None);
+		Assert.InRange(Jobs.CurrentBatch.PageCount, 5, 44);
 	}
 
 	[Fact]
@@ -346,10 +440,23 @@ public class RibbonCommandTests
 	}
 
 	[Fact]
-	public void ActivateCommandOpensTheToolkitsActivationDialog()
+	public void LicenceHelpAndShortcutKeysCommandsRun()
 	{
-		string seen = ClickAnswering(EclipseRibbonItemID.RegistrationActivate, dialog => dialog.DialogResult = DialogResult.Cancel);
-		Assert.Equal("ActivationDialog", seen);
+		Assert.Equal("ActivationDialog", ClickAnswering(EclipseRibbonItemID.RegistrationActivate, dialog => dialog.DialogResult = DialogResult.Cancel));
+		// Registration is refused under a software licence; without a licence there is none to deactivate.
+		Assert.StartsWith("Registration unavailable", MessageBoxText(EclipseRibbonItemID.RegistrationRegister));
+		Assert.StartsWith("Deactivate no license error", MessageBoxText(EclipseRibbonItemID.RegistrationDeactivate));
+		// A shortcut key of the main window runs its command: F1 the help (no help file ships, so
+		// nothing opens), F6 keying from the image.
+		Message key = Message.Create(m_window.Form.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);
+		Assert.True(m_window.Form.PreProcessMessage(ref key));
+		OpenJobWithBatch();
+		ScanFolder(1);
+		Click(EclipseRibbonItemID.IndexSetupNewIndexField);
+		key = Message.Create(m_window.Form.Handle, 0x100, (IntPtr)Keys.F6, IntPtr.Zero);
+		Assert.True(m_window.Form.PreProcessMessage(ref key));
+		Assert.Equal(EclipseWorkingMode.KeyFromImage, EclipseViewersManager.GetInstance().WorkingMode);
+		Click(EclipseRibbonItemID.IndexKeyfromImage);
 	}
 
 	[Fact]
@@ -387,5 +494,64 @@ public class RibbonCommandTests
 		Assert.False(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.StopScan, EclipseWorkingMode.Normal, true, true, true, false));
 		// Page commands need pages.
 		Assert.False(RibbonBarManager.IsCommandEnabled(EclipseRibbonItemID.Cut, EclipseWorkingMode.Normal, true, true, false, false));
+	}
+
+	/// <summary>
+	/// Runs a modal message loop, as the program's own loop runs, until the condition holds (at most a minute).
+	/// </summary>
+	static void RunIdle(Func<bool> done)
+	{
+		DateTime end = DateTime.Now.AddSeconds(60);
+		using (Form idle = new Form { ShowInTaskbar = false, Size = new System.Drawing.Size(1, 1) })
+		using (Timer timer = new Timer { Interval = 100 })
+		{
+			timer.Tick += delegate { if (done() || DateTime.Now > end) idle.Close(); };
+			timer.Start();
+			idle.ShowDialog();
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void IdleTimeAutoSavesTheEditedBatchAndJobAndAutoRefreshesTheJobsList()
+	{
+		// Program.Initialize hooks the idle handler after it has made the settings from the installed
+		// folders; here the handler is hooked the same way on the settings the window runs with.
+		const System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+		Type program = Type.GetType("Galtarix.Eclipse.CommonApplication.Program, Galtarix.Eclipse", true);
+		EventHandler idle = (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), program.GetMethod("Application_Idle", flags));
+		AppSettingsManager settings = m_window.Settings;
+		var saved = (settings.RoleType, settings.AutoSave, settings.AutoRefresh, settings.AutoSaveBatchIdleTimeout, settings.AutoSaveJobIdleTimeout, settings.AutoRefreshBatchesIdleTimeout);
+		program.GetField("sm_AppSettingsManager", flags).SetValue(null, settings);
+		program.GetField("sm_LogManager", flags).SetValue(null, Galtarix.VRS.UI.Common.Tools.LogManager.GetInstance());
+		OpenJobWithBatch();
+		Click(EclipseRibbonItemID.NewDocument);
+		string batchFolder = Path.Combine(settings.BatchesPath, Jobs.CurrentJob.Name), jobFolder = Path.Combine(settings.JobsPath, Jobs.CurrentJob.Name);
+		Func<string, DateTime> written = folder => Directory.GetFiles(folder, "*", SearchOption.AllDirectories).Max(File.GetLastWriteTime);
+		DateTime batchWritten = written(batchFolder), jobWritten = written(jobFolder);
+		int refreshed = 0;
+		EventHandler<JobsListChangedEventArgs> changed = (s, e) => refreshed++;
+		Jobs.JobsListChanged += changed;
+		Application.Idle += idle;
+		try
+		{
+			settings.AutoSave = true;
+			settings.AutoRefresh = false;
+			settings.AutoSaveBatchIdleTimeout = settings.AutoSaveJobIdleTimeout = 1;
+			RunIdle(() => written(batchFolder) > batchWritten && written(jobFolder) > jobWritten);
+			Assert.Equal(0, refreshed);
+			settings.RoleType = RoleType.Operator;
+			settings.AutoSave = false;
+			settings.AutoRefresh = true;
+			settings.AutoRefreshBatchesIdleTimeout = 1;
+			RunIdle(() => refreshed > 0);
+		}
+		finally
+		{
+			Application.Idle -= idle;
+			Jobs.JobsListChanged -= changed;
+			(settings.RoleType, settings.AutoSave, settings.AutoRefresh, settings.AutoSaveBatchIdleTimeout, settings.AutoSaveJobIdleTimeout, settings.AutoRefreshBatchesIdleTimeout) = saved;
+			program.GetField("sm_AppSettingsManager", flags).SetValue(null, null);
+		}
 	}
 }

@@ -109,7 +109,7 @@ public class ServerFixture : TestEnvironment, IDisposable
 	}
 }
 
-public class ServerTests : IClassFixture<ServerFixture>
+public partial class ServerTests : IClassFixture<ServerFixture>
 {
 	readonly ServerFixture server;
 

@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Windows.Forms;
 using System.Xml.Linq;
@@ -51,12 +50,7 @@ public class SharePointReleaseTests : IDisposable
 			new XElement("List", new XAttribute("ID", "{1}"), new XAttribute("Title", "Documents"), new XAttribute("Url", "Shared Documents"),
 				new XElement("ContentType", new XAttribute("ID", "0x010100AB"), new XAttribute("Name", "Invoice"), Column("Customer", "Text"), Column("Approver", "User")),
 				new XElement("ContentType", new XAttribute("ID", "0x0120"), new XAttribute("Name", "Folder")))).Save(Path.Combine(site, "web.xml"));
-		var free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		server = new SharePointServer.SharePointServer(port, site, "scan", "secret");
-		server.Start();
+		server = ReleaseFromAJobTests.StartServer(site);
 	}
 
 	public void Dispose()

@@ -54,7 +54,6 @@ namespace Galtarix.Eclipse.EclipseTools
         CaptureIndex,
         ExportOperator,
         ExportProcessor,
-        ExportServiceSupport,
         ImageCloser,
         KVS_EXPRESS,
         MultipageSupervisor,
@@ -67,6 +66,8 @@ namespace Galtarix.Eclipse.EclipseTools
 
         // Names other parts use for the values above.
         Admin = Standalone,
+        // The export service's role: it exports, as an exporter's station does.
+        ExportServiceSupport = Exporter,
         ADMINISTRATOR = Administrator,
         Galtarix = None,
         Indexe = Indexer,

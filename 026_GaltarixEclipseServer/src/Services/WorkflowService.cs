@@ -48,6 +48,8 @@ namespace Galtarix.Eclipse.Server.Services
                 if (oJobData.ProcessBatchToState(batch, nextState, validationErr))
                 {
                     m_oStorage.SaveBatchMetaData(jobName, batchPath, batch.Header.ServerStorageStream, BatchMetaData.Header, TransactionInfo.Default);
+                    // The job's batch list learns the new state, so FindNextBatch sees it.
+                    oJobData.LoadBatch(batchPath, batch.Header);
                     oHeader = batch.Header;
                     LogHelper.LogBatchTransition(m_oConnMan.GetConnection(connectionID).Client.ToString(), jobName, oHeader.BatchName, oHeader.State.ToString());
                 }

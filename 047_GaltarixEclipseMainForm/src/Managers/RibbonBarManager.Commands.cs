@@ -522,7 +522,8 @@ namespace Galtarix.Eclipse.MainForm
         #region Batches
 
         /// <summary>
-        /// Hands the batch on (closing it) and opens the next batch the workflow gives this station.
+        /// Hands the batch on (closing it) and opens the next batch the workflow gives this station;
+        /// a standalone station, which has no workflow server, starts the job's next batch.
         /// </summary>
         private void NextBatch()
         {
@@ -537,6 +538,10 @@ namespace Galtarix.Eclipse.MainForm
             if (next != null)
             {
                 m_jobsManager.OpenJob(next.JobName, next.BatchName, true);
+            }
+            else if (Storage.AppMode == AppMode.Standalone)
+            {
+                m_jobsManager.NewBatch(true);
             }
         }
 

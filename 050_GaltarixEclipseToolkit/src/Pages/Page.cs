@@ -14,8 +14,9 @@ namespace Galtarix.Eclipse.Toolkit.Pages
       Unknown,
       Front,
       Back,
-      FormFeedAfter,
       FrontSide = Front,
+      // The key a one-page sheet's barcodes are read under on a rescan: that page is its front.
+      FormFeedAfter = Front,
       BackSide = Back,
     }
 
