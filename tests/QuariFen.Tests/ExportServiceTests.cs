@@ -21,8 +21,17 @@ public class ExportServiceTests : IDisposable
 	// The message boxes the program showed: caption and text.
 	readonly List<string[]> boxes = new List<string[]>();
 
+	// The machine's registry stays as it is: this process and the service it starts keep theirs in a temporary folder.
+	static ExportServiceTests()
+	{
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "quarifen-registry"));
+	}
+
 	public ExportServiceTests()
 	{
+		// A licence the program made on this machine is set aside for the test.
+		if (licensed)
+			Directory.Move(Licensing, dir + ".licensing");
 		// What a client-server installation records: its type and the shared database folder.
 		Directory.CreateDirectory(Path.Combine(dir, "db"));
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(dir, "store"));
@@ -33,15 +42,17 @@ public class ExportServiceTests : IDisposable
 		logStart = File.Exists(Log) ? new FileInfo(Log).Length : 0;
 	}
 
-	// The licence the service's first start leaves, unless the machine had one before.
+	// The licence the service's first start leaves; the machine's own comes back.
 	static readonly string Licensing = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express Licensing");
 	readonly bool licensed = Directory.Exists(Licensing);
 
 	public void Dispose()
 	{
 		Directory.Delete(dir, true);
-		if (!licensed && Directory.Exists(Licensing))
+		if (Directory.Exists(Licensing))
 			Directory.Delete(Licensing, true);
+		if (licensed)
+			Directory.Move(dir + ".licensing", Licensing);
 	}
 
 	string Logged()
