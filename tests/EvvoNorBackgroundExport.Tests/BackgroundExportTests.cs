@@ -68,6 +68,9 @@ public class BackgroundExportTests
 			fromProcess = new StackTrace().ToString().Contains("UpdateExportedBatchStatus");
 		};
 		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
+		// The main form's window for the process's status messages: the test's form is no ribbon
+		// form, so a process started again on the way would not know it.
+		RemoteExportManager.GetInstance().ResetMainFormHandleForRemoteTask(env.Form.Handle.ToInt32());
 		try
 		{
 			env.Jobs.BeginExport(data);

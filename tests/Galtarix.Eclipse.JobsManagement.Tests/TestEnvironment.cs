@@ -51,6 +51,8 @@ public class TestEnvironment : IMainForm, IDisposable
 		Root = root;
 		Directory.CreateDirectory(Root);
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
+		// The machine's registry stays as it is: this process and the programs it starts keep theirs in a temporary folder.
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "jobs-registry"));
 		// Release scripts put their files on the desktop by default.
 		Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(Root, "Desktop"));
 		ToolkitManager.ApplicationName = "Jobs Test " + Guid.NewGuid().ToString("N");
@@ -260,6 +262,8 @@ public class TestEnvironment : IMainForm, IDisposable
 					Directory.Delete(folder, true);
 		Directory.Delete(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", ToolkitManager.ApplicationName + " Licensing"), true);
 		Form.Dispose();
-		try { Directory.Delete(Root, true); } catch (IOException) { }
+		// A temporary root goes; the installation's folders stay.
+		if (Root.StartsWith(Path.GetTempPath()))
+			try { Directory.Delete(Root, true); } catch (IOException) { }
 	}
 }

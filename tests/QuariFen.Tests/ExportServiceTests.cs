@@ -29,11 +29,14 @@ public class ExportServiceTests : IDisposable
 
 	public ExportServiceTests()
 	{
-		// A licence the program made on this machine is set aside for the test.
+		// A licence the program made on this machine is set aside for the test, and the installation's
+		// settings, which the service saves, are kept.
 		if (licensed)
 			Directory.Move(Licensing, dir + ".licensing");
 		// What a client-server installation records: its type and the shared database folder.
 		Directory.CreateDirectory(Path.Combine(dir, "db"));
+		if (File.Exists(Profile))
+			File.Copy(Profile, Path.Combine(dir, "App.AppProfile"));
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(dir, "store"));
 		KCIOConfigParam.SetConfigParamStr(Express, "InstallType", "CLIENTSERVER");
 		KCIOConfigParam.SetConfigParamStr(Express, "ServerDatabase", Path.Combine(dir, "db"));
@@ -46,8 +49,14 @@ public class ExportServiceTests : IDisposable
 	static readonly string Licensing = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express Licensing");
 	readonly bool licensed = Directory.Exists(Licensing);
 
+	static readonly string Profile = Path.Combine(Path.GetDirectoryName(Log), "App.AppProfile");
+
 	public void Dispose()
 	{
+		if (File.Exists(Path.Combine(dir, "App.AppProfile")))
+			File.Copy(Path.Combine(dir, "App.AppProfile"), Profile, true);
+		else
+			File.Delete(Profile);
 		Directory.Delete(dir, true);
 		if (Directory.Exists(Licensing))
 			Directory.Delete(Licensing, true);
