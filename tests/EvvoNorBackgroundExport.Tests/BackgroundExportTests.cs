@@ -51,30 +51,18 @@ public class BackgroundExportTests
 		}
 		env.ScanPages(2);
 		string batch = env.Jobs.CurrentBatch.Name;
-		env.Jobs.CloseBatch(true, true, false, false);
 		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
 		if (Directory.Exists(output))
 			Directory.Delete(output, true);
-		var data = new ExportDataCollection();
-		data.AddItem(new ExportDataItem(jobName, batch));
-		data.UpdateItemsWithJobExportSettings();
 
-		ReleaseManager.ReleaseStopEventArgs stopped = null;
 		bool fromProcess = false;
-		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) =>
-		{
-			stopped = e;
-			// The main form reads the status the export process posted (047 MainForm.WndProc, message 8888).
-			fromProcess = new StackTrace().ToString().Contains("UpdateExportedBatchStatus");
-		};
+		// The main form reads the status the export process posted (047 MainForm.WndProc, message 8888).
+		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => fromProcess = new StackTrace().ToString().Contains("UpdateExportedBatchStatus");
 		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
-		// The main form's window for the process's status messages: the test's form is no ribbon
-		// form, so a process started again on the way would not know it.
-		RemoteExportManager.GetInstance().ResetMainFormHandleForRemoteTask(env.Form.Handle.ToInt32());
+		ReleaseManager.ReleaseStopEventArgs stopped;
 		try
 		{
-			env.Jobs.BeginExport(data);
-			TestEnvironment.Pump(() => stopped != null);
+			stopped = env.Export(true);
 		}
 		finally
 		{

@@ -34,33 +34,6 @@ public class ExportTests
 		}
 	}
 
-	ReleaseManager.ReleaseStopEventArgs Export(bool background)
-	{
-		Jobs.CurrentJob.Profile.IsBackgroundExport = background;
-		Jobs.SaveCurrentJob();
-		string job = Jobs.CurrentJob.Name, batch = Jobs.CurrentBatch.Name;
-		Jobs.CloseBatch(true, true, false, false);
-		var data = new ExportDataCollection();
-		data.AddItem(new ExportDataItem(job, batch));
-		data.UpdateItemsWithJobExportSettings();
-		ReleaseManager.ReleaseStopEventArgs stopped = null;
-		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => stopped = e;
-		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
-		// The main form's window for the helper's status messages: the test's form is no ribbon
-		// form, so a helper started again on the way would not know it.
-		RemoteExportManager.GetInstance().ResetMainFormHandleForRemoteTask(env.Form.Handle.ToInt32());
-		try
-		{
-			Jobs.BeginExport(data);
-			TestEnvironment.Pump(() => stopped != null);
-		}
-		finally
-		{
-			ReleaseManager.GetInstance().ReleaseBatchStopped -= onStopped;
-		}
-		return stopped;
-	}
-
 	// The export runs in the background export process; its status comes back over IPC when the
 	// process posts its message to the main form.
 	[Fact]
@@ -68,7 +41,7 @@ public class ExportTests
 	{
 		Assert.Equal(EclipseLicenseLevel.Demo, ToolkitManager.GetLicenseLevel(true));
 		env.ScanPages(2);
-		ReleaseManager.ReleaseStopEventArgs result = Export(true);
+		ReleaseManager.ReleaseStopEventArgs result = env.Export(true);
 		Assert.Null(result.Exception);
 		Assert.Equal(ReleaseResult.Succeeded, result.Result);
 		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
@@ -107,7 +80,7 @@ public class ExportTests
 		Jobs.NewDocument();
 		env.ScanPages(1);
 
-		ReleaseManager.ReleaseStopEventArgs result = Export(false);
+		ReleaseManager.ReleaseStopEventArgs result = env.Export(false);
 
 		Assert.Null(result.Exception);
 		Assert.Equal(count, Directory.GetFiles(output, files, SearchOption.AllDirectories).Length);
@@ -121,7 +94,7 @@ public class ExportTests
 		for (int i = 0; i < 10; i++)
 			Jobs.NewDocument();
 		Assert.Equal(11, Jobs.CurrentBatch.DocumentCount);
-		ReleaseManager.ReleaseStopEventArgs result = Export(false);
+		ReleaseManager.ReleaseStopEventArgs result = env.Export(false);
 		Assert.Equal(ReleaseResult.Failed, result.Result);
 		Assert.Equal((int)BatchExceptionEnum.ExceedsMaxLimit, ((EclipseCommonException)result.Exception).ErrorCode);
 	}

@@ -37,6 +37,8 @@ public class TestEnvironment : IMainForm, IDisposable
 	public readonly string Data;
 	readonly System.Collections.Generic.List<string> jobs = new System.Collections.Generic.List<string>();
 	public readonly EclipseScanManager ScanManager;
+	/// <summary>The registry of the tests' processes: the machine's stays as it is.</summary>
+	public static readonly string Registry = Path.Combine(Path.GetTempPath(), "jobs-registry");
 	public readonly JobsManager Jobs;
 	/// <summary>The texts of the message boxes the program showed; each was answered OK.</summary>
 	public readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
@@ -52,7 +54,7 @@ public class TestEnvironment : IMainForm, IDisposable
 		Directory.CreateDirectory(Root);
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(Root, "store"));
 		// The machine's registry stays as it is: this process and the programs it starts keep theirs in a temporary folder.
-		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "jobs-registry"));
+		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Registry);
 		// Release scripts put their files on the desktop by default.
 		Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(Root, "Desktop"));
 		ToolkitManager.ApplicationName = "Jobs Test " + Guid.NewGuid().ToString("N");
@@ -208,6 +210,35 @@ public class TestEnvironment : IMainForm, IDisposable
 	/// <summary>A control's children, theirs, and so on.</summary>
 	public static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent) =>
 		parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+	/// <summary>Exports the current batch, closed first, as the export command does: in the background
+	/// export process or in the program.</summary>
+	public ReleaseManager.ReleaseStopEventArgs Export(bool background)
+	{
+		Jobs.CurrentJob.Profile.IsBackgroundExport = background;
+		Jobs.SaveCurrentJob();
+		string job = Jobs.CurrentJob.Name, batch = Jobs.CurrentBatch.Name;
+		Jobs.CloseBatch(true, true, false, false);
+		var data = new ExportDataCollection();
+		data.AddItem(new ExportDataItem(job, batch));
+		data.UpdateItemsWithJobExportSettings();
+		ReleaseManager.ReleaseStopEventArgs stopped = null;
+		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => stopped = e;
+		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
+		// The main form's window for the helper's status messages: the test's form is no ribbon
+		// form, so a helper started again on the way would not know it.
+		RemoteExportManager.GetInstance().ResetMainFormHandleForRemoteTask(Form.Handle.ToInt32());
+		try
+		{
+			Jobs.BeginExport(data);
+			Pump(() => stopped != null);
+		}
+		finally
+		{
+			ReleaseManager.GetInstance().ReleaseBatchStopped -= onStopped;
+		}
+		return stopped;
+	}
 
 	/// <summary>Runs the main form's messages until the condition holds, at most a minute.</summary>
 	public static void Pump(Func<bool> done)

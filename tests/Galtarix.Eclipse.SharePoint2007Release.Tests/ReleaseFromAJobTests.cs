@@ -45,24 +45,6 @@ public class ReleaseFromAJobTests : IDisposable
 		Directory.Delete(site, true);
 	}
 
-	// As ExportTests.Export does, in the foreground.
-	ReleaseManager.ReleaseStopEventArgs Export()
-	{
-		Jobs.CurrentJob.Profile.IsBackgroundExport = false;
-		Jobs.SaveCurrentJob();
-		var data = new ExportDataCollection();
-		data.AddItem(new ExportDataItem(Jobs.CurrentJob.Name, Jobs.CurrentBatch.Name));
-		Jobs.CloseBatch(true, true, false, false);
-		data.UpdateItemsWithJobExportSettings();
-		ReleaseManager.ReleaseStopEventArgs stopped = null;
-		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => stopped = e;
-		ReleaseManager.GetInstance().ReleaseBatchStopped += onStopped;
-		Jobs.BeginExport(data);
-		TestEnvironment.Pump(() => stopped != null);
-		ReleaseManager.GetInstance().ReleaseBatchStopped -= onStopped;
-		return stopped;
-	}
-
 	[Fact]
 	public void ChosenScriptIsSetUpAndUploadsABatchOfTwoDocumentsWithTheirIndexValues()
 	{
@@ -91,7 +73,7 @@ public class ReleaseFromAJobTests : IDisposable
 		env.ScanPages(1);
 		Jobs.SetIndexValue(customer, "Globex", 100, true);
 
-		ReleaseManager.ReleaseStopEventArgs result = Export();
+		ReleaseManager.ReleaseStopEventArgs result = env.Export(false);
 
 		Assert.Null(result.Exception);
 		Assert.Equal(ReleaseResult.Succeeded, result.Result);

@@ -50,9 +50,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Tests
 
         static DatabaseLookupTests()
         {
-            // The machine's registry stays as it is when the jobs' test start writes its licence
-            // there: the process takes the registry path at its first registry call, which may be this one.
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "lookup-registry"));
+            // The jobs' test start's registry: the process takes the registry path at its first
+            // registry call, which may be this one.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", TestEnvironment.Registry);
             // What the ODBC administrator leaves in the registry for user DSNs.
             AddDsn(Dsn, "PostgreSQL Unicode");
             AddDsn("TestMySQL", "MySQL ODBC 8.0 Unicode Driver");
