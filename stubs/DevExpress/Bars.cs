@@ -446,7 +446,8 @@ namespace DevExpress.XtraBars
 				foreach (BarItemLink l in Links)
 				{
 					BarEditItemLink el = l as BarEditItemLink;
-					if (el != null && el.ActiveEditor != null) el.ActiveEditor.EditValue = value;
+					// Only the editor being edited raises its repository item's events; the others just show the value.
+					if (el != null && el.ActiveEditor != null) { if (Manager is Ribbon.RibbonBarManager m && m.ActiveEditItemLink == el) el.ActiveEditor.EditValue = value; else el.ActiveEditor.ShowEditValue(value); }
 				}
 				if (EditValueChanged != null) EditValueChanged(this, EventArgs.Empty);
 			}
@@ -460,7 +461,7 @@ namespace DevExpress.XtraBars
 			Label label = new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(0, 4, 4, 0) };
 			BaseEdit editor = edit != null ? edit.CreateEditor() : new TextEdit();
 			editor.Dock = DockStyle.Fill;
-			editor.EditValue = editValue;
+			editor.ShowEditValue(editValue);
 			editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
 			BarEditItemLink editLink = (BarEditItemLink)link;
 			editor.Enter += (s, e) =>

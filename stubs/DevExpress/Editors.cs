@@ -71,6 +71,9 @@ namespace DevExpress.XtraEditors
 			return true;
 		}
 
+		/// <summary>Takes a value set by code while another editor is being edited: shows it, raises nothing.</summary>
+		internal void ShowEditValue(object value) { editValue = value; ShowValue(value); }
+
 		/// <summary>Shows a value in the control.</summary>
 		internal virtual void ShowValue(object value) { Invalidate(); }
 

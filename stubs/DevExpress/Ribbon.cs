@@ -90,7 +90,8 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonControl Ribbon { get; internal set; }
 
 		public string Text { get { return text; } set { text = value; if (Ribbon != null) Ribbon.Changed(); } }
-		public bool Visible { get { return visible; } set { visible = value; if (Ribbon != null) Ribbon.Changed(); } }
+		// An unchanged value rebuilds nothing, so a box being typed in keeps its focus.
+		public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (Ribbon != null) Ribbon.Changed(); } }
 
 		internal ToolStripItem Tab;
 
