@@ -56,7 +56,7 @@ namespace Galtarix.Eclipse.MainForm
                 combo.SelectedIndex = 0;
                 dialog.Controls.Add(combo);
                 dialog.Controls.Add(box);
-                bool ok = dialog.ShowDialog(owner) == DialogResult.OK && box.Text.Trim().Length > 0;
+                bool ok = dialog.ShowDialog(owner) == DialogResult.OK;
                 templateName = ok && combo.SelectedIndex > 0 ? (string)combo.SelectedItem : null;
                 return ok ? box.Text.Trim() : null;
             }
