@@ -312,7 +312,7 @@ namespace Galtarix.Eclipse.MainForm
         /// </summary>
         private void SaveJobSettings()
         {
-            if (JobsManager.CurrentJob != null)
+            if (JobsManager != null && JobsManager.CurrentJob != null)
             {
                 // Only the key-from-image panel width, for the Normal state of Indexing mode, is
                 // kept. Nothing is stored when no job is open.
