@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.EclipseTools.ShortcutKey;
@@ -168,7 +169,7 @@ namespace Galtarix.Eclipse.GeneralUI
             {
                 ListViewItem item = new ListViewItem(new[] {
                     batch.State.ToString(), batch.Name, batch.OfJob.Name, batch.Header.Owner, batch.Header.Workstation,
-                    batch.DocumentCount.ToString(), batch.PageCount.ToString(), batch.Header.Status.ToString() });
+                    batch.DocumentCount.ToString(), batch.PageCount.ToString(), batch.Header.Status.Message });
                 item.Tag = batch;
                 // The current batch is the selected one.
                 item.Selected = batch == m_jobsManager.CurrentBatch || (m_jobsManager.CurrentBatch == null && batch.Name == selected);
@@ -187,13 +188,26 @@ namespace Galtarix.Eclipse.GeneralUI
             {
                 return;
             }
-            if (m_jobsManager.CurrentJob == null || m_jobsManager.CurrentJob.Name != batch.OfJob.Name)
+            try
             {
-                m_jobsManager.OpenJob(batch.OfJob.Name, batch.Name, true);
+                if (m_jobsManager.CurrentJob == null || m_jobsManager.CurrentJob.Name != batch.OfJob.Name)
+                {
+                    m_jobsManager.OpenJob(batch.OfJob.Name, batch.Name, true);
+                }
+                else
+                {
+                    m_jobsManager.OpenBatch(batch.Name);
+                }
             }
-            else
+            catch (EclipseCommonException ex) when (ex.ErrorCode == (int)BatchExceptionEnum.Batch_BatchLocked)
             {
-                m_jobsManager.OpenBatch(batch.Name);
+                // A batch left open (its program ended while it was open): the message asks
+                // whether to clean it up, and Yes repairs and opens it.
+                if (EclipseMessageBox.ShowException(m_ui, ex, MessageBoxButtons.YesNo) == DialogResult.Yes)
+                {
+                    m_jobsManager.RepairBatch(batch.Name);
+                    m_jobsManager.OpenBatch(batch.Name);
+                }
             }
         }
 
@@ -206,6 +220,23 @@ namespace Galtarix.Eclipse.GeneralUI
             if (batch != null)
             {
                 m_jobsManager.DeleteBatch(batch.OfJob.Name, batch.Name);
+            }
+        }
+
+        /// <summary>
+        /// Renames the picked batch of the current job to the name typed.
+        /// </summary>
+        public void RenameSelectedBatch()
+        {
+            DiskBatch batch = SelectedBatch;
+            if (batch == null || m_jobsManager.CurrentJob == null || m_jobsManager.CurrentJob.Name != batch.OfJob.Name)
+            {
+                return;
+            }
+            string name = Galtarix.Eclipse.MainForm.JobDialogs.AskName(m_ui, "Rename Batch", batch.Name);
+            if (name != null)
+            {
+                m_jobsManager.RenameBatch(batch.Name, name);
             }
         }
 
@@ -234,10 +265,16 @@ namespace Galtarix.Eclipse.GeneralUI
             {
                 Run(OpenSelectedBatch);
             }
-            else if (m_shortcutKeysManager.TryGetKeysAction(EclipseKeysActionScope.BatchesListViewer, out action, new EclipseKeysPair(e.KeyData, Keys.None))
-                && action == EclipseKeysAction.Delete_BatchesList)
+            else if (m_shortcutKeysManager.TryGetKeysAction(EclipseKeysActionScope.BatchesListViewer, out action, new EclipseKeysPair(e.KeyData, Keys.None)))
             {
-                Run(DeleteSelectedBatch);
+                if (action == EclipseKeysAction.Delete_BatchesList)
+                {
+                    Run(DeleteSelectedBatch);
+                }
+                else if (action == EclipseKeysAction.Rename)
+                {
+                    Run(RenameSelectedBatch);
+                }
             }
         }
 
