@@ -37,7 +37,7 @@ public class RibbonCommandTests
 	}
 
 	/// <summary>Runs the window's messages until the condition holds, at most a minute.</summary>
-	static void Pump(Func<bool> done)
+	internal static void Pump(Func<bool> done)
 	{
 		DateTime end = DateTime.Now.AddSeconds(60);
 		while (!done() && DateTime.Now < end)
@@ -52,7 +52,7 @@ public class RibbonCommandTests
 	/// Answers the modal dialog a command opens: the answer gets the dialog, the command's click
 	/// returns when the dialog is closed. Returns the dialog's type name.
 	/// </summary>
-	string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer, bool messageBox = false) => Answering(() => Click(id), answer, messageBox);
+	internal string ClickAnswering(EclipseRibbonItemID id, Action<Form> answer, bool messageBox = false) => Answering(() => Click(id), answer, messageBox);
 
 	/// <summary>The text of the message box a command shows, which is then closed.</summary>
 	string MessageBoxText(EclipseRibbonItemID id)
@@ -67,13 +67,13 @@ public class RibbonCommandTests
 	}
 
 	/// <summary>Answers a name dialog of the ribbon's job commands with the name.</summary>
-	static void AnswerName(Form dialog, string name)
+	internal static void AnswerName(Form dialog, string name)
 	{
 		Find(dialog, "textBoxName").Text = name;
 		dialog.DialogResult = DialogResult.OK;
 	}
 
-	string Answering(Action click, Action<Form> answer, bool messageBox = false)
+	internal string Answering(Action click, Action<Form> answer, bool messageBox = false)
 	{
 		string seen = null;
 		Timer timer = new Timer { Interval = 100 };
@@ -101,21 +101,21 @@ public class RibbonCommandTests
 		return seen;
 	}
 
-	static Control Find(Control parent, string name)
+	internal static Control Find(Control parent, string name)
 	{
 		return parent.Controls.Find(name, true).FirstOrDefault();
 	}
 
-	void Click(EclipseRibbonItemID id)
+	internal void Click(EclipseRibbonItemID id)
 	{
 		Form.GetRibbonItem(id).PerformClick();
 		Settle();
 	}
 
-	static string NewName(string prefix) => prefix + " " + Path.GetRandomFileName().Replace(".", "");
+	internal static string NewName(string prefix) => prefix + " " + Path.GetRandomFileName().Replace(".", "");
 
 	/// <summary>A new open job with an open batch, made by the jobs manager itself.</summary>
-	void OpenJobWithBatch()
+	internal void OpenJobWithBatch()
 	{
 		Jobs.NewJob(NewName("Job"));
 		if (Jobs.CurrentBatch == null)
@@ -124,7 +124,7 @@ public class RibbonCommandTests
 	}
 
 	/// <summary>Lets the window take the managers' changes (they come on its message queue).</summary>
-	static void Settle()
+	internal static void Settle()
 	{
 		for (int i = 0; i < 20; i++)
 		{
