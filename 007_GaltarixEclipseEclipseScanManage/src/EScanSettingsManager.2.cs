@@ -163,7 +163,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
             new FlagsSetting<BarcodeTypeFlags>(cm_allBarcodeTypeFlags);
         protected ToggleSetting m_documentSeparationEnable = new ToggleSetting(false);
         protected DiscreteSetting<DocumentSeparationMode> m_documentSeparationMode =
-            new DiscreteSetting<DocumentSeparationMode>(EclipseScanManagement.DocumentSeparationMode.Blank);
+            new DiscreteSetting<DocumentSeparationMode>(EclipseScanManagement.DocumentSeparationMode.Blank,
+                new List<DocumentSeparationMode>((DocumentSeparationMode[])Enum.GetValues(typeof(DocumentSeparationMode))));
         /// <summary>
         /// Separation starts at one sheet per document, in Blank mode, and is disabled.
         /// </summary>

@@ -262,8 +262,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 			ScanStatus scanStatus = ScanStatus.None;
 			try
 			{
-				// Every mode passed here scans the whole batch.
-				scanStatus = ScanManager.StartScan(true);
+				// A page scan takes one sheet; every other mode passed here scans the whole batch.
+				scanStatus = ScanManager.StartScan(scanMode != ScanMode.Page);
 			}
 			finally
 			{
@@ -458,6 +458,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 				}
 				break;
 			case ScanMode.AtomicScan:
+			case ScanMode.Page:
 			case ScanMode.SinglesideScanWithForceSendBackSide:
 				PrepareScanSettingsBeforeScan(ScanSettingsMode.Normal);
 				break;
@@ -669,6 +670,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 				OnNewInsertSheetAvailable(new NewSheetAvailableEventArgs(e.Sheet, e.BarcodesForIndexing, e.BarcodeSeparatorFound, EScanSettingsManager.SaveMasterImage.Value));
 				break;
 			case ScanMode.AtomicScan:
+			case ScanMode.Page:
 			case ScanMode.SinglesideScanWithForceSendBackSide:
 				OnNewSheetAvailable(new NewSheetAvailableEventArgs(e.Sheet, e.BarcodesForIndexing, e.BarcodeSeparatorFound, EScanSettingsManager.SaveMasterImage.Value));
 				break;

@@ -757,6 +757,8 @@ namespace Galtarix.Eclipse.JobsManagement
                 this._vrsDeletedPageCount = this._vrsDeletedPageCount + deletedPages;
                 this.CurrentBatch.VRSDeletedPagesCount += deletedPages;
 
+                // The sheet goes after the current page: the selected page, then each page inserted.
+                _insertScanPosition = CurrentPageNumber + 1;
                 bool wasSeparatePage;
                 PerformDocumentSeparation(e.Sheet, e.BarcodeSeparatorFound, _insertScanPosition - 1, out wasSeparatePage);
                 // the page wasn't successfully scanned while performing document separation

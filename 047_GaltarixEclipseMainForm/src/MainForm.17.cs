@@ -149,10 +149,8 @@ namespace Galtarix.Eclipse.MainForm
           break;
         case EclipseRibbonItemID.DeleteScanProfile:
           // Scan profile items that live in the express scan profile toolbar are not fields of
-          // this form. The identifier is passed to the toolbar unchanged, so the toolbar's own
-          // mapping decides the item. Whatever it returns, including null, is returned from here
-          // as is.
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.DeleteScanProfile);
+          // this form: the toolbar knows its delete item by its own identifier.
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCANPROFILE_DELETE);
           break;
         case EclipseRibbonItemID.DeleteScanProfileButton:
           // Both DeleteScanProfile and DeleteScanProfileButton are resolved by the toolbar. The

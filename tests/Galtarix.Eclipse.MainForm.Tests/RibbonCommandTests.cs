@@ -25,7 +25,7 @@ public class MainWindowCollection : ICollectionFixture<MainWindow>
 // The ribbon's commands as the program joins them: a click on a ribbon item of the main window
 // runs through RibbonBarManager into the managers that do the work.
 [Collection("MainWindow")]
-public class RibbonCommandTests
+public partial class RibbonCommandTests
 {
 	readonly MainWindow m_window;
 	static JobsManager Jobs => JobsManager.GetInstance();
@@ -240,7 +240,7 @@ public class RibbonCommandTests
 	{
 		OpenJobWithBatch();
 		Assert.Null(Jobs.CurrentDocument);
-		ScanFolder(3, EclipseRibbonItemID.ScanOne);
+		ScanFolder(3);
 		Assert.Equal(3, Jobs.CurrentBatch.PageCount);
 		Assert.Equal(1, Jobs.CurrentBatch.DocumentCount);
 		// Scan all from a folder set in the folder scanner's dialog, which Scan Settings opens.

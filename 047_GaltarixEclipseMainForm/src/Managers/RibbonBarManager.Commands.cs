@@ -204,8 +204,8 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.ReleaseScript: return () => m_jobsManager.SetupCurrentReleaseScript();
 
                 // Scanning
-                case EclipseRibbonItemID.ScanOne:
-                case EclipseRibbonItemID.ScanAll: return Scan;
+                case EclipseRibbonItemID.ScanOne: return () => Scan(ScanMode.Page);
+                case EclipseRibbonItemID.ScanAll: return () => Scan(ScanMode.AtomicScan);
                 case EclipseRibbonItemID.StopScan: return () => m_eclipseScanManager.StopScan();
                 case EclipseRibbonItemID.Rescan: return () => m_jobsManager.Rescan();
                 case EclipseRibbonItemID.RescanMultifeed: return () => m_eclipseScanManager.RescanMultifeed();
@@ -548,16 +548,15 @@ namespace Galtarix.Eclipse.MainForm
         /// <summary>
         /// Scans into the current document; the jobs manager appends scanned sheets only to a
         /// current document, so in an empty batch a new document (the scanning document) is
-        /// started first. The scan manager has one scan mode for the ribbon's scans (AtomicScan:
-        /// it scans what the feeder holds), for Scan One as for Scan All.
+        /// started first. Scan One scans one sheet (Page), Scan All what the feeder holds (AtomicScan).
         /// </summary>
-        private void Scan()
+        private void Scan(ScanMode scanMode)
         {
             if (m_jobsManager.CurrentDocument == null)
             {
                 m_jobsManager.NewDocument();
             }
-            m_eclipseScanManager.Scan(ScanMode.AtomicScan);
+            m_eclipseScanManager.Scan(scanMode);
         }
 
         private void DeleteBatch()

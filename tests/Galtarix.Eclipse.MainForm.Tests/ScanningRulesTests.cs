@@ -1,0 +1,103 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using DevExpress.XtraBars;
+using Galtarix.Eclipse.EclipseScanManagement;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.JobsManagement;
+using Xunit;
+using ScanMode = Galtarix.VRS.UI.Common.Tools.ScanMode;
+
+// The scanning rules of the ribbon's scan, rescan, profile and separation commands.
+public partial class RibbonCommandTests
+{
+	/// <summary>One page a file, each as wide as given, so that the pages can be told apart.</summary>
+	static void AddPages(string folder, params int[] widths)
+	{
+		foreach (int width in widths)
+			using (Bitmap bitmap = new Bitmap(width, 100))
+				bitmap.Save(Path.Combine(folder, "page" + width + ".tif"), ImageFormat.Tiff);
+	}
+
+	static int Width(DiskPage page)
+	{
+		using (Image image = Image.FromFile(page.OutputFileName))
+			return image.Width;
+	}
+
+	void ClickAndWait(EclipseRibbonItemID id, System.Func<bool> done)
+	{
+		Click(id);
+		Pump(() => EclipseScanManager.GetInstance().CurrentScanMode == ScanMode.None && done());
+	}
+
+	[Fact]
+	public void ScanOneTakesOneSheetAndALaterScanOfTheFolderTakesOnlyItsNewFiles()
+	{
+		OpenJobWithBatch();
+		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		AddPages(folder, 200, 210, 220);
+		ReserveFolderScan().EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
+		ClickAndWait(EclipseRibbonItemID.ScanAll, () => Jobs.CurrentBatch.PageCount == 3);
+		AddPages(folder, 230, 240);
+		ClickAndWait(EclipseRibbonItemID.ScanOne, () => Jobs.CurrentBatch.PageCount >= 4);
+		Settle();
+		Assert.Equal(new[] { 200, 210, 220, 230 }, Jobs.CurrentDocument.Pages.Select(Width));
+		// Rescan puts the folder's next file in place of the current page.
+		DiskPage page = Jobs.CurrentPage;
+		string image = page.OutputFileName;
+		ClickAndWait(EclipseRibbonItemID.Rescan, () => page.OutputFileName != image);
+		Assert.Equal(new[] { 200, 210, 220, 240 }, Jobs.CurrentDocument.Pages.Select(Width));
+	}
+
+	[Fact]
+	public void RescanInsertPutsTheSheetAfterTheCurrentPage()
+	{
+		OpenJobWithBatch();
+		ScanFolder(2);
+		Jobs.SetCurrentPage(1);
+		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		AddPages(folder, 250);
+		EclipseScanManager.GetInstance().EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
+		ClickAndWait(EclipseRibbonItemID.RescanInsert, () => Jobs.CurrentBatch.PageCount == 3);
+		Assert.Equal(250, Width(Jobs.CurrentDocument.Pages[1]));
+	}
+
+	[Fact]
+	public void ProfileChosenAsTheJobsDefaultBecomesTheCurrentSettingsAndDeleteScanProfileDeletesIt()
+	{
+		OpenJobWithBatch();
+		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
+		Settle();
+		settings.SetValue(ScanSettingsID.ActiveDPI, 300);
+		string name = NewName("Profile");
+		settings.SaveCurrentScanSettingsToNewScanProfile(name);
+		settings.SetValue(ScanSettingsID.ActiveDPI, 200);
+		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemDefaultProfile)).EditValue = name;
+		Settle();
+		Assert.Equal(name, settings.CurrentScanProfileName);
+		Assert.Equal(300, settings.GetValue(ScanSettingsID.ActiveDPI));
+		Click(EclipseRibbonItemID.DeleteScanProfile);
+		Assert.DoesNotContain(settings.GetScanProfileNameList(settings.CurrentScannerName), p => p.ProfileName == name);
+	}
+
+	[Fact]
+	public void EachSeparationModeIsSelectableAndEveryTwoSheetsMakeADocument()
+	{
+		OpenJobWithBatch();
+		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
+		Click(EclipseRibbonItemID.DocumentSeparationSetup);
+		foreach (var mode in new[] { EclipseRibbonItemID.DocumentSeparationBlankSheet, EclipseRibbonItemID.DocumentSeparationPatchCodes, EclipseRibbonItemID.DocumentSeparationBarCode, EclipseRibbonItemID.DocumentSeparationEveryNSheets })
+		{
+			Assert.True(Form.GetRibbonItem(mode).Enabled);
+			Click(mode);
+		}
+		Assert.Equal(DocumentSeparationMode.NSheet, settings.GetValue(ScanSettingsID.DocumentSeparationMode));
+		settings.SetValue(ScanSettingsID.DocumentSeparationSheetCount, 2);
+		ScanFolder(6);
+		Assert.Equal(3, Jobs.CurrentBatch.DocumentCount);
+	}
+}
