@@ -28,6 +28,7 @@ namespace DevExpress.XtraBars
 		public BarManager(IContainer container) : this() { if (container != null) container.Add(this); }
 
 		public event ItemClickEventHandler ItemClick;
+		public event ItemClickEventHandler ItemPress;
 
 		public BarItems Items { get { return items; } }
 		public Bars Bars { get { return bars; } }
@@ -80,6 +81,8 @@ namespace DevExpress.XtraBars
 		}
 
 		internal void RaiseItemClick(ItemClickEventArgs e) { if (ItemClick != null) ItemClick(this, e); }
+
+		internal void RaiseItemPress(ItemClickEventArgs e) { if (ItemPress != null) ItemPress(this, e); }
 
 		internal BarDockControl GetDockControl(BarDockStyle style)
 		{

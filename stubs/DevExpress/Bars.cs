@@ -130,6 +130,7 @@ namespace DevExpress.XtraBars
 			if (!enabled) return;
 			ItemClickEventArgs e = new ItemClickEventArgs(this, link);
 			if (ItemPress != null) ItemPress(this, e);
+			if (Manager != null) Manager.RaiseItemPress(e);
 			if (ItemClick != null) ItemClick(this, e);
 			if (Manager != null) Manager.RaiseItemClick(e);
 		}
@@ -681,6 +682,17 @@ namespace DevExpress.XtraBars
 			items.Clear();
 			foreach (ToolStripItem t in old) t.Dispose();
 		}
+
+		/// <summary>
+		/// Gives the keyboard back when the drop-down closes. Mono's drop-down takes the keyboard when it shows and lets it go
+		/// only when a click or key dismisses it, not when code closes it: keys would go nowhere, and once the drop-down is
+		/// disposed the message loop fails on it (ObjectDisposedException 'ToolStripDropDown').
+		/// </summary>
+		internal static void ReleaseKeyboardOnClose(ToolStripDropDown dropDown)
+		{
+			System.Reflection.PropertyInfo active = typeof(ToolStrip).GetProperty("KeyboardActive", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+			if (active != null) dropDown.Closed += (s, e) => active.SetValue(dropDown, false, null);
+		}
 	}
 
 	public class ItemClickEventArgs : EventArgs
@@ -732,6 +744,7 @@ namespace DevExpress.XtraBars
 		{
 			HidePopup();
 			menu = new ContextMenuStrip();
+			LinksView.ReleaseKeyboardOnClose(menu);
 			LinksView.Fill(menu.Items, itemLinks, true);
 			ContextMenuStrip mine = menu;
 			menu.Closed += (s, e) => { RaiseCloseUp(); mine.BeginInvoke((MethodInvoker)mine.Dispose); if (menu == mine) menu = null; };
@@ -810,6 +823,7 @@ namespace DevExpress.XtraBars
 					host = new ToolStripControlHost(owner) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
 					dropDown = new ToolStripDropDown { Padding = Padding.Empty };
 					dropDown.Items.Add(host);
+					LinksView.ReleaseKeyboardOnClose(dropDown);
 					dropDown.Closed += (s, e) =>
 					{
 						owner.inPopup = false;

@@ -171,6 +171,7 @@ namespace DevExpress.XtraBars.Docking
 			ToolStripControlHost host = new ToolStripControlHost(frame) { AutoSize = false, Size = originalSize, Margin = Padding.Empty, Padding = Padding.Empty };
 			autoHidePopup = new ToolStripDropDown { Padding = Padding.Empty };
 			autoHidePopup.Items.Add(host);
+			DevExpress.XtraBars.LinksView.ReleaseKeyboardOnClose(autoHidePopup);
 			ToolStripDropDown mine = autoHidePopup;
 			autoHidePopup.Closed += (s, e) =>
 			{

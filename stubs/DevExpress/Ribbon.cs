@@ -572,13 +572,14 @@ namespace DevExpress.XtraBars.Ribbon
 			ToolStripControlHost host = new ToolStripControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty };
 			dropDown = new ToolStripDropDown { Padding = Padding.Empty };
 			dropDown.Items.Add(host);
+			LinksView.ReleaseKeyboardOnClose(dropDown);
 			ToolStripDropDown mine = dropDown;
 			ItemClickEventHandler close = (s, e) => HidePopup();
 			BarManager manager = Ribbon != null ? Ribbon.Manager : Manager;
-			if (manager != null) manager.ItemClick += close;
+			if (manager != null) manager.ItemPress += close;
 			dropDown.Closed += (s, e) =>
 			{
-				if (manager != null) manager.ItemClick -= close;
+				if (manager != null) manager.ItemPress -= close;
 				if (RightPaneControlContainer != null) RightPaneControlContainer.HideIn();
 				if (BottomPaneControlContainer != null) BottomPaneControlContainer.HideIn();
 				RaiseCloseUp();

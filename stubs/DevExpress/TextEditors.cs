@@ -230,6 +230,7 @@ namespace DevExpress.XtraEditors
 				host = new ToolStripControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false };
 				dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
 				dropDown.Items.Add(host);
+				DevExpress.XtraBars.LinksView.ReleaseKeyboardOnClose(dropDown);
 				dropDown.Closed += (s, e) => OnDropDownClosed();
 			}
 			PopupContainerControl pc = content as PopupContainerControl;

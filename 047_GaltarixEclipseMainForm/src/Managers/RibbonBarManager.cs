@@ -533,7 +533,7 @@ namespace Galtarix.Eclipse.MainForm
 
         /// <summary>
         /// Publishing and deleting jobs, job templates and scan profiles in the application menu
-        /// are for the roles that set jobs up.
+        /// are for the roles that set jobs up; the Publish menu also needs the role's AppMenuPublish.
         /// </summary>
         public void UpdateUI_ApplicationMenuMode()
         {
@@ -543,7 +543,7 @@ namespace Galtarix.Eclipse.MainForm
             {
                 if (RibbonForm.GetRibbonItem(id) != null)
                 {
-                    RibbonForm.SetVisible(id, setup);
+                    RibbonForm.SetVisible(id, setup && (id != EclipseRibbonItemID.ApplicationMenuPublish || m_appSettingsManager.Role.AppMenuPublish));
                 }
             }
         }
