@@ -458,6 +458,8 @@ namespace DevExpress.XtraBars
 		internal override ToolStripItem CreateToolStripItem(BarItemLink link, bool inMenu)
 		{
 			Panel panel = new Panel { Height = EditHeight > 0 ? EditHeight : 22 };
+			// The caption is measured in the font of the window the bar is on.
+			if (Manager != null && Manager.Form != null) panel.Font = Manager.Form.Font;
 			Label label = new Label { AutoSize = true, Dock = DockStyle.Left, TextAlign = ContentAlignment.MiddleLeft, Padding = new Padding(0, 4, 4, 0) };
 			BaseEdit editor = edit != null ? edit.CreateEditor() : new TextEdit();
 			editor.Dock = DockStyle.Fill;

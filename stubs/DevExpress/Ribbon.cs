@@ -159,7 +159,8 @@ namespace DevExpress.XtraBars.Ribbon
 		readonly BarItemLinkCollection toolbarLinks = new BarItemLinkCollection();
 		readonly BarItemLinkCollection pageHeaderItemLinks = new BarItemLinkCollection();
 		readonly ToolStrip header = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, CanOverflow = true };
-		readonly Panel pagePanel = new Panel { Dock = DockStyle.Top, Height = 112 };
+		// The groups' height, and under them the scroll bar that reaches the groups a narrow window does not show.
+		readonly Panel pagePanel = new Panel { Dock = DockStyle.Top, Height = 112 + SystemInformation.HorizontalScrollBarHeight };
 		readonly FlowLayoutPanel groupsPanel = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
 		readonly ToolStrip toolbarBelow = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, Visible = false };
 		readonly BarAndDockingController controller = new BarAndDockingController();
@@ -352,7 +353,7 @@ namespace DevExpress.XtraBars.Ribbon
 		Control BuildGroup(RibbonPageGroup g)
 		{
 			int rows = g.ItemsLayout == RibbonPageGroupItemsLayout.OneRow ? 1 : g.ItemsLayout == RibbonPageGroupItemsLayout.TwoRows ? 2 : 3;
-			Panel box = new Panel { Height = pagePanel.Height - 8, Margin = new Padding(2), BorderStyle = BorderStyle.FixedSingle };
+			Panel box = new Panel { Height = 104, Margin = new Padding(2), BorderStyle = BorderStyle.FixedSingle };
 			FlowLayoutPanel columns = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoSize = false, Padding = Padding.Empty };
 			Label caption = new Label { Dock = DockStyle.Bottom, Text = g.Text, TextAlign = ContentAlignment.MiddleCenter, Height = 16, ForeColor = SystemColors.GrayText };
 			box.Controls.Add(columns);
@@ -374,9 +375,20 @@ namespace DevExpress.XtraBars.Ribbon
 				inColumn++;
 				if (large) { column = null; }
 			}
-			int width = 0;
-			foreach (Control c in columns.Controls) width += c.PreferredSize.Width + c.Margin.Horizontal;
-			box.Width = Math.Max(width + 6, TextRenderer.MeasureText(g.Text ?? string.Empty, Font).Width + 24);
+			// A column takes the width its items need whenever they change (a caption, an image, an item shown or hidden), and the group the width of its columns.
+			int captionWidth = TextRenderer.MeasureText(g.Text ?? string.Empty, Font).Width + 24;
+			EventHandler fit = (s, e) =>
+			{
+				int width = 0;
+				foreach (Control c in columns.Controls)
+				{
+					if (c.Size != c.PreferredSize) c.Size = c.PreferredSize;
+					width += c.Width + c.Margin.Horizontal;
+				}
+				box.Width = Math.Max(width + 6, captionWidth);
+			};
+			foreach (Control c in columns.Controls) ((ToolStrip)c).LayoutCompleted += fit;
+			fit(null, EventArgs.Empty);
 			Forward(box);
 			Forward(columns);
 			return box;
