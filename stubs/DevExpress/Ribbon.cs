@@ -338,6 +338,8 @@ namespace DevExpress.XtraBars.Ribbon
 
 		void BuildGroups(RibbonPage page)
 		{
+			// A page shown again keeps the place it was scrolled to.
+			Point scroll = page == shownPage ? groupsPanel.AutoScrollPosition : Point.Empty;
 			foreach (Control c in groupsPanel.Controls.Cast()) DisposeView(c);
 			groupsPanel.Controls.Clear();
 			shownPage = page;
@@ -347,6 +349,8 @@ namespace DevExpress.XtraBars.Ribbon
 				if (!g.Visible) continue;
 				groupsPanel.Controls.Add(BuildGroup(g));
 			}
+			groupsPanel.PerformLayout();
+			groupsPanel.AutoScrollPosition = new Point(-scroll.X, -scroll.Y);
 		}
 
 		/// <summary>A group: its links in columns (a large item alone, small ones up to three a column) over its caption.</summary>
