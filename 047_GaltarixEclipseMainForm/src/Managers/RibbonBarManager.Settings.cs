@@ -680,6 +680,11 @@ namespace Galtarix.Eclipse.MainForm
                     : value.Equals(current);
                 SetCheckIfCheckable(item.Key, check);
             }
+            // The DPI and paper size lists show the values allowed and the setting's value.
+            SetComboItems(EclipseRibbonItemID.BarEditItemScanSettingsDPI, ScanSettingsManager.ActiveDPI.EnabledValues.Select(dpi => dpi.ToString()));
+            SetComboItems(EclipseRibbonItemID.BarEditItemScanSettingsPaperSize, ScanSettingsManager.PaperSize.EnabledValues.Select(size => size.ToString()));
+            RibbonForm.SetValue(EclipseRibbonItemID.BarEditItemScanSettingsDPI, ScanSettingsManager.ActiveDPI.Value.ToString());
+            RibbonForm.SetValue(EclipseRibbonItemID.BarEditItemScanSettingsPaperSize, ScanSettingsManager.PaperSize.Value.ToString());
             ScanSettings_ChecktoEnableScanSettings();
             Vrs_ChecktoEnableVrsCorrections();
         }
