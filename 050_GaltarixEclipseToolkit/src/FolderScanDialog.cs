@@ -42,6 +42,8 @@ namespace Galtarix.Eclipse.Toolkit
       // manager. Until then, control events from construction are ignored.
       m_Initialized = true;
       manager.Initialize();
+      // Initialize reports no value change, so a mask still at its default has ticked no box.
+      SetFileTypeCheckBoxes();
     }
 
     private void FolderChanged(object sender, ChangedEventArgs e)
@@ -106,20 +108,13 @@ namespace Galtarix.Eclipse.Toolkit
 
     private void SetFileTypeCheckBoxes()
     {
-      // All four boxes are cleared first so a type absent from the mask is unchecked. Each
-      // assignment fires its CheckedChanged handler, which writes the mask back to the manager.
-      checkBoxTIF.Checked = false;
-      checkBoxPDF.Checked = false;
-      checkBoxJPG.Checked = false;
-      checkBoxBMP.Checked = false;
-      if ((m_Manager.FileTypes.Value & ImageFileTypes.TIF) != 0)
-        checkBoxTIF.Checked = true;
-      if ((m_Manager.FileTypes.Value & ImageFileTypes.PDF) != 0)
-        checkBoxPDF.Checked = true;
-      if ((m_Manager.FileTypes.Value & ImageFileTypes.JPG) != 0)
-        checkBoxJPG.Checked = true;
-      if ((m_Manager.FileTypes.Value & ImageFileTypes.BMP) != 0)
-        checkBoxBMP.Checked = true;
+      // The mask is read once: each assignment fires its CheckedChanged handler, which writes
+      // the box's type back to the manager.
+      ImageFileTypes fileTypes = m_Manager.FileTypes.Value;
+      checkBoxTIF.Checked = (fileTypes & ImageFileTypes.TIF) != 0;
+      checkBoxPDF.Checked = (fileTypes & ImageFileTypes.PDF) != 0;
+      checkBoxJPG.Checked = (fileTypes & ImageFileTypes.JPG) != 0;
+      checkBoxBMP.Checked = (fileTypes & ImageFileTypes.BMP) != 0;
     }
 
     /// <summary>
@@ -157,35 +152,27 @@ namespace Galtarix.Eclipse.Toolkit
     }
 
     /// <summary>
-    /// Clearing the bit before re-setting it keeps the mask correct whichever way the box changed;
-    /// the same pattern applies to PDF, JPG and BMP.
+    /// The box's bit is set or cleared in one write, so the mask never passes through a value
+    /// without it; the same pattern applies to PDF, JPG and BMP.
     /// </summary>
     private void checkBoxTIF_CheckedChanged(object sender, EventArgs e)
     {
-      m_Manager.FileTypes.Value &= ~ImageFileTypes.TIF;
-      if (checkBoxTIF.Checked)
-        m_Manager.FileTypes.Value |= ImageFileTypes.TIF;
+      m_Manager.FileTypes.Value = checkBoxTIF.Checked ? m_Manager.FileTypes.Value | ImageFileTypes.TIF : m_Manager.FileTypes.Value & ~ImageFileTypes.TIF;
     }
 
     private void checkBoxPDF_CheckedChanged(object sender, EventArgs e)
     {
-      m_Manager.FileTypes.Value &= ~ImageFileTypes.PDF;
-      if (checkBoxPDF.Checked)
-        m_Manager.FileTypes.Value |= ImageFileTypes.PDF;
+      m_Manager.FileTypes.Value = checkBoxPDF.Checked ? m_Manager.FileTypes.Value | ImageFileTypes.PDF : m_Manager.FileTypes.Value & ~ImageFileTypes.PDF;
     }
 
     private void checkBoxJPG_CheckedChanged(object sender, EventArgs e)
     {
-      m_Manager.FileTypes.Value &= ~ImageFileTypes.JPG;
-      if (checkBoxJPG.Checked)
-        m_Manager.FileTypes.Value |= ImageFileTypes.JPG;
+      m_Manager.FileTypes.Value = checkBoxJPG.Checked ? m_Manager.FileTypes.Value | ImageFileTypes.JPG : m_Manager.FileTypes.Value & ~ImageFileTypes.JPG;
     }
 
     private void checkBoxBMP_CheckedChanged(object sender, EventArgs e)
     {
-      m_Manager.FileTypes.Value &= ~ImageFileTypes.BMP;
-      if (checkBoxBMP.Checked)
-        m_Manager.FileTypes.Value |= ImageFileTypes.BMP;
+      m_Manager.FileTypes.Value = checkBoxBMP.Checked ? m_Manager.FileTypes.Value | ImageFileTypes.BMP : m_Manager.FileTypes.Value & ~ImageFileTypes.BMP;
     }
 
     private void radioButtonAlphabetical_CheckedChanged(object sender, EventArgs e)

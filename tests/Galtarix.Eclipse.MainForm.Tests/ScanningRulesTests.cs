@@ -67,19 +67,39 @@ public partial class RibbonCommandTests
 	}
 
 	[Fact]
-	public void ProfileChosenAsTheJobsDefaultBecomesTheCurrentSettingsAndDeleteScanProfileDeletesIt()
+	public void ProfileChosenAsTheJobsDefaultBecomesTheCurrentSettings()
 	{
 		OpenJobWithBatch();
 		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
 		Settle();
+		System.Func<string> current = () => string.Join(" ", new[] { ScanSettingsID.ActiveDPI, ScanSettingsID.Sides, ScanSettingsID.OutputColorMode }.Select(settings.GetValue));
+		Click(EclipseRibbonItemID.ScanSettingsColorModeGrayscale);
+		Click(EclipseRibbonItemID.ScanSettingsBothSides);
 		settings.SetValue(ScanSettingsID.ActiveDPI, 300);
-		string name = NewName("Profile");
-		settings.SaveCurrentScanSettingsToNewScanProfile(name);
+		string name = NewName("Profile"), saved = current();
+		ClickAnswering(EclipseRibbonItemID.SaveScanProfileAs, dialog =>
+		{
+			Find(dialog, "textBoxName").Text = name;
+			dialog.DialogResult = System.Windows.Forms.DialogResult.OK;
+		});
+		Click(EclipseRibbonItemID.ScanSettingsColorModeBW);
+		Click(EclipseRibbonItemID.ScanSettingsOneSide);
 		settings.SetValue(ScanSettingsID.ActiveDPI, 200);
+		Assert.NotEqual(saved, current());
 		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemDefaultProfile)).EditValue = name;
 		Settle();
 		Assert.Equal(name, settings.CurrentScanProfileName);
-		Assert.Equal(300, settings.GetValue(ScanSettingsID.ActiveDPI));
+		Assert.Equal(saved, current());
+	}
+
+	[Fact]
+	public void DeleteScanProfileDeletesTheCurrentProfile()
+	{
+		OpenJobWithBatch();
+		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
+		string name = NewName("Profile");
+		settings.SaveCurrentScanSettingsToNewScanProfile(name);
+		Assert.Equal(name, settings.CurrentScanProfileName);
 		Click(EclipseRibbonItemID.DeleteScanProfile);
 		Assert.DoesNotContain(settings.GetScanProfileNameList(settings.CurrentScannerName), p => p.ProfileName == name);
 	}
