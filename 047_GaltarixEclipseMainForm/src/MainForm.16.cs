@@ -78,6 +78,10 @@ namespace Galtarix.Eclipse.MainForm
                     objControl = this.batchesListUI;
                     break;
 
+                case EclipseControlID.popupControlContainerChoiceDefaultItems:
+                    objControl = this.popupControlContainerChoiceDefaultItems;
+                    break;
+
                 // Any identifier not listed here yields null, so callers must check the result
                 // before casting it.
                 default:

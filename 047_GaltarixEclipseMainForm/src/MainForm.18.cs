@@ -395,6 +395,8 @@ namespace Galtarix.Eclipse.MainForm
 					return groupJobSetup_Profile;
                     case EclipseRibbonTabGroupID.RulesOCR:
                         return groupJobSetup_OCR;
+				case EclipseRibbonTabGroupID.groupJobSetup_ImprintingAndAnnotation:
+					return groupJobSetup_ImprintingAndAnnotation;
 				case EclipseRibbonTabGroupID.RulesRaw:
 					return groupJobSetup_Raw;
 				case EclipseRibbonTabGroupID.RulesSeparation:

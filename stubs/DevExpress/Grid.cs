@@ -29,18 +29,30 @@ namespace DevExpress.XtraGrid
 
 		public override void EndInit() { ShowView(); }
 
+		/// <summary>The rows shown and edited: a DataTable, whose columns are the view's columns' field names.</summary>
+		public object DataSource { get { return grid.DataSource; } set { ShowView(); grid.DataSource = value; } }
+
+		/// <summary>Ends the cell's edit and keeps the row in the data source.</summary>
+		internal void PostEditor()
+		{
+			grid.EndEdit();
+			if (grid.DataSource != null) grid.BindingContext[grid.DataSource].EndCurrentEdit();
+		}
+
 		/// <summary>Builds the grid's columns and options from the main view.</summary>
 		internal void ShowView()
 		{
 			GridView v = mainView as GridView;
 			if (v == null) return;
 			grid.Columns.Clear();
+			grid.AutoGenerateColumns = false;
 			foreach (GridColumn c in v.Columns)
 			{
 				if (!c.Visible) continue;
-				grid.Columns.Add(new DataGridViewTextBoxColumn { Name = c.FieldName, HeaderText = c.Caption ?? c.FieldName, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill, SortMode = v.OptionsCustomization.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable });
+				grid.Columns.Add(new DataGridViewTextBoxColumn { Name = c.FieldName, DataPropertyName = c.FieldName, HeaderText = c.Caption ?? c.FieldName, AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill, SortMode = v.OptionsCustomization.AllowSort ? DataGridViewColumnSortMode.Automatic : DataGridViewColumnSortMode.NotSortable });
 			}
 			grid.ReadOnly = !v.OptionsBehavior.Editable;
+			grid.AllowUserToAddRows = grid.AllowUserToDeleteRows = v.OptionsBehavior.Editable && v.OptionsView.NewItemRowPosition != NewItemRowPosition.None;
 			grid.RowHeadersVisible = v.OptionsView.ShowIndicator;
 			grid.AllowUserToOrderColumns = v.OptionsCustomization.AllowColumnMoving;
 		}
@@ -69,6 +81,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
 	public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
 
+	public enum NewItemRowPosition { None, Top, Bottom }
+
 	public class GridOptionsBehavior { public bool Editable { get; set; } = true; }
 
 	public class GridOptionsCustomization
@@ -85,6 +99,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		public bool ShowGroupPanel { get; set; } = true;
 		public bool ShowIndicator { get; set; } = true;
+		public NewItemRowPosition NewItemRowPosition { get; set; }
 	}
 
 	public class GridView : BaseView
@@ -95,6 +110,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
 		public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
 		public GridOptionsView OptionsView { get; } = new GridOptionsView();
+
+		public bool PostEditor() { if (GridControl != null) GridControl.PostEditor(); return true; }
 	}
 }
 

@@ -55,7 +55,7 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonPage Page { get; internal set; }
 
 		public string Text { get { return text; } set { text = value; Changed(); } }
-		public bool Visible { get { return visible; } set { visible = value; Changed(); } }
+		public bool Visible { get { return visible; } set { if (visible != value) { visible = value; Changed(); } } }
 
 		void Changed() { if (Page != null) Page.Changed(); }
 	}

@@ -311,6 +311,7 @@ namespace Galtarix.Eclipse.EclipseTools
         checkedListBoxOCRLanguages,
         menuVRSScanSettingsDeleteBlank,
         batchesListUI,
+        popupControlContainerChoiceDefaultItems,
 
         // Names other parts use for the values above.
         EclipseControlID_BatchesListUI = batchesListUI,

@@ -144,6 +144,7 @@ namespace Galtarix.Eclipse.EclipseTools
         ValidationScriptSetupValidationScript,
         VrsScanColorSettings_Settings,
         VrsScanSettings_Settings,
+        groupJobSetup_ImprintingAndAnnotation,
 
         // Names the main form and the viewers use for the groups above.
         BarCodesBarCodes = groupBarCodes_BarCodes,

@@ -130,7 +130,7 @@ namespace Galtarix.Eclipse.CommonApplication
             string strPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
             // CreateDirectory also creates missing parent folders. The folder is machine-wide and
             // shared by all users.
-            sm_strAppDataPath = System.IO.Path.Combine(strPath, "Galtarix\\Galtarix Express 3.3");
+            sm_strAppDataPath = System.IO.Path.Combine(strPath, "Galtarix", "Galtarix Express 3.3");
             if (!Directory.Exists(sm_strAppDataPath))
             {
                 Directory.CreateDirectory(sm_strAppDataPath);

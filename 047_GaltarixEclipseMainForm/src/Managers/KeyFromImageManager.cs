@@ -161,10 +161,21 @@ namespace Galtarix.Eclipse.GeneralUI
                 m_ui.BeginInvoke(new EventHandler(JobsManager_Changed), sender, e);
                 return;
             }
-            // A value typed in comes back as IndexValueChanged while its box still has the focus.
+            // A value typed in comes back as IndexValueChanged while its box still has the focus:
+            // the other boxes show the values it brought (a database look-up fills them).
             if (m_jobsManager != null && !m_ui.FieldsPanel.ContainsFocus)
             {
                 FillFields();
+            }
+            else if (m_jobsManager != null && m_jobsManager.CurrentDocument != null)
+            {
+                m_filling = true;
+                foreach (Control box in m_ui.FieldsPanel.Controls.Cast<Control>().Where(control => control.Tag is Guid && !control.ContainsFocus))
+                {
+                    IndexValueData value = m_jobsManager.CurrentDocument.GetIndexValueData((Guid)box.Tag);
+                    box.Text = value == null ? string.Empty : value.Value;
+                }
+                m_filling = false;
             }
         }
 
@@ -190,10 +201,15 @@ namespace Galtarix.Eclipse.GeneralUI
                     IndexValueData value = document.GetIndexValueData(field.Id);
                     Label label = new Label { Text = field.Label, AutoSize = true, Anchor = AnchorStyles.Left };
                     Control box;
-                    if (field.AvailableValues != null && field.AvailableValues.Count > 0)
+                    if (field.FieldType == IndexFieldInfo.Type.ChoiceList)
                     {
                         ComboBox combo = new ComboBox { DropDownStyle = ComboBoxStyle.DropDown };
-                        combo.Items.AddRange(field.AvailableValues.ToArray());
+                        foreach (string availableValue in field.AvailableValues)
+                        {
+                            string tag, description;
+                            m_jobsManager.CurrentJob.DefaultIndexValue.ExtractChoiceListValue(availableValue, out tag, out description);
+                            combo.Items.Add(tag);
+                        }
                         combo.SelectedIndexChanged += Box_ValueEntered;
                         box = combo;
                     }
@@ -205,6 +221,7 @@ namespace Galtarix.Eclipse.GeneralUI
                     box.Tag = field.Id;
                     box.Dock = DockStyle.Fill;
                     box.Validated += Box_ValueEntered;
+                    box.PreviewKeyDown += Box_PreviewKeyDown;
                     if (value != null && !string.IsNullOrEmpty(value.ErrorMessage))
                     {
                         box.BackColor = Color.MistyRose;
@@ -213,9 +230,22 @@ namespace Galtarix.Eclipse.GeneralUI
                     panel.Controls.Add(label, 0, panel.RowCount - 1);
                     panel.Controls.Add(box, 1, panel.RowCount - 1);
                 }
+                // An empty last row takes the pane's free height, so each row stays as high as its box.
+                panel.RowCount++;
             }
             panel.ResumeLayout();
             m_filling = false;
+        }
+
+        /// <summary>
+        /// Tab and Return keep the typed value as leaving the box does.
+        /// </summary>
+        private void Box_PreviewKeyDown(object sender, PreviewKeyDownEventArgs e)
+        {
+            if (e.KeyCode == Keys.Tab || e.KeyCode == Keys.Return)
+            {
+                Box_ValueEntered(sender, e);
+            }
         }
 
         private void Box_ValueEntered(object sender, EventArgs e)

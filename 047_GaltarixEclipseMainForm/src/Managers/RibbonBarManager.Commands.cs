@@ -258,6 +258,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.IndexSetupNewIndexField: return () => m_jobsManager.NewIndexField();
                 case EclipseRibbonItemID.BarButtonItemIndexSetupDeleteIndexField: return () => m_jobsManager.DeleteCurrentIndexField();
                 case EclipseRibbonItemID.IndexSetupStickyValue: return () => m_jobsManager.SetCurrentIndexFieldSticky(!m_jobsManager.CurrentIndexField.Sticky);
+                case EclipseRibbonItemID.IndexSetupTypeSetup: return SetupCurrentIndexFieldType;
                 case EclipseRibbonItemID.NewValidationScript: return () => m_jobsManager.NewValidationScript(m_jobsManager.CurrentJob, ScriptType.Validation);
                 case EclipseRibbonItemID.EditValidationScript: return () => m_jobsManager.EditValidationScript(m_jobsManager.CurrentJob, ScriptType.Validation);
                 case EclipseRibbonItemID.DeleteValidationScript: return () => m_jobsManager.DeleteValidationScript(m_jobsManager.CurrentJob, ScriptType.Validation);

@@ -619,6 +619,9 @@ namespace Galtarix.Eclipse.MainForm
             form.SetCheck(EclipseRibbonItemID.BarEditItemIndexSetupEntryReadOnly, current.ReadOnly);
             form.SetCheck(EclipseRibbonItemID.BarCheckEditIndexFieldRequired, current.Required);
             form.SetCheck(EclipseRibbonItemID.IndexSetupCheckEditShowInDocTitle, current.ShowInDocTitle);
+            form.SetCheck(EclipseRibbonItemID.IndexSetupStickyValue, current.Sticky);
+            form.SetEnable(EclipseRibbonItemID.IndexSetupDefaultSetup, true);
+            form.SetEnable(EclipseRibbonItemID.ChoiceDefaultItems, current.FieldType == IndexFieldInfo.Type.ChoiceList);
         }
 
         /// <summary>

@@ -142,6 +142,7 @@ namespace Galtarix.Eclipse.MainForm
             m_undoRedoManager.ActionsUndone += UndoRedoManager_ActionsUndone;
             m_undoRedoManager.ActionsRedone += UndoRedoManager_ActionsRedone;
             m_undoRedoManager.ActionsCleared += UndoRedoManager_ActionsCleared;
+            Initialize_Indexing();
             UpdateUI();
         }
 
@@ -191,6 +192,7 @@ namespace Galtarix.Eclipse.MainForm
             m_undoRedoManager.ActionsUndone -= UndoRedoManager_ActionsUndone;
             m_undoRedoManager.ActionsRedone -= UndoRedoManager_ActionsRedone;
             m_undoRedoManager.ActionsCleared -= UndoRedoManager_ActionsCleared;
+            Exit_Indexing();
             sm_instance = null;
         }
 
@@ -331,7 +333,9 @@ namespace Galtarix.Eclipse.MainForm
             DiskBatch batch = m_jobsManager.CurrentBatch;
             return IsCommandEnabled(id, m_viewersManager.WorkingMode, IsJobOpen, batch != null, batch != null && batch.PageCount > 0, IsScanning)
                 && (id != EclipseRibbonItemID.Paste || m_jobsManager.CanPaste())
-                && (Array.IndexOf(sm_indexFieldCommands, id) < 0 || m_jobsManager.CurrentIndexField != null);
+                && (Array.IndexOf(sm_indexFieldCommands, id) < 0 || m_jobsManager.CurrentIndexField != null)
+                && (id != EclipseRibbonItemID.IndexSetupTypeSetup || IndexField.HasSetup(m_jobsManager.CurrentIndexField.FieldType))
+                && (id != EclipseRibbonItemID.EditValidationScript && id != EclipseRibbonItemID.DeleteValidationScript || m_jobsManager.CurrentJob.Profile.ValidationScripts.Count > 0);
         }
 
         /// <summary>
@@ -345,7 +349,7 @@ namespace Galtarix.Eclipse.MainForm
             EclipseRibbonItemID.BarEditItemIndexFieldFormat, EclipseRibbonItemID.BarEditItemIndexSetupType,
             EclipseRibbonItemID.BarEditItemIndexSetupIndexLocatedOnPage, EclipseRibbonItemID.BarEditItemIndexSetupEntryReadOnly,
             EclipseRibbonItemID.BarCheckEditIndexFieldRequired, EclipseRibbonItemID.IndexSetupCheckEditShowInDocTitle,
-            EclipseRibbonItemID.IndexSetupSpinEditMinLength
+            EclipseRibbonItemID.IndexSetupSpinEditMinLength, EclipseRibbonItemID.IndexSetupTypeSetup
         };
 
         /// <summary>
@@ -489,6 +493,13 @@ namespace Galtarix.Eclipse.MainForm
                 // The form also hides what the role hides.
                 form.SetVisible(tab, visible);
             }
+            // The groups the designer hides: a field's settings while the job has a current field,
+            // the imprinter's and the color pages' background while the device can do them.
+            form.SetVisible(EclipseRibbonTabGroupID.groupIndexSetup_DefineIndexFields, hasJob && m_jobsManager.CurrentIndexField != null);
+            form.SetVisible(EclipseRibbonTabGroupID.groupJobSetup_ImprintingAndAnnotation, hasJob && ScanSettingsManager.ScannerSettingsManager.Imprinter.Capable);
+            bool smoothing = hasBatch && m_eclipseScanManager.ECorrectionsManager.GetController(CorrectionsSettingsID.BackgroundSmoothing).Capable;
+            form.SetVisible(EclipseRibbonTabGroupID.groupVrsColorCorrections_Background, smoothing);
+            form.SetVisible(EclipseRibbonTabGroupID.groupVrsColorCorrections_Reset, smoothing);
             EclipseRibbonTabID selected = form.GetSelectedRibbonTab();
             if (isResetSelectedTab || form.GetRibbonTab(selected) == null || !form.IsVisible(selected))
             {
