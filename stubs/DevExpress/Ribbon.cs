@@ -90,7 +90,8 @@ namespace DevExpress.XtraBars.Ribbon
 		public RibbonControl Ribbon { get; internal set; }
 
 		public string Text { get { return text; } set { text = value; if (Ribbon != null) Ribbon.Changed(); } }
-		public bool Visible { get { return visible; } set { visible = value; if (Ribbon != null) Ribbon.Changed(); } }
+		// An unchanged value rebuilds nothing, so a box being typed in keeps its focus.
+		public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (Ribbon != null) Ribbon.Changed(); } }
 
 		internal ToolStripItem Tab;
 
@@ -572,13 +573,14 @@ namespace DevExpress.XtraBars.Ribbon
 			ToolStripControlHost host = new ToolStripControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty };
 			dropDown = new ToolStripDropDown { Padding = Padding.Empty };
 			dropDown.Items.Add(host);
+			LinksView.ReleaseKeyboardOnClose(dropDown);
 			ToolStripDropDown mine = dropDown;
 			ItemClickEventHandler close = (s, e) => HidePopup();
 			BarManager manager = Ribbon != null ? Ribbon.Manager : Manager;
-			if (manager != null) manager.ItemClick += close;
+			if (manager != null) manager.ItemPress += close;
 			dropDown.Closed += (s, e) =>
 			{
-				if (manager != null) manager.ItemClick -= close;
+				if (manager != null) manager.ItemPress -= close;
 				if (RightPaneControlContainer != null) RightPaneControlContainer.HideIn();
 				if (BottomPaneControlContainer != null) BottomPaneControlContainer.HideIn();
 				RaiseCloseUp();
