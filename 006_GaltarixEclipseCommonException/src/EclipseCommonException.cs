@@ -140,6 +140,7 @@ namespace Galtarix.Eclipse.CommonException
               { (int)BatchExceptionEnum.NoBatchOpenedException, Properties.ExceptionResources.Ex_BatchNoneOpened},
               { (int)BatchExceptionEnum.BatchIndexConsistencyLostException,new string[]{ Properties.ExceptionResources.Ex_BatchIndexConsistencyLost,BatchExceptionParamEnum.BatchName.ToString(),BatchExceptionParamEnum.JobName.ToString()}},
               { (int)BatchExceptionEnum.BatchNoIndexFieldsException,Properties.ExceptionResources.Ex_BatchNoIndexFields},
+              { (int)BatchExceptionEnum.CannotReleaseInvalidBatch, Properties.ExceptionResources.Ex_BatchIndexValidationFailed},
          
 
               // Scan Profile operating error

@@ -955,13 +955,14 @@ namespace Galtarix.Eclipse.SharePoint2007Release
             _tempReleaseSettings.SharePointPassword = Galtarix.VRS.UI.Common.Tools.AesCryptoUtils.EncryptText(txtSharePointPassword.Text);
             _tempReleaseSettings.Encrypted = true;
             IsNeedReconnect = false;
-            cboSharePointFolder.Properties.Items.Clear();
-            cboSharePointFolder.SelectedIndex = -1;
-            // The first lookup for a URL creates its site setting.
+            // The first lookup for a URL creates its site setting, before the cleared folder list
+            // stores its empty choice in it.
             if (CurrentSiteSetting == null)
             {
                 _tempReleaseSettings.AddSiteSetting(new SiteSetting() { SharePointURL = currentSubSiteURL });
             }
+            cboSharePointFolder.Properties.Items.Clear();
+            cboSharePointFolder.SelectedIndex = -1;
             if (CurrentSiteSetting.SharepointFolderCache == null)
             {
                 CurrentSiteSetting.SharepointFolderCache = new List<string>();

@@ -284,11 +284,12 @@ namespace Galtarix.VRS.UI.Common.Tools
 			Tag = text;
 		}
 
-		/// <summary> An element numbered in its tag, "{name n}"; Tag is then a format. </summary>
+		/// <summary> An element numbered in its tag, "{nameN}" written without spaces as the predefined jobs write it; Tag is then a format. </summary>
 		internal DefaultName(string name, bool numbered, ValueOf value)
 		{
-			Tag = "{{" + name + " {0}}}";
-			MaskRegex = new Regex("^\\{" + Regex.Escape(name) + " (\\d+)}$", RegexOptions.IgnoreCase);
+			name = name.Replace(" ", string.Empty);
+			Tag = "{{" + name + "{0}}}";
+			MaskRegex = new Regex("^\\{" + Regex.Escape(name) + "(\\d+)}$", RegexOptions.IgnoreCase);
 			m_Value = value;
 		}
 
@@ -431,7 +432,7 @@ namespace Galtarix.VRS.UI.Common.Tools
 		{
 		}
 
-		/// <summary> "{Index Value n}", which is also how the field is listed. </summary>
+		/// <summary> "{IndexValuen}", which is also how the field is listed. </summary>
 		public string DescriptionOf(int n)
 		{
 			return string.Format(Description, n);

@@ -60,7 +60,7 @@ public class ReleaseFromAJobTests : IDisposable
 			Find("txtSharePointUsername").Text = "scan";
 			Find("txtSharePointPassword").Text = "secret";
 			((IButtonControl)Find("btnFolderValidate")).PerformClick();
-			Find("txtDocFileName").Text = "{Index Value 1}";
+			Find("txtDocFileName").Text = "{IndexValue1}";
 			// The default site's library and content type are chosen; its column Title gets the index field.
 			((EditorRow)((VGridControl)Find("mappingGrid")).Rows.Single()).Properties.Value = label;
 			((IButtonControl)Find("btnOK")).PerformClick();

@@ -65,7 +65,7 @@ public class SharePointReleaseTests : IDisposable
 	// content type and the columns mapped to index fields; the password encrypted.
 	string Settings(string password = "secret")
 	{
-		var siteSetting = new SiteSetting { SharePointURL = server.Url, Images_SharePointFolder = "Documents", DocumentFileName = "{Batch Name}_{Index Value 1}", ContentType = new SiteSetting.Definition("0x010100AB", "Invoice") };
+		var siteSetting = new SiteSetting { SharePointURL = server.Url, Images_SharePointFolder = "Documents", DocumentFileName = "{Batch Name}_{IndexValue1}", ContentType = new SiteSetting.Definition("0x010100AB", "Invoice") };
 		foreach (string column in new[] { "Customer", "Approver" })
 			siteSetting._sDocProperties.Add(new SiteSetting.Mapping(column, new SiteSetting.FieldInfo(column, column, false)));
 		var settings = new ReleaseSettings { RootURL = server.Url, SharePointUsername = "scan", SharePointPassword = AesCryptoUtils.EncryptText(password), Encrypted = true };
@@ -157,7 +157,7 @@ public class SharePointReleaseTests : IDisposable
 		string old = "<?xml version=\"1.0\"?><ReleaseSettings xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\">" +
 			"<FormSize><Width>0</Width><Height>0</Height></FormSize><SharePointURL>" + server.Url + "</SharePointURL><SharePointUsername>scan</SharePointUsername>" +
 			"<SharePointPassword>secret</SharePointPassword><SharePointDomain /><Images_SharePointFolder>Shared Documents/My Scanned Documents</Images_SharePointFolder>" +
-			"<Images_FileTypeId>de32ae85-ff8d-42e5-a8e7-d8ef23684e27</Images_FileTypeId><DocumentFileName>{Index Value 1}</DocumentFileName><ContentType><ID /><Name /></ContentType>" +
+			"<Images_FileTypeId>de32ae85-ff8d-42e5-a8e7-d8ef23684e27</Images_FileTypeId><DocumentFileName>{IndexValue1}</DocumentFileName><ContentType><ID /><Name /></ContentType>" +
 			"<_sDocProperties><Mapping><Key>Customer</Key><Value><DisplayName>Customer</DisplayName><EclipseValue>Customer</EclipseValue></Value></Mapping></_sDocProperties></ReleaseSettings>";
 
 		Assert.Null(Export(old, "Acme"));

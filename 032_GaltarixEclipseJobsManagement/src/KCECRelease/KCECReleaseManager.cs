@@ -34,7 +34,9 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
         private IDocumentOutputConverter m_oActivePDFExporter;
 
 
-        public KCECReleaseManager()
+        // The jobs manager makes its own for a connector's job: no plug-in, so the release
+        // scripts' loader (which takes public constructors only) passes it by.
+        internal KCECReleaseManager()
         {
         }
 
