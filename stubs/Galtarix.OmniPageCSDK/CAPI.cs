@@ -1,10 +1,14 @@
-// Stand-in for the OCR engine SDK's C API wrapper: loads and saves page images (PDF output through PDFsharp) and recognises no text.
+// Stand-in for the OCR engine SDK's C API wrapper: loads and saves page images (PDF output through PDFsharp: each page at its own depth, valid Flate streams, PDF/A where the session asks for it) and recognises no text.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Runtime.InteropServices;
+using System.Text;
+using System.Text.RegularExpressions;
 using Galtarix.OmniPageCSDK.ArgTypes;
 using PdfSharp.Drawing;
 using PdfSharp.Pdf;
@@ -84,7 +88,40 @@ namespace Galtarix.OmniPageCSDK.CAPI
             return oBmp;
         }
 
-        // Adds one page holding the image, sized from its resolution (200 dpi where the file has none).
+        // A new PDF; PDF/A where the session asks for it. PDFsharp's own Flate streams lack the
+        // Adler-32 check on .NET Framework, so it compresses none: the pages' streams are written here.
+        static PdfDocument NewPdf(int nSid)
+        {
+            PdfDocument oDoc = new PdfDocument();
+            oDoc.Options.CompressContentStreams = false;
+            if (Get(nSid, "Kernel.Imf.PDF.Compatibility") == (int)IMF_PDFCOMPATIBILITY.PDF_COMPATIBILITY_PDFA)
+                oDoc.SetPdfA();
+            return oDoc;
+        }
+
+        // A Flate stream in zlib form: header, deflate data, Adler-32 of the data.
+        static byte[] Zlib(byte[] data)
+        {
+            MemoryStream ms = new MemoryStream();
+            ms.WriteByte(0x78);
+            ms.WriteByte(0x9C);
+            using (DeflateStream z = new DeflateStream(ms, CompressionMode.Compress, true))
+                z.Write(data, 0, data.Length);
+            uint a = 1, b = 0;
+            foreach (byte c in data)
+            {
+                a = (a + c) % 65521;
+                b = (b + a) % 65521;
+            }
+            uint adler = b << 16 | a;
+            foreach (int nShift in new[] { 24, 16, 8, 0 })
+                ms.WriteByte((byte)(adler >> nShift));
+            return ms.ToArray();
+        }
+
+        // Adds one page holding the image at its own depth: 1 bit where every pixel is black or
+        // white, 8 bits of grey where every pixel is grey, else 8 bits a colour; sized from its
+        // resolution (200 dpi where the file has none).
         internal static void AddPage(PdfDocument oDoc, Bitmap oBmp)
         {
             double dDpiX = oBmp.HorizontalResolution > 1 ? oBmp.HorizontalResolution : 200;
@@ -92,22 +129,94 @@ namespace Galtarix.OmniPageCSDK.CAPI
             PdfPage oPage = oDoc.AddPage();
             oPage.Width = XUnit.FromPoint(oBmp.Width * 72 / dDpiX);
             oPage.Height = XUnit.FromPoint(oBmp.Height * 72 / dDpiY);
-            using (MemoryStream ms = new MemoryStream())
+            int w = oBmp.Width, h = oBmp.Height;
+            byte[] bgra = new byte[w * h * 4];
+            using (Bitmap b32 = oBmp.Clone(new Rectangle(0, 0, w, h), PixelFormat.Format32bppArgb))
             {
-                oBmp.Save(ms, ImageFormat.Png);
-                ms.Position = 0;
-                using (XGraphics gfx = XGraphics.FromPdfPage(oPage))
-                using (XImage oImg = XImage.FromStream(ms))
-                {
-                    gfx.DrawImage(oImg, 0, 0, oPage.Width.Point, oPage.Height.Point);
-                }
+                BitmapData bd = b32.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
+                for (int y = 0; y < h; y++)
+                    Marshal.Copy(bd.Scan0 + y * bd.Stride, bgra, y * w * 4, w * 4);
+                b32.UnlockBits(bd);
             }
+            bool bGrey = true, bBiTonal = true;
+            for (int i = 0; i < bgra.Length && bGrey; i += 4)
+            {
+                bGrey = bgra[i] == bgra[i + 1] && bgra[i] == bgra[i + 2];
+                bBiTonal &= bgra[i] == 0 || bgra[i] == 255;
+            }
+            bBiTonal &= bGrey;
+            int nRow = bBiTonal ? (w + 7) / 8 : bGrey ? w : w * 3;
+            byte[] data = new byte[nRow * h];
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                {
+                    int s = (y * w + x) * 4;
+                    if (bBiTonal)
+                        data[y * nRow + x / 8] |= (byte)(bgra[s] == 0 ? 0 : 0x80 >> (x % 8));
+                    else if (bGrey)
+                        data[y * nRow + x] = bgra[s];
+                    else
+                    {
+                        data[y * nRow + x * 3] = bgra[s + 2];
+                        data[y * nRow + x * 3 + 1] = bgra[s + 1];
+                        data[y * nRow + x * 3 + 2] = bgra[s];
+                    }
+                }
+            PdfDictionary oImage = new PdfDictionary(oDoc);
+            oDoc.Internals.AddObject(oImage);
+            oImage.Elements.SetName("/Type", "/XObject");
+            oImage.Elements.SetName("/Subtype", "/Image");
+            oImage.Elements.SetInteger("/Width", w);
+            oImage.Elements.SetInteger("/Height", h);
+            oImage.Elements.SetInteger("/BitsPerComponent", bBiTonal ? 1 : 8);
+            oImage.Elements.SetName("/ColorSpace", bGrey ? "/DeviceGray" : "/DeviceRGB");
+            oImage.Elements.SetName("/Filter", "/FlateDecode");
+            oImage.CreateStream(Zlib(data));
+            PdfDictionary oXObjects = new PdfDictionary(oDoc);
+            oXObjects.Elements["/Im0"] = oImage.Reference;
+            oPage.Resources.Elements["/XObject"] = oXObjects;
+            oPage.Contents.AppendContent().CreateStream(Encoding.ASCII.GetBytes(string.Format(CultureInfo.InvariantCulture,
+                "q {0} 0 0 {1} 0 0 cm /Im0 Do Q", oPage.Width.Point, oPage.Height.Point)));
+        }
+
+        // PDFsharp writes PDF/A's colour profile, as it saves, as a Flate stream without its
+        // Adler-32 check: the saved file gets the profile's stream again, and its cross-reference
+        // table the offsets that follow.
+        static void Save(PdfDocument oDoc, string strFile)
+        {
+            MemoryStream ms = new MemoryStream();
+            oDoc.Save(ms, false);
+            string pdf = Encoding.GetEncoding(28591).GetString(ms.ToArray());
+            if (oDoc.IsPdfA)
+            {
+                PdfDictionary oIntent = (PdfDictionary)oDoc.Internals.Catalog.Elements.GetArray("/OutputIntents").Elements.GetObject(0);
+                int nObject = oIntent.Elements.GetReference("/DestOutputProfile").ObjectNumber;
+                int nAt = pdf.IndexOf("\n" + nObject + " 0 obj", StringComparison.Ordinal);
+                Match oLength = new Regex(@"/Length (\d+)").Match(pdf, nAt);
+                int nStart = pdf.IndexOf("stream\n", oLength.Index, StringComparison.Ordinal) + 7;
+                byte[] icc;
+                using (MemoryStream oIcc = new MemoryStream())
+                {
+                    typeof(PdfDocument).Assembly.GetManifestResourceStream("PdfSharp.Resources.sRGB2014.icc").CopyTo(oIcc);
+                    icc = Zlib(oIcc.ToArray());
+                }
+                string strData = Encoding.GetEncoding(28591).GetString(icc);
+                pdf = pdf.Substring(0, oLength.Index) + "/Length " + icc.Length + pdf.Substring(oLength.Index + oLength.Length, nStart - oLength.Index - oLength.Length)
+                    + strData + pdf.Substring(nStart + int.Parse(oLength.Groups[1].Value));
+                int nShift = strData.Length - int.Parse(oLength.Groups[1].Value) + icc.Length.ToString().Length - oLength.Groups[1].Length;
+                pdf = new Regex(@"(?<=\n)(\d{10})(?= \d{5} n)|(?<=startxref\n)(\d+)").Replace(pdf, m =>
+                {
+                    long n = long.Parse(m.Value);
+                    return (n > nAt ? n + nShift : n).ToString(m.Length == 10 && m.Groups[1].Success ? "D10" : "D");
+                });
+            }
+            File.WriteAllBytes(strFile, Encoding.GetEncoding(28591).GetBytes(pdf));
         }
 
         // Writes the pages to strFile, after the pages it already holds.
-        internal static void AppendPdf(string strFile, IEnumerable<Bitmap> oPages)
+        internal static void AppendPdf(int nSid, string strFile, IEnumerable<Bitmap> oPages)
         {
-            PdfDocument oDoc = new PdfDocument();
+            PdfDocument oDoc = NewPdf(nSid);
             if (File.Exists(strFile))
             {
                 using (PdfDocument oOld = PdfReader.Open(strFile, PdfDocumentOpenMode.Import))
@@ -118,7 +227,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
             }
             foreach (Bitmap oBmp in oPages)
                 AddPage(oDoc, oBmp);
-            oDoc.Save(strFile);
+            Save(oDoc, strFile);
         }
 
         public static RECERR kRecInit(string strCompany, string strProduct) { return RECERR.OK; }
@@ -157,7 +266,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
             try
             {
                 if (eMode == FILEOPENMODE.WRITING)
-                    f.Output = new PdfDocument();
+                    f.Output = NewPdf(0);
                 else
                     f.Image = OpenImage(strFile);
             }
@@ -180,7 +289,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
                 if (f.Image != null)
                     f.Image.Dispose();
                 if (f.Output != null)
-                    f.Output.Save(f.Path);
+                    Save(f.Output, f.Path);
             });
         }
 
@@ -216,7 +325,12 @@ namespace Galtarix.OmniPageCSDK.CAPI
             Bitmap oBmp = Unwrap<Bitmap>(hPage);
             if (f == null || f.Output == null || oBmp == null)
                 return RECERR.API_ERR;
-            return Try(() => AddPage(f.Output, oBmp));
+            return Try(() =>
+            {
+                if (f.Output.PageCount == 0 && Get(nSid, "Kernel.Imf.PDF.Compatibility") == (int)IMF_PDFCOMPATIBILITY.PDF_COMPATIBILITY_PDFA)
+                    f.Output.SetPdfA();
+                AddPage(f.Output, oBmp);
+            });
         }
 
         public static RECERR kRecFreeImg(IntPtr hPage)
@@ -238,7 +352,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
                 if (oBmp != null)
                     oPages.Add(oBmp);
             }
-            return Try(() => AppendPdf(strFile, oPages));
+            return Try(() => AppendPdf(nSid, strFile, oPages));
         }
 
         // Recognition finds no text: there is no recognition engine here.
