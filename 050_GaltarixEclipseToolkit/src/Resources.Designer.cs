@@ -601,7 +601,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to CPU time: {0}.
+        ///   Looks up a localized string similar to CPU time:.
         /// </summary>
         internal static string CPUTime {
             get {
@@ -718,7 +718,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to DPI: {0}.
+        ///   Looks up a localized string similar to DPI:.
         /// </summary>
         internal static string DPILabel {
             get {
@@ -898,7 +898,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Demo license created: {0}.
+        ///   Looks up a localized string similar to A demo license has been created..
         /// </summary>
         internal static string DemoLicenseCreated {
             get {
@@ -1006,7 +1006,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Elapsed time: {0}.
+        ///   Looks up a localized string similar to Elapsed time:.
         /// </summary>
         internal static string ElapsedTime {
             get {
@@ -1267,7 +1267,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Folder scan warning: {0}.
+        ///   Looks up a localized string similar to {0} reads the pages from image files in a folder instead of a scanner..
         /// </summary>
         internal static string FolderScanWarningMessage {
             get {
@@ -1645,7 +1645,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Images: {0}.
+        ///   Looks up a localized string similar to Images:.
         /// </summary>
         internal static string Images {
             get {
@@ -1654,7 +1654,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Images per minute: {0}.
+        ///   Looks up a localized string similar to Images per minute:.
         /// </summary>
         internal static string ImagesPerMinute {
             get {
@@ -2185,7 +2185,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Master image color: {0}.
+        ///   Looks up a localized string similar to Master image color:.
         /// </summary>
         internal static string MasterImageColorLabel {
             get {
@@ -2455,7 +2455,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Output color: {0}.
+        ///   Looks up a localized string similar to Output color:.
         /// </summary>
         internal static string OutputColorLabel {
             get {
@@ -2572,7 +2572,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Percent CPU: {0}.
+        ///   Looks up a localized string similar to Percent CPU:.
         /// </summary>
         internal static string PercentCPU {
             get {
@@ -3022,7 +3022,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seconds per image: {0}.
+        ///   Looks up a localized string similar to Seconds per image:.
         /// </summary>
         internal static string SecondsPerImage {
             get {
@@ -3031,7 +3031,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Seconds per sheet: {0}.
+        ///   Looks up a localized string similar to Seconds per sheet:.
         /// </summary>
         internal static string SecondsPerSheet {
             get {
@@ -3112,7 +3112,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Server CPU time: {0}.
+        ///   Looks up a localized string similar to Server CPU time:.
         /// </summary>
         internal static string ServerCPUTime {
             get {
@@ -3121,7 +3121,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Server percent CPU: {0}.
+        ///   Looks up a localized string similar to Server percent CPU:.
         /// </summary>
         internal static string ServerPercentCPU {
             get {
@@ -3130,7 +3130,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Server total time: {0}.
+        ///   Looks up a localized string similar to Server total time:.
         /// </summary>
         internal static string ServerTotalTime {
             get {
@@ -3148,7 +3148,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Sheets: {0}.
+        ///   Looks up a localized string similar to Sheets:.
         /// </summary>
         internal static string Sheets {
             get {
@@ -3157,7 +3157,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Sheets per minute: {0}.
+        ///   Looks up a localized string similar to Sheets per minute:.
         /// </summary>
         internal static string SheetsPerMinute {
             get {
@@ -3202,7 +3202,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Software license invalid information: {0}, {1}.
+        ///   Looks up a localized string similar to The software license information is invalid ({1}). {0}.
         /// </summary>
         internal static string SoftwareLicenseInvalidInformation {
             get {
