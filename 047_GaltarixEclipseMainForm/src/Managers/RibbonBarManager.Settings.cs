@@ -614,6 +614,7 @@ namespace Galtarix.Eclipse.MainForm
             form.SetValue(EclipseRibbonItemID.BarEditItemIndexSetupEntryLabel, current.Label);
             form.SetValue(EclipseRibbonItemID.BarEditItemIndexSetupEntryDefault, current.Default);
             form.SetValue(EclipseRibbonItemID.BarEditItemIndexFieldFormat, current.Format);
+            SetComboItems(EclipseRibbonItemID.BarEditItemIndexSetupType, Enum.GetNames(typeof(IndexFieldInfo.Type)));
             form.SetValue(EclipseRibbonItemID.BarEditItemIndexSetupType, current.FieldType.ToString());
             form.SetValue(EclipseRibbonItemID.IndexSetupSpinEditMinLength, current.MinimumLength);
             form.SetCheck(EclipseRibbonItemID.BarEditItemIndexSetupEntryReadOnly, current.ReadOnly);
