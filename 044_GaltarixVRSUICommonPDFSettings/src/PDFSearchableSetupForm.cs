@@ -162,7 +162,8 @@ namespace Galtarix.VRS.UI.Common.PDFSettings
                 old.Dispose ();
             }
             if (!string.IsNullOrEmpty (imagePath) && File.Exists (imagePath)) {
-                using (Image image = Image.FromFile (imagePath)) {
+                // libgdiplus opens the file itself, past MONO_IOMAP: the path takes this system's separators.
+                using (Image image = Image.FromFile (imagePath.Replace ('\\', Path.DirectorySeparatorChar))) {
                     pictureInput.Image = new Bitmap (image);
                 }
             }
