@@ -164,6 +164,12 @@ namespace Galtarix.Eclipse.ExportService
             if (!ValidateStartConditions())
             {
                 // Stop has already been requested inside ValidateStartConditions.
+                // Mono: under mono-service Stop only runs OnStop and the process waits for a signal;
+                // a start that fails ends it.
+                if (typeof(ServiceBase).GetField("RunService", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null) != null)
+                {
+                    throw new InvalidOperationException(Resources.LogServiceStop);
+                }
                 return;
             }
 

@@ -9,7 +9,7 @@ namespace Galtarix.Eclipse.JobsManagement
 {
     /// <summary>
     /// Thumbnails of the open batch's pages: built from each page's output image, kept in memory
-    /// and written beside the page images as the page's thumbnail file.
+    /// and saved through the image storage as the page's thumbnail file.
     /// </summary>
     public class ThumbDbManager
     {
@@ -55,21 +55,27 @@ namespace Galtarix.Eclipse.JobsManagement
         /// </summary>
         public void RefreshThumbnail(DiskPage page)
         {
+            string path = ThumbnailPath(page);
+            if (path != null && !File.Exists(page.OutputFileName))
+            {
+                FetchImage(page, PageMetaData.Output);
+            }
             byte[] buffer = ImageUtility.CreateThumbnailBuffer(page.OutputFileName);
             lock (m_buffers)
             {
                 m_buffers[page.OutputFileName] = buffer;
             }
-            string path = ThumbnailPath(page);
             if (path != null)
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(path));
-                File.WriteAllBytes(path, buffer);
+                // Through the image storage, so that a client's thumbnail reaches the server too.
+                Storage.GetImage(StorageMode.KeepOnDisk).SavePageImage(new MemoryStream(buffer), page.OfBatch.Header.JobName,
+                    page.OfBatch.BatchPath, Paths.PageFileName(page.PageSeqNumber), true, PageMetaData.Thumbnail);
             }
         }
 
         /// <summary>
-        /// The page's thumbnail: kept in memory, else read from its file, else built.
+        /// The page's thumbnail: kept in memory, else read from its file (fetched when missing), else built.
         /// </summary>
         public byte[] GetThumbnailBuffer(DiskPage page)
         {
@@ -82,6 +88,16 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
             }
             string path = ThumbnailPath(page);
+            if (path != null && !File.Exists(path))
+            {
+                // A client keeps only the images it fetched: the server's thumbnail, else the output
+                // image to build it from (RefreshThumbnail fetches that too).
+                FetchImage(page, PageMetaData.Thumbnail);
+                if (!File.Exists(path) && !File.Exists(page.OutputFileName))
+                {
+                    FetchImage(page, PageMetaData.Output);
+                }
+            }
             if (path != null && File.Exists(path))
             {
                 buffer = File.ReadAllBytes(path);
@@ -138,6 +154,12 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 m_instance = null;
             }
+        }
+
+        private static void FetchImage(DiskPage page, PageMetaData type)
+        {
+            Storage.GetImage(StorageMode.KeepOnDisk).GetPageImage(page.OfBatch.Header.JobName, page.OfBatch.BatchPath,
+                Paths.PageFileName(page.PageSeqNumber), type);
         }
 
         private static string ThumbnailPath(DiskPage page)

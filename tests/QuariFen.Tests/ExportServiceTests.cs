@@ -106,13 +106,12 @@ public class ExportServiceTests : IDisposable
 		start.EnvironmentVariables.Remove("DISPLAY");
 		using (Process service = Process.Start(start))
 		{
-			// Refused in Main when the licence cannot be initialized, else in OnStart by the licence level.
-			for (int i = 0; i < 600 && !service.HasExited && !Logged().Contains(Texts.GetString("StartFailByLicenseLevel")); i++)
-				System.Threading.Thread.Sleep(100);
-			// A refused OnStart stops the service, but mono-service keeps the process until it is told to end.
-			if (!service.HasExited)
-				Process.Start("kill", service.Id.ToString()).WaitForExit();
-			Assert.True(service.WaitForExit(30000));
+			// Refused in Main when the licence cannot be initialized, else in OnStart by the licence level;
+			// either way the service stops and its process ends by itself.
+			bool exited = service.WaitForExit(90000);
+			if (!exited)
+				service.Kill();
+			Assert.True(exited);
 		}
 		string logged = Logged();
 		Assert.Contains(Texts.GetString("StartFailByLicenseLevel"), logged);

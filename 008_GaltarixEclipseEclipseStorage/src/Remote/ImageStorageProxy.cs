@@ -68,11 +68,11 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
                 // fails.
                 StreamExts.SaveStreamToFile( imageData, imagePath, true );
                 Utilities.UpdateSecurityFile( imagePath );
+                // The save left the stream at its end; the upload sends it from the start.
+                imageData.Seek( 0, SeekOrigin.Begin );
 
                 ActionContext ac = new ActionContext( () =>
                 {
-                    // This uploads the same stream just saved to file; it relies on that stream
-                    // being readable again from its current position.
                     this._conn.ImageService.SavePageImage( batchPath, ConnectionID, ImgName, JobName, imageData.Length, (Int32)type, overWrite, imageData );
                 } );
                 ac.Target = new ActionTarget( JobName, batchPath );

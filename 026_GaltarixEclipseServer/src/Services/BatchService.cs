@@ -279,7 +279,7 @@ namespace Galtarix.Eclipse.Server.Services
                         m_oDataMan.ReleaseJobWriterLock(jobName, false);
                     }
 
-                    m_oConnMan.SendCallBack(CallBackType.Create, new BatchCallBackArgs(connectionID, data.Header));
+                    m_oConnMan.SendCallBack(CallBackType.Create, new BatchCallBackArgs(connectionID, data.Header), false);
                     return data.Header;
                 }
             }

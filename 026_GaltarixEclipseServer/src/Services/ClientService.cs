@@ -38,6 +38,12 @@ namespace Galtarix.Eclipse.Server.Services {
                 OperationContext.Current.Channel.Closed += Channel_Closed;
 
                 m_oConnMan.NewConnection(user, connectionID);
+                // Mono: the channel raises no Closed event when its client goes away; a client that
+                // has not pinged for three of its keep-alive intervals has gone.
+                IContextChannel channel = OperationContext.Current.Channel;
+                m_oKeepAlive = new System.Threading.Timer(state => {
+                    if (DateTime.Now - m_dtLastPing > c_tsClientGone) Channel_Closed(channel, EventArgs.Empty);
+                }, null, c_tsClientGone, c_tsClientGone);
 
                 LogHelper.Logger.Log(this, user.ToString() + " Connected, ID \"" + connectionID + "\"", VRS.UI.Common.Tools.LogLevel2.Info);
                 return connectionID;
@@ -51,6 +57,7 @@ namespace Galtarix.Eclipse.Server.Services {
             try {
                 string connectionID = this.SessionID;
                 m_oConnMan.ValidateConnection(connectionID);
+                m_dtLastPing = DateTime.Now;
             } catch (Exception Ec) {
                 LogHelper.Logger.Log(this, Ec,VRS.UI.Common.Tools.LogLevel2.Error);
                 throw Ec;
@@ -119,6 +126,7 @@ namespace Galtarix.Eclipse.Server.Services {
             LogHelper.Logger.Log(this, "Channel closed for the connection:" + connectionID, VRS.UI.Common.Tools.LogLevel2.Info);
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private void Finalize(string connectionID) {
             if (m_bFinalizedCalled == false) {
                 this.UnregisterCallbacks(connectionID);
@@ -128,6 +136,7 @@ namespace Galtarix.Eclipse.Server.Services {
                 AutoUnlockBatches(connectionID);
                 m_oConnMan.RemoveConnection(connectionID);
                 m_bFinalizedCalled = true;
+                if (m_oKeepAlive != null) m_oKeepAlive.Dispose();
             }
         }
 
@@ -180,6 +189,9 @@ namespace Galtarix.Eclipse.Server.Services {
         }
         #endregion
 
+        private static readonly TimeSpan c_tsClientGone = TimeSpan.FromSeconds(30);
+        private DateTime m_dtLastPing = DateTime.Now;
+        private System.Threading.Timer m_oKeepAlive;
         private bool m_bFinalizedCalled = false;
         private bool m_bRegisteredCallbacks = false;
         private ConnectionManager m_oConnMan = Server.Instance.ConnectionManager;

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using System.Linq;
+using Galtarix.Eclipse.DataContract;
+using Galtarix.Eclipse.EclipseStorage;
+using Galtarix.Eclipse.EclipseStorage.Remote;
+using Galtarix.Eclipse.EclipseStorage.Shared;
+using Galtarix.Eclipse.JobsManagement;
+using Xunit;
+
+// Two stations on one server: what one station leaves on the server, the other finds.
+public partial class ServerTests
+{
+	[Fact]
+	public void StationWithoutTheImagesOfAServerBatchShowsEveryPageFetchedFromTheServer()
+	{
+		const string job = "Scan to Desktop";
+		JobsManager jobs = server.Jobs;
+		jobs.RefreshJobsList();
+		jobs.OpenJob(job);
+		jobs.NewBatch(true);
+		string name = jobs.CurrentBatch.Name, path = jobs.CurrentBatch.BatchPath;
+		server.ScanPages(2);
+		jobs.CloseBatch(true, true, false, false);
+
+		// Another station's cache: none of the batch's images.
+		Storage.GetBatch(StorageMode.Auto).Cleanup(job, path);
+		jobs.OpenBatch(name);
+		DiskPage[] pages = jobs.CurrentBatch.Documents.SelectMany(d => d.Pages).ToArray();
+		Assert.Equal(2, pages.Length);
+		// A thumbnail is decoded in the background, as the thumbnail view asks for it again.
+		TestEnvironment.Pump(() => pages.All(page => page.GetThumbnail(100) != null));
+		// The pages' thumbnails are on the server too.
+		Assert.Equal(2, Directory.GetFiles(Paths.BatchThumbnailPath(path)).Length);
+	}
+
+	[Fact]
+	public void BatchLockOfAStationThatWentAwayWithoutDisconnectingIsFreed()
+	{
+		const string job = "Patient Records";
+		string name = "gone" + Guid.NewGuid().ToString("N").Substring(0, 6);
+		// A station that stops its keep-alive pings, as one that was killed.
+		var gone = new Connection(Galtarix.Eclipse.Toolkit.Utils.GetServerName(), TimeSpan.FromHours(1).TotalMilliseconds);
+		gone.Connect(new Client { UserName = "gone", ComputerName = "gone-station", Version = server.Version });
+		string path = Paths.GetBatchPath(BatchesPath(job), name);
+		gone.BatchService.New(gone.ID, job, BatchesPath(job), name);
+		Assert.True(gone.BatchService.Open(gone.ID, job, path).Locked);
+
+		Func<BatchHeader> header = () => Storage.GetBatch(StorageMode.Auto).GetBatchHeaders(job, BatchesPath(job)).Single(h => h.BatchName == name);
+		Assert.True(header().Locked);
+		DateTime end = DateTime.Now.AddSeconds(90);
+		while (header().Locked && DateTime.Now < end)
+			System.Threading.Thread.Sleep(1000);
+		Assert.False(header().Locked);
+	}
+}
