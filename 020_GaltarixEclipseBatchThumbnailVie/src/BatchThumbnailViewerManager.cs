@@ -544,6 +544,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
 
         private void ShowMiniToolbar(Form toolbar, Point location)
         {
+            toolbar.StartPosition = FormStartPosition.Manual;
             toolbar.Location = Browser.PointToScreen(location);
             Form owner = ImageViewerUI.FindForm();
             if (owner == null)

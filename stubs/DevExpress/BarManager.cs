@@ -127,8 +127,12 @@ namespace DevExpress.XtraBars
 
 		internal BarDockControls(BarManager manager) { this.manager = manager; }
 
+		// The designer adds the four dock controls of a form top, bottom, left, right, and gives them no side of their own.
+		static readonly DockStyle[] sides = { DockStyle.Top, DockStyle.Bottom, DockStyle.Left, DockStyle.Right };
+
 		protected override void InsertItem(int index, BarDockControl item)
 		{
+			if (item.Dock == DockStyle.None && index < sides.Length) item.Dock = sides[index];
 			base.InsertItem(index, item);
 			item.Manager = manager;
 			foreach (Bar b in manager.Bars) b.Place();
@@ -140,7 +144,11 @@ namespace DevExpress.XtraBars
 		public bool AllowQuickCustomization { get; set; }
 		public bool DisableCustomization { get; set; }
 		public bool DrawDragBorder { get; set; }
-		public bool MultiLine { get; set; }
+		internal Action Changed;
+		bool multiLine;
+
+		/// <summary>True wraps the bar's links into more rows where one row is too short.</summary>
+		public bool MultiLine { get { return multiLine; } set { multiLine = value; if (Changed != null) Changed(); } }
 		public bool UseWholeRow { get; set; }
 		public bool DisableClose { get; set; }
 		public BarAutoPopupMode AutoPopupMode { get; set; }
@@ -165,6 +173,9 @@ namespace DevExpress.XtraBars
 			linksPersistInfo = new LinksInfo(itemLinks);
 			itemLinks.Changed += (s, e) => LinksView.Fill(strip.Items, itemLinks, false);
 			appearance.Changed += (s, e) => appearance.ApplyTo(strip);
+			optionsBar.Changed = Place;
+			// The links show their items as they are when the bar shows (a tooltip's text, set after the tooltip, names a glyph-only item).
+			strip.VisibleChanged += (s, e) => { if (strip.Visible) foreach (BarItemLink l in itemLinks) l.Item.Refresh(); };
 		}
 
 		public string BarName { get { return strip.Text; } set { strip.Text = value; } }
@@ -231,6 +242,16 @@ namespace DevExpress.XtraBars
 			int size = 0;
 			foreach (Bar b in bars) if (b.Visible && b.Strip.Parent == this) size += Dock == DockStyle.Left || Dock == DockStyle.Right ? b.Strip.Width : b.Strip.Height;
 			if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = size; else Height = size;
+			// A window that holds nothing but bars (a mini toolbar) is as tall as its bars.
+			Form form = Parent as Form;
+			if (form == null || Dock == DockStyle.Left || Dock == DockStyle.Right) return;
+			int height = 0;
+			foreach (Control c in form.Controls)
+			{
+				if (!(c is BarDockControl)) return;
+				if (c.Dock == DockStyle.Top || c.Dock == DockStyle.Bottom) height += c.Height;
+			}
+			if (height > 0) form.ClientSize = new Size(form.ClientSize.Width, height);
 		}
 
 		protected override void OnDockChanged(EventArgs e) { base.OnDockChanged(e); FitToBars(); }

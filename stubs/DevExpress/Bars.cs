@@ -159,7 +159,9 @@ namespace DevExpress.XtraBars
 		internal virtual void UpdateView(ToolStripItem t, BarItemLink link)
 		{
 			bool inMenu = (bool)t.Tag;
-			t.Text = link.Caption;
+			// An item with no caption of its own, shown by its glyph alone (which may be a blank placeholder), is named by its tooltip's first line.
+			bool named = string.IsNullOrEmpty(link.Caption) && superTip != null && superTip.GetText() != string.Empty;
+			t.Text = named ? superTip.GetText().Split('\n')[0].TrimEnd('\r') : link.Caption;
 			t.Enabled = enabled;
 			t.Visible = IsShown && link.Visible;
 			Image img = link.UseLargeImage && LargeGlyph != null ? LargeGlyph : Glyph ?? LargeGlyph;
@@ -167,7 +169,7 @@ namespace DevExpress.XtraBars
 			BarItemPaintStyle ps = (link.UserDefine & BarLinkUserDefines.PaintStyle) != 0 ? link.UserPaintStyle : PaintStyle;
 			if (!inMenu)
 			{
-				bool caption = ps == BarItemPaintStyle.Caption || ps == BarItemPaintStyle.CaptionGlyph || img == null || link.ShowCaption;
+				bool caption = named || ps == BarItemPaintStyle.Caption || ps == BarItemPaintStyle.CaptionGlyph || img == null || link.ShowCaption;
 				t.DisplayStyle = img == null ? ToolStripItemDisplayStyle.Text : caption && !string.IsNullOrEmpty(t.Text) ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 				if (link.UseLargeImage) { t.TextImageRelation = TextImageRelation.ImageAboveText; t.ImageScaling = ToolStripItemImageScaling.None; }
 				t.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
