@@ -242,13 +242,13 @@ namespace Galtarix.Eclipse.EclipseTools
         QA,
         Quality,
         Revision,
+        Review,                 // looking at a batch without changing it; a session may start in it
 
         // Names other parts use for the values above.
         Indexing = KeyFromImage,
         Main = Normal,
         None = NoJob,
         NONE = NoJob,
-        Review = Normal,
         Scan = Scanning,
         SCANNED_DOCUMENTS = Normal,
         SCANNING = Scanning,

@@ -390,6 +390,11 @@ namespace Galtarix.Eclipse.EclipseTools
         /// </summary>
         public void SetCurrentWorkingMode(EclipseWorkingMode nWorkingMode, bool relayout)
         {
+            // A mode this window has no layout for, such as the Review a job's session starts in, shows as the normal mode.
+            if (Array.IndexOf(sm_WorkingModes, nWorkingMode) < 0)
+            {
+                nWorkingMode = EclipseWorkingMode.Normal;
+            }
             if (WorkingMode == nWorkingMode && nWorkingMode != EclipseWorkingMode.NoJob)
             {
                 return;
