@@ -115,7 +115,7 @@ public class RibbonCommandTests
 	static string NewName(string prefix) => prefix + " " + Path.GetRandomFileName().Replace(".", "");
 
 	/// <summary>A new open job with an open batch, made by the jobs manager itself.</summary>
-	void OpenJobWithBatch()
+	internal void OpenJobWithBatch()
 	{
 		Jobs.NewJob(NewName("Job"));
 		if (Jobs.CurrentBatch == null)
@@ -142,7 +142,7 @@ public class RibbonCommandTests
 	}
 
 	/// <summary>Scans a folder of TIFF pages with the ribbon's Scan All (or Scan One) through the folder scanner.</summary>
-	void ScanFolder(int pages, EclipseRibbonItemID scan = EclipseRibbonItemID.ScanAll)
+	internal void ScanFolder(int pages, EclipseRibbonItemID scan = EclipseRibbonItemID.ScanAll)
 	{
 		EclipseScanManager scanManager = ReserveFolderScan();
 		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, PagesFolder(pages));

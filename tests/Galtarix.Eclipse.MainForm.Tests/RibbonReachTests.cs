@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.JobsManagement;
 using Galtarix.Eclipse.MainForm;
 using Xunit;
 
@@ -35,5 +37,18 @@ public class RibbonReachTests
 			RibbonBarManager.GetInstance().UpdateUI_ApplicationMenuMode();
 		}
 		Assert.Equal(shown, m_window.Form.IsVisible(EclipseRibbonItemID.ApplicationMenuPublish));
+	}
+
+	[Fact]
+	public void ASelectedPageIsDeletedInTheModeAJobOpensIn()
+	{
+		RibbonCommandTests commands = new RibbonCommandTests(m_window);
+		commands.OpenJobWithBatch();
+		commands.ScanFolder(2);
+		JobsManager jobs = JobsManager.GetInstance();
+		jobs.SelectPages(new SortedList<int, List<int>> { { 1, new List<int> { 1 } } });
+		// The page mini toolbar's Delete and the Delete key run this.
+		jobs.DeleteSelected();
+		Assert.Equal(1, jobs.CurrentBatch.PageCount);
 	}
 }
