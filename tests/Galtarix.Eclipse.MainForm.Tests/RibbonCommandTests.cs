@@ -142,7 +142,7 @@ public partial class RibbonCommandTests
 	}
 
 	/// <summary>Scans a folder of TIFF pages with the ribbon's Scan All (or Scan One) through the folder scanner.</summary>
-	void ScanFolder(int pages, EclipseRibbonItemID scan = EclipseRibbonItemID.ScanAll)
+	internal void ScanFolder(int pages, EclipseRibbonItemID scan = EclipseRibbonItemID.ScanAll)
 	{
 		EclipseScanManager scanManager = ReserveFolderScan();
 		scanManager.EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, PagesFolder(pages));
