@@ -189,18 +189,20 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                 // Retrieve the pages.
                 List<Page> pageList = new List<Page>(2);
 
+                // Blank pages are dropped with DeleteBlankPage on, and in blank-sheet separation,
+                // where the emptied sheet starts the next document. The front is added before the
+                // back, so pageList[0] is the front whenever the front is kept.
+                bool dropBlank = EScanSettingsManager.DeleteBlankPage.Value || (EScanSettingsManager.DocumentSeparationEnable.Value &&
+                    EScanSettingsManager.DocumentSeparationMode.Value == DocumentSeparationMode.Blank);
                 if (sheet.Front != null)
                 {
-                    // With DeleteBlankPage off every page is kept; with it on, blank pages are
-                    // dropped. The front is added before the back, so pageList[0] is the front
-                    // whenever the front is kept.
-                    if (!EScanSettingsManager.DeleteBlankPage.Value || !sheet.Front.IsBlank)
+                    if (!dropBlank || !sheet.Front.IsBlank)
                         pageList.Add(sheet.Front);
                 }
 
                 if (sheet.Back != null)
                 {
-                    if (!EScanSettingsManager.DeleteBlankPage.Value || !sheet.Back.IsBlank)
+                    if (!dropBlank || !sheet.Back.IsBlank)
                         pageList.Add(sheet.Back);
                 }
  

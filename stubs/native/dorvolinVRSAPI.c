@@ -1,4 +1,4 @@
-/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through unchanged, copying it to its output file, and reports each output image's size, depth, resolution, compression and rotation in the engine's XML results. */
+/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through unchanged, copying it to its output file, and reports each output image's size, depth, resolution, compression, rotation and (when asked) whether it is blank in the engine's XML results. */
 #define _GNU_SOURCE
 #include "imagefile.h"
 #include <stdint.h>
@@ -94,6 +94,25 @@ static int back_only(void)
     return !front;
 }
 
+/* Whether a page is blank, when the settings ask for blank page detection: under one dark pixel
+   in a thousand (bitonal 1 = black; gray or colour below half brightness). */
+static int blank(const char *settings, const char *path)
+{
+    Raster r;
+    long dark = 0;
+    if (!settings || !strstr(settings, "BlnkPgDetection=1") || img_read(path, 0, &r, 1) != KER_OK)
+        return 0;
+    for (int y = 0; y < r.height; y++)
+        for (int x = 0; x < r.width; x++)
+        {
+            const unsigned char *p = r.data + (size_t)y * r.stride;
+            dark += r.bps == 1 ? (p[x / 8] >> (7 - x % 8)) & 1
+                  : r.spp == 1 ? p[x] < 128 : p[x * 3] + p[x * 3 + 1] + p[x * 3 + 2] < 384;
+        }
+    img_free(&r);
+    return dark * 1000L < (long)r.width * r.height;
+}
+
 /* InputImagePath and OutputImagePath hold the front and back images, separated by ';'. The
    control string and the settings do not change a passed-through image; the final rotation
    reported for each side is the one its settings ask for. */
@@ -125,9 +144,9 @@ int ProcessImage(const char *InputImagePath, const char *control, const char *se
                              "<page id='%d'><ImageWidth>%d</ImageWidth><ImageLength>%d</ImageLength><ImageCmpFormat>%d</ImageCmpFormat>"
                              "<ImageDataSize>%ld</ImageDataSize><ImageHDPI>%d</ImageHDPI><ImageVDPI>%d</ImageVDPI>"
                              "<ImageSamplesPerPixel>%d</ImageSamplesPerPixel><ImageBitsPerSample>%d</ImageBitsPerSample>"
-                             "<FinalRotation>%d</FinalRotation></page>",
+                             "<FinalRotation>%d</FinalRotation><pageisblank>%d</pageisblank></page>",
                              id, r.width, r.height, r.format, (long)st.st_size, r.xdpi, r.ydpi, r.spp, r.bps,
-                             rotation(settings, id > 1 || back ? "RotateBack" : "RotateFront"));
+                             rotation(settings, id > 1 || back ? "RotateBack" : "RotateFront"), blank(settings, out));
             if (used + (size_t)n + 16 < 65536)
             {
                 memcpy(text + used, page, (size_t)n + 1);

@@ -119,5 +119,31 @@ public partial class RibbonCommandTests
 		settings.SetValue(ScanSettingsID.DocumentSeparationSheetCount, 2);
 		ScanFolder(6);
 		Assert.Equal(3, Jobs.CurrentBatch.DocumentCount);
+		// The mode is kept with the job.
+		string job = Jobs.CurrentJob.Name;
+		Jobs.SaveCurrentJob();
+		Jobs.CloseJob();
+		Jobs.OpenJob(job);
+		Settle();
+		Assert.Equal(DocumentSeparationMode.NSheet, settings.GetValue(ScanSettingsID.DocumentSeparationMode));
+		// A blank sheet starts the next document and is left out.
+		if (Jobs.CurrentBatch == null)
+			Jobs.NewBatch(true);
+		Click(EclipseRibbonItemID.DocumentSeparationBlankSheet);
+		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
+		Directory.CreateDirectory(folder);
+		foreach (string name in new[] { "a", "b", "c" })
+			using (Bitmap bitmap = new Bitmap(200, 100))
+			using (Graphics graphics = Graphics.FromImage(bitmap))
+			{
+				graphics.Clear(Color.White);
+				if (name != "b")
+					graphics.FillRectangle(Brushes.Black, 20, 20, 100, 40);
+				bitmap.Save(Path.Combine(folder, name + ".tif"), ImageFormat.Tiff);
+			}
+		int documents = Jobs.CurrentBatch.DocumentCount, pages = Jobs.CurrentBatch.PageCount;
+		settings.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
+		ClickAndWait(EclipseRibbonItemID.ScanAll, () => Jobs.CurrentBatch.PageCount == pages + 2);
+		Assert.Equal(documents + (pages == 0 ? 2 : 1), Jobs.CurrentBatch.DocumentCount);
 	}
 }
