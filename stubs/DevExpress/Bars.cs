@@ -840,6 +840,13 @@ namespace DevExpress.XtraBars
 			}
 
 			public override void HidePopup() { if (dropDown != null && dropDown.Visible) dropDown.Close(); }
+
+			/// <summary>The drop-down goes with its form (left to the finalizer, its host would dispose the container on another thread).</summary>
+			protected override void Dispose(bool disposing)
+			{
+				if (disposing && dropDown != null) dropDown.Dispose();
+				base.Dispose(disposing);
+			}
 		}
 
 		public static implicit operator PopupControl(PopupControlContainer c) { return c == null ? null : c.popper; }

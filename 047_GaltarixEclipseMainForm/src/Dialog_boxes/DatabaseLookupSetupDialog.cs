@@ -35,6 +35,8 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
                 panel.Controls.Add(new Label { Text = row.Key, AutoSize = true, Anchor = AnchorStyles.Left });
                 panel.Controls.Add(row.Value);
             }
+            // An empty last row takes the free height, so each row stays as high as its box.
+            panel.RowCount = panel.Controls.Count / 2 + 1;
             Button ok = new Button { Text = "OK" };
             Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
             ok.Click += Ok_Click;
@@ -61,7 +63,7 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
             m_dsn.SelectedIndexChanged += Connection_Changed;
             m_user.TextChanged += Connection_Changed;
             m_password.TextChanged += Connection_Changed;
-            m_table.DropDown += Table_DropDown;
+            m_table.Enter += Table_Enter;
             m_table.SelectedIndexChanged += Table_SelectedIndexChanged;
 
             if (dataSource != null && dataSource.ActiveTable != null)
@@ -105,9 +107,9 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
         }
 
         /// <summary>
-        /// The database's tables, read when the list opens.
+        /// The database's tables, read when the list is entered.
         /// </summary>
-        private void Table_DropDown(object sender, EventArgs e)
+        private void Table_Enter(object sender, EventArgs e)
         {
             if (m_table.Items.Count > 0 || m_dsn.SelectedItem == null)
             {
@@ -116,7 +118,7 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
             try
             {
                 DataSourceObject dataSource = CreateDataSource();
-                new OdbcDataSourceProvider().GenerateTables(dataSource, true, true, false);
+                new OdbcDataSourceProvider().GenerateTables(dataSource, true, false, false);
                 m_table.Items.AddRange(Enumerable.Range(0, dataSource.TableCount).Select(i => (object)dataSource.GetTable(i).Name).ToArray());
             }
             catch (Exception ex)

@@ -210,7 +210,8 @@ namespace Galtarix.Eclipse.GeneralUI
                             m_jobsManager.CurrentJob.DefaultIndexValue.ExtractChoiceListValue(availableValue, out tag, out description);
                             combo.Items.Add(tag);
                         }
-                        combo.SelectedIndexChanged += Box_ValueEntered;
+                        // A value picked from the list is the box's text only after SelectedIndexChanged.
+                        combo.SelectedIndexChanged += (sender, e) => { combo.Text = Convert.ToString(combo.SelectedItem); Box_ValueEntered(sender, e); };
                         box = combo;
                     }
                     else

@@ -20,6 +20,20 @@ namespace Galtarix.Eclipse.MainForm
     /// </summary>
     public partial class RibbonBarManager
     {
+        /// <summary>
+        /// The settings of the current field that its own state allows (a format, a minimum
+        /// length and a type set-up for some types only, no sticky value with a calculated default).
+        /// </summary>
+        private static readonly Dictionary<EclipseRibbonItemID, Func<IndexField, bool>> sm_indexFieldItemEnabled = new Dictionary<EclipseRibbonItemID, Func<IndexField, bool>>
+        {
+            { EclipseRibbonItemID.IndexSetupStickyValue, field => field.Sticky || field.StickyAvailable },
+            { EclipseRibbonItemID.BarEditItemIndexFieldFormat, field => field.FormatEnabled },
+            { EclipseRibbonItemID.IndexSetupSpinEditMinLength, field => field.MinimumLengthEnabled },
+            { EclipseRibbonItemID.BarEditItemIndexSetupEntryReadOnly, field => field.ReadOnlyEnabled },
+            { EclipseRibbonItemID.BarCheckEditIndexFieldRequired, field => field.RequiredEnabled },
+            { EclipseRibbonItemID.IndexSetupTypeSetup, field => IndexField.HasSetup(field.FieldType) },
+        };
+
         private PopupControlContainer m_choiceItems;
         private GridControl m_choiceGrid;
 

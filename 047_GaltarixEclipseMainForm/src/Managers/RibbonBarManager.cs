@@ -334,7 +334,7 @@ namespace Galtarix.Eclipse.MainForm
             return IsCommandEnabled(id, m_viewersManager.WorkingMode, IsJobOpen, batch != null, batch != null && batch.PageCount > 0, IsScanning)
                 && (id != EclipseRibbonItemID.Paste || m_jobsManager.CanPaste())
                 && (Array.IndexOf(sm_indexFieldCommands, id) < 0 || m_jobsManager.CurrentIndexField != null)
-                && (id != EclipseRibbonItemID.IndexSetupTypeSetup || IndexField.HasSetup(m_jobsManager.CurrentIndexField.FieldType))
+                && (!sm_indexFieldItemEnabled.ContainsKey(id) || sm_indexFieldItemEnabled[id](m_jobsManager.CurrentIndexField))
                 && (id != EclipseRibbonItemID.EditValidationScript && id != EclipseRibbonItemID.DeleteValidationScript || m_jobsManager.CurrentJob.Profile.ValidationScripts.Count > 0);
         }
 

@@ -1,0 +1,117 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraGrid;
+using Galtarix.Eclipse.EclipseStorage.Metadata;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.GeneralUI;
+using Galtarix.Eclipse.GeneralUI.Dialog_boxes;
+using Galtarix.Eclipse.JobsManagement;
+using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
+using Xunit;
+
+// Defining index fields in the ribbon and keying them in the index pane.
+[Collection("MainWindow")]
+public class IndexSetupTests
+{
+	readonly MainWindow m_window;
+	readonly RibbonCommandTests m_commands;
+	static JobsManager Jobs => JobsManager.GetInstance();
+	IRibbonForm Form => m_window.Form;
+
+	public IndexSetupTests(MainWindow window)
+	{
+		m_window = window;
+		m_commands = new RibbonCommandTests(window);
+	}
+
+	/// <summary>A new field of the open job, of the type, labelled.</summary>
+	void NewField(string label, IndexFieldInfo.Type type)
+	{
+		m_commands.Click(EclipseRibbonItemID.IndexSetupNewIndexField);
+		Jobs.SetCurrentIndexFieldLabel(label);
+		Jobs.SetCurrentIndexFieldType(type);
+		RibbonCommandTests.Settle();
+	}
+
+	/// <summary>The index pane's value box of the field.</summary>
+	Control Box(Guid field) =>
+		((KeyFromImageUI)RibbonCommandTests.Find(m_window.Form, "keyFromImageViewer")).FieldsPanel.Controls.Cast<Control>().Single(c => field.Equals(c.Tag));
+
+	[Fact]
+	public void ChoiceValuesEnteredInTheDropDownAreTheFieldsValuesAndItsOnlyChoicesInThePane()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Number", IndexFieldInfo.Type.SingleLine);
+		Guid number = Jobs.CurrentIndexField.Id;
+		NewField("Kind", IndexFieldInfo.Type.ChoiceList);
+		Assert.True(Form.IsVisible(EclipseRibbonTabGroupID.groupIndexSetup_DefineIndexFields));
+		PopupControlContainer popup = (PopupControlContainer)Form.GetControl(EclipseControlID.popupControlContainerChoiceDefaultItems);
+		popup.ShowPopup(Point.Empty);
+		// The user keys two rows into the grid and closes the drop-down.
+		DataTable rows = (DataTable)popup.Controls.OfType<GridControl>().Single().DataSource;
+		rows.Rows.Clear();
+		rows.Rows.Add("Invoice", "Invoice document");
+		rows.Rows.Add("Credit", "");
+		popup.HidePopup();
+		RibbonCommandTests.Settle();
+		Assert.Equal(new[] { "Invoice;Invoice document", "Credit" }, Jobs.CurrentIndexField.AvailableValues);
+
+		Jobs.NewDocument();
+		RibbonCommandTests.Settle();
+		Assert.IsType<TextBox>(Box(number));
+		Assert.Equal(new object[] { "Invoice", "Credit" }, ((ComboBox)Box(Jobs.CurrentIndexField.Id)).Items.Cast<object>());
+	}
+
+	[Fact]
+	public void TypeSetupOpensALookupsDataSourceAndTheDefaultMenuListsItsColumns()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Code", IndexFieldInfo.Type.DatabaseLookup);
+		Assert.Equal(nameof(DatabaseLookupSetupDialog), m_commands.ClickAnswering(EclipseRibbonItemID.IndexSetupTypeSetup, dialog => dialog.DialogResult = DialogResult.Cancel));
+		DataSourceObject dataSource = new DataSourceObject(DataSourceType.Odbc);
+		dataSource.AddTable(new TableObject("customers", "code", "name", new System.Collections.Generic.List<string> { "code", "name", "city" }));
+		dataSource.ActiveTableName = "customers";
+		Jobs.CurrentIndexField.DataSource = dataSource;
+		NewField("City", IndexFieldInfo.Type.SingleLine);
+		Assert.False(Form.IsEnable(EclipseRibbonItemID.IndexSetupTypeSetup));
+
+		BarSubItem odbc = (BarSubItem)Form.GetRibbonItem(EclipseRibbonItemID.IndexSetupDefaultOdbc);
+		((EventHandler)typeof(BarLinkContainerItem).GetField("Popup", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(odbc))(odbc, EventArgs.Empty);
+		Assert.Equal(new[] { "code", "name", "city" }, odbc.ItemLinks.Cast<BarItemLink>().Select(link => link.Item.Caption));
+		odbc.ItemLinks.Cast<BarItemLink>().Single(link => link.Item.Caption == "city").Item.PerformClick();
+		Assert.Equal("{Odbc:city}", Jobs.CurrentIndexField.Default);
+	}
+
+	[Fact]
+	public void TheIndexPaneKeepsAValueOnReturnAndShowsTheOtherFieldsNewValuesAtOnce()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Invoice", IndexFieldInfo.Type.SingleLine);
+		Guid invoice = Jobs.CurrentIndexField.Id;
+		NewField("Customer", IndexFieldInfo.Type.SingleLine);
+		Guid customer = Jobs.CurrentIndexField.Id;
+		Jobs.NewDocument();
+		RibbonCommandTests.Settle();
+
+		TextBox box = (TextBox)Box(invoice);
+		box.Focus();
+		RibbonCommandTests.Settle();
+		box.Text = "4711";
+		typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new PreviewKeyDownEventArgs(Keys.Return) });
+		Assert.Equal("4711", Jobs.CurrentDocument.GetIndexValueData(invoice).Value);
+		// A value that another field's entry brings (as a database look-up does) shows while the focus stays.
+		Jobs.SetIndexValue(customer, "C100", 100, true);
+		RibbonCommandTests.Settle();
+		Assert.True(box.Focused);
+		Assert.Equal("C100", Box(customer).Text);
+		// Each label stands beside its box, the last one too.
+		Control last = Box(customer);
+		Control label = ((KeyFromImageUI)RibbonCommandTests.Find(m_window.Form, "keyFromImageViewer")).FieldsPanel.GetControlFromPosition(0, 1);
+		Assert.InRange(label.Top, last.Top - label.Height, last.Bottom);
+	}
+}
