@@ -255,8 +255,15 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
 
         private void frm_Shown (object sender, EventArgs e)
         {
-            if (m_oData.CurrentDocumentIndex >= 0) {
-                UpdatePDFSettingsForm (true);
+            // Mono raises Shown inside ShowDialog, before the dialog's modal loop is set up: an
+            // error escaping from here would leave the windows beneath disabled, so it goes to the
+            // thread's exception handler, as the Windows message loop sends it.
+            try {
+                if (m_oData.CurrentDocumentIndex >= 0) {
+                    UpdatePDFSettingsForm (true);
+                }
+            } catch (Exception ex) {
+                Application.OnThreadException (ex);
             }
         }
 
