@@ -323,8 +323,12 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 					result2=result2.Substring(0, extensionIndex);
 					result2 = result2 + m_TiffOutputConverter.DefaultExtension;
 				}
-				if(File.Exists(result2))
+				if(File.Exists(result2) && result2 != outputFileName)
+				{
+					// The empty file made for the page's name above holds no page.
+					File.Delete(outputFileName);
 					outputFileName = result2;
+				}
 			}
 
 			m_PageOutputFileNames.Add(outputFileName);

@@ -95,7 +95,7 @@ public class ExportTests : IDisposable
 			jpeg.Convert(doc.GetPage(i), Path.Combine(dir, "page" + i + "." + jpeg.DefaultExtension));
 
 		Assert.False(File.Exists(Path.Combine(dir, "page1.jpg")));
-		using (var image = Image.FromFile(Path.Combine(dir, "page1.tif")))
+		using (var image = Image.FromFile(Path.Combine(dir, "page1.TIFF")))
 			Assert.Equal(ImageFormat.Tiff.Guid, image.RawFormat.Guid);
 		using (var image = Image.FromFile(Path.Combine(dir, "page2.jpg")))
 			Assert.Equal(ImageFormat.Jpeg.Guid, image.RawFormat.Guid);

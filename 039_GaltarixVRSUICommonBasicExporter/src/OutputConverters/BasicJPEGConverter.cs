@@ -103,7 +103,9 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                         if (i > 0)
                         {
                             outputFileName = outputFileName.Substring(0, i);
-                            outputFileName += "tif";
+                            // The TIFF converter's extension, the one the single-page release script
+                            // keeps the page's name unique with and records.
+                            outputFileName += Resources.DefaultExtension_TIFF;
                         }
                         // Remove existing file with the tiff output name
                         if (File.Exists(outputFileName))
