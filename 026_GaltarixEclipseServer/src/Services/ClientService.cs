@@ -40,9 +40,11 @@ namespace Galtarix.Eclipse.Server.Services {
                 m_oConnMan.NewConnection(user, connectionID);
                 // Mono: the channel raises no Closed event when its client goes away; a client that
                 // has not pinged for three of its keep-alive intervals has gone.
-                IContextChannel channel = OperationContext.Current.Channel;
                 m_oKeepAlive = new System.Threading.Timer(state => {
-                    if (DateTime.Now - m_dtLastPing > c_tsClientGone) Channel_Closed(channel, EventArgs.Empty);
+                    if (DateTime.Now - m_dtLastPing > c_tsClientGone && m_oConnMan.IsConnected(connectionID)) {
+                        this.Finalize(connectionID);
+                        LogHelper.Logger.Log(this, "No ping for the connection:" + connectionID, VRS.UI.Common.Tools.LogLevel2.Info);
+                    }
                 }, null, c_tsClientGone, c_tsClientGone);
 
                 LogHelper.Logger.Log(this, user.ToString() + " Connected, ID \"" + connectionID + "\"", VRS.UI.Common.Tools.LogLevel2.Info);
