@@ -57,7 +57,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         SnapToWhite,
         BackgroundSmoothingColor,
         OriginalSettings,
-        CropTool
+        CropTool,
+        RelativeRotateAngle
     }
 
     #endregion

@@ -114,7 +114,6 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             // 
             // thumbBrowser
             // 
-            this.thumbBrowser.ActiveGroupBkgrColor = System.Drawing.Color.Empty;
             this.thumbBrowser.ActiveItemOverlay = 4;
             this.thumbBrowser.AllowCollapsibleGroups = false;
             this.thumbBrowser.AllowDragDrop = true;
@@ -128,25 +127,16 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             this.thumbBrowser.CursorDropInvalid = System.Windows.Forms.Cursors.No;
             this.thumbBrowser.CursorSelect = System.Windows.Forms.Cursors.Default;
             resources.ApplyResources(this.thumbBrowser, "thumbBrowser");
-            this.thumbBrowser.GroupBkgrColor = System.Drawing.Color.Empty;
             this.thumbBrowser.GroupCaptionFont = new System.Drawing.Font("Arial", 8F, System.Drawing.FontStyle.Bold);
-            this.thumbBrowser.GroupCaptionFontColor = System.Drawing.Color.Empty;
             this.thumbBrowser.GroupCaptionHeight = 20;
             this.thumbBrowser.GroupCaptionLengthThreshold = 100;
-            this.thumbBrowser.GroupHeadingBkgrColor = System.Drawing.Color.Empty;
-            this.thumbBrowser.GroupHeadingBkgrColorGradient = System.Drawing.Color.Empty;
             this.thumbBrowser.GroupPadding = new System.Windows.Forms.Padding(30, 10, 30, 10);
             this.thumbBrowser.GroupSeparatorSize = new System.Drawing.Size(5, 5);
             this.thumbBrowser.HoverTime = 750;
-            this.thumbBrowser.ItemBoundsColor = System.Drawing.Color.Empty;
             this.thumbBrowser.ItemCaptionFont = new System.Drawing.Font("Arial", 8F);
-            this.thumbBrowser.ItemCaptionFontColor = System.Drawing.Color.Empty;
-            this.thumbBrowser.ItemCaptionFontColorInActiveGroup = System.Drawing.Color.Empty;
             this.thumbBrowser.ItemCaptionHeight = 20;
             this.thumbBrowser.ItemSeparatorSize = new System.Drawing.Size(35, 10);
-            this.thumbBrowser.ItemShadowColor = System.Drawing.Color.Empty;
             this.thumbBrowser.ItemSize = 100;
-            this.thumbBrowser.LassoToolColor = System.Drawing.Color.Empty;
             this.thumbBrowser.LinkedItemSeparatorWidth = 15;
             this.thumbBrowser.Name = "thumbBrowser";
             this.thumbBrowser.PackedGroupLayout = false;
@@ -168,10 +158,6 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             this.thumbBrowser.ScrollToPreviousRowKey = ((System.Collections.Generic.List<System.Windows.Forms.Keys>)(resources.GetObject("thumbBrowser.ScrollToPreviousRowKey")));
             this.thumbBrowser.ScrollToTopKey = ((System.Collections.Generic.List<System.Windows.Forms.Keys>)(resources.GetObject("thumbBrowser.ScrollToTopKey")));
             this.thumbBrowser.ScrollToTopOfGroupKey = ((System.Collections.Generic.List<System.Windows.Forms.Keys>)(resources.GetObject("thumbBrowser.ScrollToTopOfGroupKey")));
-            this.thumbBrowser.SelectedGroupCaptionFontColor = System.Drawing.Color.Empty;
-            this.thumbBrowser.SelectedGroupHeadingBkgrColor = System.Drawing.Color.Empty;
-            this.thumbBrowser.SelectedGroupHeadingBkgrColorGradient = System.Drawing.Color.Empty;
-            this.thumbBrowser.SelectionMarkColor = System.Drawing.Color.Empty;
             this.thumbBrowser.ShadowDepth = 2;
             this.thumbBrowser.ShakeOffset = 15;
             this.thumbBrowser.ShakeStep = 5;

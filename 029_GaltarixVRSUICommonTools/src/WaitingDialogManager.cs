@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Galtarix.VRS.UI.Common.Tools
@@ -162,6 +163,18 @@ namespace Galtarix.VRS.UI.Common.Tools
             }
         }
 
+        /// <summary>
+        /// Shows a dialog modally over the main form. Mono enables the forms that ShowDialog
+        /// disabled again only when the dialog closes with a result, and these dialogs are hidden,
+        /// so the forms are enabled again here.
+        /// </summary>
+        private void ShowModal(Form dialog)
+        {
+            Form[] enabled = Application.OpenForms.Cast<Form>().Where(form => form.Enabled).ToArray();
+            dialog.ShowDialog(m_EclipseToolsManager.MainForm.GetMainForm());
+            Array.ForEach(enabled, form => form.Enabled = true);
+        }
+
         public delegate void ShowDialogCallback();
         public void ShowDialog()
         {
@@ -183,7 +196,7 @@ namespace Galtarix.VRS.UI.Common.Tools
                         .MainForm
                         .GetMainForm()
                         .BeginInvoke(
-                            new EventHandler((e, h) => m_WaitingDialog.ShowDialog(m_EclipseToolsManager.MainForm.GetMainForm())));
+                            new EventHandler((e, h) => ShowModal(m_WaitingDialog)));
                 }
                 // Restarting the timer on each call pushes the reveal back by a full interval.
                 m_WaitingDialog.timerShowWaitingDialog.Start();
@@ -286,7 +299,7 @@ namespace Galtarix.VRS.UI.Common.Tools
                         .MainForm
                         .GetMainForm()
                         .BeginInvoke(
-                            new EventHandler((e, h) => m_WaitingMarqueeDialog.ShowDialog(m_EclipseToolsManager.MainForm.GetMainForm())));
+                            new EventHandler((e, h) => ShowModal(m_WaitingMarqueeDialog)));
                 }
                 m_WaitingMarqueeDialog.timerShowWaitingMarqueeDialog.Start();
             }
@@ -331,7 +344,7 @@ namespace Galtarix.VRS.UI.Common.Tools
                         .MainForm
                         .GetMainForm()
                         .BeginInvoke(
-                            new EventHandler((e, h) => m_WaitingMarqueeDialog.ShowDialog(m_EclipseToolsManager.MainForm.GetMainForm())));
+                            new EventHandler((e, h) => ShowModal(m_WaitingMarqueeDialog)));
                 }
             }
         }

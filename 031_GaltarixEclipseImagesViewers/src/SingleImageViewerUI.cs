@@ -100,7 +100,7 @@ namespace Galtarix.Eclipse.ImagesViewers
 		private Panel panelImageViewer;
 		internal BatchViewerScrollbarUI batchViewerScrollbarUI;
 		private Timer timerSwitchToPanMode;
-		internal ViewerControl ImageViewer;
+		public ViewerControl ImageViewer;
 		private ImageViewerTitleBarUI imageViewerTitleBarUI;
 		protected internal PreviewImageViewerTitleBarUI previewImageViewerTitleBarUI;
 		protected internal ToolTipController toolTipController;

@@ -104,8 +104,7 @@ namespace Galtarix.Eclipse.Toolkit
             : base(settingsMode)
         {
             // Controllers are registered inside one action so their setup changes are batched.
-            // Outcome, driver dialog, rotate-angle and profile controllers exist only in Condor
-            // mode.
+            // Outcome, driver dialog and profile controllers exist only in Condor mode.
             Controller.ControllerAction action = () =>
                 {
                     // Buttons
@@ -119,6 +118,7 @@ namespace Galtarix.Eclipse.Toolkit
                     AddController(Rotate180, Resources.Rotate180, Rotate180Action);
                     AddController(Rotate270, Resources.Rotate270, Rotate270Action);
                     AddController(CropTool, Resources.CropTool, CropToolAction);
+                    AddController(RelativeRotateAngle, Resources.RotateAngle, RelativeRotateAngleAction);
                     AddController(TargetPage, Resources.TargetPage, TargetPageAction);
                     AddController(SaveOriginalSettings, Resources.SaveOriginalSettings, SaveOriginalSettingsAction);
 
@@ -142,6 +142,7 @@ namespace Galtarix.Eclipse.Toolkit
                     Rotate090.Description = Resources.Rotate090Tooltip;
                     Rotate180.Description = Resources.Rotate180Tooltip;
                     Rotate270.Description = Resources.Rotate270Tooltip;
+                    RelativeRotateAngle.Description = Resources.RotateAngleTooltip;
                     TargetPage.Value = null;
                     TargetPage.DisabledMessage = Resources.TargetPageDisabledMessage;
                     TargetPage.Description = Resources.TargetPageTooltip;
@@ -166,7 +167,6 @@ namespace Galtarix.Eclipse.Toolkit
                         AddController(ErrorTrap, Resources.ErrorTrap, ErrorTrapAction);
                         AddController(DisplayDriverDialog, Resources.DisplayDriverDialog, DisplayDriverDialogAction);
                         AddController(PageDeleted, Resources.PageDeleted, PageDeletedAction);
-                        AddController(RelativeRotateAngle, Resources.RotateAngle, RelativeRotateAngleAction);
                         AddController(Save, Resources.VrsProfileSave, SaveAction);
                         AddController(Stop, Resources.Stop, StopAction);
                         AddController(Train, Resources.Train, TrainAction);
@@ -192,7 +192,6 @@ namespace Galtarix.Eclipse.Toolkit
                         PageDeleted.Description = Resources.PageDeletedTooltip;
                         ErrorTrap.Description = Resources.ErrorTrapTooltip;
                         InteractiveMode.Description = Resources.InteractiveModeTooltip;
-                        RelativeRotateAngle.Description = Resources.RotateAngleTooltip;
                         Save.Description = Resources.VrsProfileSaveTooltip;
                         Stop.Description = Resources.StopTooltip;
                         Train.Description = Resources.TrainTooltip;

@@ -1,8 +1,9 @@
-/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through unchanged, copying it to its output file, and reports each output image's size, depth, resolution, compression and rotation in the engine's XML results. */
+/* Stand-in for dorvolinVRSAPI.dll (the VRS image-processing engine): passes each image through, copying it to its output file, turned by the rotation its settings ask for (90, 180, 270 degrees and a free angle), and reports each output image's size, depth, resolution, compression and rotation in the engine's XML results. */
 #define _GNU_SOURCE
 #include "imagefile.h"
 #include <stdint.h>
 #include <dlfcn.h>
+#include <math.h>
 
 /* Engine statuses of the callers (VrsCmd.Status). */
 #define VRS_OK 0
@@ -62,15 +63,78 @@ static int copy_file(const char *from, const char *to)
     return status;
 }
 
-/* The rotation the settings ask for a side ("@name=" or ",name="), which the engine reports as
-   its final rotation; 1 (none) when the settings name none. */
-static int rotation(const char *settings, const char *name)
+/* The setting's value ("@name=" or ",name="), or fallback when the settings name none; a side's
+   rotation, which the engine reports as its final rotation, falls back to 1 (none). */
+static int setting(const char *settings, const char *name, int fallback)
 {
     size_t n = strlen(name);
     for (const char *p = settings ? strstr(settings, name) : NULL; p; p = strstr(p + 1, name))
         if (p > settings && (p[-1] == '@' || p[-1] == ',') && p[n] == '=')
             return atoi(p + n + 1);
-    return 1;
+    return fallback;
+}
+
+/* Clockwise degrees of a rotation bitmap: Rotate_90 = 2, Rotate_180 = 4, Rotate_270 = 8. */
+static int quarter(int rotation)
+{
+    return rotation == 2 ? 90 : rotation == 4 ? 180 : rotation == 8 ? 270 : 0;
+}
+
+/* A raster turned clockwise by hundredths of a degree about its centre, the same size; what
+   comes in from outside the page is white. */
+static int turn_fine(const Raster *r, int hundredths, Raster *out)
+{
+    double a = hundredths * 3.14159265358979323846 / 18000.0, c = cos(a), s = sin(a);
+    double cx = (r->width - 1) / 2.0, cy = (r->height - 1) / 2.0;
+    *out = *r;
+    if (img_alloc(out) != KER_OK)
+        return KER_FAIL;
+    for (int y = 0; y < out->height; y++)
+        for (int x = 0; x < out->width; x++)
+        {
+            int sx = (int)lround(c * (x - cx) + s * (y - cy) + cx), sy = (int)lround(-s * (x - cx) + c * (y - cy) + cy);
+            int inside = sx >= 0 && sy >= 0 && sx < r->width && sy < r->height;
+            if (r->bps == 1)
+            {
+                if (inside && r->data[(size_t)sy * r->stride + (sx >> 3)] & (0x80 >> (sx & 7)))
+                    out->data[(size_t)y * out->stride + (x >> 3)] |= (unsigned char)(0x80 >> (x & 7));
+            }
+            else if (inside)
+                memcpy(out->data + (size_t)y * out->stride + (size_t)x * r->spp, r->data + (size_t)sy * r->stride + (size_t)sx * r->spp, (size_t)r->spp);
+            else
+                memset(out->data + (size_t)y * out->stride + (size_t)x * r->spp, 255, (size_t)r->spp);
+        }
+    return KER_OK;
+}
+
+/* Writes the input turned as the settings ask: the side's rotation, then the free angle (a
+   quarter-turn part and hundredths of a degree); an input asked for no turn is copied. */
+static int turn_page(const char *in, const char *out, const char *settings, const char *side)
+{
+    int angle = setting(settings, "RotateEnableCondor", 0) ? setting(settings, "RotateAngleCondor", 0) : 0;
+    int degrees = (quarter(setting(settings, side, 1)) + (setting(settings, "RotatePolarEnableCondor", 0) ? quarter(setting(settings, "RotatePolarCondor", 1)) : 0)) % 360;
+    Raster r, t;
+    if (!degrees && !angle)
+        return copy_file(in, out);
+    if (img_read(in, 0, &r, 1) != KER_OK)
+        return VRS_FAIL;
+    int status = KER_OK;
+    if (degrees)
+    {
+        status = img_rotate(&r, degrees, &t);
+        img_free(&r);
+        r = t;
+    }
+    if (status == KER_OK && angle)
+    {
+        status = turn_fine(&r, angle, &t);
+        img_free(&r);
+        r = t;
+    }
+    if (status == KER_OK)
+        status = img_type(in) == IMG_JPEG ? jpeg_write(out, &r, 85) : tiff_write(out, &r, r.format, 85, 0);
+    img_free(&r);
+    return status == KER_OK ? VRS_OK : VRS_FAIL;
 }
 
 /* Whether a single image is the back side: "scan_backside" in the global bag, which VrsCmd sets
@@ -94,8 +158,8 @@ static int back_only(void)
     return !front;
 }
 
-/* InputImagePath and OutputImagePath hold the front and back images, separated by ';'. The
-   control string and the settings do not change a passed-through image; the final rotation
+/* InputImagePath and OutputImagePath hold the front and back images, separated by ';'. Of the
+   control string and the settings only the rotation changes an image; the final rotation
    reported for each side is the one its settings ask for. */
 int ProcessImage(const char *InputImagePath, const char *control, const char *settings, const char *OutputImagePath, char *results, int bufsize)
 {
@@ -115,7 +179,7 @@ int ProcessImage(const char *InputImagePath, const char *control, const char *se
         struct stat st;
         img_path(in, input, sizeof in);
         img_path(out, output, sizeof out);
-        status = copy_file(in, out);
+        status = turn_page(in, out, settings, id > 0 || back ? "RotateBack" : "RotateFront");
         if (status == VRS_OK && (img_read(out, 0, &r, 0) != KER_OK || stat(out, &st) != 0))
             status = VRS_FAIL;
         if (status == VRS_OK)
@@ -127,7 +191,7 @@ int ProcessImage(const char *InputImagePath, const char *control, const char *se
                              "<ImageSamplesPerPixel>%d</ImageSamplesPerPixel><ImageBitsPerSample>%d</ImageBitsPerSample>"
                              "<FinalRotation>%d</FinalRotation></page>",
                              id, r.width, r.height, r.format, (long)st.st_size, r.xdpi, r.ydpi, r.spp, r.bps,
-                             rotation(settings, id > 1 || back ? "RotateBack" : "RotateFront"));
+                             setting(settings, id > 1 || back ? "RotateBack" : "RotateFront", 1));
             if (used + (size_t)n + 16 < 65536)
             {
                 memcpy(text + used, page, (size_t)n + 1);

@@ -25,7 +25,7 @@ public class MainWindowCollection : ICollectionFixture<MainWindow>
 // The ribbon's commands as the program joins them: a click on a ribbon item of the main window
 // runs through RibbonBarManager into the managers that do the work.
 [Collection("MainWindow")]
-public class RibbonCommandTests
+public partial class RibbonCommandTests
 {
 	readonly MainWindow m_window;
 	static JobsManager Jobs => JobsManager.GetInstance();

@@ -138,6 +138,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.PageEditingRotateRight:
                 case EclipseRibbonItemID.PageEditingRotate180:
                 case EclipseRibbonItemID.PageEditingCrop:
+                case EclipseRibbonItemID.PageEditingCropSubmit:
                 case EclipseRibbonItemID.PageEditingCropCancel:
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToBlackAndWhite:
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToGrayscale:
@@ -238,6 +239,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.PageEditingRotateRight: return () => m_jobsManager.RotateSelectedPages(CorrectionsSettingsID.Rotate090);
                 case EclipseRibbonItemID.PageEditingRotate180: return () => m_jobsManager.RotateSelectedPages(CorrectionsSettingsID.Rotate180);
                 case EclipseRibbonItemID.PageEditingCrop: return () => ViewerCommand(EclipseViewerCommand.cmdDrawCropRectangle);
+                case EclipseRibbonItemID.PageEditingCropSubmit: return () => m_singleImageViewerManager.SingleImageViewerUI.ImageViewer.CropArea();
                 case EclipseRibbonItemID.PageEditingCropCancel: return () => m_singleImageViewerManager.SingleImageViewerUI.ImageViewer_ClearCropping();
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToBlackAndWhite: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.BW, true);
                 case EclipseRibbonItemID.VRSColorCorrectionsSwitchToGrayscale: return () => m_jobsManager.SetOutputColorOfSelectedPages(ColorMode.Grayscale, true);

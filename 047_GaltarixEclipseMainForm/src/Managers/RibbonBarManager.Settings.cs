@@ -204,6 +204,9 @@ namespace Galtarix.Eclipse.MainForm
             { EclipseRibbonItemID.BarEditItemSpinEditVRSColorCorrectionsSmoothingLevel, CorrectionsSettingsID.BackgroundSmoothness },
             { EclipseRibbonItemID.VRSCorrectionsCheckEditAdvBrightness, CorrectionsSettingsID.AutoBrightness },
             { EclipseRibbonItemID.VRSCorrectionsCheckEditAdvContrast, CorrectionsSettingsID.AdvancedClarity },
+            { EclipseRibbonItemID.BarEditItemSpinEditVRSAngle, CorrectionsSettingsID.RelativeRotateAngle },
+            { EclipseRibbonItemID.BarEditItemTrackBarVRSRotateFullDegrees, CorrectionsSettingsID.RelativeRotateAngle },
+            { EclipseRibbonItemID.BarEditItemTrackBarVRSRotateTenthsofDegrees, CorrectionsSettingsID.RelativeRotateAngle },
         };
 
         /// <summary>
@@ -431,6 +434,11 @@ namespace Galtarix.Eclipse.MainForm
             }
             if (sm_correctionsEdits.TryGetValue(id, out correction))
             {
+                if (correction == CorrectionsSettingsID.RelativeRotateAngle)
+                {
+                    // The angle is in hundredths of a degree; the items give degrees or tenths.
+                    value = Convert.ToDecimal(value) * (id == EclipseRibbonItemID.BarEditItemTrackBarVRSRotateTenthsofDegrees ? 10 : 100);
+                }
                 m_eclipseScanManager.ECorrectionsManager.SetValue(correction, ConvertValue(value, m_eclipseScanManager.ECorrectionsManager.GetValue(correction)));
                 return;
             }

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using Galtarix.Eclipse.EclipseTools;
+using Galtarix.Eclipse.ImagesViewers;
+using Galtarix.Eclipse.JobsManagement;
+using Xunit;
+using ToolkitPage = Galtarix.Eclipse.Toolkit.Pages.Page;
+
+// The page corrections of the ribbon as a user runs them on a scanned page.
+public partial class RibbonCommandTests
+{
+	/// <summary>The size of the page's image as it stands on disk.</summary>
+	static Size ImageSize(DiskPage page)
+	{
+		using (FileStream stream = File.OpenRead(((ToolkitPage)page.Page).OutputImage.Filename))
+		using (Image image = Image.FromStream(stream))
+			return image.Size;
+	}
+
+	/// <summary>A scanned page (200x100), picked in the thumbnails as a user picks it.</summary>
+	DiskPage ScannedPickedPage()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		DiskPage page = Jobs.CurrentPage;
+		Jobs.SelectPages(new SortedList<int, List<int>> { { Jobs.CurrentDocumentNumber, new List<int> { page.Number } } });
+		return page;
+	}
+
+	static bool WaitingDialogOpen => Application.OpenForms.OfType<Galtarix.VRS.UI.Common.Tools.WaitingDialog>().Any(f => f.Visible);
+
+	[Fact]
+	public void RotateRightTurnsThePageImageGivesTheWindowBackAndUndoTurnsItBack()
+	{
+		DiskPage page = ScannedPickedPage();
+		Assert.Equal(new Size(200, 100), ImageSize(page));
+		Click(EclipseRibbonItemID.PageEditingRotateRight);
+		Pump(() => !WaitingDialogOpen && m_window.Form.Enabled);
+		Assert.Equal(new Size(100, 200), ImageSize(page));
+		Click(EclipseRibbonItemID.Undo);
+		Pump(() => !WaitingDialogOpen && m_window.Form.Enabled);
+		Assert.Equal(new Size(200, 100), ImageSize(page));
+	}
+
+	[Fact]
+	public void FreeAngleOfTheRibbonTurnsThePage()
+	{
+		DiskPage page = ScannedPickedPage();
+		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemSpinEditVRSAngle)).EditValue = 90m;
+		Pump(() => ImageSize(page) == new Size(100, 200));
+		// A tenth of a degree keeps the page's size.
+		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemTrackBarVRSRotateTenthsofDegrees)).EditValue = 5;
+		Pump(() => ImageSize(page) == new Size(200, 100));
+		Assert.Equal(50, ((ToolkitPage)page.Page).VrsCmdSettings.RotateAngle);
+	}
+
+	[Fact]
+	public void CropSubmitCropsThePageToTheDrawnBand()
+	{
+		OpenJobWithBatch();
+		ScanFolder(2);
+		Click(EclipseRibbonItemID.ViewerModeSingleImage);
+		Click(EclipseRibbonItemID.ZoomModeFullSize);
+		ViewerControl viewer = SingleImageViewerManager.GetInstance().SingleImageViewerUI.ImageViewer;
+		Pump(() => viewer.Visible);
+		// The first page is picked, as a user goes to it.
+		Jobs.SetCurrent(Jobs.CurrentDocumentNumber, 1);
+		Pump(() => viewer.ImageWidth == 200);
+		Click(EclipseRibbonItemID.PageEditingCrop);
+		foreach (var (step, x, y) in new[] { ("OnMouseDown", 10, 10), ("OnMouseMove", 60, 40), ("OnMouseUp", 60, 40) })
+			typeof(Control).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+		System.Console.Error.WriteLine("DBG2 " + viewer.Visible + " " + viewer.Size + " " + viewer.CanCropArea() + " " + viewer.MouseMode + " " + SingleImageViewerManager.GetInstance().Zoom_GetZoomScale());
+		Click(EclipseRibbonItemID.PageEditingCropSubmit);
+		Pump(() => Jobs.CurrentPage.OutputImageSize == new Size(50, 30));
+	}
+}
