@@ -316,7 +316,7 @@ namespace DevExpress.XtraEditors.Repository
 		internal void Attach(BaseEdit edit) { if (!editors.Contains(edit)) editors.Add(edit); }
 
 		/// <summary>Tells the editors that use this item to show its settings again.</summary>
-		internal void OnChanged() { foreach (BaseEdit e in editors) e.OnPropertiesChanged(); }
+		internal void OnChanged() { foreach (BaseEdit e in editors) if (!e.IsDisposed) e.OnPropertiesChanged(); }
 
 		/// <summary>Creates an editor that uses this item (for edit items and in-place editing).</summary>
 		internal virtual BaseEdit CreateEditor() { BaseEdit e = new BaseEdit(); e.UseProperties(this); return e; }
