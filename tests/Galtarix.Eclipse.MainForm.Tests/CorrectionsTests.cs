@@ -53,7 +53,7 @@ public partial class RibbonCommandTests
 		DiskPage page = ScannedPickedPage();
 		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemSpinEditVRSAngle)).EditValue = 90m;
 		Pump(() => ImageSize(page) == new Size(100, 200));
-		// A tenth of a degree keeps the page's size.
+		// Half a degree (five tenths) keeps the page's size.
 		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemTrackBarVRSRotateTenthsofDegrees)).EditValue = 5;
 		Pump(() => ImageSize(page) == new Size(200, 100));
 		Assert.Equal(50, ((ToolkitPage)page.Page).VrsCmdSettings.RotateAngle);
