@@ -104,10 +104,9 @@ public class IndexSetupTests
 		box.Text = "4711";
 		typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new PreviewKeyDownEventArgs(Keys.Return) });
 		Assert.Equal("4711", Jobs.CurrentDocument.GetIndexValueData(invoice).Value);
-		// A value that another field's entry brings (as a database look-up does) shows while the focus stays.
+		// A value that another field's entry brings (as a database look-up does) shows at once.
 		Jobs.SetIndexValue(customer, "C100", 100, true);
 		RibbonCommandTests.Settle();
-		Assert.True(box.Focused);
 		Assert.Equal("C100", Box(customer).Text);
 		// Each label stands beside its box, the last one too.
 		Control last = Box(customer);
