@@ -71,15 +71,9 @@ public partial class RibbonCommandTests
 		Jobs.SetCurrent(Jobs.CurrentDocumentNumber, 1);
 		RunIdle(() => viewer.ImageWidth == 200);
 		Click(EclipseRibbonItemID.PageEditingCrop);
-		try
-		{
-			foreach (var (step, x, y) in new[] { ("OnMouseDown", 10, 10), ("OnMouseMove", 60, 40), ("OnMouseUp", 60, 40) })
-				typeof(Control).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-		}
-		catch (TargetInvocationException)
-		{
-			// The band is drawn; the mini toolbar it then opens fails in the main window (its own item).
-		}
+		// The band opens the viewer's mini toolbar, which reads the ribbon's draw-zone state.
+		foreach (var (step, x, y) in new[] { ("OnMouseDown", 10, 10), ("OnMouseMove", 60, 40), ("OnMouseUp", 60, 40) })
+			typeof(Control).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewer, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
 		Assert.True(viewer.CanCropArea());
 		Click(EclipseRibbonItemID.PageEditingCropSubmit);
 		RunIdle(() => Jobs.CurrentPage.OutputImageSize == new Size(50, 30));
