@@ -108,7 +108,7 @@ namespace Galtarix.Eclipse.ImagesViewers
                     bool isDrawZonesChecked = false;
                     if (o_SingleImageViewerManager.EclipseToolsManager.RibbonForm != null)
                     {
-                        isDrawZonesChecked = o_SingleImageViewerManager.EclipseToolsManager.RibbonForm.IsChecked(EclipseRibbonItemID.Settings_Advanced_DrawZones);
+                        isDrawZonesChecked = o_SingleImageViewerManager.EclipseToolsManager.RibbonForm.IsChecked(EclipseRibbonItemID.ZonalOCRDrawZone);
                     }
                     // Mirrors the ribbon's Draw Zones check state so both controls start out
                     // agreeing.
@@ -168,7 +168,7 @@ namespace Galtarix.Eclipse.ImagesViewers
             EclipseToolsManager.SetSuperTip(MiniToolbarRemoveCurrentZone, toolTipFromOriginalMenuItem);
 
             //Draw Zone
-            originalMenuItem = SingleImageViewerManager.Instance.EclipseToolsManager.RibbonForm.GetRibbonItem(EclipseRibbonItemID.Settings_Advanced_DrawZones);
+            originalMenuItem = SingleImageViewerManager.Instance.EclipseToolsManager.RibbonForm.GetRibbonItem(EclipseRibbonItemID.ZonalOCRDrawZone);
             EclipseToolsManager.GetSupertip(originalMenuItem, Galtarix.VRS.UI.Common.Tools.SupertipType.Shortcut, out toolTipFromOriginalMenuItem);
             EclipseToolsManager.SetSuperTip(MiniToolbarDrawZone, toolTipFromOriginalMenuItem);
 

@@ -933,8 +933,6 @@ namespace Galtarix.Eclipse.MainForm
         case EclipseRibbonItemID.ZonalOCRKeepZones:
           item = barButtonItemKeepZones;
           break;
-        // The viewer's mini toolbar asks for the draw-zone state under the settings' name.
-        case EclipseRibbonItemID.Settings_Advanced_DrawZones:
         case EclipseRibbonItemID.ZonalOCRDrawZone:
           item = barButtonItemViewModeDrawZone;
           break;
