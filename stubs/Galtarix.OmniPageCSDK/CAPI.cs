@@ -94,9 +94,14 @@ namespace Galtarix.OmniPageCSDK.CAPI
         {
             PdfDocument oDoc = new PdfDocument();
             oDoc.Options.CompressContentStreams = false;
-            if (Get(nSid, "Kernel.Imf.PDF.Compatibility") == (int)IMF_PDFCOMPATIBILITY.PDF_COMPATIBILITY_PDFA)
+            if (AsksPdfA(nSid))
                 oDoc.SetPdfA();
             return oDoc;
+        }
+
+        static bool AsksPdfA(int nSid)
+        {
+            return Get(nSid, "Kernel.Imf.PDF.Compatibility") == (int)IMF_PDFCOMPATIBILITY.PDF_COMPATIBILITY_PDFA;
         }
 
         // A Flate stream in zlib form: header, deflate data, Adler-32 of the data.
@@ -327,7 +332,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
                 return RECERR.API_ERR;
             return Try(() =>
             {
-                if (f.Output.PageCount == 0 && Get(nSid, "Kernel.Imf.PDF.Compatibility") == (int)IMF_PDFCOMPATIBILITY.PDF_COMPATIBILITY_PDFA)
+                if (f.Output.PageCount == 0 && AsksPdfA(nSid))
                     f.Output.SetPdfA();
                 AddPage(f.Output, oBmp);
             });

@@ -164,7 +164,7 @@ static int blank(const char *settings, const char *path)
 {
     Raster r;
     long dark = 0;
-    if (!settings || !strstr(settings, "BlnkPgDetection=1") || img_read(path, 0, &r, 1) != KER_OK)
+    if (setting(settings, "BlnkPgDetection", 0) != 1 || img_read(path, 0, &r, 1) != KER_OK)
         return 0;
     for (int y = 0; y < r.height; y++)
         for (int x = 0; x < r.width; x++)
@@ -198,7 +198,8 @@ int ProcessImage(const char *InputImagePath, const char *control, const char *se
         struct stat st;
         img_path(in, input, sizeof in);
         img_path(out, output, sizeof out);
-        status = turn_page(in, out, settings, id > 0 || back ? "RotateBack" : "RotateFront");
+        const char *side = id > 0 || back ? "RotateBack" : "RotateFront";
+        status = turn_page(in, out, settings, side);
         if (status == VRS_OK && (img_read(out, 0, &r, 0) != KER_OK || stat(out, &st) != 0))
             status = VRS_FAIL;
         if (status == VRS_OK)
@@ -210,7 +211,7 @@ int ProcessImage(const char *InputImagePath, const char *control, const char *se
                              "<ImageSamplesPerPixel>%d</ImageSamplesPerPixel><ImageBitsPerSample>%d</ImageBitsPerSample>"
                              "<FinalRotation>%d</FinalRotation><pageisblank>%d</pageisblank></page>",
                              id, r.width, r.height, r.format, (long)st.st_size, r.xdpi, r.ydpi, r.spp, r.bps,
-                             setting(settings, id > 1 || back ? "RotateBack" : "RotateFront", 1), blank(settings, out));
+                             setting(settings, side, 1), blank(settings, out));
             if (used + (size_t)n + 16 < 65536)
             {
                 memcpy(text + used, page, (size_t)n + 1);

@@ -164,10 +164,11 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
             {
                 return;
             }
+            // The key list holds the table's columns, read when the table was picked.
+            string name = Convert.ToString(m_table.SelectedItem);
             m_dataSource = CreateDataSource();
-            TableObject table = ReadTable();
-            m_dataSource.AddTable(new TableObject(table.Name, Convert.ToString(m_key.SelectedItem), Convert.ToString(m_description.SelectedItem), table.Fields));
-            m_dataSource.ActiveTableName = table.Name;
+            m_dataSource.AddTable(new TableObject(name, Convert.ToString(m_key.SelectedItem), Convert.ToString(m_description.SelectedItem), m_key.Items.Cast<string>().ToList()));
+            m_dataSource.ActiveTableName = name;
             DialogResult = DialogResult.OK;
         }
     }
