@@ -116,6 +116,83 @@ static int tiff_pages(const char *path)
     return n;
 }
 
+/* A colour over a white page by its alpha; a premultiplied colour has been multiplied by it already,
+   as libtiff's RGBA reader gives it. */
+static unsigned char over_white(unsigned v, unsigned alpha, int premultiplied)
+{
+    unsigned out = premultiplied ? v + 255 - alpha : (v * alpha + 255 * (255 - alpha)) / 255;
+    return (unsigned char)(out > 255 ? 255 : out);
+}
+
+/* A sample scaled to 0..255: unsigned integers of 1 to 32 bits, and IEEE floats (16, 32, 64 bits)
+   from 0 to 1. */
+static unsigned char tiff_sample(const unsigned char *row, uint32_t index, int bps, int fmt)
+{
+    double v;
+    if (fmt == SAMPLEFORMAT_IEEEFP)
+    {
+        const unsigned char *p = row + (size_t)index * (bps / 8);
+        if (bps == 64)
+            v = *(const double *)p;
+        else if (bps == 32)
+            v = *(const float *)p;
+        else
+        {
+            uint16_t h = *(const uint16_t *)p;
+            int e = (h >> 10) & 31;
+            v = (e ? (1024 + (h & 1023)) * (double)(1 << e) / (1 << 25) : (h & 1023) / 16777216.0) * ((h & 0x8000) ? -1 : 1);
+        }
+        return (unsigned char)(v <= 0 ? 0 : v >= 1 ? 255 : v * 255 + 0.5);
+    }
+    uint64_t bits = 0, bit = (uint64_t)index * bps;
+    if (bps >= 8 && !(bps & 7))
+        memcpy(&bits, row + (size_t)index * (bps / 8), bps / 8); /* libtiff gives the host's byte order */
+    else
+        for (int i = 0; i < bps; i++, bit++)
+            bits = bits << 1 | ((row[bit >> 3] >> (7 - (bit & 7))) & 1);
+    return (unsigned char)(bits * 255.0 / (double)((bps == 64 ? 0 : (1ULL << bps)) - 1) + 0.5);
+}
+
+/* Gray, RGB or CMYK pages in strips, of any depth (floats too), in one plane or one plane a
+   sample, with an extra sample as alpha over white; libtiff's RGBA reader, which takes the other
+   pages, refuses some of these and leaves the alpha of 16-bit gray out. */
+static int tiff_read_samples(TIFF *t, Raster *r, int bps, int spp, int photo)
+{
+    uint16_t fmt = SAMPLEFORMAT_UINT, planar = PLANARCONFIG_CONTIG, extra = 0, *kinds = NULL;
+    TIFFGetFieldDefaulted(t, TIFFTAG_SAMPLEFORMAT, &fmt);
+    TIFFGetFieldDefaulted(t, TIFFTAG_PLANARCONFIG, &planar);
+    TIFFGetField(t, TIFFTAG_EXTRASAMPLES, &extra, &kinds);
+    int colours = photo == PHOTOMETRIC_RGB ? 3 : photo == PHOTOMETRIC_SEPARATED ? 4 : 1;
+    if (TIFFIsTiled(t) || spp < colours || (colours == 1 && photo != PHOTOMETRIC_MINISBLACK && photo != PHOTOMETRIC_MINISWHITE))
+        return KER_NOTCAPABLE;
+    int planes = planar == PLANARCONFIG_SEPARATE ? spp : 1;
+    unsigned char *buf = malloc((size_t)TIFFScanlineSize(t) * planes + 8), s[5] = { 0, 0, 0, 0, 255 };
+    int status = buf ? KER_OK : KER_FAIL;
+    for (int y = 0; y < r->height && status == KER_OK; y++)
+    {
+        for (int p = 0; p < planes && status == KER_OK; p++)
+            if (TIFFReadScanline(t, buf + (size_t)p * TIFFScanlineSize(t), (uint32_t)y, (uint16_t)p) < 0)
+                status = KER_READFAIL;
+        for (int x = 0; x < r->width && status == KER_OK; x++)
+        {
+            for (int i = 0; i <= colours && i < spp; i++)
+                s[i] = planes > 1 ? tiff_sample(buf + (size_t)i * TIFFScanlineSize(t), (uint32_t)x, bps, fmt)
+                                  : tiff_sample(buf, (uint32_t)(x * spp + i), bps, fmt);
+            int alpha = extra && spp > colours ? s[colours] : 255;
+            unsigned char *out = r->data + (size_t)y * r->stride + (size_t)x * 3;
+            for (int c = 0; c < 3; c++)
+            {
+                int v = colours == 3 ? s[c] : colours == 4 ? 255 - (s[c] + s[3] > 255 ? 255 : s[c] + s[3]) : s[0];
+                if (photo == PHOTOMETRIC_MINISWHITE)
+                    v = 255 - v;
+                out[c] = over_white((unsigned)v, (unsigned)alpha, extra && kinds[0] == EXTRASAMPLE_ASSOCALPHA);
+            }
+        }
+    }
+    free(buf);
+    return status;
+}
+
 /* Reads one TIFF page; with data 0 only its header. Bitonal and gray pages keep their depth,
    anything else becomes RGB. */
 static int tiff_read(const char *path, int page, Raster *r, int data)
@@ -175,17 +252,20 @@ static int tiff_read(const char *path, int page, Raster *r, int data)
         }
         else
         {
-            uint32_t *rgba = malloc((size_t)w * h * sizeof(uint32_t) + 4);
-            if (rgba && TIFFReadRGBAImageOriented(t, w, h, rgba, ORIENTATION_TOPLEFT, 0))
+            uint32_t *rgba = NULL;
+            status = tiff_read_samples(t, r, bps, spp, photo);
+            if (status == KER_NOTCAPABLE && (rgba = malloc((size_t)w * h * sizeof(uint32_t) + 4)) &&
+                TIFFReadRGBAImageOriented(t, w, h, rgba, ORIENTATION_TOPLEFT, 0))
             {
+                status = KER_OK;
                 for (size_t i = 0; i < (size_t)w * h; i++)
                 {
-                    r->data[i * 3] = (unsigned char)TIFFGetR(rgba[i]);
-                    r->data[i * 3 + 1] = (unsigned char)TIFFGetG(rgba[i]);
-                    r->data[i * 3 + 2] = (unsigned char)TIFFGetB(rgba[i]);
+                    r->data[i * 3] = over_white(TIFFGetR(rgba[i]), TIFFGetA(rgba[i]), 1);
+                    r->data[i * 3 + 1] = over_white(TIFFGetG(rgba[i]), TIFFGetA(rgba[i]), 1);
+                    r->data[i * 3 + 2] = over_white(TIFFGetB(rgba[i]), TIFFGetA(rgba[i]), 1);
                 }
             }
-            else
+            else if (status == KER_NOTCAPABLE)
             {
                 status = KER_READFAIL;
             }

@@ -170,6 +170,17 @@ public class DocumentsTests
 	}
 
 	[Fact]
+	public void DefaultValueTagsAreReplacedByTheDocumentsValues()
+	{
+		ScanNewJob(1);
+		Jobs.NewIndexField();
+		Guid id = Jobs.CurrentIndexField.Id;
+		Jobs.SetCurrentIndexFieldDefault("{Job Name}/{Barcode 4}");
+		// The page has no fourth barcode, so its tag gives nothing.
+		Assert.Equal(Jobs.CurrentJob.Name + "/", Jobs.CurrentDocument.GetAutoIndexValueData(id).Value);
+	}
+
+	[Fact]
 	public void StickyValueGoesOnToTheNextDocument()
 	{
 		ScanNewJob(1);
