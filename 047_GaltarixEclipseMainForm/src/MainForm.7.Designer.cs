@@ -121,6 +121,11 @@ namespace Galtarix.Eclipse.MainForm
             this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barButtonItemPageEditingRotateLeft, true, "90");
             this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barButtonItemPageEditingRotateRight, "91");
             this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barButtonItemPageEditingRotate180, "1");
+            this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barStaticItemVRSRotateFullDegrees, true);
+            this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barEditItemTrackBarVRSRotateFullDegrees);
+            this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barStaticItemVRSRotateTenthsofDegrees);
+            this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barEditItemTrackBarVRSRotateTenthsofDegrees);
+            this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barEditItemSpinEditVRSAngle);
             this.groupVrsCorrections_ManualCorrections.ItemLinks.Add(this.barButtonItemPageEditingCrop, "RO");
             this.groupVrsCorrections_ManualCorrections.KeyTip = "MC";
             this.groupVrsCorrections_ManualCorrections.Name = "groupVrsCorrections_ManualCorrections";

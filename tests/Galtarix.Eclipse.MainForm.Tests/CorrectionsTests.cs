@@ -51,6 +51,9 @@ public partial class RibbonCommandTests
 	public void FreeAngleOfTheRibbonTurnsThePage()
 	{
 		DiskPage page = ScannedPickedPage();
+		// The items stand in the Manual Corrections group.
+		foreach (EclipseRibbonItemID id in new[] { EclipseRibbonItemID.BarEditItemSpinEditVRSAngle, EclipseRibbonItemID.BarEditItemTrackBarVRSRotateFullDegrees, EclipseRibbonItemID.BarEditItemTrackBarVRSRotateTenthsofDegrees })
+			Assert.NotEmpty(Form.GetRibbonItem(id).Links);
 		((BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemSpinEditVRSAngle)).EditValue = 90m;
 		Pump(() => ImageSize(page) == new Size(100, 200));
 		// Half a degree (five tenths) keeps the page's size.
