@@ -46,6 +46,7 @@ public class IndexSetupTests
 	public void ChoiceValuesEnteredInTheDropDownAreTheFieldsValuesAndItsOnlyChoicesInThePane()
 	{
 		m_commands.OpenJobWithBatch();
+		Jobs.NewDocument();
 		NewField("Number", IndexFieldInfo.Type.SingleLine);
 		Guid number = Jobs.CurrentIndexField.Id;
 		NewField("Kind", IndexFieldInfo.Type.ChoiceList);
@@ -61,8 +62,7 @@ public class IndexSetupTests
 		RibbonCommandTests.Settle();
 		Assert.Equal(new[] { "Invoice;Invoice document", "Credit" }, Jobs.CurrentIndexField.AvailableValues);
 
-		Jobs.NewDocument();
-		RibbonCommandTests.Settle();
+		// The pane shows the new type and values at once.
 		Assert.IsType<TextBox>(Box(number));
 		Assert.Equal(new object[] { "Invoice", "Credit" }, ((ComboBox)Box(Jobs.CurrentIndexField.Id)).Items.Cast<object>());
 	}

@@ -69,6 +69,8 @@ namespace Galtarix.Eclipse.GeneralUI
             m_jobsManager.CurrentDocumentChanged += JobsManager_Changed;
             m_jobsManager.IndexFieldsListChanged += JobsManager_Changed;
             m_jobsManager.IndexValueChanged += JobsManager_Changed;
+            // A field's new label, type or choice values show at once.
+            m_jobsManager.CurrentIndexFieldSettingsChanged += JobsManager_Changed;
             FillFields();
         }
 
@@ -81,6 +83,7 @@ namespace Galtarix.Eclipse.GeneralUI
                 m_jobsManager.CurrentDocumentChanged -= JobsManager_Changed;
                 m_jobsManager.IndexFieldsListChanged -= JobsManager_Changed;
                 m_jobsManager.IndexValueChanged -= JobsManager_Changed;
+                m_jobsManager.CurrentIndexFieldSettingsChanged -= JobsManager_Changed;
                 m_jobsManager = null;
             }
             sm_instance = null;
