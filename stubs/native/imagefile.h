@@ -166,17 +166,18 @@ static int tiff_read_samples(TIFF *t, Raster *r, int bps, int spp, int photo)
     if (TIFFIsTiled(t) || spp < colours || (colours == 1 && photo != PHOTOMETRIC_MINISBLACK && photo != PHOTOMETRIC_MINISWHITE))
         return KER_NOTCAPABLE;
     int planes = planar == PLANARCONFIG_SEPARATE ? spp : 1;
-    unsigned char *buf = malloc((size_t)TIFFScanlineSize(t) * planes + 8), s[5] = { 0, 0, 0, 0, 255 };
+    size_t line = (size_t)TIFFScanlineSize(t); /* of one plane */
+    unsigned char *buf = malloc(line * planes + 8), s[5] = { 0, 0, 0, 0, 255 };
     int status = buf ? KER_OK : KER_FAIL;
     for (int y = 0; y < r->height && status == KER_OK; y++)
     {
         for (int p = 0; p < planes && status == KER_OK; p++)
-            if (TIFFReadScanline(t, buf + (size_t)p * TIFFScanlineSize(t), (uint32_t)y, (uint16_t)p) < 0)
+            if (TIFFReadScanline(t, buf + p * line, (uint32_t)y, (uint16_t)p) < 0)
                 status = KER_READFAIL;
         for (int x = 0; x < r->width && status == KER_OK; x++)
         {
             for (int i = 0; i <= colours && i < spp; i++)
-                s[i] = planes > 1 ? tiff_sample(buf + (size_t)i * TIFFScanlineSize(t), (uint32_t)x, bps, fmt)
+                s[i] = planes > 1 ? tiff_sample(buf + i * line, (uint32_t)x, bps, fmt)
                                   : tiff_sample(buf, (uint32_t)(x * spp + i), bps, fmt);
             int alpha = extra && spp > colours ? s[colours] : 255;
             unsigned char *out = r->data + (size_t)y * r->stride + (size_t)x * 3;
