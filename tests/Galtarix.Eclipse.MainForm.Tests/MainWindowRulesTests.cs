@@ -107,6 +107,19 @@ public class MainWindowRulesTests
 	}
 
 	[Fact]
+	public void TheImprintingGroupShowsOnlyForAScannerWithAnImprinter()
+	{
+		// The folder scanner has no imprinter: the group's settings have nothing to set.
+		Galtarix.Eclipse.Toolkit.ScannerSettingsManager scanner = RibbonCommandTests.ReserveFolderScan().EScanSettingsManager.ScannerSettingsManager;
+		m_commands.OpenJobWithBatch();
+		Form.SetSelectedRibbonTab(EclipseRibbonTabID.tabJobSetup);
+		RibbonCommandTests.Settle();
+		Assert.False(scanner.ScannerCapabilities.ImprinterAvailCap);
+		Assert.True(Form.IsVisible(EclipseRibbonTabID.tabJobSetup));
+		Assert.False(Form.IsVisible(EclipseRibbonTabGroupID.groupJobSetup_ImprintingAndAnnotation));
+	}
+
+	[Fact]
 	public void AWindowWhoseStartEndedBeforeTheJobsManagerSavesItsSettingsOnClose()
 	{
 		using (EclipseMainForm form = new EclipseMainForm())

@@ -133,7 +133,7 @@ public partial class RibbonCommandTests
 		}
 	}
 
-	static EclipseScanManager ReserveFolderScan()
+	internal static EclipseScanManager ReserveFolderScan()
 	{
 		EclipseScanManager scanManager = EclipseScanManager.GetInstance();
 		if (scanManager.ReservedScannerName != "FolderScan")
@@ -293,19 +293,6 @@ public partial class RibbonCommandTests
 			dialog.DialogResult = DialogResult.OK;
 		});
 		Assert.Equal(name, settings.CurrentScanProfileName);
-	}
-
-	[Fact]
-	public void ImprintingCommandsSetTheScannersImprinter()
-	{
-		OpenJobWithBatch();
-		Galtarix.Eclipse.Toolkit.ScannerSettingsManager scanner = ReserveFolderScan().EScanSettingsManager.ScannerSettingsManager;
-		Settle();
-		object imprinter = scanner.Imprinter.ValueObject;
-		Click(EclipseRibbonItemID.Imprinting);
-		Assert.NotEqual(imprinter, scanner.Imprinter.ValueObject);
-		Click(EclipseRibbonItemID.ImprintingAnnotationVerticalDown);
-		Assert.Equal("Vertical_Down", scanner.ImprinterTextOrientationR.ValueObject.ToString());
 	}
 
 	[Fact]

@@ -494,9 +494,9 @@ namespace Galtarix.Eclipse.MainForm
                 form.SetVisible(tab, visible);
             }
             // The groups the designer hides: a field's settings while the job has a current field,
-            // the imprinter's and the color pages' background while the device can do them.
+            // the imprinter's while the scanner has an imprinter, the color pages' background while the device can do it.
             form.SetVisible(EclipseRibbonTabGroupID.groupIndexSetup_DefineIndexFields, hasJob && m_jobsManager.CurrentIndexField != null);
-            form.SetVisible(EclipseRibbonTabGroupID.groupJobSetup_ImprintingAndAnnotation, hasJob && ScanSettingsManager.ScannerSettingsManager.Imprinter.Capable);
+            form.SetVisible(EclipseRibbonTabGroupID.groupJobSetup_ImprintingAndAnnotation, hasJob && ScanSettingsManager.ScannerSettingsManager.ScannerCapabilities.ImprinterAvailCap);
             bool smoothing = hasBatch && m_eclipseScanManager.ECorrectionsManager.GetController(CorrectionsSettingsID.BackgroundSmoothing).Capable;
             form.SetVisible(EclipseRibbonTabGroupID.groupVrsColorCorrections_Background, smoothing);
             form.SetVisible(EclipseRibbonTabGroupID.groupVrsColorCorrections_Reset, smoothing);
