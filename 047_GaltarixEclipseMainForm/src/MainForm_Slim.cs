@@ -289,6 +289,13 @@ namespace Galtarix.Eclipse.MainForm
         /// </summary>
         private void SaveAppSettings()
         {
+            // A window whose start failed never restored the saved settings (it never became the
+            // main window): they stay as the user saved them.
+            if (Instance != this)
+            {
+                return;
+            }
+
             // The job's panel width is stored first, so it is in place before the settings file is
             // written.
             SaveJobSettings();

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -120,14 +121,23 @@ public class MainWindowRulesTests
 	}
 
 	[Fact]
-	public void AWindowWhoseStartEndedBeforeTheJobsManagerSavesItsSettingsOnClose()
+	public void AWindowWhoseStartFailedLeavesTheSavedSettingsAsTheyWere()
 	{
+		// The user's saved settings hold an item added to the quick access toolbar.
+		m_window.Settings.AdditionalQATButtons = "RegistrationActivate,";
+		m_window.Settings.SaveSettings();
+		string profile = Path.Combine(m_window.Settings.AppProfilePath, AppSettingsManager.c_AppProfileName);
+		string saved = File.ReadAllText(profile);
+		InitStatus status = EclipseMainForm.ApplicationStatus;
 		using (EclipseMainForm form = new EclipseMainForm())
 		{
 			form.InitMainForm(ThemesManager.GetInstance().CurrentTheme, LogManager.GetInstance(), OEMResourceManager.Instance, m_window.Settings, null);
-			// The start set the themes up, then failed to reach the server; the close handler saves the settings.
+			// The start set the themes up, then failed to reach the server; the close saves the settings.
 			form.ThemesManager = ThemesManager.GetInstance();
 			typeof(EclipseMainForm).GetMethod("SaveAppSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
 		}
+		// The second window's start reset the status that the running window's start set.
+		EclipseMainForm.ApplicationStatus = status;
+		Assert.Equal(saved, File.ReadAllText(profile));
 	}
 }
