@@ -1024,7 +1024,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Email address invalid error.
+        ///   Looks up a localized string similar to The email address is not valid. Enter an address such as name@example.com..
         /// </summary>
         internal static string EmailAddressInvalidError {
             get {
@@ -2050,7 +2050,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to License code invalid error: {0}.
+        ///   Looks up a localized string similar to The license code cannot be activated. {0}.
         /// </summary>
         internal static string LicenseCodeInvalidError {
             get {
@@ -2059,7 +2059,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to License code invalid help.
+        ///   Looks up a localized string similar to The license code is not valid on this computer. Do you want to deactivate it on the license server, so that it can be activated again?.
         /// </summary>
         internal static string LicenseCodeInvalidHelp {
             get {
@@ -2122,7 +2122,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to License server error: {0}, {1}, {2}.
+        ///   Looks up a localized string similar to The license server refused the request. {0}{1}{2}.
         /// </summary>
         internal static string LicenseServerError {
             get {
@@ -3724,7 +3724,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Click activate: {0}.
+        ///   Looks up a localized string similar to If you have a license code for {0}, click Activate..
         /// </summary>
         internal static string WelcomeDialog_ClickActivate {
             get {
@@ -3733,7 +3733,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Demo: {0}.
+        ///   Looks up a localized string similar to To go on using {0} in demo mode, click Demo..
         /// </summary>
         internal static string WelcomeDialog_Demo {
             get {
@@ -3742,7 +3742,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Demo mode: {0}.
+        ///   Looks up a localized string similar to {0} runs in demo mode..
         /// </summary>
         internal static string WelcomeDialog_DemoMode {
             get {
@@ -3751,7 +3751,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Demo mode: {0}.
+        ///   Looks up a localized string similar to {0} - Demo Mode.
         /// </summary>
         internal static string WelcomeDialog_DemoModeCaption {
             get {
@@ -3760,7 +3760,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Demo mode VRS server: {0}.
+        ///   Looks up a localized string similar to The VRS server of {0} runs in demo mode..
         /// </summary>
         internal static string WelcomeDialog_DemoMode_VRSServer {
             get {
@@ -3769,7 +3769,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Evaluation expired: {0}.
+        ///   Looks up a localized string similar to The evaluation period of {0} day(s) has ended. Days left:.
         /// </summary>
         internal static string WelcomeDialog_EvaluationExpired {
             get {
@@ -3778,7 +3778,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Evaluation reminder: {0}.
+        ///   Looks up a localized string similar to Evaluation period: {0} day(s). Days left:.
         /// </summary>
         internal static string WelcomeDialog_EvaluationReminder {
             get {
@@ -3787,7 +3787,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Evaluation start: {0}.
+        ///   Looks up a localized string similar to To evaluate {0}, click Evaluation..
         /// </summary>
         internal static string WelcomeDialog_EvaluationStart {
             get {
@@ -3796,7 +3796,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Evaluation started: {0}.
+        ///   Looks up a localized string similar to Welcome to {0}. It runs as an evaluation until it is activated..
         /// </summary>
         internal static string WelcomeDialog_EvaluationStarted {
             get {
@@ -3805,7 +3805,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Evaluation started: {0}.
+        ///   Looks up a localized string similar to {0} - Evaluation.
         /// </summary>
         internal static string WelcomeDialog_EvaluationStartedCaption {
             get {
@@ -3814,7 +3814,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Evaluation started VRS server: {0}.
+        ///   Looks up a localized string similar to Welcome to the VRS server of {0}. It runs as an evaluation until it is activated..
         /// </summary>
         internal static string WelcomeDialog_EvaluationStarted_VRSServer {
             get {
@@ -3823,7 +3823,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Hardware key.
+        ///   Looks up a localized string similar to If you have a hardware key, plug it in and click Use Hardware Key..
         /// </summary>
         internal static string WelcomeDialog_HardwareKey {
             get {
@@ -3832,7 +3832,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Repair installation: {0}.
+        ///   Looks up a localized string similar to The license information of {0} is damaged. Repair the installation to activate it..
         /// </summary>
         internal static string WelcomeDialog_RepairInstallation {
             get {

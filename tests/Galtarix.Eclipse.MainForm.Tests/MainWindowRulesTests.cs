@@ -100,7 +100,7 @@ public class MainWindowRulesTests
 			dialog.DialogResult = answer;
 		}, true);
 		reopen(DialogResult.No);
-		Assert.Contains("Do you want to delete it?", question);
+		Assert.Contains("The batch " + batch.Name + " of the job " + Jobs.CurrentJob.Name + " was left open and needs to be checked and repaired. Do you want to repair it and open it?", question);
 		Assert.Contains("Yes", question);
 		Assert.Null(Jobs.CurrentBatch);
 		reopen(DialogResult.Yes);

@@ -169,7 +169,7 @@ namespace Galtarix.Eclipse.CommonException.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The batch needs to be verified and cleaned up. Do you want to delete it?.
+        ///   Looks up a localized string similar to The batch {0} of the job {1} was left open and needs to be checked and repaired. Do you want to repair it and open it?.
         /// </summary>
         internal static string Ex_BatchNeedsRepair {
             get {

@@ -468,7 +468,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Properties {
         }
         
         /// <summary>
-        /// Looks up a localized string similar to Multi Format Image (MFI).
+        /// Looks up a localized string similar to JPEG/TIFF Multi Format Image (MFI).
         /// </summary>
         internal static string Name_JPEG {
             // The JPEG converter is named as a multi-format exporter because bi-tonal pages are
