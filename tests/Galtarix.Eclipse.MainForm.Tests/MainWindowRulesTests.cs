@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -99,7 +100,7 @@ public class MainWindowRulesTests
 			dialog.DialogResult = answer;
 		}, true);
 		reopen(DialogResult.No);
-		Assert.Contains("Do you want to delete it?", question);
+		Assert.Contains("The batch " + batch.Name + " of the job " + Jobs.CurrentJob.Name + " was left open and needs to be checked and repaired. Do you want to repair it and open it?", question);
 		Assert.Contains("Yes", question);
 		Assert.Null(Jobs.CurrentBatch);
 		reopen(DialogResult.Yes);
@@ -107,14 +108,36 @@ public class MainWindowRulesTests
 	}
 
 	[Fact]
-	public void AWindowWhoseStartEndedBeforeTheJobsManagerSavesItsSettingsOnClose()
+	public void TheImprintingGroupShowsOnlyForAScannerWithAnImprinter()
 	{
+		// The folder scanner has no imprinter: the group's settings have nothing to set.
+		Galtarix.Eclipse.Toolkit.ScannerSettingsManager scanner = RibbonCommandTests.ReserveFolderScan().EScanSettingsManager.ScannerSettingsManager;
+		m_commands.OpenJobWithBatch();
+		Form.SetSelectedRibbonTab(EclipseRibbonTabID.tabJobSetup);
+		RibbonCommandTests.Settle();
+		Assert.False(scanner.ScannerCapabilities.ImprinterAvailCap);
+		Assert.True(Form.IsVisible(EclipseRibbonTabID.tabJobSetup));
+		Assert.False(Form.IsVisible(EclipseRibbonTabGroupID.groupJobSetup_ImprintingAndAnnotation));
+	}
+
+	[Fact]
+	public void AWindowWhoseStartFailedLeavesTheSavedSettingsAsTheyWere()
+	{
+		// The user's saved settings hold an item added to the quick access toolbar.
+		m_window.Settings.AdditionalQATButtons = "RegistrationActivate,";
+		m_window.Settings.SaveSettings();
+		string profile = Path.Combine(m_window.Settings.AppProfilePath, AppSettingsManager.c_AppProfileName);
+		string saved = File.ReadAllText(profile);
+		InitStatus status = EclipseMainForm.ApplicationStatus;
 		using (EclipseMainForm form = new EclipseMainForm())
 		{
 			form.InitMainForm(ThemesManager.GetInstance().CurrentTheme, LogManager.GetInstance(), OEMResourceManager.Instance, m_window.Settings, null);
-			// The start set the themes up, then failed to reach the server; the close handler saves the settings.
+			// The start set the themes up, then failed to reach the server; the close saves the settings.
 			form.ThemesManager = ThemesManager.GetInstance();
 			typeof(EclipseMainForm).GetMethod("SaveAppSettings", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
 		}
+		// The second window's start reset the status that the running window's start set.
+		EclipseMainForm.ApplicationStatus = status;
+		Assert.Equal(saved, File.ReadAllText(profile));
 	}
 }
