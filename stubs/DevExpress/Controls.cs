@@ -108,6 +108,7 @@ namespace DevExpress.XtraEditors
 	{
 		readonly AppearanceObject appearance = new AppearanceObject();
 		UserLookAndFeel lookAndFeel;
+		bool hadKeyboard;
 
 		public XtraForm()
 		{
@@ -118,6 +119,28 @@ namespace DevExpress.XtraEditors
 		public UserLookAndFeel LookAndFeel { get { return lookAndFeel ?? (lookAndFeel = new UserLookAndFeel(this)); } }
 		public AppearanceObject Appearance { get { return appearance; } }
 		public FormIconOptions IconOptions { get; private set; }
+
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			base.OnEnabledChanged(e);
+			hadKeyboard = TakeKeyboardBack(this, hadKeyboard);
+		}
+
+		/// <summary>
+		/// A form that held the keyboard when a modal dialog disabled it takes it back for its active control when the dialog
+		/// enables it again, as its activation does on Windows. Mono activates it only through the window manager, and the
+		/// dialog's closing leaves no control with the keyboard: with none (Xvfb) keys went nowhere, and a click selected a
+		/// control without giving it the keyboard. The innermost active control takes it, since the form itself can still be
+		/// disabled in the dialog's modal loop. Returns whether the form holds the keyboard as it is disabled.
+		/// </summary>
+		internal static bool TakeKeyboardBack(Form form, bool hadKeyboard)
+		{
+			if (!form.Enabled) return form.ContainsFocus;
+			Control control = form;
+			while (control is ContainerControl && ((ContainerControl)control).ActiveControl != null) control = ((ContainerControl)control).ActiveControl;
+			if (hadKeyboard && !form.ContainsFocus) control.Focus();
+			return false;
+		}
 	}
 
 	public class XtraUserControl : UserControl

@@ -545,11 +545,18 @@ namespace DevExpress.XtraBars.Ribbon
 	public class RibbonForm : Form
 	{
 		UserLookAndFeel lookAndFeel;
+		bool hadKeyboard;
 
 		public RibbonControl Ribbon { get; set; }
 		public RibbonStatusBar StatusBar { get; set; }
 		public DefaultBoolean AllowFormGlass { get; set; }
 		public UserLookAndFeel LookAndFeel { get { return lookAndFeel ?? (lookAndFeel = new UserLookAndFeel(this)); } }
+
+		protected override void OnEnabledChanged(EventArgs e)
+		{
+			base.OnEnabledChanged(e);
+			hadKeyboard = XtraForm.TakeKeyboardBack(this, hadKeyboard);
+		}
 	}
 
 	/// <summary>The menu of the application button: its links at the left, the right pane beside them and the bottom pane under them.</summary>
