@@ -1,7 +1,7 @@
 #!/bin/bash
 # Sets up the database of the lookup tests: PostgreSQL on localhost with a small table, reached
-# through unixODBC's PostgreSQL driver as the user DSN GaltarixLookupTest (the tests write the
-# same DSN into Mono's registry, where the program looks for it). Run as root; safe to rerun.
+# through unixODBC's PostgreSQL driver as the user DSN GaltarixLookupTest, which the ODBC administrator's
+# stand-in puts into Mono's registry, where the program lists DSNs. Run as root; safe to rerun.
 set -eo pipefail
 need=()
 command -v pg_ctlcluster >/dev/null || need+=(postgresql)
@@ -30,3 +30,4 @@ SQL
 printf '[GaltarixLookupTest]\nDriver=PostgreSQL Unicode\nServername=localhost\nPort=%s\nDatabase=lookup\n' "$port" > /tmp/lookup-dsn.ini
 odbcinst -i -s -h -f /tmp/lookup-dsn.ini >/dev/null
 rm -f /tmp/lookup-dsn.ini
+csharp "$(dirname "$0")/../../stubs/odbcad32/odbcad32.cs"
