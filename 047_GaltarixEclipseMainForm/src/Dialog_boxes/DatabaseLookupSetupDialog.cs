@@ -12,7 +12,8 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
 {
     /// <summary>
     /// The data source of a database look-up field: an ODBC DSN with its user and password, the
-    /// table, the key column the field's value is looked up in and the column that describes it.
+    /// table, the key column the field's value is looked up in and the column that describes it,
+    /// and whether the look-up loads the whole table or queries the matching rows.
     /// </summary>
     public class DatabaseLookupSetupDialog : Form
     {
@@ -22,15 +23,17 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
         private readonly ComboBox m_table = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
         private readonly ComboBox m_key = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
         private readonly ComboBox m_description = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
+        // In LoadTableType's order: Entire, MatchingRows.
+        private readonly ComboBox m_loadType = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill, Items = { "Whole table", "Matching rows" } };
         private DataSourceObject m_dataSource;
 
-        public DatabaseLookupSetupDialog(DataSourceObject dataSource)
+        public DatabaseLookupSetupDialog(DataSourceObject dataSource, LoadTableType loadType)
         {
             TableLayoutPanel panel = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
             panel.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
             panel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
             foreach (KeyValuePair<string, Control> row in new Dictionary<string, Control> { { "DSN", m_dsn }, { "User", m_user }, { "Password", m_password },
-                { "Table", m_table }, { "Key column", m_key }, { "Description column", m_description } })
+                { "Table", m_table }, { "Key column", m_key }, { "Description column", m_description }, { "Load", m_loadType } })
             {
                 panel.Controls.Add(new Label { Text = row.Key, AutoSize = true, Anchor = AnchorStyles.Left });
                 panel.Controls.Add(row.Value);
@@ -45,7 +48,7 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
             buttons.Controls.Add(ok);
 
             Text = "Database Lookup";
-            ClientSize = new Size(420, 240);
+            ClientSize = new Size(420, 270);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;
             MinimizeBox = false;
@@ -65,6 +68,7 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
             m_password.TextChanged += Connection_Changed;
             m_table.Enter += Table_Enter;
             m_table.SelectedIndexChanged += Table_SelectedIndexChanged;
+            m_loadType.SelectedIndex = (int)loadType;
 
             if (dataSource != null && dataSource.ActiveTable != null)
             {
@@ -85,6 +89,14 @@ namespace Galtarix.Eclipse.GeneralUI.Dialog_boxes
         public DataSourceObject DataSource
         {
             get { return m_dataSource; }
+        }
+
+        /// <summary>
+        /// The whole table, or only the rows that match a value, queried as it is entered.
+        /// </summary>
+        public LoadTableType LoadType
+        {
+            get { return (LoadTableType)m_loadType.SelectedIndex; }
         }
 
         /// <summary>

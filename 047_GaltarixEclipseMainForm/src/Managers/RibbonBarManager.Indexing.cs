@@ -78,11 +78,12 @@ namespace Galtarix.Eclipse.MainForm
                 m_choiceItems.ShowPopup(Cursor.Position);
                 return;
             }
-            using (DatabaseLookupSetupDialog dialog = new DatabaseLookupSetupDialog(field.DataSource))
+            using (DatabaseLookupSetupDialog dialog = new DatabaseLookupSetupDialog(field.DataSource, field.LoadType))
             {
                 if (dialog.ShowDialog(RibbonForm.GetMainForm()) == DialogResult.OK)
                 {
                     field.DataSource = dialog.DataSource;
+                    field.LoadType = dialog.LoadType;
                     field.CreateDefaultValueOdbc();
                     m_jobsManager.SetCurrentIndexFieldAvailableValues(field.AvailableValues);
                     m_jobsManager.CurrentJob.IsChanged = true;
