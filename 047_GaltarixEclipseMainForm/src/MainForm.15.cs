@@ -786,6 +786,11 @@ namespace Galtarix.Eclipse.MainForm
             // back to batches list. If the current viewer ID is none of the three listed, focus
             // stays in the performance panel. If none of these controls holds focus, nothing
             // moves.
+            // In the index pane focus moves from field to field.
+            if (KeyFromImageManager != null && KeyFromImageManager.SelectNextField(true))
+            {
+                return;
+            }
             if (BatchesListManager.ContainsFocus)
             {
                 PerformanceManager.Focus();
@@ -815,6 +820,11 @@ namespace Galtarix.Eclipse.MainForm
         {
             // This is the reverse of NextControlFocus, with the same rules when the viewer ID is
             // unlisted or no control holds focus.
+            // In the index pane focus moves from field to field.
+            if (KeyFromImageManager != null && KeyFromImageManager.SelectNextField(false))
+            {
+                return;
+            }
             if (BatchesListManager.ContainsFocus)
             {
                 if (this.ViewersManager.CurrentImageViewerID == EclipseImageViewerID.ToolImageViewer)

@@ -149,6 +149,16 @@ namespace Galtarix.Eclipse.GeneralUI
             return false;
         }
 
+        /// <summary>
+        /// Tab in the pane: the next (or previous) field's box takes the focus, after the last the
+        /// first again. Returns false when no box has the focus.
+        /// </summary>
+        public bool SelectNextField(bool forward)
+        {
+            Control box = m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => control.Tag is Guid && control.ContainsFocus);
+            return box != null && m_ui.FieldsPanel.SelectNextControl(box, forward, true, false, true);
+        }
+
         private static void Raise(EventHandler handler, object sender, EventArgs e)
         {
             if (handler != null)
@@ -165,8 +175,9 @@ namespace Galtarix.Eclipse.GeneralUI
                 return;
             }
             // A value typed in comes back as IndexValueChanged while its box still has the focus:
-            // the other boxes show the values it brought (a database look-up fills them).
-            if (m_jobsManager != null && !m_ui.FieldsPanel.ContainsFocus)
+            // the other boxes show the values it brought (a database look-up fills them). Any other
+            // change (another document, batch, job or fields) fills every box anew.
+            if (m_jobsManager != null && (!m_ui.FieldsPanel.ContainsFocus || !(e is IndexValueChangedEventArgs)))
             {
                 FillFields();
             }
@@ -261,8 +272,9 @@ namespace Galtarix.Eclipse.GeneralUI
                 return;
             }
             Guid id = (Guid)box.Tag;
+            // A box left as it was filled (empty for a field with no value) stores nothing.
             IndexValueData value = document.GetIndexValueData(id);
-            if (value != null && value.Value == box.Text)
+            if ((value == null ? string.Empty : value.Value ?? string.Empty) == box.Text)
             {
                 return;
             }
