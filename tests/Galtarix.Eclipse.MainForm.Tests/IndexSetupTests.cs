@@ -6,12 +6,14 @@ using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraGrid;
+using Galtarix.Eclipse.CommonException;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.GeneralUI;
 using Galtarix.Eclipse.GeneralUI.Dialog_boxes;
 using Galtarix.Eclipse.JobsManagement;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
+using Galtarix.VRS.UI.Common.DatabaseLookup.Tests;
 using Xunit;
 
 // Defining index fields in the ribbon and keying them in the index pane.
@@ -112,5 +114,91 @@ public class IndexSetupTests
 		Control last = Box(customer);
 		Control label = ((KeyFromImageUI)RibbonCommandTests.Find(m_window.Form, "keyFromImageViewer")).FieldsPanel.GetControlFromPosition(0, 1);
 		Assert.InRange(label.Top, last.Top - label.Height, last.Bottom);
+	}
+
+	/// <summary>A key pressed in the control, as the message loop hands it on.</summary>
+	static void Press(Control control, Keys key)
+	{
+		Message message = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+		control.PreProcessControlMessage(ref message);
+		RibbonCommandTests.Settle();
+	}
+
+	[DatabaseFact]
+	public void TheLookupSetUpSetsWhetherTheWholeTableOrTheMatchingRowsAreLoaded()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Code", IndexFieldInfo.Type.DatabaseLookup);
+		DataSourceObject dataSource = new DataSourceObject(DataSourceType.Odbc);
+		dataSource.Connection.AddProperty("dsn", DatabaseFactAttribute.Dsn);
+		dataSource.Connection.AddProperty("uid", "lookup");
+		dataSource.Connection.AddProperty("pwd", "lookup");
+		dataSource.AddTable(new TableObject("public.customers", "code", "name", new System.Collections.Generic.List<string> { "code", "name", "city", "credit" }));
+		dataSource.ActiveTableName = "public.customers";
+		Jobs.CurrentIndexField.DataSource = dataSource;
+		Guid code = Jobs.CurrentIndexField.Id;
+
+		m_commands.ClickAnswering(EclipseRibbonItemID.IndexSetupTypeSetup, dialog =>
+		{
+			dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<ComboBox>().Single(box => box.Items.Contains("Matching rows")).SelectedItem = "Matching rows";
+			dialog.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<Button>().Single(button => button.Text == "OK").PerformClick();
+		});
+		Assert.Equal(LoadTableType.MatchingRows, Jobs.CurrentIndexField.LoadType);
+		// A code with no row is not found.
+		Jobs.NewDocument();
+		var refused = Assert.IsType<EclipseCommonException>(Record.Exception(() => Jobs.SetIndexValue(code, "C999", 100, true)));
+		Assert.Equal((int)IndexingExceptionEnum.DbLookupSetting_NoMatchingRow, refused.ErrorCode);
+	}
+
+	[Fact]
+	public void TabInTheIndexPaneKeepsTheValueAndMovesToTheNextField()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Invoice", IndexFieldInfo.Type.SingleLine);
+		Guid invoice = Jobs.CurrentIndexField.Id;
+		NewField("Date", IndexFieldInfo.Type.SingleLine);
+		Jobs.SetCurrentIndexFieldRequired(true);
+		Guid date = Jobs.CurrentIndexField.Id;
+		Jobs.NewDocument();
+		RibbonCommandTests.Settle();
+		int dialogs = m_window.Dialogs.Count;
+
+		// The pane shows (another test may have left keying from the image off).
+		Form.ShowKFIViewer();
+		Box(invoice).Focus();
+		RibbonCommandTests.Settle();
+		Box(invoice).Text = "5101";
+		Press(Box(invoice), Keys.Tab);
+		Assert.Equal("5101", Jobs.CurrentDocument.GetIndexValueData(invoice).Value);
+		Assert.True(Box(date).Focused);
+		// Tab past a required field left empty stores nothing; from the last field to the first.
+		Press(Box(date), Keys.Tab);
+		Assert.True(Box(invoice).Focused);
+		Assert.Equal(dialogs, m_window.Dialogs.Count);
+	}
+
+	[Fact]
+	public void AValueKeyedInTheFocusedBoxStaysWithItsDocument()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Code", IndexFieldInfo.Type.SingleLine);
+		Guid code = Jobs.CurrentIndexField.Id;
+		NewField("City", IndexFieldInfo.Type.SingleLine);
+		Guid city = Jobs.CurrentIndexField.Id;
+		Jobs.NewDocument();
+		Form.ShowKFIViewer();
+		RibbonCommandTests.Settle();
+		Box(code).Focus();
+		RibbonCommandTests.Settle();
+		Box(code).Text = "C999";
+		Press(Box(code), Keys.Return);
+
+		m_commands.Click(EclipseRibbonItemID.NewDocument);
+		RibbonCommandTests.Settle();
+		Assert.Equal("", Box(code).Text);
+		// Leaving the box writes nothing into the new document.
+		Box(city).Focus();
+		RibbonCommandTests.Settle();
+		Assert.Null(Jobs.CurrentDocument.GetIndexValueData(code).Value);
 	}
 }

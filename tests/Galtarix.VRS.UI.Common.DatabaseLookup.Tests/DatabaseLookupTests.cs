@@ -13,39 +13,9 @@ using Xunit;
 
 namespace Galtarix.VRS.UI.Common.DatabaseLookup.Tests
 {
-    /// <summary>
-    /// Runs only where setup-db.sh has set up the PostgreSQL test database and its DSN.
-    /// </summary>
-    public sealed class DatabaseFactAttribute : FactAttribute
-    {
-        private static readonly Lazy<bool> Available = new Lazy<bool>(() =>
-        {
-            try
-            {
-                using (OdbcConnection connection = new OdbcConnection("dsn=" + DatabaseLookupTests.Dsn + ";uid=lookup;pwd=lookup"))
-                {
-                    connection.Open();
-                    return true;
-                }
-            }
-            catch (Exception)
-            {
-                return false;
-            }
-        });
-
-        public DatabaseFactAttribute()
-        {
-            if (!Available.Value)
-            {
-                Skip = "No PostgreSQL test database: run setup-db.sh";
-            }
-        }
-    }
-
     public class DatabaseLookupTests
     {
-        public const string Dsn = "GaltarixLookupTest";
+        public const string Dsn = DatabaseFactAttribute.Dsn;
         private const string OdbcIni = @"SOFTWARE\ODBC\ODBC.INI\";
 
         static DatabaseLookupTests()
