@@ -42,8 +42,10 @@ namespace Galtarix.Eclipse.Toolkit
       // manager. Until then, control events from construction are ignored.
       m_Initialized = true;
       manager.Initialize();
-      // Initialize reports no value change, so a mask still at its default has ticked no box.
+      // Initialize reports no value change, so a mask still at its default has ticked no box
+      // and no order's button was checked.
       SetFileTypeCheckBoxes();
+      SetOrderingRadioButtons();
     }
 
     private void FolderChanged(object sender, ChangedEventArgs e)
@@ -74,12 +76,15 @@ namespace Galtarix.Eclipse.Toolkit
     private void OrderingChanged(object sender, ChangedEventArgs e)
     {
       if (e.Changes.ValueChanged)
-      {
-        if (m_Manager.Ordering.Value == FileOrdering.Alphabetical)
-          radioButtonAlphabetical.Checked = true;
-        else
-          radioButtonCreationTime.Checked = true;
-      }
+        SetOrderingRadioButtons();
+    }
+
+    private void SetOrderingRadioButtons()
+    {
+      if (m_Manager.Ordering.Value == FileOrdering.Alphabetical)
+        radioButtonAlphabetical.Checked = true;
+      else
+        radioButtonCreationTime.Checked = true;
     }
 
     private void NewSheetPerFileChanged(object sender, ChangedEventArgs e)
