@@ -1623,7 +1623,7 @@ namespace Galtarix.Eclipse.Toolkit
 
                 string bookmarkName = deserializer.Read<string>("BookmarkName");
                 DateTime bookmarkLastWriteTime = deserializer.Read<DateTime>("BookmarkLastWriteTime");
-                m_BookmarkPassed = deserializer.Read<bool>("BookmarkPassed");
+                bool bookmarkPassed = deserializer.Read<bool>("BookmarkPassed");
                 DefaultScannerName = deserializer.Read<string>("DefaultScannerName");
                 SortOrder = deserializer.Read<SortOrder>("SortOrder");
                 StopOnError = deserializer.Read<bool>("StopOnError");
@@ -1656,9 +1656,10 @@ namespace Galtarix.Eclipse.Toolkit
                 FileStream bookmarkNameFileStream = File.Create(bookmarkNamePathname);
                 bookmarkNameFileStream.Close();
                 m_BookmarkInfo = new FileInfo(bookmarkNamePathname);
-                // It is set after the settings are read, and the transaction's closing Refresh
-                // then places the position from it.
+                // It is set after the settings are read (their setters reset the bookmark), and
+                // the transaction's closing Refresh then places the position from it.
                 m_BookmarkInfo.LastWriteTime = bookmarkLastWriteTime;
+                m_BookmarkPassed = bookmarkPassed;
 
 
             });

@@ -2185,9 +2185,14 @@ namespace Galtarix.Eclipse.Toolkit
 
             if (FolderScan != null)
             {
-                // The bookmark stays past the files already imported: a later scan of the folder
-                // takes only the files added since (the folder scan dialog's Reset starts it again).
                 FolderScan.Stop();
+
+                // The folder is reset for the next batch only when it ran out on its own, not
+                // after a stop.
+                if (!m_StopRequested && !FolderScan.WaitForFiles && ScannerSettings.BatchMode)
+                {
+                    FolderScan.Reset();
+                }
             }
         }
 

@@ -33,7 +33,7 @@ public partial class RibbonCommandTests
 	}
 
 	[Fact]
-	public void ScanOneTakesOneSheetAndALaterScanOfTheFolderTakesOnlyItsNewFiles()
+	public void ScanOneTakesOneSheetAndAScanThatRanThroughTheFolderStartsItAgain()
 	{
 		OpenJobWithBatch();
 		string folder = Path.Combine(m_window.Root, Path.GetRandomFileName());
@@ -41,15 +41,14 @@ public partial class RibbonCommandTests
 		AddPages(folder, 200, 210, 220);
 		ReserveFolderScan().EScanSettingsManager.SetValue(ScanSettingsID.FolderScan_FolderPath, folder);
 		ClickAndWait(EclipseRibbonItemID.ScanAll, () => Jobs.CurrentBatch.PageCount == 3);
-		AddPages(folder, 230, 240);
 		ClickAndWait(EclipseRibbonItemID.ScanOne, () => Jobs.CurrentBatch.PageCount >= 4);
 		Settle();
-		Assert.Equal(new[] { 200, 210, 220, 230 }, Jobs.CurrentDocument.Pages.Select(Width));
+		Assert.Equal(new[] { 200, 210, 220, 200 }, Jobs.CurrentDocument.Pages.Select(Width));
 		// Rescan puts the folder's next file in place of the current page.
 		DiskPage page = Jobs.CurrentPage;
 		string image = page.OutputFileName;
 		ClickAndWait(EclipseRibbonItemID.Rescan, () => page.OutputFileName != image);
-		Assert.Equal(new[] { 200, 210, 220, 240 }, Jobs.CurrentDocument.Pages.Select(Width));
+		Assert.Equal(new[] { 200, 210, 220, 210 }, Jobs.CurrentDocument.Pages.Select(Width));
 	}
 
 	[Fact]
