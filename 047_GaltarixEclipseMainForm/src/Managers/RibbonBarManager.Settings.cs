@@ -697,6 +697,15 @@ namespace Galtarix.Eclipse.MainForm
             SetComboItems(EclipseRibbonItemID.BarEditItemScanSettingsPaperSize, ScanSettingsManager.PaperSize.EnabledValues.Select(size => size.ToString()));
             RibbonForm.SetValue(EclipseRibbonItemID.BarEditItemScanSettingsDPI, ScanSettingsManager.ActiveDPI.Value.ToString());
             RibbonForm.SetValue(EclipseRibbonItemID.BarEditItemScanSettingsPaperSize, ScanSettingsManager.PaperSize.Value.ToString());
+            // The edit items show their settings' values (the job's, once it is opened).
+            foreach (KeyValuePair<EclipseRibbonItemID, ScanSettingsID> edit in sm_scanSettingsEdits)
+            {
+                object value = ScanSettingsManager.GetValue(edit.Value);
+                if (RibbonForm.GetRibbonItem(edit.Key) != null && Convert.ToString(RibbonForm.GetValue(edit.Key)) != Convert.ToString(value))
+                {
+                    RibbonForm.SetValue(edit.Key, value);
+                }
+            }
             ScanSettings_ChecktoEnableScanSettings();
             Vrs_ChecktoEnableVrsCorrections();
         }
