@@ -340,6 +340,8 @@ namespace Galtarix.Eclipse.ImagesViewers
 			// coordinates.
 			Point pt = new Point(e.X, e.Y);
 			ShowMiniToolbar(ImageViewer.PointToScreen(pt));
+			// The viewer keeps the keyboard while the toolbar shows: Enter crops, Escape hides it.
+			ImageViewer.Focus();
 		}
 
 		/// <summary>

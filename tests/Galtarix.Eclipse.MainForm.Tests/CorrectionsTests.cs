@@ -81,4 +81,25 @@ public partial class RibbonCommandTests
 		Click(EclipseRibbonItemID.PageEditingCropSubmit);
 		RunIdle(() => Jobs.CurrentPage.OutputImageSize == new Size(50, 30));
 	}
+
+	[Fact]
+	public void TheMiniToolbarOfADrawnCropBandOpensWhereTheBandEndsAndItsCropButtonCrops()
+	{
+		OpenJobWithBatch();
+		ScanFolder(2);
+		Click(EclipseRibbonItemID.ViewerModeSingleImage);
+		Click(EclipseRibbonItemID.ZoomModeFullSize);
+		SingleImageViewerUI ui = SingleImageViewerManager.GetInstance().SingleImageViewerUI;
+		ViewerControl viewer = ui.ImageViewer;
+		Jobs.SetCurrent(Jobs.CurrentDocumentNumber, 1);
+		RunIdle(() => viewer.ImageWidth == 200);
+		Click(EclipseRibbonItemID.PageEditingCrop);
+		// The pointer stays by the band's end after the button is released: the toolbar stays open.
+		foreach (var (step, button, x, y) in new[] { ("OnMouseDown", MouseButtons.Left, 10, 10), ("OnMouseMove", MouseButtons.Left, 60, 40), ("OnMouseUp", MouseButtons.Left, 60, 40), ("OnMouseMove", MouseButtons.None, 62, 42) })
+			typeof(Control).GetMethod(step, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(viewer, new object[] { new MouseEventArgs(button, 1, x, y, 0) });
+		var toolbar = (MinitoolbarXtraForm)typeof(SingleImageViewerUI).GetField("miniToolbar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ui);
+		Assert.Equal(viewer.PointToScreen(new Point(60, 40)), toolbar.Location);
+		toolbar.MiniToolbarCrop.PerformClick();
+		RunIdle(() => Jobs.CurrentPage.OutputImageSize == new Size(50, 30));
+	}
 }
