@@ -90,6 +90,9 @@ namespace Galtarix.Eclipse.AdvancedMultiPagesRelease
             AppSettingsManager appSettings = AppSettingsManager.GetInstance();
             // Read once at construction and passed to the name pattern for every document.
             m_bUseFolderSeparatorFromIndexValue = appSettings.UseFolderSeparatorFromIndexValue;
+            // The default folders are in their stored form (%Desktop%); a job whose settings were
+            // never stored releases with these, so they are kept in UI form as loaded ones are.
+            ConvertPathsToUI();
         }
 
         #region IReleaseScript Members

@@ -37,6 +37,9 @@ namespace Galtarix.Eclipse.AdvancedSinglePageRelease
 		{
 			AppSettingsManager manager = AppSettingsManager.GetInstance();
 			m_bUseFolderSeparatorFromIndexValue = manager.UseFolderSeparatorFromIndexValue;
+			// The default folders are in their stored form (%Desktop%); a job whose settings were
+			// never stored releases with these, so they are kept in UI form as loaded ones are.
+			ConvertPathsToUI();
 		}
 		/// <summary>
 		/// Implementation of the <b>IReleaseScript</b> interface property

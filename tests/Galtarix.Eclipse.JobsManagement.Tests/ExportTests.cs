@@ -25,8 +25,7 @@ public class ExportTests
 		// The single-page release script from the program's folder.
 		IReleaseScript script = Jobs.ReleaseScripts.First(r => r.GetType().Assembly.GetName().Name == "Galtarix.Eclipse.AdvancedSinglePageRelease");
 		Jobs.SetCurrentReleaseScript(script.Name);
-		// The script's default settings, stored in the job as its setup stores them: a job whose
-		// script was never set up has none, and the script keeps "%Desktop%" unexpanded.
+		// The script's default settings, stored in the job as its setup stores them.
 		using (var stream = new MemoryStream())
 		{
 			((IReleaseScript)Activator.CreateInstance(script.GetType())).SerializeSettings(stream);
@@ -48,6 +47,26 @@ public class ExportTests
 		// One image file a page, beside the batch's index files.
 		Assert.Equal(2, Directory.GetFiles(output, "*", SearchOption.AllDirectories)
 			.Count(f => Path.GetExtension(f).Equals(".tiff", StringComparison.OrdinalIgnoreCase)));
+	}
+
+	// A new job's release script, never set up, has no stored settings: it releases the batch into
+	// its default folder, "My Scanned Documents" on the desktop: a TIFF a document, and its index.
+	[Fact]
+	public void NewJobsScriptThatWasNeverSetUpReleasesToTheDesktop()
+	{
+		env.NewJob("Export " + Path.GetRandomFileName().Replace(".", ""));
+		env.ScanPages(3);
+		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
+		string[] before = Directory.Exists(output) ? Directory.GetFiles(output) : new string[0];
+
+		ReleaseManager.ReleaseStopEventArgs result = env.Export(false);
+
+		Assert.Null(result.Exception);
+		string[] released = Directory.GetFiles(output).Except(before).ToArray();
+		using (BitMiracle.LibTiff.Classic.Tiff tiff = BitMiracle.LibTiff.Classic.Tiff.Open(released.Single(f => f.EndsWith(".TIFF")), "r"))
+			Assert.Equal(3, tiff.NumberOfDirectories());
+		// The other tests count the files of this folder.
+		Array.ForEach(released, File.Delete);
 	}
 
 	// From the main window: the script is chosen for the job, its setup dialog gets an output
