@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
+using Galtarix.VRS.UI.Common.IOCR;
 using Galtarix.VRS.UI.Common.PDFSettings.Properties;
 using Galtarix.VRS.UI.Common.Tools;
 
@@ -34,9 +36,16 @@ namespace Galtarix.VRS.UI.Common.PDFSettings
         private readonly PictureBox pictureInput = new PictureBox ();
         private readonly LabelControl lblPage = new LabelControl ();
         private readonly NumericUpDown numPage = new NumericUpDown ();
+        private readonly LabelControl lblCompliance = new LabelControl ();
+        private readonly ComboBoxEdit comboCompliance = new ComboBoxEdit ();
         private readonly SimpleButton btnOk = new SimpleButton ();
         private readonly SimpleButton btnCancel = new SimpleButton ();
         private bool m_updatingPage;
+        /// <summary>
+        /// The compliance levels offered, in the order of ComplianceModeEnum (its names for none
+        /// count once).
+        /// </summary>
+        private static readonly ComplianceModeEnum[] ComplianceModes = Enum.GetValues (typeof (ComplianceModeEnum)).Cast<ComplianceModeEnum> ().Distinct ().ToArray ();
 
         public event EventHandler GoToNextDoc;
         public event EventHandler GoToPrevDoc;
@@ -90,6 +99,15 @@ namespace Galtarix.VRS.UI.Common.PDFSettings
                 NavButton ("|<", 150, delegate { Raise (GoToPrevDoc); }), NavButton ("<", 177, delegate { Raise (GoToPrevPage); }),
                 NavButton (">", 260, delegate { Raise (GoToNextPage); }), NavButton (">|", 287, delegate { Raise (GoToNextDoc); }) });
 
+            lblCompliance.Text = Resources.Text_lblCompliance;
+            lblCompliance.Location = new Point (8, 390);
+            comboCompliance.SetBounds (120, 386, 120, 20);
+            comboCompliance.Properties.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
+            foreach (ComplianceModeEnum mode in ComplianceModes) {
+                // PCM_Pdfa_1b shows as PDF/A-1b.
+                comboCompliance.Properties.Items.Add (mode == ComplianceModeEnum.PCM_None ? Resources.Text_ComplianceNone : "PDF/A-" + mode.ToString ().Substring ("PCM_Pdfa_".Length));
+            }
+
             btnOk.Text = Resources.Text_btnOk;
             btnOk.SetBounds (536, 386, 75, 23);
             btnOk.Click += btnOk_Click;
@@ -98,12 +116,12 @@ namespace Galtarix.VRS.UI.Common.PDFSettings
             btnCancel.DialogResult = DialogResult.Cancel;
             AcceptButton = btnOk;
             CancelButton = btnCancel;
-            Controls.AddRange (new Control[] { tabs, groupInput, btnOk, btnCancel });
+            Controls.AddRange (new Control[] { tabs, groupInput, lblCompliance, comboCompliance, btnOk, btnCancel });
         }
 
         /// <summary>
         /// Shows the given settings. The languages offered are OCRLanguages; with none selected in
-        /// the settings, DefaultLanguage is checked.
+        /// the settings, DefaultLanguage is checked. The PDF/A compliance shows for PDF/A only.
         /// </summary>
         public void InitializeForm (PDFExportSettings settings)
         {
@@ -126,12 +144,14 @@ namespace Galtarix.VRS.UI.Common.PDFSettings
             trackTextDetail.Value = settings.TextQuality;
             trackPictureDetail.Value = settings.PictureQuality;
             trackBackgroundDetail.Value = settings.BackgroundQuality;
+            lblCompliance.Visible = comboCompliance.Visible = !IsPDF;
+            comboCompliance.SelectedIndex = Array.IndexOf (ComplianceModes, settings.PDFACompliance);
             UpdateEnabled ();
         }
 
         /// <summary>
-        /// Writes the dialog's choices into settings; the picture format and PDF/A compliance,
-        /// which the dialog does not show, are left as they are.
+        /// Writes the dialog's choices into settings; the picture format, which the dialog does not
+        /// show, is left as it is, and so is the PDF/A compliance of plain PDF.
         /// </summary>
         public void UpdateSettingsByControls (PDFExportSettings settings)
         {
@@ -148,6 +168,9 @@ namespace Galtarix.VRS.UI.Common.PDFSettings
             settings.TextQuality = trackTextDetail.Value;
             settings.PictureQuality = trackPictureDetail.Value;
             settings.BackgroundQuality = trackBackgroundDetail.Value;
+            if (!IsPDF) {
+                settings.PDFACompliance = ComplianceModes[comboCompliance.SelectedIndex];
+            }
         }
 
         /// <summary>

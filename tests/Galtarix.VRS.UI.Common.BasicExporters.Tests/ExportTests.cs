@@ -187,6 +187,35 @@ public class ExportTests : IDisposable
 		Assert.Equal(saved.ToArray(), again.ToArray());
 	}
 
+	// The PDF/A converter's dialog offers the compliance levels: the level chosen there is kept
+	// with the converter's settings, and a converter that loads them writes PDF/A files.
+	[Fact]
+	public void PdfAComplianceChosenInTheDialogMakesPdfAFiles()
+	{
+		var pdfa = Fresh<IExporterEx>("{B8ED3080-72C5-4f2b-976D-3629DD70CD48}");
+		Application.Idle += Choose;
+		void Choose(object sender, EventArgs e)
+		{
+			Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible);
+			if (form == null)
+				return;
+			Application.Idle -= Choose;
+			var compliance = Controls(form).OfType<DevExpress.XtraEditors.ComboBoxEdit>().FirstOrDefault(c => c.Visible);
+			if (compliance != null)
+				compliance.SelectedIndex = compliance.Properties.Items.IndexOf("PDF/A-1b");
+			form.DialogResult = DialogResult.OK;
+		}
+		pdfa.Setup(new Dictionary<string, string>(), new List<IDocument> { doc });
+		var saved = new MemoryStream();
+		pdfa.SerializeSettings(saved);
+		var loaded = (IDocumentOutputConverter)Activator.CreateInstance(pdfa.GetType());
+		((IExporter)loaded).DeserializeSettings(new MemoryStream(saved.ToArray()));
+		string pdf = Path.Combine(dir, "a.pdf");
+		loaded.Convert(doc, pdf);
+
+		Assert.Contains("pdfaid:part", File.ReadAllText(pdf, Encoding.ASCII));
+	}
+
 	static IEnumerable<Control> Controls(Control parent)
 	{
 		foreach (Control c in parent.Controls)

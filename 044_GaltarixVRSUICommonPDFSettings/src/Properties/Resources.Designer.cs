@@ -321,6 +321,15 @@ namespace Galtarix.VRS.UI.Common.PDFSettings.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string Text_ComplianceNone {
+            get {
+                return ResourceManager.GetString("Text_ComplianceNone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Compression.
         /// </summary>
         internal static string Text_groupCompression {
@@ -371,6 +380,15 @@ namespace Galtarix.VRS.UI.Common.PDFSettings.Properties {
         internal static string Text_lblBackgroundDetail {
             get {
                 return ResourceManager.GetString("Text_lblBackgroundDetail", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PDF/A Compliance:.
+        /// </summary>
+        internal static string Text_lblCompliance {
+            get {
+                return ResourceManager.GetString("Text_lblCompliance", resourceCulture);
             }
         }
         
