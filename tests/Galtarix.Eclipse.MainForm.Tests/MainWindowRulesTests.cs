@@ -106,6 +106,17 @@ public class MainWindowRulesTests
 		Assert.Equal(batch.Name, Jobs.CurrentBatch.Name);
 	}
 
+	// A batch whose export failed shows in the Error state, not under another name of that state.
+	[Fact]
+	public void ABatchWhoseExportFailedShowsInTheErrorState()
+	{
+		m_commands.OpenJobWithBatch();
+		DiskBatch batch = Jobs.CurrentBatch;
+		batch.State = Galtarix.Eclipse.DataContract.BatchHeaderState.Faulted;
+		BatchesListManager.GetInstance().RefreshList();
+		Assert.Equal("Error", PickBatch(batch.Name).SelectedItems[0].Text);
+	}
+
 	[Fact]
 	public void AWindowWhoseStartEndedBeforeTheJobsManagerSavesItsSettingsOnClose()
 	{

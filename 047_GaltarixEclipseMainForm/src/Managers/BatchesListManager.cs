@@ -167,8 +167,10 @@ namespace Galtarix.Eclipse.GeneralUI
             listView.Items.Clear();
             foreach (DiskBatch batch in GetBatches())
             {
+                // The state by its name of 009's BatchState: Mono names a value of BatchHeaderState by
+                // any of its names, so a batch whose export failed showed as "Exporting".
                 ListViewItem item = new ListViewItem(new[] {
-                    batch.State.ToString(), batch.Name, batch.OfJob.Name, batch.Header.Owner, batch.Header.Workstation,
+                    ((BatchState)batch.State).ToString(), batch.Name, batch.OfJob.Name, batch.Header.Owner, batch.Header.Workstation,
                     batch.DocumentCount.ToString(), batch.PageCount.ToString(), batch.Header.Status.Message });
                 item.Tag = batch;
                 // The current batch is the selected one.
