@@ -159,18 +159,16 @@ namespace DevExpress.XtraBars
 		internal virtual void UpdateView(ToolStripItem t, BarItemLink link)
 		{
 			bool inMenu = (bool)t.Tag;
-			// An item with no caption of its own, shown by its glyph alone (which may be a blank placeholder), is named by its tooltip's first line.
+			// Every glyph is a blank placeholder, so an item shows its caption wherever it shows (whatever its style says), or, with no caption of its own, its tooltip's first line.
 			bool named = string.IsNullOrEmpty(link.Caption) && superTip != null && superTip.GetText() != string.Empty;
 			t.Text = named ? superTip.GetText().Split('\n')[0].TrimEnd('\r') : link.Caption;
 			t.Enabled = enabled;
 			t.Visible = IsShown && link.Visible;
 			Image img = link.UseLargeImage && LargeGlyph != null ? LargeGlyph : Glyph ?? LargeGlyph;
 			t.Image = img;
-			BarItemPaintStyle ps = (link.UserDefine & BarLinkUserDefines.PaintStyle) != 0 ? link.UserPaintStyle : PaintStyle;
 			if (!inMenu)
 			{
-				bool caption = named || ps == BarItemPaintStyle.Caption || ps == BarItemPaintStyle.CaptionGlyph || img == null || link.ShowCaption;
-				t.DisplayStyle = img == null ? ToolStripItemDisplayStyle.Text : caption && !string.IsNullOrEmpty(t.Text) ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+				t.DisplayStyle = img == null ? ToolStripItemDisplayStyle.Text : !string.IsNullOrEmpty(t.Text) ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 				if (link.UseLargeImage) { t.TextImageRelation = TextImageRelation.ImageAboveText; t.ImageScaling = ToolStripItemImageScaling.None; }
 				t.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
 			}
@@ -467,7 +465,11 @@ namespace DevExpress.XtraBars
 			BaseEdit editor = edit != null ? edit.CreateEditor() : new TextEdit();
 			editor.Dock = DockStyle.Fill;
 			editor.ShowEditValue(editValue);
-			editor.EditValueChanged += (s, e) => EditValue = editor.EditValue;
+			// The value reaches the item when the edit ends, as the real control posts it: a pick from a list, a spin, a track bar
+			// or a check ends it at once; typed text on Return, Tab or when the box is left.
+			TextEdit text = editor as TextEdit;
+			editor.EditValueChanged += (s, e) => { if (text == null || !text.Typing) EditValue = editor.EditValue; };
+			editor.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Return || e.KeyCode == Keys.Tab) EditValue = editor.EditValue; };
 			BarEditItemLink editLink = (BarEditItemLink)link;
 			editor.Enter += (s, e) =>
 			{
@@ -477,6 +479,7 @@ namespace DevExpress.XtraBars
 			};
 			editor.Leave += (s, e) =>
 			{
+				EditValue = editor.EditValue;
 				Ribbon.RibbonBarManager m = Manager as Ribbon.RibbonBarManager;
 				if (m != null) m.SetActive(editLink, false);
 				if (HiddenEditor != null) HiddenEditor(this, new ItemClickEventArgs(this, editLink));
@@ -484,7 +487,7 @@ namespace DevExpress.XtraBars
 			panel.Controls.Add(editor);
 			panel.Controls.Add(label);
 			((BarEditItemLink)link).ActiveEditor = editor;
-			ToolStripControlHost host = new ToolStripControlHost(panel);
+			ToolStripControlHost host = new ControlHost(panel);
 			return host;
 		}
 
@@ -519,7 +522,7 @@ namespace DevExpress.XtraBars
 			ToolStrip strip = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.None, AutoSize = true, CanOverflow = false };
 			LinksView.Fill(strip.Items, ItemLinks, false);
 			ItemLinks.Changed += (s, e) => { if (!strip.IsDisposed) LinksView.Fill(strip.Items, ItemLinks, false); };
-			ToolStripControlHost host = new ToolStripControlHost(strip);
+			ToolStripControlHost host = new ControlHost(strip);
 			return host;
 		}
 
@@ -547,9 +550,6 @@ namespace DevExpress.XtraBars
 
 		/// <summary>Large image with text below, as ribbon groups show large items.</summary>
 		internal bool UseLargeImage;
-
-		/// <summary>Caption shown beside the image, as ribbon groups show small items with text.</summary>
-		internal bool ShowCaption;
 
 		public bool Visible
 		{
@@ -700,6 +700,18 @@ namespace DevExpress.XtraBars
 		}
 	}
 
+	/// <summary>
+	/// A ToolStripControlHost that disposes its control only when code disposes it, as .NET's does. Mono's disposes the control
+	/// from the finalizer too, on the finalizer's thread, which fails ('Cross-thread access of handle detected') and ends the
+	/// program, e.g. at exit for the host of a drop-down whose disposal, posted when it closed, never ran.
+	/// </summary>
+	internal class ControlHost : ToolStripControlHost
+	{
+		internal ControlHost(Control c) : base(c) { }
+
+		protected override void Dispose(bool disposing) { if (disposing) base.Dispose(disposing); }
+	}
+
 	public class ItemClickEventArgs : EventArgs
 	{
 		public ItemClickEventArgs(BarItem item, BarItemLink link) { Item = item; Link = link; }
@@ -825,7 +837,7 @@ namespace DevExpress.XtraBars
 				owner.Visible = true;
 				if (dropDown == null)
 				{
-					host = new ToolStripControlHost(owner) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
+					host = new ControlHost(owner) { AutoSize = false, Margin = Padding.Empty, Padding = Padding.Empty };
 					dropDown = new ToolStripDropDown { Padding = Padding.Empty };
 					dropDown.Items.Add(host);
 					LinksView.ReleaseKeyboardOnClose(dropDown);

@@ -57,6 +57,7 @@ namespace DevExpress.XtraEditors
 			c.MouseLeave += (s, e) => OnMouseLeave(e);
 			c.Click += (s, e) => OnClick(e);
 			c.DoubleClick += (s, e) => OnDoubleClick(e);
+			c.PreviewKeyDown += (s, e) => OnPreviewKeyDown(e);
 			c.KeyDown += (s, e) => OnKeyDown(e);
 			c.KeyUp += (s, e) => OnKeyUp(e);
 			c.KeyPress += (s, e) => OnKeyPress(e);

@@ -168,7 +168,7 @@ namespace DevExpress.XtraBars.Docking
 			Panel frame = new Panel { Size = originalSize };
 			content.Parent = frame;
 			content.Visible = true;
-			ToolStripControlHost host = new ToolStripControlHost(frame) { AutoSize = false, Size = originalSize, Margin = Padding.Empty, Padding = Padding.Empty };
+			ToolStripControlHost host = new DevExpress.XtraBars.ControlHost(frame) { AutoSize = false, Size = originalSize, Margin = Padding.Empty, Padding = Padding.Empty };
 			autoHidePopup = new ToolStripDropDown { Padding = Padding.Empty };
 			autoHidePopup.Items.Add(host);
 			DevExpress.XtraBars.LinksView.ReleaseKeyboardOnClose(autoHidePopup);

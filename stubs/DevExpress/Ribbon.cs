@@ -369,7 +369,6 @@ namespace DevExpress.XtraBars.Ribbon
 			{
 				bool large = (l.Item.RibbonStyle & RibbonItemStyles.Large) != 0 || l.Item is SkinRibbonGalleryBarItem;
 				l.UseLargeImage = large;
-				l.ShowCaption = large || (l.Item.RibbonStyle & RibbonItemStyles.SmallWithoutText) == 0 || l.Item.RibbonStyle == RibbonItemStyles.All || l.Item.RibbonStyle == RibbonItemStyles.Default;
 				if (column == null || large || inColumn >= rows || l.BeginGroup)
 				{
 					column = NewColumn();
@@ -510,7 +509,8 @@ namespace DevExpress.XtraBars.Ribbon
 	public class RibbonStatusBar : Control
 	{
 		readonly BarItemLinkCollection itemLinks = new BarItemLinkCollection();
-		readonly StatusStrip strip = new StatusStrip { Dock = DockStyle.Fill, SizingGrip = false };
+		// The items wrap onto another row when the window is too narrow for them, and the bar grows to show every row.
+		readonly StatusStrip strip = new StatusStrip { Dock = DockStyle.Fill, SizingGrip = false, LayoutStyle = ToolStripLayoutStyle.Flow };
 		bool posted;
 
 		public RibbonStatusBar()
@@ -518,6 +518,12 @@ namespace DevExpress.XtraBars.Ribbon
 			Controls.Add(strip);
 			Dock = DockStyle.Bottom;
 			itemLinks.Changed += (s, e) => Changed();
+			strip.LayoutCompleted += (s, e) =>
+			{
+				int bottom = 0;
+				foreach (ToolStripItem t in strip.Items) if (t.Available) bottom = Math.Max(bottom, t.Bounds.Bottom + t.Margin.Bottom);
+				Height = Math.Max(DefaultSize.Height, bottom + strip.Padding.Bottom);
+			};
 		}
 
 		protected override Size DefaultSize { get { return new Size(200, 24); } }
@@ -586,7 +592,7 @@ namespace DevExpress.XtraBars.Ribbon
 				height += BottomPaneControlContainer.Height;
 			}
 			content.Size = new Size(width, height);
-			ToolStripControlHost host = new ToolStripControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty };
+			ToolStripControlHost host = new ControlHost(content) { AutoSize = false, Size = content.Size, Margin = Padding.Empty, Padding = Padding.Empty };
 			dropDown = new ToolStripDropDown { Padding = Padding.Empty };
 			dropDown.Items.Add(host);
 			LinksView.ReleaseKeyboardOnClose(dropDown);

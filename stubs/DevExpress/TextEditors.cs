@@ -20,6 +20,9 @@ namespace DevExpress.XtraEditors
 		internal readonly TextBox box;
 		bool showing;
 
+		/// <summary>True while a change typed in the box is reported.</summary>
+		internal bool Typing { get; private set; }
+
 		public TextEdit()
 		{
 			box = CreateTextBox();
@@ -53,7 +56,9 @@ namespace DevExpress.XtraEditors
 		{
 			if (showing) return;
 			OnTextChanged(e);
-			ChangeValue(box.Text, true);
+			Typing = true;
+			try { ChangeValue(box.Text, true); }
+			finally { Typing = false; }
 		}
 
 		/// <summary>A numeric mask lets only digits, sign and decimal separator in.</summary>
@@ -227,7 +232,7 @@ namespace DevExpress.XtraEditors
 			if (content == null) return;
 			if (host == null || host.Control != content)
 			{
-				host = new ToolStripControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false };
+				host = new DevExpress.XtraBars.ControlHost(content) { Margin = Padding.Empty, Padding = Padding.Empty, AutoSize = false };
 				dropDown = new ToolStripDropDown { Padding = Padding.Empty, AutoClose = true };
 				dropDown.Items.Add(host);
 				DevExpress.XtraBars.LinksView.ReleaseKeyboardOnClose(dropDown);
@@ -373,13 +378,14 @@ namespace DevExpress.XtraEditors
 	/// <summary>A numeric editor (inner NumericUpDown) between Properties.MinValue and MaxValue.</summary>
 	public class SpinEdit : BaseEdit
 	{
-		readonly NumericUpDown spin = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
+		readonly SpinBox spin = new SpinBox { Minimum = decimal.MinValue, Maximum = decimal.MaxValue };
 		bool showing;
 
 		public SpinEdit()
 		{
 			AttachInner(spin);
 			spin.ValueChanged += (s, e) => { if (!showing) ChangeValue(spin.Value, true); };
+			foreach (Control c in spin.Controls) c.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Tab) spin.TakeText(); };
 			EditValue = 0m;
 		}
 
@@ -407,6 +413,21 @@ namespace DevExpress.XtraEditors
 		{
 			get { return Convert.ToDecimal(EditValue ?? 0m, CultureInfo.CurrentCulture); }
 			set { EditValue = value; }
+		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			spin.TakeText();
+			base.OnLeave(e);
+		}
+
+		/// <summary>
+		/// Takes a number typed on Tab and when the box is left, as on Return: Mono's box takes it on Return only, and on reading
+		/// Value only if it saw the typing (a value shown again unchanged leaves it deaf to the next).
+		/// </summary>
+		class SpinBox : NumericUpDown
+		{
+			internal void TakeText() { ValidateEditText(); }
 		}
 
 		internal override void ShowValue(object value)
