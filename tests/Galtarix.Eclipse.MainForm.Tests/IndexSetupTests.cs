@@ -43,6 +43,30 @@ public class IndexSetupTests
 		((KeyFromImageUI)RibbonCommandTests.Find(m_window.Form, "keyFromImageViewer")).FieldsPanel.Controls.Cast<Control>().Single(c => field.Equals(c.Tag));
 
 	[Fact]
+	public void AFormatTypedInTheRibbonIsTakenWholeWhenReturnEndsTheEdit()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Number", IndexFieldInfo.Type.SingleLine);
+		Form.SetSelectedRibbonTab(EclipseRibbonTabID.tabIndexSetup);
+		RibbonCommandTests.Settle();
+		BarEditItem item = (BarEditItem)Form.GetRibbonItem(EclipseRibbonItemID.BarEditItemIndexFieldFormat);
+		TextBox box = item.Links.OfType<BarEditItemLink>().First(l => l.ActiveEditor != null && l.ActiveEditor.Visible).ActiveEditor.Controls.OfType<TextBox>().Single();
+		int dialogs = m_window.Dialogs.Count;
+		// The user types 9(4) key by key; "9(" on the way is no format and no one's business yet.
+		foreach (string typed in new[] { "9", "9(", "9(4", "9(4)" })
+		{
+			box.Text = typed;
+			RibbonCommandTests.Settle();
+		}
+		Assert.Equal(dialogs, m_window.Dialogs.Count);
+		Assert.Equal("", Jobs.CurrentIndexField.Format);
+		typeof(Control).GetMethod("OnPreviewKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new PreviewKeyDownEventArgs(Keys.Return) });
+		RibbonCommandTests.Settle();
+		Assert.Equal("9(4)", Jobs.CurrentIndexField.Format);
+		Assert.Equal(dialogs, m_window.Dialogs.Count);
+	}
+
+	[Fact]
 	public void ChoiceValuesEnteredInTheDropDownAreTheFieldsValuesAndItsOnlyChoicesInThePane()
 	{
 		m_commands.OpenJobWithBatch();

@@ -59,6 +59,9 @@ public class MainWindowRulesTests
 		RibbonCommandTests.Settle();
 		box.Text = "INV100";
 		RibbonCommandTests.Settle();
+		// Return ends the edit.
+		Raise(box.Controls.OfType<TextBox>().Single(), "OnPreviewKeyDown", new PreviewKeyDownEventArgs(Keys.Return));
+		RibbonCommandTests.Settle();
 		Assert.Same(box, link.ActiveEditor);
 		Assert.Equal("INV100", item.EditValue);
 		Assert.Equal("INV100", Jobs.NextBatchName);
