@@ -42,10 +42,12 @@ namespace Galtarix.Eclipse.Toolkit
       // manager. Until then, control events from construction are ignored.
       m_Initialized = true;
       manager.Initialize();
-      // Initialize reports no value change, so a mask still at its default has ticked no box
-      // and no order's button was checked.
+      // Initialize reports no value change, so a mask still at its default has ticked no box,
+      // no order's button was checked and the option boxes stayed clear.
       SetFileTypeCheckBoxes();
       SetOrderingRadioButtons();
+      checkBoxNewSheetPerFile.Checked = m_Manager.NewSheetPerFile.Value;
+      SetDeleteFilesCheckBox();
     }
 
     private void FolderChanged(object sender, ChangedEventArgs e)
@@ -96,14 +98,17 @@ namespace Galtarix.Eclipse.Toolkit
     private void DeleteFilesChanged(object sender, ChangedEventArgs e)
     {
       if (e.Changes.ValueChanged)
-      {
-        checkBoxDeleteFiles.Checked = m_Manager.DeleteFiles.Value;
-        // A checked box is shown bold and red to make the delete option stand out. The stored font
-        // and color restore the normal look.
-        checkBoxDeleteFiles.Font = checkBoxDeleteFiles.Checked ? m_CheckBoxFontBold : m_CheckBoxFont;
-        checkBoxDeleteFiles.ForeColor = checkBoxDeleteFiles.Checked ? System.Drawing.Color.Red : m_CheckBoxForeColor;
-        checkBoxDeleteFiles.Refresh();
-      }
+        SetDeleteFilesCheckBox();
+    }
+
+    private void SetDeleteFilesCheckBox()
+    {
+      checkBoxDeleteFiles.Checked = m_Manager.DeleteFiles.Value;
+      // A checked box is shown bold and red to make the delete option stand out. The stored font
+      // and color restore the normal look.
+      checkBoxDeleteFiles.Font = checkBoxDeleteFiles.Checked ? m_CheckBoxFontBold : m_CheckBoxFont;
+      checkBoxDeleteFiles.ForeColor = checkBoxDeleteFiles.Checked ? System.Drawing.Color.Red : m_CheckBoxForeColor;
+      checkBoxDeleteFiles.Refresh();
     }
 
     private void ResetChanged(object sender, ChangedEventArgs e)
