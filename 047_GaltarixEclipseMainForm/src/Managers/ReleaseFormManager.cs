@@ -11,7 +11,8 @@ namespace Galtarix.Eclipse.GeneralUI
     /// <summary>
     /// The release window: follows the release manager's queue (batch queued, started,
     /// documents released, stopped with its result) with a progress bar, and cancels the batch
-    /// being released. It stays open beside the main window until closed.
+    /// being released. It stays open beside the main window until closed: with no release
+    /// running, Cancel closes it.
     /// </summary>
     public class ReleaseFormManager
     {
@@ -69,7 +70,11 @@ namespace Galtarix.Eclipse.GeneralUI
                 m_log = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
                 m_progress = new ProgressBar { Dock = DockStyle.Bottom };
                 Button cancel = new Button { Text = "Cancel", Dock = DockStyle.Bottom };
-                cancel.Click += delegate { if (m_releaseManager != null) m_releaseManager.Cancel(); };
+                cancel.Click += delegate
+                {
+                    if (m_releaseManager != null && m_releaseManager.IsRunning) m_releaseManager.Cancel();
+                    else m_form.Hide();
+                };
                 m_form.Controls.Add(m_log);
                 m_form.Controls.Add(m_progress);
                 m_form.Controls.Add(cancel);
