@@ -1,4 +1,5 @@
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Metadata;
@@ -33,6 +34,12 @@ namespace Galtarix.Eclipse.JobsManagement
                     if (m_client == null || m_client.State == CommunicationState.Faulted || m_client.State == CommunicationState.Closed)
                     {
                         m_client = new WorkflowServiceClient(c_WorkflowEndPointSvc, string.Format(c_WorkflowSvcUri, Storage.Connection.ServerID));
+                        // As Connection's proxies: Mono reads a fault's detail only as a fault type the
+                        // operation declares (else as an ExceptionDetail), the server's being a dictionary.
+                        foreach (OperationDescription operation in m_client.Endpoint.Contract.Operations)
+                        {
+                            operation.Faults.Add(new FaultDescription("http://www.w3.org/2005/08/addressing/soap/fault") { DetailType = typeof(System.Collections.IDictionary) });
+                        }
                     }
                     return m_client;
                 }

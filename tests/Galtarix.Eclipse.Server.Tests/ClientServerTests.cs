@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.ServiceModel;
 using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Remote;
@@ -52,5 +53,24 @@ public partial class ServerTests
 		while (header().Locked && DateTime.Now < end)
 			System.Threading.Thread.Sleep(1000);
 		Assert.False(header().Locked);
+	}
+
+	// The workflow refuses a batch whose added empty document lacks the required field: the
+	// station reads the server's message from the fault, as it does the other services'.
+	[Fact]
+	public void WorkflowRefusalOfABatchReachesTheStationWithTheServersMessage()
+	{
+		JobsManager jobs = server.Jobs;
+		jobs.RefreshJobsList();
+		jobs.OpenJob("Scan to SharePoint");
+		jobs.NewBatch(true);
+		string name = jobs.CurrentBatch.Name;
+		server.ScanPages(1);
+		jobs.SetIndexValue(jobs.CurrentJob.IndexFields[0].Id, "one", 100, true);
+		jobs.NewDocument();
+		// The Close command: first to Indexed, then from Indexed to Validated, which checks the values.
+		jobs.ProcessBatchWorkflow();
+		jobs.OpenBatch(name);
+		Assert.Equal("Index validation failed.", Assert.ThrowsAny<FaultException>(() => jobs.ProcessBatchWorkflow()).Message);
 	}
 }
