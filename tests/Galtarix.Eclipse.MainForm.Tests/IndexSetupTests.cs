@@ -225,4 +225,26 @@ public class IndexSetupTests
 		RibbonCommandTests.Settle();
 		Assert.Null(Jobs.CurrentDocument.GetIndexValueData(code).Value);
 	}
+
+	[Fact]
+	public void AValueTypedAndNotYetLeftStaysWithItsDocumentAtNewDocument()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Code", IndexFieldInfo.Type.SingleLine);
+		Guid code = Jobs.CurrentIndexField.Id;
+		Jobs.NewDocument();
+		Form.ShowKFIViewer();
+		RibbonCommandTests.Settle();
+		DiskDocument typedFor = Jobs.CurrentDocument;
+		Box(code).Focus();
+		RibbonCommandTests.Settle();
+		// The ribbon click leaves the focus in the box, so it is never left.
+		Box(code).Text = "C777";
+
+		m_commands.Click(EclipseRibbonItemID.NewDocument);
+		RibbonCommandTests.Settle();
+		Assert.Equal("", Box(code).Text);
+		Assert.Equal("C777", typedFor.GetIndexValueData(code).Value);
+		Assert.Null(Jobs.CurrentDocument.GetIndexValueData(code).Value);
+	}
 }

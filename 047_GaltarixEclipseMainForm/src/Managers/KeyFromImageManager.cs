@@ -44,6 +44,8 @@ namespace Galtarix.Eclipse.GeneralUI
         private KeyFromImageUI m_ui;
         private JobsManager m_jobsManager;
         private bool m_filling;
+        // The document whose values the boxes show.
+        private DiskDocument m_document;
 
         public event EventHandler GoToFirstDocument;
         public event EventHandler GoToPreviousDocument;
@@ -198,6 +200,13 @@ namespace Galtarix.Eclipse.GeneralUI
         /// </summary>
         private void FillFields()
         {
+            // A value typed into the focused box and not yet left (a ribbon click leaves the focus
+            // there) is stored in the document it was typed for before its box goes.
+            Control focused = m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => control.Tag is Guid && control.ContainsFocus);
+            if (focused != null)
+            {
+                Box_ValueEntered(focused, EventArgs.Empty);
+            }
             m_filling = true;
             TableLayoutPanel panel = m_ui.FieldsPanel;
             panel.SuspendLayout();
@@ -207,6 +216,7 @@ namespace Galtarix.Eclipse.GeneralUI
             }
             panel.RowCount = 0;
             DiskDocument document = m_jobsManager.CurrentDocument;
+            m_document = document;
             IndexField[] fields = m_jobsManager.IndexFieldsList;
             if (fields != null && document != null)
             {
@@ -266,7 +276,7 @@ namespace Galtarix.Eclipse.GeneralUI
         private void Box_ValueEntered(object sender, EventArgs e)
         {
             Control box = (Control)sender;
-            DiskDocument document = m_jobsManager == null ? null : m_jobsManager.CurrentDocument;
+            DiskDocument document = m_jobsManager == null ? null : m_document;
             if (m_filling || document == null)
             {
                 return;
@@ -280,7 +290,14 @@ namespace Galtarix.Eclipse.GeneralUI
             }
             try
             {
-                m_jobsManager.SetIndexValue(id, box.Text, 100, true);
+                if (document == m_jobsManager.CurrentDocument)
+                {
+                    m_jobsManager.SetIndexValue(id, box.Text, 100, true);
+                }
+                else
+                {
+                    document.SetIndexValue(id, box.Text, 100, true, true);
+                }
                 box.BackColor = SystemColors.Window;
             }
             catch (Exception ex)
