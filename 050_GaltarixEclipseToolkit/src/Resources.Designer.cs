@@ -853,7 +853,7 @@ namespace Galtarix.Eclipse.Toolkit {
         }
 
         /// <summary>
-        ///   Looks up a localized string similar to Deactivate no license error: {0}.
+        ///   Looks up a localized string similar to There is no license of {0} in use to deactivate..
         /// </summary>
         internal static string DeactivateNoLicenseError {
             get {

@@ -271,7 +271,7 @@ namespace DevExpress.XtraBars
 			ToolStripMenuItem m = t as ToolStripMenuItem;
 			if (m != null) m.Checked = down;
 			ToolStripSplitButton sb = t as ToolStripSplitButton;
-			if (sb != null) sb.BackColor = down ? SystemColors.ControlDark : Color.Empty;
+			if (sb != null) sb.BackColor = down ? SystemColors.ControlLightLight : Color.Empty;
 		}
 	}
 

@@ -212,7 +212,7 @@ namespace Galtarix.OmniPageCSDK.CAPI
                 pdf = new Regex(@"(?<=\n)(\d{10})(?= \d{5} n)|(?<=startxref\n)(\d+)").Replace(pdf, m =>
                 {
                     long n = long.Parse(m.Value);
-                    return (n > nAt ? n + nShift : n).ToString(m.Length == 10 && m.Groups[1].Success ? "D10" : "D");
+                    return (n > oLength.Index ? n + nShift : n).ToString(m.Length == 10 && m.Groups[1].Success ? "D10" : "D");
                 });
             }
             File.WriteAllBytes(strFile, Encoding.GetEncoding(28591).GetBytes(pdf));

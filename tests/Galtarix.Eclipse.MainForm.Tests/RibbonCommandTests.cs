@@ -432,7 +432,7 @@ public partial class RibbonCommandTests
 		Assert.Equal("ActivationDialog", ClickAnswering(EclipseRibbonItemID.RegistrationActivate, dialog => dialog.DialogResult = DialogResult.Cancel));
 		// Registration is refused under a software licence; without a licence there is none to deactivate.
 		Assert.StartsWith("Registration unavailable", MessageBoxText(EclipseRibbonItemID.RegistrationRegister));
-		Assert.StartsWith("Deactivate no license error", MessageBoxText(EclipseRibbonItemID.RegistrationDeactivate));
+		Assert.StartsWith("There is no license of", MessageBoxText(EclipseRibbonItemID.RegistrationDeactivate));
 		// A shortcut key of the main window runs its command: F1 the help (no help file ships, so
 		// nothing opens), F6 keying from the image.
 		Message key = Message.Create(m_window.Form.Handle, 0x100, (IntPtr)Keys.F1, IntPtr.Zero);

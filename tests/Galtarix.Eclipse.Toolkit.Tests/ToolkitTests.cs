@@ -99,7 +99,7 @@ public class ToolkitTests
 			messages.Clear();
 			RegistrationUI.DisplayRegistrationDialog();
 			DeactivationUI.DisplayDeactivationDialog();
-			Assert.Collection(messages, m => Assert.StartsWith("Registration unavailable", m), m => Assert.Contains("Deactivate no license", m));
+			Assert.Collection(messages, m => Assert.StartsWith("Registration unavailable", m), m => Assert.Contains("no license of", m));
 		});
 	}
 

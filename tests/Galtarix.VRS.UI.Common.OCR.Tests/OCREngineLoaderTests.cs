@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
 using Galtarix.VRS.UI.Common.IOCR;
 using Galtarix.VRS.UI.Common.OCR;
 using PdfSharp.Pdf.IO;
@@ -40,6 +42,31 @@ namespace Galtarix.VRS.UI.Common.OCR.Tests
             OCRResultValues result = engine.ProcessOCRZone(tif, new[] { new Rectangle(10, 10, 100, 40) }, true);
             Assert.Equal(new[] { "" }, result.TextValues);
             Assert.Equal(new[] { 0 }, result.ConfidenceValues);
+            Directory.Delete(dir, true);
+        }
+
+        // A PDF/A file's cross-reference table gives each object where its "N 0 obj" starts.
+        [Fact]
+        public void PdfAExportListsEachObjectAtItsStart()
+        {
+            IOCREngine engine = OCREngineLoader.GetInstance().GetOCREngine();
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string tif = Path.Combine(dir, "p1.tif"), pdf = Path.Combine(dir, "out.pdf");
+            using (Bitmap bmp = new Bitmap(300, 200))
+                bmp.Save(tif, ImageFormat.Tiff);
+            engine.ImageFiles.Clear();
+            engine.ImageFiles.Add(tif);
+            engine.Settings.KeepAsImagePages = new List<int> { 0 };
+            engine.Format = FileExportFormatType.PDFA;
+
+            engine.ProcessAndExportPages(pdf, true);
+
+            engine.Format = FileExportFormatType.PDF;
+            string text = File.ReadAllText(pdf, Encoding.GetEncoding(28591));
+            MatchCollection offsets = Regex.Matches(text.Substring(int.Parse(Regex.Match(text, @"startxref\s+(\d+)").Groups[1].Value)), @"(\d{10}) \d{5} n");
+            for (int i = 0; i < offsets.Count; i++)
+                Assert.StartsWith((i + 1) + " 0 obj", text.Substring(int.Parse(offsets[i].Groups[1].Value)));
             Directory.Delete(dir, true);
         }
 
