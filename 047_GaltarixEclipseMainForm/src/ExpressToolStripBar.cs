@@ -764,7 +764,7 @@ namespace Galtarix.Eclipse.MainForm
             this.repositoryItemComboBoxCurrentScanProfile.Buttons.AddRange(new DevExpress.XtraEditors.Controls.EditorButton[] {
             new DevExpress.XtraEditors.Controls.EditorButton(((DevExpress.XtraEditors.Controls.ButtonPredefines)(resources.GetObject("repositoryItemComboBoxCurrentScanProfile.Buttons"))))});
             this.repositoryItemComboBoxCurrentScanProfile.Name = "repositoryItemComboBoxCurrentScanProfile";
-            this.repositoryItemComboBoxCurrentScanProfile.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.HideTextEditor;
+            this.repositoryItemComboBoxCurrentScanProfile.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
             // 
             // barToolsButtonItemNewScanProfile
             // 

@@ -642,7 +642,8 @@ namespace Galtarix.Eclipse.MainForm
                 BarEditItem barEditItem = GetRibbonItem(barEditItemID) as BarEditItem;
 
                 // skip the Spot and Down nodes because they are virtual items, we do not need them to subscribe any event
-                if (barEditItem != null && barEditItemID != EclipseRibbonItemID.RibbonBarItemScanSettingsRodChromaSpot
+                // An item found under two IDs (the scan profile bar's box) is subscribed once, under the ID its Tag holds.
+                if (barEditItem != null && barEditItemID.Equals(barEditItem.Tag) && barEditItemID != EclipseRibbonItemID.RibbonBarItemScanSettingsRodChromaSpot
                     && barEditItemID != EclipseRibbonItemID.RibbonBarItemScanSettingsRodChromaDown)
                 {
                     // These two handlers keep ShownEditorRibbonItemID current for

@@ -426,9 +426,8 @@ namespace Galtarix.Eclipse.MainForm
           item = barButtonItemNewScanProfile;
           break;
         case EclipseRibbonItemID.NewScanProfileButton:
-          // Resolved by the express scan profile toolbar with the same identifier, like the other
-          // Button variants.
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.NewScanProfileButton);
+          // Resolved by the express scan profile toolbar, which knows it by its _TOOLSTRIP identifier.
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCANPROFILE_NEW_TOOLSTRIP);
           break;
         case EclipseRibbonItemID.OpenJob:
           item = barButtonItemOpenJob;
@@ -546,13 +545,13 @@ namespace Galtarix.Eclipse.MainForm
           item = barButtonItemSaveScanProfile;
           break;
         case EclipseRibbonItemID.SaveScanProfileButton:
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.SaveScanProfileButton);
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCANPROFILE_SAVE_TOOLSTRIP);
           break;
         case EclipseRibbonItemID.SaveScanProfileAs:
           item = barButtonItemSaveScanProfileAs;
           break;
         case EclipseRibbonItemID.SaveScanProfileAsButton:
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.SaveScanProfileAsButton);
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCANPROFILE_SAVE_AS_TOOLSTRIP);
           break;
         case EclipseRibbonItemID.ScanAll:
           item = barButtonItemScanAll;
@@ -868,11 +867,11 @@ namespace Galtarix.Eclipse.MainForm
         case EclipseRibbonItemID.VRSCorrectionsColorSettings:
           item = barButtonItemVRSCorrectionsColorSettings;
           break;
-        // The profile combo and the show, hide and remove variants of the profile toolbar are all
-        // resolved by the toolbar with the same identifier. The result depends on what that
-        // toolbar exposes.
+        // The profile combo is the toolbar's ID_SCAN_IMAGES_PROFILENAME box. The show, hide and
+        // remove variants of the profile toolbar are resolved by the toolbar with the same
+        // identifier. The result depends on what that toolbar exposes.
         case EclipseRibbonItemID.ScanProfileCombo:
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ScanProfileCombo);
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCAN_IMAGES_PROFILENAME);
           break;
         case EclipseRibbonItemID.ScanProfileToolBarAndHideButtons:
           item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ScanProfileToolBarAndHideButtons);
@@ -1065,7 +1064,7 @@ namespace Galtarix.Eclipse.MainForm
         // Both express profile edit identifiers are resolved by the toolbar rather than by fields
         // of this form.
         case EclipseRibbonItemID.BarEditItemExpressScanProfile:
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.BarEditItemExpressScanProfile);
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCAN_IMAGES_PROFILENAME);
           break;
         case EclipseRibbonItemID.BarEditItemProfile:
           item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.BarEditItemProfile);
@@ -1312,7 +1311,7 @@ namespace Galtarix.Eclipse.MainForm
           break;
         // The express scan profile label is also resolved by the toolbar.
         case EclipseRibbonItemID.BarStaticItemExpressScanProfile:
-          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.BarStaticItemExpressScanProfile);
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCAN_IMAGES_DISPLAYNAME);
           break;
         case EclipseRibbonItemID.BarStaticItemImageZoomScale:
           item = barStaticItemImageZoomScale;

@@ -176,6 +176,9 @@ namespace DevExpress.XtraBars
 			optionsBar.Changed = Place;
 			// The links show their items as they are when the bar shows (a tooltip's text, set after the tooltip, names a glyph-only item).
 			strip.VisibleChanged += (s, e) => { if (strip.Visible) foreach (BarItemLink l in itemLinks) l.Item.Refresh(); };
+			// Mono's overflow drop-down lays out, after the bar, an item that has come back from it onto the bar, and puts it
+			// at the bar's left edge over the others: the bar's items are placed again once its layout is done.
+			strip.LayoutCompleted += (s, e) => strip.LayoutEngine.Layout(strip, new LayoutEventArgs(strip, null));
 		}
 
 		public string BarName { get { return strip.Text; } set { strip.Text = value; } }

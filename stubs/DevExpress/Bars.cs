@@ -435,7 +435,12 @@ namespace DevExpress.XtraBars
 		public Font Font { get; set; }
 		public HorzAlignment CaptionAlignment { get; set; }
 
-		public RepositoryItem Edit { get { return edit; } set { edit = value; Refresh(); } }
+		/// <summary>A link already shown has the editor of the Edit it was shown with: a new Edit has the links' owner show them again.</summary>
+		public RepositoryItem Edit
+		{
+			get { return edit; }
+			set { edit = value; foreach (BarItemLink l in Links) if (l.View != null && l.Owner != null) l.Owner.Raise(CollectionChangeAction.Refresh, l); Refresh(); }
+		}
 
 		public object EditValue
 		{

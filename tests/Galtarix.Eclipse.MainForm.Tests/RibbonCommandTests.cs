@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
 using Galtarix.Eclipse.EclipseScanManagement;
 using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.ImagesViewers;
@@ -293,6 +294,27 @@ public partial class RibbonCommandTests
 			dialog.DialogResult = DialogResult.OK;
 		});
 		Assert.Equal(name, settings.CurrentScanProfileName);
+	}
+
+	[Fact]
+	public void ScanProfileBarSavesProfilesAsAndItsBoxListsAndLoadsThem()
+	{
+		OpenJobWithBatch();
+		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
+		Settle();
+		string gray = NewName("Gray"), color = NewName("Color");
+		Click(EclipseRibbonItemID.ScanSettingsColorModeGrayscale);
+		ClickAnswering(EclipseRibbonItemID.SaveScanProfileAsButton, dialog => AnswerName(dialog, gray));
+		Click(EclipseRibbonItemID.ScanSettingsColorModeColor);
+		ClickAnswering(EclipseRibbonItemID.SaveScanProfileAsButton, dialog => AnswerName(dialog, color));
+		Assert.Equal("FolderScan", Form.GetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile));
+		Assert.Equal(color, Form.GetValue(EclipseRibbonItemID.ScanProfileCombo));
+		ComboBoxEdit box = (ComboBoxEdit)((BarEditItemLink)Form.GetRibbonItem(EclipseRibbonItemID.ScanProfileCombo).Links[0]).ActiveEditor;
+		Assert.Contains(gray, box.Properties.Items.Cast<string>());
+		box.SelectedItem = gray;
+		Settle();
+		Assert.Equal(gray, settings.CurrentScanProfileName);
+		Assert.Equal("Grayscale", settings.GetValue(ScanSettingsID.OutputColorMode).ToString());
 	}
 
 	[Fact]

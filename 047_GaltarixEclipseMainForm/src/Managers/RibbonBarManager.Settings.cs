@@ -489,6 +489,9 @@ namespace Galtarix.Eclipse.MainForm
                     ScanSettingsManager.LoadScanProfile(text, ScanSettingsManager.CurrentScannerName);
                     m_jobsManager.ChangeJobSettings();
                     break;
+                case EclipseRibbonItemID.ScanProfileCombo:
+                    ScanSettingsManager.LoadScanProfile(text, ScanSettingsManager.CurrentScannerName);
+                    break;
                 case EclipseRibbonItemID.BarEditScanningDocument:
                     m_jobsManager.SetScanningDocument(text);
                     break;
@@ -697,6 +700,10 @@ namespace Galtarix.Eclipse.MainForm
             SetComboItems(EclipseRibbonItemID.BarEditItemScanSettingsPaperSize, ScanSettingsManager.PaperSize.EnabledValues.Select(size => size.ToString()));
             RibbonForm.SetValue(EclipseRibbonItemID.BarEditItemScanSettingsDPI, ScanSettingsManager.ActiveDPI.Value.ToString());
             RibbonForm.SetValue(EclipseRibbonItemID.BarEditItemScanSettingsPaperSize, ScanSettingsManager.PaperSize.Value.ToString());
+            // The scan profile bar shows the scanner, lists its profiles and shows the current one.
+            RibbonForm.SetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile, ScanSettingsManager.CurrentScannerName);
+            SetComboItems(EclipseRibbonItemID.ScanProfileCombo, ScanSettingsManager.GetScanProfileNameList(ScanSettingsManager.CurrentScannerName).Select(profile => profile.ProfileName));
+            RibbonForm.SetValue(EclipseRibbonItemID.ScanProfileCombo, ScanSettingsManager.CurrentScanProfileName);
             // The edit items show their settings' values (the job's, once it is opened).
             foreach (KeyValuePair<EclipseRibbonItemID, ScanSettingsID> edit in sm_scanSettingsEdits)
             {
