@@ -273,6 +273,8 @@ namespace Galtarix.Eclipse.JobsManagement
         /// <param name="e"></param>
         void Connection_ConnectionRecovered(object sender, ConnectionRecoveredArgs e)
         {
+            // The workflow proxy of the lost connection is built anew for the recovered one.
+            BatchWorkflowClient.TerminateWorkflowClient();
             if (this.CurrentJob != null)
             {
                 try

@@ -230,6 +230,8 @@ public partial class ServerTests : IClassFixture<ServerFixture>
 		Connection connection = Storage.Connection;
 		ConnectionRecoveredArgs recovered = null;
 		connection.ConnectionRecovered += (s, e) => recovered = e;
+		FindNextBatchOptions options = new FindNextBatchOptions { JobName = "Scan to Desktop" };
+		server.Jobs.NextBatchWorkflow(options);
 		ServerFixture.StopHost();
 		// The keep-alive ping finds the server gone: the connection faults and retries.
 		DateTime end = DateTime.Now.AddSeconds(60);
@@ -244,6 +246,8 @@ public partial class ServerTests : IClassFixture<ServerFixture>
 		Assert.NotNull(recovered);
 		Assert.Equal(ConnectionState.Connected, connection.State);
 		Assert.Contains("Scan to Desktop", Storage.GetJob(StorageMode.Auto).GetJobNames(false));
+		// The workflow answers on the recovered connection too.
+		server.Jobs.NextBatchWorkflow(options);
 	}
 
 	[Fact]
