@@ -246,5 +246,14 @@ public class IndexSetupTests
 		Assert.Equal("", Box(code).Text);
 		Assert.Equal("C777", typedFor.GetIndexValueData(code).Value);
 		Assert.Null(Jobs.CurrentDocument.GetIndexValueData(code).Value);
+
+		// The same at Close: the value is saved with the batch.
+		Box(code).Focus();
+		RibbonCommandTests.Settle();
+		Box(code).Text = "C888";
+		string batch = Jobs.CurrentBatch.Name;
+		m_commands.Click(EclipseRibbonItemID.Close);
+		Jobs.OpenBatch(batch);
+		Assert.Equal("C888", Jobs.CurrentBatch.Documents.Last().GetIndexValueData(code).Value);
 	}
 }

@@ -73,6 +73,7 @@ namespace Galtarix.Eclipse.GeneralUI
             m_jobsManager.IndexValueChanged += JobsManager_Changed;
             // A field's new label, type or choice values show at once.
             m_jobsManager.CurrentIndexFieldSettingsChanged += JobsManager_Changed;
+            m_jobsManager.CurrentBatchClosing += JobsManager_CurrentBatchClosing;
             FillFields();
         }
 
@@ -86,6 +87,7 @@ namespace Galtarix.Eclipse.GeneralUI
                 m_jobsManager.IndexFieldsListChanged -= JobsManager_Changed;
                 m_jobsManager.IndexValueChanged -= JobsManager_Changed;
                 m_jobsManager.CurrentIndexFieldSettingsChanged -= JobsManager_Changed;
+                m_jobsManager.CurrentBatchClosing -= JobsManager_CurrentBatchClosing;
                 m_jobsManager = null;
             }
             sm_instance = null;
@@ -196,17 +198,32 @@ namespace Galtarix.Eclipse.GeneralUI
         }
 
         /// <summary>
-        /// One row an index field of the job, with the current document's value.
+        /// A value typed into the focused box and not yet left (a ribbon click leaves the focus
+        /// there) is stored in the document it was typed for before its box goes, or its batch closes.
         /// </summary>
-        private void FillFields()
+        private void StoreFocusedValue()
         {
-            // A value typed into the focused box and not yet left (a ribbon click leaves the focus
-            // there) is stored in the document it was typed for before its box goes.
             Control focused = m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => control.Tag is Guid && control.ContainsFocus);
             if (focused != null)
             {
                 Box_ValueEntered(focused, EventArgs.Empty);
             }
+        }
+
+        private void JobsManager_CurrentBatchClosing(object sender, EventArgs e)
+        {
+            if (!m_ui.InvokeRequired)
+            {
+                StoreFocusedValue();
+            }
+        }
+
+        /// <summary>
+        /// One row an index field of the job, with the current document's value.
+        /// </summary>
+        private void FillFields()
+        {
+            StoreFocusedValue();
             m_filling = true;
             TableLayoutPanel panel = m_ui.FieldsPanel;
             panel.SuspendLayout();
