@@ -159,8 +159,16 @@ namespace Galtarix.Eclipse.GeneralUI
         /// </summary>
         public bool SelectNextField(bool forward)
         {
-            Control box = m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => control.Tag is Guid && control.ContainsFocus);
+            Control box = FocusedBox;
             return box != null && m_ui.FieldsPanel.SelectNextControl(box, forward, true, false, true);
+        }
+
+        /// <summary>
+        /// The field's box that has the focus; null when none has it.
+        /// </summary>
+        private Control FocusedBox
+        {
+            get { return m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => control.Tag is Guid && control.ContainsFocus); }
         }
 
         private static void Raise(EventHandler handler, object sender, EventArgs e)
@@ -203,7 +211,7 @@ namespace Galtarix.Eclipse.GeneralUI
         /// </summary>
         private void StoreFocusedValue()
         {
-            Control focused = m_ui.FieldsPanel.Controls.Cast<Control>().FirstOrDefault(control => control.Tag is Guid && control.ContainsFocus);
+            Control focused = FocusedBox;
             if (focused != null)
             {
                 Box_ValueEntered(focused, EventArgs.Empty);
