@@ -227,6 +227,26 @@ public class IndexSetupTests
 	}
 
 	[Fact]
+	public void ARefusedValueMarksTheBoxUntilAValidValueIsKeyedBack()
+	{
+		m_commands.OpenJobWithBatch();
+		NewField("Number", IndexFieldInfo.Type.SingleLine);
+		Guid number = Jobs.CurrentIndexField.Id;
+		Jobs.SetCurrentIndexFieldFormat("9(4)");
+		Jobs.NewDocument();
+		Form.ShowKFIViewer();
+		RibbonCommandTests.Settle();
+		Box(number).Focus();
+		RibbonCommandTests.Settle();
+		foreach (string text in new[] { "7201", "7201X", "7201" })
+		{
+			Box(number).Text = text;
+			Press(Box(number), Keys.Return);
+			Assert.Equal(text == "7201" ? SystemColors.Window : Color.MistyRose, Box(number).BackColor);
+		}
+	}
+
+	[Fact]
 	public void AValueTypedAndNotYetLeftStaysWithItsDocumentAtNewDocument()
 	{
 		m_commands.OpenJobWithBatch();

@@ -311,6 +311,7 @@ namespace Galtarix.Eclipse.GeneralUI
             IndexValueData value = document.GetIndexValueData(id);
             if ((value == null ? string.Empty : value.Value ?? string.Empty) == box.Text)
             {
+                box.BackColor = SystemColors.Window;
                 return;
             }
             try
