@@ -100,6 +100,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             m_jobsManager.DocumentsUnselected += JobsManager_DocumentsUnselected;
             m_jobsManager.CurrentPageChanged += JobsManager_CurrentPageChanged;
             m_jobsManager.CurrentDocumentChanged += JobsManager_CurrentPageChanged;
+            m_jobsManager.IndexValueChanged += JobsManager_IndexValueChanged;
 
             UpdateUI_Rebuild();
         }
@@ -120,6 +121,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             m_jobsManager.DocumentsUnselected -= JobsManager_DocumentsUnselected;
             m_jobsManager.CurrentPageChanged -= JobsManager_CurrentPageChanged;
             m_jobsManager.CurrentDocumentChanged -= JobsManager_CurrentPageChanged;
+            m_jobsManager.IndexValueChanged -= JobsManager_IndexValueChanged;
 
             Browser.ItemsSelectionRequested -= Browser_ItemsSelectionRequested;
             Browser.ItemsUnselectionRequested -= Browser_ItemsUnselectionRequested;
@@ -202,9 +204,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
                 foreach (DiskDocument document in batch.Documents)
                 {
                     GroupId groupId = new GroupId(document.Number);
-                    string strTitle = string.Format(document.PageCount == 1
-                        ? Properties.Resources.Title_DocumentFull_Singular
-                        : Properties.Resources.Title_DocumentFull_Plural, document.Number, document.PageCount);
+                    string strTitle = DocumentTitle(document);
                     string strTooltip = string.Format(document.PageCount == 1
                         ? Properties.Resources.ToolTip_Document_Singular
                         : Properties.Resources.ToolTip_Document_Plural, document.Number, document.PageCount);
@@ -236,6 +236,28 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             UpdateUI_CurrentPage();
         }
 
+        /// <summary>
+        /// "Document 1 (1 page)", followed by the "label: value" pairs of the fields shown in the
+        /// document title that have a value.
+        /// </summary>
+        private static string DocumentTitle(DiskDocument document)
+        {
+            List<string> values = new List<string>();
+            foreach (IndexField field in document.OfBatch.OfJob.IndexFields)
+            {
+                string value = field.ShowInDocTitle ? document.GetIndexValueData(field.Id).Value : null;
+                if (value != null)
+                {
+                    values.Add(string.Format(Properties.Resources.Msg_IndexValue, field.Label, value));
+                }
+            }
+
+            return string.Format(values.Count == 0
+                ? (document.PageCount == 1 ? Properties.Resources.Title_DocumentFull_Singular : Properties.Resources.Title_DocumentFull_Plural)
+                : (document.PageCount == 1 ? Properties.Resources.Title_DocumentFullWithValues_Singular : Properties.Resources.Title_DocumentFullWithValues_Plural),
+                document.Number, document.PageCount, string.Join(", ", values));
+        }
+
         private void UpdateUI_CurrentPage()
         {
             GroupId groupId = new GroupId(m_jobsManager.CurrentDocumentNumber);
@@ -251,6 +273,18 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
         private void JobsManager_BatchStructureChanged(object sender, EventArgs e)
         {
             RunOnUI(UpdateUI_Rebuild);
+        }
+
+        private void JobsManager_IndexValueChanged(object sender, IndexValueChangedEventArgs e)
+        {
+            RunOnUI(delegate
+            {
+                DiskDocument document = m_jobsManager.CurrentDocument;
+                if (document != null)
+                {
+                    Browser.SetGroupProperties(new GroupId(document.Number), DocumentTitle(document), null, null);
+                }
+            });
         }
 
         private void JobsManager_PagesChanged(object sender, EventArgs e)

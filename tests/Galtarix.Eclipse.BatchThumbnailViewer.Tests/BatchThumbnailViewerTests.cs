@@ -75,6 +75,19 @@ public class BatchThumbnailViewerTests : IClassFixture<ThumbnailEnvironment>
 	}
 
 	[Fact]
+	public void ADocumentTitleShowsTheValuesOfTheFieldsShownInDocumentTitles()
+	{
+		NewBatch();
+		Jobs.NewIndexField();
+		Jobs.SetCurrentIndexFieldLabel("Amount");
+		Jobs.SetCurrentIndexFieldShowInDocTitle(true);
+		Jobs.SetCurrentDocument(2);
+		Jobs.SetIndexValue(Jobs.CurrentIndexField.Id, "120.50", 100, true);
+		TestEnvironment.Pump(() => Browser.GetGroupAt(1).Name == "Document 2 (2 pages): Amount: 120.50");
+		Assert.Equal("Document 1 (2 pages)", Browser.GetGroupAt(0).Name);
+	}
+
+	[Fact]
 	public void ClickingSelectsAPageAndDraggingMovesIt()
 	{
 		List<DiskPage> pages = NewBatch();
