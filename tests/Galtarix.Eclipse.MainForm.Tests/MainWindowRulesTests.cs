@@ -89,6 +89,16 @@ public class MainWindowRulesTests
 	}
 
 	[Fact]
+	public void F2WithABlankNameIsRefusedByTheBatchStorage()
+	{
+		m_commands.OpenJobWithBatch();
+		int dialogs = m_window.Dialogs.Count;
+		m_commands.Answering(() => Raise(PickBatch(Jobs.CurrentBatch.Name), "OnKeyDown", new KeyEventArgs(Keys.F2)), dialog => RibbonCommandTests.AnswerName(dialog, " "));
+		RibbonCommandTests.Pump(() => m_window.Dialogs.Count > dialogs);
+		Assert.Contains("The batch name is empty.", m_window.Dialogs.Last());
+	}
+
+	[Fact]
 	public void ABatchLeftOpenIsRepairedAndOpenedOnlyWhenTheUserSaysYes()
 	{
 		m_commands.OpenJobWithBatch();

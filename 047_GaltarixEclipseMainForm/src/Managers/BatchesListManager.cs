@@ -235,7 +235,7 @@ namespace Galtarix.Eclipse.GeneralUI
             {
                 return;
             }
-            string name = Galtarix.Eclipse.MainForm.JobDialogs.AskName(m_ui, "Rename Batch", batch.Name);
+            string name = Galtarix.Eclipse.MainForm.JobDialogs.AskName(m_ui, "Rename Batch", batch.Name, true);
             if (name != null)
             {
                 m_jobsManager.RenameBatch(batch.Name, name);

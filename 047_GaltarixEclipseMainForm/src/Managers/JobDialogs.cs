@@ -9,7 +9,8 @@ namespace Galtarix.Eclipse.MainForm
     /// <summary>
     /// The small dialogs of the job commands: a name to type (new job, save as, rename), a name
     /// to pick (open job, delete job template), a yes/no question. Each returns null (false) when
-    /// cancelled.
+    /// cancelled; AskName also for a blank name, unless blank lets it through as "" for a storage
+    /// that checks the name itself.
     /// </summary>
     internal static class JobDialogs
     {
@@ -18,13 +19,13 @@ namespace Galtarix.Eclipse.MainForm
         public const string TemplateBoxName = "comboBoxTemplate";
         public const string NoTemplate = "(none)";
 
-        public static string AskName(IWin32Window owner, string title, string name)
+        public static string AskName(IWin32Window owner, string title, string name, bool blank = false)
         {
             using (Form dialog = CreateDialog(title))
             {
                 TextBox box = new TextBox { Name = NameBoxName, Text = name, Dock = DockStyle.Top };
                 dialog.Controls.Add(box);
-                return dialog.ShowDialog(owner) == DialogResult.OK && box.Text.Trim().Length > 0 ? box.Text.Trim() : null;
+                return dialog.ShowDialog(owner) == DialogResult.OK && (blank || box.Text.Trim().Length > 0) ? box.Text.Trim() : null;
             }
         }
 

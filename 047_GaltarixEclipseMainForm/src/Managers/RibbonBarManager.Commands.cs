@@ -464,7 +464,7 @@ namespace Galtarix.Eclipse.MainForm
 
         private void SaveScanProfileAs()
         {
-            string profileName = JobDialogs.AskName(RibbonForm.GetMainForm(), "Save Scan Profile As", ScanSettingsManager.CurrentScanProfileName);
+            string profileName = JobDialogs.AskName(RibbonForm.GetMainForm(), "Save Scan Profile As", ScanSettingsManager.CurrentScanProfileName, true);
             if (profileName != null)
             {
                 ScanSettingsManager.SaveCurrentScanSettingsToNewScanProfile(profileName);
