@@ -498,6 +498,9 @@ namespace Galtarix.Eclipse.MainForm
         case EclipseRibbonItemID.RemoveJobsFromList:
           item = barButtonItemRenameJob;
           break;
+        case EclipseRibbonItemID.barButtonItemRenameScanProfile:
+          item = expressScanProfileToolbar.GetBarItem(EclipseRibbonItemID.ID_SCANPROFILE_RENAME);
+          break;
         case EclipseRibbonItemID.RescanExpressScanProfiles:
           // The express scan profile list used for rescanning also belongs to the toolbar, not to
           // this form.

@@ -297,7 +297,7 @@ public partial class RibbonCommandTests
 	}
 
 	[Fact]
-	public void ScanProfileBarSavesProfilesAsAndItsBoxListsAndLoadsThem()
+	public void ScanProfileBarSavesAndRenamesProfilesAndItsBoxListsAndLoadsThem()
 	{
 		OpenJobWithBatch();
 		EScanSettingsManager settings = ReserveFolderScan().EScanSettingsManager;
@@ -315,6 +315,18 @@ public partial class RibbonCommandTests
 		Settle();
 		Assert.Equal(gray, settings.CurrentScanProfileName);
 		Assert.Equal("Grayscale", settings.GetValue(ScanSettingsID.OutputColorMode).ToString());
+		// Rename renames the current profile's file; the box lists and shows the new name.
+		string renamed = NewName("Renamed");
+		ClickAnswering(EclipseRibbonItemID.barButtonItemRenameScanProfile, dialog => AnswerName(dialog, renamed));
+		Assert.Equal(renamed, Form.GetValue(EclipseRibbonItemID.ScanProfileCombo));
+		Assert.Contains(renamed, box.Properties.Items.Cast<string>());
+		Assert.Single(Directory.GetFiles(m_window.Root, renamed + ".*", SearchOption.AllDirectories));
+		Assert.Empty(Directory.GetFiles(m_window.Root, gray + ".*", SearchOption.AllDirectories));
+		// A name that exists is refused with a message.
+		int dialogs = m_window.Dialogs.Count;
+		ClickAnswering(EclipseRibbonItemID.barButtonItemRenameScanProfile, dialog => AnswerName(dialog, color));
+		Pump(() => m_window.Dialogs.Count > dialogs);
+		Assert.Contains(color, m_window.Dialogs.Last());
 	}
 
 	[Fact]

@@ -107,6 +107,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.SaveScanProfileAsButton:
                 case EclipseRibbonItemID.DeleteScanProfile:
                 case EclipseRibbonItemID.DeleteScanProfileButton:
+                case EclipseRibbonItemID.barButtonItemRenameScanProfile:
                     return CommandNeeds.ScanSettings;
 
                 case EclipseRibbonItemID.NewBatch:
@@ -220,6 +221,7 @@ namespace Galtarix.Eclipse.MainForm
                 case EclipseRibbonItemID.NewScanProfileButton:
                 case EclipseRibbonItemID.SaveScanProfileAsButton:
                 case EclipseRibbonItemID.SaveScanProfileAs: return SaveScanProfileAs;
+                case EclipseRibbonItemID.barButtonItemRenameScanProfile: return RenameScanProfile;
                 case EclipseRibbonItemID.DeleteScanProfile:
                 case EclipseRibbonItemID.DeleteScanProfileButton: return () => ScanSettingsManager.DeleteCurrentScanProfile();
                 case EclipseRibbonItemID.SaveScanProfileButton:
@@ -468,6 +470,15 @@ namespace Galtarix.Eclipse.MainForm
             if (profileName != null)
             {
                 ScanSettingsManager.SaveCurrentScanSettingsToNewScanProfile(profileName);
+            }
+        }
+
+        private void RenameScanProfile()
+        {
+            string profileName = JobDialogs.AskName(RibbonForm.GetMainForm(), "Rename Scan Profile", ScanSettingsManager.CurrentScanProfileName);
+            if (profileName != null)
+            {
+                ScanSettingsManager.RenameCurrentScanProfileAs(profileName);
             }
         }
 
