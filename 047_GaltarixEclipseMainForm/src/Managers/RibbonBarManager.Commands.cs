@@ -475,7 +475,7 @@ namespace Galtarix.Eclipse.MainForm
 
         private void RenameScanProfile()
         {
-            string profileName = JobDialogs.AskName(RibbonForm.GetMainForm(), "Rename Scan Profile", ScanSettingsManager.CurrentScanProfileName);
+            string profileName = JobDialogs.AskName(RibbonForm.GetMainForm(), "Rename Scan Profile", ScanSettingsManager.CurrentScanProfileName, true);
             if (profileName != null)
             {
                 ScanSettingsManager.RenameCurrentScanProfileAs(profileName);
