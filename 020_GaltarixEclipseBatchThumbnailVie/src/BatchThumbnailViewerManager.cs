@@ -246,7 +246,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             foreach (IndexField field in document.OfBatch.OfJob.IndexFields)
             {
                 string value = field.ShowInDocTitle ? document.GetIndexValueData(field.Id).Value : null;
-                if (value != null)
+                if (!string.IsNullOrEmpty(value))
                 {
                     values.Add(string.Format(Properties.Resources.Msg_IndexValue, field.Label, value));
                 }
