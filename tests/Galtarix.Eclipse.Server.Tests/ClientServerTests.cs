@@ -6,6 +6,7 @@ using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseStorage;
 using Galtarix.Eclipse.EclipseStorage.Remote;
 using Galtarix.Eclipse.EclipseStorage.Shared;
+using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.JobsManagement;
 using Xunit;
 
@@ -53,6 +54,30 @@ public partial class ServerTests
 		while (header().Locked && DateTime.Now < end)
 			System.Threading.Thread.Sleep(1000);
 		Assert.False(header().Locked);
+	}
+
+	[Fact]
+	public void AdministratorStationsPublishJobWritesTheNewIndexFieldIntoTheServersJob()
+	{
+		JobsManager jobs = server.Jobs;
+		RoleType role = server.Settings.RoleType;
+		string job = "Publish " + Path.GetRandomFileName().Replace(".", "");
+		// Made on an indexer's station; then the station started with -role:administrator, the
+		// one shown Menu > Publish, adds a field and publishes the job.
+		server.Settings.RoleType = RoleType.Indexer;
+		try
+		{
+			server.NewJob(job);
+			server.Settings.RoleType = RoleType.Administrator;
+			jobs.NewIndexField();
+			jobs.SetCurrentIndexFieldLabel("Amount");
+			jobs.SaveCurrentJob();
+		}
+		finally
+		{
+			server.Settings.RoleType = role;
+		}
+		Assert.Contains("Amount", File.ReadAllText(Path.Combine(server.Root, "data", "Jobs", job, "D", "Job.JobProfile")));
 	}
 
 	// The workflow refuses a batch whose added empty document lacks the required field: the

@@ -62,7 +62,6 @@ namespace Galtarix.Eclipse.EclipseTools
         Reporter,
         ThickClient,
         Validator,
-        Worker,
 
         // Names other parts use for the values above.
         Admin = Standalone,
@@ -72,6 +71,8 @@ namespace Galtarix.Eclipse.EclipseTools
         Galtarix = None,
         Indexe = Indexer,
         Provider = Operator,
+        // The station that publishes: an administrator saves the jobs it publishes.
+        Worker = Administrator,
         RoleTypeDefault = None
     }
 
