@@ -10,9 +10,14 @@ rm -rf bin/TestResults && mkdir -p bin/TestResults
 # and the plug-in loaders look in the app domain's base folder, which must be bin/.
 # The results are read from each runner's XML: a Mono that fails while closing its X connection
 # after the tests have run does not count; an assembly with no results counts as failed.
+# Mono at times hangs unloading a runner's app domain (its timer thread aborted mid-sort) before the
+# results are written: such a runner is stopped after 15 minutes and run once more.
 for dll in bin/*.Tests.dll; do
   name=$(basename "$dll" .dll)
-  xvfb-run -a mono "$runner" "$dll" -noshadow -parallel none -xml "bin/TestResults/$name.xml" || true
+  for try in 1 2; do
+    xvfb-run -a timeout -k 10 900 mono "$runner" "$dll" -noshadow -parallel none -xml "bin/TestResults/$name.xml" || true
+    [ -f "bin/TestResults/$name.xml" ] && break
+  done
 done
 python3 - <<'PY'
 import glob, os, sys, xml.etree.ElementTree as ET
