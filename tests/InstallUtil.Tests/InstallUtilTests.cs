@@ -31,7 +31,8 @@ public class InstallUtilTests
 		File.WriteAllText(Path.Combine(install, "bin", "Galtarix.Eclipse.pdb"), "");
 		Environment.SetEnvironmentVariable("ZALNONO_STORE", Path.Combine(temp, "kcio.store"));
 		Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(temp, "registry"));
-		// What the MSI leaves in the registry.
+		// What the MSI leaves: the application's data folder and the registry values.
+		Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Galtarix", "Galtarix Express 3.3"));
 		string expressKey = Utils.GetExpressKeyPath(false);
 		using (RegistryKey key = Registry.LocalMachine.CreateSubKey(expressKey))
 		{
