@@ -101,6 +101,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             m_jobsManager.CurrentPageChanged += JobsManager_CurrentPageChanged;
             m_jobsManager.CurrentDocumentChanged += JobsManager_CurrentPageChanged;
             m_jobsManager.IndexValueChanged += JobsManager_IndexValueChanged;
+            m_jobsManager.CurrentIndexFieldSettingsChanged += JobsManager_CurrentIndexFieldSettingsChanged;
 
             UpdateUI_Rebuild();
         }
@@ -122,6 +123,7 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             m_jobsManager.CurrentPageChanged -= JobsManager_CurrentPageChanged;
             m_jobsManager.CurrentDocumentChanged -= JobsManager_CurrentPageChanged;
             m_jobsManager.IndexValueChanged -= JobsManager_IndexValueChanged;
+            m_jobsManager.CurrentIndexFieldSettingsChanged -= JobsManager_CurrentIndexFieldSettingsChanged;
 
             Browser.ItemsSelectionRequested -= Browser_ItemsSelectionRequested;
             Browser.ItemsUnselectionRequested -= Browser_ItemsUnselectionRequested;
@@ -283,6 +285,21 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
                 if (document != null)
                 {
                     Browser.SetGroupProperties(new GroupId(document.Number), DocumentTitle(document), null, null);
+                }
+            });
+        }
+
+        private void JobsManager_CurrentIndexFieldSettingsChanged(object sender, IndexFieldSettingChangedEventArgs e)
+        {
+            RunOnUI(delegate
+            {
+                DiskBatch batch = m_jobsManager.CurrentBatch;
+                if (batch != null)
+                {
+                    foreach (DiskDocument document in batch.Documents)
+                    {
+                        Browser.SetGroupProperties(new GroupId(document.Number), DocumentTitle(document), null, null);
+                    }
                 }
             });
         }

@@ -85,6 +85,9 @@ public class BatchThumbnailViewerTests : IClassFixture<ThumbnailEnvironment>
 		Jobs.SetIndexValue(Jobs.CurrentIndexField.Id, "120.50", 100, true);
 		TestEnvironment.Pump(() => Browser.GetGroupAt(1).Name == "Document 2 (2 pages): Amount: 120.50");
 		Assert.Equal("Document 1 (2 pages)", Browser.GetGroupAt(0).Name);
+		// Unticking the field drops its value from the titles at once.
+		Jobs.SetCurrentIndexFieldShowInDocTitle(false);
+		TestEnvironment.Pump(() => Browser.GetGroupAt(1).Name == "Document 2 (2 pages)");
 	}
 
 	[Fact]
