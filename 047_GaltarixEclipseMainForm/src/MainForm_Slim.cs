@@ -247,6 +247,10 @@ namespace Galtarix.Eclipse.MainForm
                     EclipseMessageBox.ShowMessage(e.Message);
                 }
             }
+
+            // The start reserves the preferred scanner for the job it opened, as a new job's
+            // settings reserve it, so Scan Settings' driver dialog opens without a scan first.
+            EclipseScanManager.ReserveScanner(AppSettingsManager.PreferenceScannerName);
         }
 
         /// <summary>

@@ -100,9 +100,11 @@ public class MainFormTests
 	{
 		EclipseMainForm form = m_window.Form;
 		// The welcome dialog of a first start, then one refusal for each command-line argument of the
-		// host process (the test runner's), which the main window reads as its own.
+		// host process (the test runner's), which the main window reads as its own, then the folder
+		// scanner's notice of an evaluation, as the start reserves it for the last job it opened.
 		Assert.Equal("WelcomeDialog", m_window.StartDialogs[0]);
-		Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Count(a => a.Trim() != ""), m_window.StartDialogs.Count - 1);
+		Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Count(a => a.Trim() != ""), m_window.StartDialogs.Count - 2);
+		Assert.Contains("FolderScan reads the pages", m_window.StartDialogs.Last());
 		Assert.True(form.Visible);
 		Assert.Equal(InitStatus.Initialized, EclipseMainForm.ApplicationStatus);
 		Assert.NotNull(form.GetRibbonTab(EclipseRibbonTabID.Ribbon_ScanSettings));

@@ -52,6 +52,27 @@ public partial class RibbonCommandTests
 	}
 
 	[Fact]
+	public void AfterARestartScanSettingsOpensTheFolderScanSetupWithTheJobsFolder()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		string job = Jobs.CurrentJob.Name, folder = Galtarix.Eclipse.Toolkit.ScannerSource.FolderScan.FolderPath;
+		Jobs.CloseJob();
+		// A new run: no scanner is reserved, and the start opens the last job.
+		EclipseScanManager.GetInstance().UnreserveScanner();
+		typeof(Galtarix.Eclipse.MainForm.MainForm).GetMethod("UpdateUI_OpenJobOrDialogBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(m_window.Form, null);
+		Settle();
+		Assert.Equal(job, Jobs.CurrentJob.Name);
+		string shown = null;
+		Assert.Equal("FolderScanDialog", ClickAnswering(EclipseRibbonItemID.ScanSettings, dialog =>
+		{
+			shown = Find(dialog, "textBoxFolder").Text;
+			dialog.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+		}));
+		Assert.Equal(folder, shown);
+	}
+
+	[Fact]
 	public void RescanInsertPutsTheSheetAfterTheCurrentPage()
 	{
 		OpenJobWithBatch();
