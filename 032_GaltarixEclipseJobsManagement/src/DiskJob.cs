@@ -1315,7 +1315,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
             lock (m_lock)
             {
-                // Writes only the session, under the same lock as Save.
+                // Writes the session, under the same lock as Save.
                 JobMetaDataArgs args = new JobMetaDataArgs(jobName, false);
                 args.WorkStation = this.Session.Workstation;
                 args.Type = JobMetaData.Session;
@@ -1325,6 +1325,14 @@ namespace Galtarix.Eclipse.JobsManagement
                 try
                 {
                     dicStream = GetDataStreams(args.Type);
+                    // GetDataStreams adds the header to every type, JobHeader being 0. A station
+                    // of a server leaves it out: its copy's LastWriteTime would take the place of
+                    // the one another station's publish stamped since, and IsJobUpdated would not
+                    // find the job newer, so the station would keep its old copy.
+                    if (Storage.AppMode == AppMode.Client)
+                    {
+                        dicStream.Remove((int)JobMetaData.Header);
+                    }
                     SaveDataStreams(args, dicStream);
                 }
                 finally

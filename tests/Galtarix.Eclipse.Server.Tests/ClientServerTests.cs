@@ -4,6 +4,7 @@ using System.Linq;
 using System.ServiceModel;
 using Galtarix.Eclipse.DataContract;
 using Galtarix.Eclipse.EclipseStorage;
+using Galtarix.Eclipse.EclipseStorage.Metadata;
 using Galtarix.Eclipse.EclipseStorage.Remote;
 using Galtarix.Eclipse.EclipseStorage.Shared;
 using Galtarix.Eclipse.EclipseTools;
@@ -78,6 +79,68 @@ public partial class ServerTests
 			server.Settings.RoleType = role;
 		}
 		Assert.Contains("Amount", File.ReadAllText(Path.Combine(server.Root, "data", "Jobs", job, "D", "Job.JobProfile")));
+	}
+
+	/// <summary>Runs a station's steps in its role; the fixture's role is given back after them.</summary>
+	void AsStation(RoleType role, Action steps)
+	{
+		RoleType before = server.Settings.RoleType;
+		server.Settings.RoleType = role;
+		try
+		{
+			steps();
+		}
+		finally
+		{
+			server.Settings.RoleType = before;
+		}
+	}
+
+	[Fact]
+	public void StationOpeningABatchGetsTheFieldAnotherStationPublishedAndKeepsItsValue()
+	{
+		JobsManager jobs = server.Jobs;
+		string job = "PO " + Path.GetRandomFileName().Replace(".", ""), name = null, path = null;
+		IndexField field = new IndexField { Label = "PONumber" };
+		// The job, with a one-page batch, made on an indexer's station; station B, an operator's, opens it.
+		AsStation(RoleType.Indexer, () =>
+		{
+			server.NewJob(job);
+			server.ScanPages(1);
+			name = jobs.CurrentBatch.Name;
+			path = jobs.CurrentBatch.BatchPath;
+			jobs.CloseJob();
+		});
+		AsStation(RoleType.Operator, () =>
+		{
+			// Opening the job opens its last batch again, which B closes.
+			jobs.OpenJob(job);
+			jobs.CloseBatch(true, true, false, false);
+		});
+		// Station A, an administrator's, adds the field, publishes the job and keys the field's
+		// value in the batch.
+		AsStation(RoleType.Administrator, () =>
+		{
+			DiskJob a = DiskJob.Load(job, false, null, true);
+			a.IndexFields = a.IndexFields.Concat(new[] { field }).ToArray();
+			a.Save(job, false);
+		});
+		IBatchStorage batches = Storage.GetBatch(StorageMode.Auto);
+		batches.Open(job, path, "a", "station-a");
+		DocumentList documents = DocumentList.Load(batches.GetBatchMetaData(job, path, BatchMetaData.DocumentsProfile));
+		documents.Documents[0].IndexValues.Add(field.Id, new IndexValueData(field.Id) { Value = "PO-88213" });
+		batches.SaveBatchMetaData(job, path, documents.DocumentsProfileData, BatchMetaData.DocumentsProfile, TransactionInfo.Default);
+		batches.Close(job, path, false);
+
+		// B's idle auto-save of its session (every 30 s), then B opens the batch and closes it.
+		AsStation(RoleType.Operator, () =>
+		{
+			jobs.SaveCurrentJobSession();
+			jobs.OpenBatch(name);
+			jobs.CloseBatch(true, true, false, false);
+		});
+		Assert.Contains("PO-88213", File.ReadAllText(Paths.BatchDocumentsProfileFullName(Paths.BatchDataPath(path))));
+		Assert.Contains(jobs.CurrentJob.IndexFields, f => f.Label == "PONumber");
 	}
 
 	// The workflow refuses a batch whose added empty document lacks the required field: the
