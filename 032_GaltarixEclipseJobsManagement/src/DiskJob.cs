@@ -1315,7 +1315,7 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
             lock (m_lock)
             {
-                // Writes the session, under the same lock as Save.
+                // Writes only the session, under the same lock as Save.
                 JobMetaDataArgs args = new JobMetaDataArgs(jobName, false);
                 args.WorkStation = this.Session.Workstation;
                 args.Type = JobMetaData.Session;
