@@ -158,6 +158,9 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
         public override void ShowPackedLayout(bool isPacked)
         {
             Browser.PackedGroupLayout = isPacked;
+            Browser.SuspendCustomLayout();
+            Browser.ResumeCustomLayout(true);
+            Browser.Invalidate();
         }
 
         public void Focus()

@@ -91,6 +91,21 @@ public class BatchThumbnailViewerTests : IClassFixture<ThumbnailEnvironment>
 	}
 
 	[Fact]
+	public void CompactThumbnailsAndThumbnailsLayTheDocumentsOutAtOnce()
+	{
+		NewBatch();
+		// Three documents of landscape pages, 1,2 | 3 | 4: the first two fit in one row of the pane.
+		Jobs.SetCurrentDocument(2);
+		Jobs.SplitFrom(2);
+		TestEnvironment.Pump(() => Browser.GroupCount == 3);
+		Rectangle oneARow = Browser.GetGroupAt(1).Bounds;
+		pane.Manager.ShowPackedLayout(true);
+		Assert.NotEqual(oneARow.Location, Browser.GetGroupAt(1).Bounds.Location);
+		pane.Manager.ShowPackedLayout(false);
+		Assert.Equal(oneARow, Browser.GetGroupAt(1).Bounds);
+	}
+
+	[Fact]
 	public void ClickingSelectsAPageAndDraggingMovesIt()
 	{
 		List<DiskPage> pages = NewBatch();
