@@ -233,6 +233,7 @@ public class IndexSetupTests
 		NewField("Number", IndexFieldInfo.Type.SingleLine);
 		Guid number = Jobs.CurrentIndexField.Id;
 		Jobs.SetCurrentIndexFieldFormat("9(4)");
+		NewField("Code", IndexFieldInfo.Type.SingleLine);
 		Jobs.NewDocument();
 		Form.ShowKFIViewer();
 		RibbonCommandTests.Settle();
@@ -244,6 +245,12 @@ public class IndexSetupTests
 			Press(Box(number), Keys.Return);
 			Assert.Equal(text == "7201" ? SystemColors.Window : Color.MistyRose, Box(number).BackColor);
 		}
+		// Tab enters a refused value once, as Return does, though it then leaves the box for Code: one message.
+		int dialogs = m_window.Dialogs.Count;
+		Box(number).Text = "72X";
+		Press(Box(number), Keys.Tab);
+		Assert.Equal(dialogs + 1, m_window.Dialogs.Count);
+		Assert.Equal(Color.MistyRose, Box(number).BackColor);
 	}
 
 	[Fact]

@@ -160,7 +160,11 @@ namespace Galtarix.Eclipse.GeneralUI
         public bool SelectNextField(bool forward)
         {
             Control box = FocusedBox;
-            return box != null && m_ui.FieldsPanel.SelectNextControl(box, forward, true, false, true);
+            // Tab's PreviewKeyDown has entered the box's value: leaving the box does not enter it again.
+            m_filling = true;
+            bool moved = box != null && m_ui.FieldsPanel.SelectNextControl(box, forward, true, false, true);
+            m_filling = false;
+            return moved;
         }
 
         /// <summary>
