@@ -250,7 +250,14 @@ namespace Galtarix.Eclipse.MainForm
 
             // The start reserves the preferred scanner for the job it opened, as a new job's
             // settings reserve it, so Scan Settings' driver dialog opens without a scan first.
+            // Loading the job's own scan settings again for the reservation changes nothing of
+            // the job, so its scan settings keep the changed flag the opening left.
+            bool isJobSettingsChanged = JobsManager.CurrentJob != null && JobsManager.CurrentJob.Settings.IsChanged;
             EclipseScanManager.ReserveScanner(AppSettingsManager.PreferenceScannerName);
+            if (JobsManager.CurrentJob != null)
+            {
+                JobsManager.CurrentJob.Settings.IsChanged = isJobSettingsChanged;
+            }
         }
 
         /// <summary>
