@@ -550,6 +550,18 @@ namespace Galtarix.Eclipse.MainForm
         }
 
         /// <summary>
+        /// Handles the ScanError event of the ScanManager control as the Toolkit does when no one
+        /// handles it: shows the error text and stops the scan.
+        /// </summary>
+        /// <param name="sender">The source of the event.</param>
+        /// <param name="e">The <see cref="Galtarix.Eclipse.Toolkit.ScanErrorArgs"/> instance containing the event data.</param>
+        public void ScanManager_ScanError(object sender, ScanErrorArgs e)
+        {
+            EclipseMessageBox.ShowError(e.Message);
+            e.Cancel = true;
+        }
+
+        /// <summary>
         /// Handle the skin changed event.
         /// </summary>
         /// <param name="sender">The sender.</param>

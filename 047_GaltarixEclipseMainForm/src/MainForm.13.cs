@@ -592,6 +592,7 @@ namespace Galtarix.Eclipse.MainForm
 
             // scan manager
             EclipseScanManager.ScanStatusChanged += ScanManager_ScanStatusChanged;
+            EclipseScanManager.ScanError += ScanManager_ScanError;
 
             // tooltip controller
             toolTipControllerMain.GetActiveObjectInfo += toolTipController1_GetActiveObjectInfo;

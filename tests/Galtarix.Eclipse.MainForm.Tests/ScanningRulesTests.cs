@@ -166,4 +166,16 @@ public partial class RibbonCommandTests
 		ClickAndWait(EclipseRibbonItemID.ScanAll, () => Jobs.CurrentBatch.PageCount == pages + 2);
 		Assert.Equal(documents + (pages == 0 ? 2 : 1), Jobs.CurrentBatch.DocumentCount);
 	}
+
+	[Fact]
+	public void AScanWhoseFolderIsGoneShowsTheErrorOnce()
+	{
+		OpenJobWithBatch();
+		ScanFolder(1);
+		Directory.Delete(Galtarix.Eclipse.Toolkit.ScannerSource.FolderScan.FolderPath, true);
+		int shown = m_window.Dialogs.Count;
+		ClickAndWait(EclipseRibbonItemID.ScanAll, () => true);
+		Settle();
+		Assert.Single(m_window.Dialogs.Skip(shown), d => d.Contains(Galtarix.Eclipse.Toolkit.ToolkitManager.StatusToErrorText(-135)));
+	}
 }
