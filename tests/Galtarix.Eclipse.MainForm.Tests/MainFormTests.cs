@@ -30,6 +30,8 @@ public sealed class MainWindow : IDisposable
 	public bool Answering;
 	/// <summary>The dialogs of the start.</summary>
 	public readonly List<string> StartDialogs;
+	/// <summary>Whether the job the start opened was changed when the start ended.</summary>
+	public readonly bool StartJobChanged;
 
 	public MainWindow()
 	{
@@ -72,6 +74,7 @@ public sealed class MainWindow : IDisposable
 		started = true;
 		Application.DoEvents();
 		StartDialogs = Dialogs.ToList();
+		StartJobChanged = Galtarix.Eclipse.JobsManagement.JobsManager.GetInstance().CurrentJob.IsChanged;
 	}
 
 	public void Dispose()
@@ -105,6 +108,8 @@ public class MainFormTests
 		Assert.Equal("WelcomeDialog", m_window.StartDialogs[0]);
 		Assert.Equal(Environment.GetCommandLineArgs().Skip(1).Count(a => a.Trim() != ""), m_window.StartDialogs.Count - 2);
 		Assert.Contains("FolderScan reads the pages", m_window.StartDialogs.Last());
+		// The reservation loads the opened job's own scan settings again: the job is not changed.
+		Assert.False(m_window.StartJobChanged);
 		Assert.True(form.Visible);
 		Assert.Equal(InitStatus.Initialized, EclipseMainForm.ApplicationStatus);
 		Assert.NotNull(form.GetRibbonTab(EclipseRibbonTabID.Ribbon_ScanSettings));

@@ -63,8 +63,6 @@ public partial class RibbonCommandTests
 		typeof(Galtarix.Eclipse.MainForm.MainForm).GetMethod("UpdateUI_OpenJobOrDialogBox", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(m_window.Form, null);
 		Settle();
 		Assert.Equal(job, Jobs.CurrentJob.Name);
-		// The reservation loads the job's own scan settings again: the job is not changed.
-		Assert.False(Jobs.CurrentJob.IsChanged);
 		string shown = null;
 		Assert.Equal("FolderScanDialog", ClickAnswering(EclipseRibbonItemID.ScanSettings, dialog =>
 		{
