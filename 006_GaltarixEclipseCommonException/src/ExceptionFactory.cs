@@ -47,7 +47,7 @@ namespace Galtarix.Eclipse.CommonException
                 // The detail dictionary travels inside the fault message, so the fault is rebuilt
                 // as a MessageFault to read it back.
                 MessageFault messageFault = fault.CreateMessageFault();
-                IDictionary data = messageFault.GetDetail<IDictionary>();
+                IDictionary data = messageFault.HasDetail ? messageFault.GetDetail<IDictionary>() : null;
                 // The fault's message text is passed as the reason, but it is used only when the
                 // code is zero.
                 return CreateException(errorcode, data, fault.Message);

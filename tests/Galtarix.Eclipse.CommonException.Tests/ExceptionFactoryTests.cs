@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ServiceModel;
 using Galtarix.Eclipse.CommonException;
 using Xunit;
 
@@ -15,6 +16,14 @@ public class ExceptionFactoryTests
 
         Assert.Equal((int)ConnectionExceptionEnum.EXPRESSSERVER_NOT_COMPATIBLE, client.ErrorCode);
         Assert.Contains("The server version is <3.4.0>, and Thick Client version is <3.3.1>.", client.Message);
+    }
+
+    [Fact]
+    public void FaultWithACodeAndNoDetailGivesTheCodesException()
+    {
+        var fault = new FaultException(new FaultReason("in use"), new FaultCode(((int)BatchExceptionEnum.Batch_BatchInUse).ToString()));
+
+        Assert.Equal((int)BatchExceptionEnum.Batch_BatchInUse, ExceptionFactory.CreateException(fault).ErrorCode);
     }
 
     [Fact]
