@@ -357,10 +357,6 @@ namespace Galtarix.Eclipse.EclipseScanManagement
                               BarcodeFormatAction);
                 AddController(BarcodeMaxLength, "BarcodeMaximumLeng",
                               BarcodeMaximumLengthAction);
-                // BarcodeMaxLength is registered a second time under the same name, this time with
-                // the raw-image colour mode handler.
-                AddController(BarcodeMaxLength, "BarcodeMaximumLeng",
-                              ERawImageColorModeAction);
                 AddController(DeleteSheetWithPatchCode, "DeleteSheetWithPatchCode",
                               DeleteSheetWithPatchCodeAction);
                 AddController(DocumentSeparationBarcodeTypeFlags, "DocumentSeparationBarcodeTypeFlags",
