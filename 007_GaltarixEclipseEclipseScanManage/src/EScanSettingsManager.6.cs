@@ -333,7 +333,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         /// </summary>
         private void PatchCodeReading_ChangePropagated(object sender, ChangedEventArgs e)
         {
-            if(this.PatchCodeReading.Value)
+            if(e.Changes.ValueChanged && this.PatchCodeReading.Value)
             {
                 Orientation orientation = Orientation.Up | Orientation.Right | Orientation.Down | Orientation.Left;
                 SetValue(ScanSettingsID.PatchCodeSearchDirections, orientation);
