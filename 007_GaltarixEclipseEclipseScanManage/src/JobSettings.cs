@@ -349,7 +349,7 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 				FolderScan = new FolderScan();
 			}
 
-            Utilities.ConvertRoot(false, FolderScan.FolderPath);
+            FolderScan.FolderPath = Utilities.ConvertRoot(false, FolderScan.FolderPath);
 
 			// Deserialize Force Load Open Action
 			if (classVersion >= 3)

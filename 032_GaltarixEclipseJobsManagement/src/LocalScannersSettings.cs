@@ -181,9 +181,8 @@ namespace Galtarix.Eclipse.JobsManagement
             }
 
             FolderScan = deserializer.Read<FolderScan>("FolderScan");
-            // The return value is discarded, so FolderPath is not changed here; a null FolderScan
-            // throws.
-            Galtarix.VRS.UI.Common.Tools.Utilities.ConvertRoot(false, FolderScan.FolderPath);
+            // A null FolderScan throws.
+            FolderScan.FolderPath = Galtarix.VRS.UI.Common.Tools.Utilities.ConvertRoot(false, FolderScan.FolderPath);
 
             ScannerDriverSettingsList = deserializer.ReadDictionary<Dictionary<string, ControllerState>, string, ControllerState>("ScannerDriverSettingsList");
         }
