@@ -157,6 +157,16 @@ public class StorageTests : IDisposable
     }
 
     [Fact]
+    public void RenamingAProfileThatIsGoneKeepsTheProfileOfTheNewName()
+    {
+        ProfileStorageFacade profiles = Storage.GetProfile();
+        profiles.SaveScanProfile(Bytes("200 dpi"), "Scanner 1", "Forms");
+
+        Assert.ThrowsAny<IOException>(() => profiles.RenameScanProfile("Scanner 1", "Letters", "Forms"));
+        Assert.Equal("200 dpi", Text(profiles.GetScanProfile("Scanner 1", "Forms")));
+    }
+
+    [Fact]
     public void RenamedJobTakesItsBatchesAlongAndDeletedJobLeavesNothing()
     {
         SaveJob("Old", false, 1);

@@ -255,7 +255,10 @@ namespace Galtarix.Eclipse.EclipseStorage.Local
       string sourceProfilePath = Paths.GetScanProfileFullFileName(sourceProfileName, strScannerName, _info.ProfilesPath);
       string destinationProfilePath = Paths.GetScanProfileFullFileName(destinationProfileName, strScannerName, _info.ProfilesPath);
       // remove destination file
-      Utilities.DeleteFile(destinationProfilePath);
+      if (File.Exists(sourceProfilePath) && string.Compare(sourceProfilePath, destinationProfilePath, true) != 0)
+      {
+        Utilities.DeleteFile(destinationProfilePath);
+      }
       // move rename
       File.Move(sourceProfilePath, destinationProfilePath);
     }
