@@ -53,9 +53,9 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
 
         public static DocumentList Load( Stream stream )
         {
-            // The name passed here is "Documents", while DocumentsProfileData writes under
-            // "DocumentList".
-            return BinaryDeserializer.ReadStream<DocumentList>( stream, "Documents" );
+            // The name passed here is "DocumentList", the same root name that
+            // DocumentsProfileData writes under.
+            return BinaryDeserializer.ReadStream<DocumentList>( stream, "DocumentList" );
         }
 
         #endregion
