@@ -219,8 +219,8 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
                throw ex;
             }
          }
-         // Returns true whenever the setup branch is reached; the result of the setup comparison
-         // does not affect the return value.
+         // When the setup branch is reached, the result of the setup comparison decides the return
+         // value.
          if(checkValue >= 0 && !string.IsNullOrEmpty(SetupVersion))
          {
             try
@@ -231,7 +231,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
             {
                throw;
             }
-            return true;
+            return checkValue >= 0;
          }
          return false;
       }
