@@ -204,6 +204,8 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
 		{
 			if (this != null)
 			{
+				// The list may be shared with a live clone, so it is released without being cleared.
+				m_languages = null;
 				this.Dispose();
 			}
 		}
