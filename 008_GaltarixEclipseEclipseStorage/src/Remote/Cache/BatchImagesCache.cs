@@ -152,10 +152,10 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote.Cache
 
           if (img != null)
           {
-            // Setting ImageStream keeps a reference to the same stream that the finally block
-            // closes, so it has to be saved to file here before the close.
-            ret.ImageStream = img;
+            // The finally block closes this stream, so it is saved to file here before the close
+            // and ImageStream gets an in-memory copy read back from that file.
             img.SaveStreamToFile(imgPath, false);
+            ret.ImageStream = new MemoryStream(File.ReadAllBytes(imgPath));
           }
         }
         finally
