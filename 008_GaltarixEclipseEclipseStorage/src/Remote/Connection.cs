@@ -549,10 +549,14 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
             // outside it so that waiting threads can pump messages.
             lock( this.m_oLockReconnect )
             {
+                // Proxies seen before waiting; if another thread replaced them meanwhile and is
+                // connected again, this fault has already been handled.
+                ClientServiceClient oldClientSvc = this._clientSvc;
+
                 //wait, in case we are already reconnecting in another thread
                 WaitWhileReconnecting();
 
-                if( bRecreateServices )
+                if( bRecreateServices && !( this._clientSvc != oldClientSvc && this.State == ConnectionState.Connected ) )
                 {
                     //recreate the services in use
                     ResetServices();
@@ -732,7 +736,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
             catch ( Exception )
             {
                 // A failure part way through drops all proxies, so no half-built set is ever used;
-                // opened ones are not closed here.
+                // opened ones are aborted here.
                 ResetServices();
                 if ( this.State == ConnectionState.Connected )
                 {
@@ -744,12 +748,36 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
 
         private void ResetServices()
         {
+            AbortService( this._clientSvc );
+            AbortService( this._jobService );
+            AbortService( this._batchService );
+            AbortService( this._imageService );
+            AbortService( this._profileService );
+            AbortService( this._connectorService );
+
             this._clientSvc = null;
             this._jobService = null;
             this._batchService = null;
             this._imageService = null;
             this._profileService = null;
             this._connectorService = null;
+        }
+
+        private void AbortService<T>( ClientBase<T> svc ) where T : class
+        {
+            if ( svc == null )
+            {
+                return;
+            }
+            try
+            {
+                svc.InnerChannel.Faulted -= this.ServiceFaulted;
+                svc.Abort();
+            }
+            catch ( Exception ex )
+            {
+                LogManager.GetInstance().Log( this, ex, LogLevel2.Debug );
+            }
         }
 
         #region - timer ping -
