@@ -30,6 +30,9 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
         //store the dialog here to dismiss it later on
         private Form _autoResolveDialog;
 
+        //true from a show request until the matching close request
+        private volatile bool _showRequested;
+
         #endregion
 
         #region constructor
@@ -50,6 +53,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
             System.Windows.Forms.MethodInvoker mi = ShowModalAutoResolveDialog;
             // ShowDialog blocks until closed, so it is started asynchronously and hopped onto the
             // UI thread, keeping the reconnect loop running.
+            this._showRequested = true;
             mi.BeginInvoke( null, null );
         }
 
@@ -61,6 +65,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
         {
             //dismiss the connection recovery UI in a newly allocated thread, so to not block
             System.Windows.Forms.MethodInvoker mi = CloseModalAutoResolveDialog;
+            this._showRequested = false;
             mi.BeginInvoke( null, null );
         }
 
@@ -87,6 +92,12 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote
                     MainForm.BeginInvoke( (MethodInvoker)( () => { ShowModalAutoResolveDialog(); } ) );
                     return;
                 }
+            }
+
+            // A close requested before the dialog got here means it is no longer wanted.
+            if ( !this._showRequested )
+            {
+                return;
             }
 
             try
