@@ -156,6 +156,33 @@ public class StorageTests : IDisposable
         Assert.Throws<EclipseCommonException>(() => profiles.CheckScanProfile("Scanner 1", "Forms", true));
     }
 
+    // A forward-only stream whose connection drops once after its first bytes, as a network stream's may.
+    class DroppingStream : MemoryStream
+    {
+        bool dropped;
+        public DroppingStream(string text) : base(System.Text.Encoding.UTF8.GetBytes(text)) { }
+        public override bool CanSeek => false;
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            if (Position > 0 && !dropped)
+            {
+                dropped = true;
+                throw new IOException("connection lost");
+            }
+            return base.Read(buffer, offset, Math.Min(count, 4));
+        }
+    }
+
+    [Fact]
+    public void ProfileSaveCutOffHalfWayFailsAndKeepsTheSavedProfile()
+    {
+        ProfileStorageFacade profiles = Storage.GetProfile();
+        profiles.SaveScanProfile(Bytes("300 dpi"), "Scanner 1", "Letters");
+
+        Assert.Throws<IOException>(() => profiles.SaveScanProfile(new DroppingStream("200 dpi"), "Scanner 1", "Letters"));
+        Assert.Equal("300 dpi", Text(profiles.GetScanProfile("Scanner 1", "Letters")));
+    }
+
     [Fact]
     public void RenamingAProfileThatIsGoneKeepsTheProfileOfTheNewName()
     {

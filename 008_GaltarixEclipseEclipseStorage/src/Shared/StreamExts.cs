@@ -28,6 +28,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
         {
             var isBackupCreated = false;
             var isSuccessful = false;
+            var isInputRead = false;
             var _file = file;
             var bakFile = string.Empty;
             var folder = string.Empty;
@@ -70,13 +71,14 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
                             using (var output = new FileStream(tmpFileName, FileMode.Create, FileAccess.Write))
                             {
                                 // A seekable input is rewound so each retry writes the whole
-                                // content. A forward-only stream that failed part-way is retried
-                                // from where it stopped.
+                                // content. A forward-only stream that failed part-way is not
+                                // retried.
                                 if (input.CanSeek)
                                 {
                                     input.Seek(0, SeekOrigin.Begin);
                                 }
 
+                                isInputRead = true;
                                 input.CopyTo(output);
                                 output.Flush();
                             }
@@ -121,9 +123,9 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
                     }
                     finally
                     {
-                        // This runs after every attempt, not only the last, so the backup is gone
-                        // before any retry can restore from it.
-                        if (!string.IsNullOrEmpty(bakFile) && File.Exists(bakFile))
+                        // The backup is removed only after the last attempt, so every retry can
+                        // restore from it.
+                        if ((isSuccessful || i == retryNumber - 1 || (isInputRead && !input.CanSeek)) && !string.IsNullOrEmpty(bakFile) && File.Exists(bakFile))
                         {
                             try
                             {
@@ -135,12 +137,16 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
                         }
                     }
 
-                    // If all 10 attempts fail, the method returns without throwing and the caller
-                    // gets no sign of failure.
-                    if (isSuccessful)
+                    // A forward-only input that was partly read cannot be retried.
+                    if (isSuccessful || (isInputRead && !input.CanSeek))
                     {
                         break;
                     }
+                }
+
+                if (!isSuccessful)
+                {
+                    throw new IOException("Failed to save stream to file: " + file);
                 }
             }
         }
