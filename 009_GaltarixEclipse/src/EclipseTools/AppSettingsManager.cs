@@ -1696,10 +1696,11 @@ namespace Galtarix.Eclipse.EclipseTools
 			{
 				// The caller's paths are applied over the stored ones only when the file reads
 				// back as an object.
-				m_AppSettingsManager = TextDeserializer.ReadFile<AppSettingsManager>(strAppProfilePath, "AppSettings");
+				AppSettingsManager loadedSettings = TextDeserializer.ReadFile<AppSettingsManager>(strAppProfilePath, "AppSettings");
 
-				if (m_AppSettingsManager != null)
+				if (loadedSettings != null)
 				{
+						m_AppSettingsManager = loadedSettings;
 						m_AppSettingsManager.UserName = userName;
 						m_AppSettingsManager.JobsPath = jobsPath;
 						m_AppSettingsManager.BatchesPath = batchesPath;
