@@ -787,9 +787,14 @@ namespace Galtarix.Eclipse.EclipseTools
       {
         try
         {
-          // When there is no long year, the current year decides the month length, so day 29 of
-          // month 02 passes or fails depending on whether this year is a leap year.
-          daysInMonth = (yearLong == null ? CurrentCalendar.GetDaysInMonth(DateTime.Now.Year, month.Value) : CurrentCalendar.GetDaysInMonth(yearLong.Value, month.Value));
+          // When there is no long year, the nearest leap year from now decides the month length,
+          // so the longest form of each month is allowed.
+          int year = yearLong ?? CurrentCalendar.GetYear(DateTime.Now);
+          while (yearLong == null && !CurrentCalendar.IsLeapYear(year))
+          {
+            year++;
+          }
+          daysInMonth = CurrentCalendar.GetDaysInMonth(year, month.Value);
         }
         catch (Exception)
         {
