@@ -48,15 +48,27 @@ namespace Galtarix.Eclipse.EclipseTools
         public static int ReadInt32(this Stream stream)
         {
             byte[] data = new byte[4];
-            // Read may return fewer bytes than asked for. The rest of the buffer stays zero.
-            stream.Read(data, 0, 4);
+            // Read may return fewer bytes than asked for, so read until the buffer is full.
+            ReadFully(stream, data, 4);
             return BitConverter.ToInt32(data, 0);
+        }
+
+        private static void ReadFully(Stream stream, byte[] data, int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int read = stream.Read(data, offset, count - offset);
+                if (read == 0)
+                    throw new EndOfStreamException();
+                offset += read;
+            }
         }
 
         public static long ReadInt64(this Stream stream)
         {
             byte[] data = new byte[8];
-            stream.Read(data, 0, 8);
+            ReadFully(stream, data, 8);
             return BitConverter.ToInt64(data, 0);
         }
 
@@ -64,7 +76,7 @@ namespace Galtarix.Eclipse.EclipseTools
         {
             int length = ReadInt32(stream);
             byte[] data = new byte[length];
-            stream.Read(data, 0, length);
+            ReadFully(stream, data, length);
             return Encoding.Unicode.GetString(data);
         }
 
@@ -75,10 +87,12 @@ namespace Galtarix.Eclipse.EclipseTools
             long remainLength = length;
 
             // Loops because a single Read may return only part of the request. If the source ends
-            // early, Read returns 0 and the loop does not end.
+            // early, Read returns 0 and the loop stops.
             while (remainLength > 0)
             {
                 int count = stream.Read(data, 0, remainLength > 2048 ? 2048 : (int)remainLength);
+                if (count == 0)
+                    break;
                 memoryStreamm.Write(data, 0, count);
                 remainLength -= count;
             }
