@@ -134,6 +134,7 @@ namespace Galtarix.Eclipse.EclipseTools
             m_OEMResourceManager = OEMResourceManager;
             m_LogManager = logManager;
             CurrentTheme = theme;
+            BuildUpAllItemsIcons();
         }
         #endregion
 
@@ -149,6 +150,7 @@ namespace Galtarix.Eclipse.EclipseTools
             CurrentTheme = theme;
             m_LookAndFeelControl = lookAndFeelControl;
             m_LookAndFeelProperties = obj;
+            BuildUpAllItemsIcons();
 
             // The grid handler is attached and the control initialised only when both the control
             // and its grid exist. Calling this overload more than once on the singleton attaches
@@ -199,6 +201,7 @@ namespace Galtarix.Eclipse.EclipseTools
             // UserLookAndFeel.Default, so every control that follows the default look and feel
             // changes with it.
             DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(strThemeName);
+            BuildUpAllItemsIcons();
         }
 
         #region UpdateSelectedObject
