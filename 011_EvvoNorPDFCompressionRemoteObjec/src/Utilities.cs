@@ -91,6 +91,7 @@ namespace EvvoNor.PDFCompressionRemoteObject
                     using (Document destPDFDoc = new Document(tempDestPath))
                     {
                         destPDFDoc.InsertPages(-2, sourcePDFDoc, 0, -3, PageInsertFlags.All);
+                        iAppendedPageCount = sourcePDFDoc.NumPages;
                         // The destination is rewritten in place as a full, linearized save. An
                         // exception here leaves the error to the caller.
                         destPDFDoc.Save(SaveFlags.Full | SaveFlags.Linearized);
