@@ -82,9 +82,8 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Common {
 
         public DictionaryEntry<TKey, TValue> this[int index] {
             get { return _entries[index]; }
-            // Replaces the entry without updating _keys, so the mirrored key at this position can
-            // become stale.
-            set { _entries[index] = value; }
+            // Replaces the entry and updates the mirrored key at this position in _keys.
+            set { _entries[index] = value; _keys[index] = value.Key; }
         }
 
         public int Count {
