@@ -63,7 +63,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
 
             if (distinct)
             {
-                selectStatement = "SELECT DISTINCT FIRST " + topRows.ToString() + " " + columnsString + " FROM " + table;
+                selectStatement = "SELECT FIRST " + topRows.ToString() + " DISTINCT " + columnsString + " FROM " + table;
             }
             else
             {
@@ -108,7 +108,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 IFormatProvider actualCulture = Thread.CurrentThread.CurrentUICulture;
                 value = DateTime.Parse(value).ToString(@"yyyyMMdd", actualCulture);
-                condition = string.Format(@"CONVERT(CHAR(8)," + columnName + @", 112) LIKE '{0}'", value);
+                condition = string.Format(@"TO_CHAR(" + columnName + @", '%Y%m%d') LIKE '{0}'", value);
             }
             else
             {
@@ -131,7 +131,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 IFormatProvider actualCulture = Thread.CurrentThread.CurrentUICulture;
                 value = DateTime.Parse(value).ToString(@"yyyyMMdd", actualCulture);
-                condition = string.Format(@"CONVERT(CHAR(8)," + columnName + @", 112)='{0}'", value);
+                condition = string.Format(@"TO_CHAR(" + columnName + @", '%Y%m%d')='{0}'", value);
             }
             else
             {
