@@ -52,7 +52,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
       {
         for (int i = 0; i < orderByColumn.Length; i++)
         {
-          orderList += String.Format("{0},", StandardizeColumnName(orderByColumn[i]));
+          orderList += String.Format("{0},", StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC" : " ASC") : ""));
         }
         query = query + " ORDER BY " + orderList.Trim(new char[] { ',' });
         query += orderDesc ? " DESC" : " ASC";

@@ -74,7 +74,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
 			{			
 				for (int i = 0; i < orderByColumn.Length; i++)
 				{
-					orderBy += StandardizeColumnName(orderByColumn[i]) + ",";
+					orderBy += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
 				}		
 				mSelectQuery = mSelectQuery + " ORDER BY " + orderBy.Trim(new char[] { ',' });
 				mSelectQuery = mSelectQuery + (orderDesc ? " DESC" : " ASC");
@@ -224,7 +224,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 for (int i = 0; i < orderByColumn.Length; i++)
                 {
-                    orderBy += StandardizeColumnName(orderByColumn[i]) + ",";
+                    orderBy += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
                 }
                 mSelectQuery = mSelectQuery + " ORDER BY " + orderBy.Trim(new char[] { ',' });
                 mSelectQuery = mSelectQuery + (orderDesc ? " DESC" : " ASC");

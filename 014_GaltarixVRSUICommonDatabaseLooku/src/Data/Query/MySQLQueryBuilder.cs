@@ -77,7 +77,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 for (int i = 0; i < orderByColumn.Length; i++)
                 {
-                    orderString += StandardizeColumnName(orderByColumn[i]) + ",";
+                    orderString += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
                 }
                 selectStatement += " ORDER BY " + orderString.Trim(',');
                 selectStatement += orderDesc ? " DESC" : " ASC";
