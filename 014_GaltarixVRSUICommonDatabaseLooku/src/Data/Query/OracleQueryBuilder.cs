@@ -79,7 +79,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 selectStatement += " WHERE ";
             }
-            selectStatement = selectStatement + "ROWNUM <=" + topRows.ToString();
+            selectStatement = selectStatement + "1=1";
 
             if (orderByColumn != null && orderByColumn.Length > 0)
             {
@@ -90,6 +90,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
                 selectStatement += " ORDER BY " + orderString.Trim(',');
                 selectStatement += orderDesc ? " DESC" : " ASC";
             }
+            selectStatement = "SELECT * FROM (" + selectStatement + ") WHERE ROWNUM <=" + topRows.ToString();
             return selectStatement;
         }
 
