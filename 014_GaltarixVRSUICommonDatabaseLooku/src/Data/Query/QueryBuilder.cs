@@ -114,9 +114,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             }
 
             if (distinct)
-                mSelectQuery = "SELECT DISTINCT " + topRows.ToString() + " " + mSelectColumns + " FROM " + table;
+                mSelectQuery = "SELECT DISTINCT TOP " + topRows.ToString() + " " + mSelectColumns + " FROM " + table;
             else
-                mSelectQuery = "SELECT " + topRows.ToString() + " " + mSelectColumns + " FROM " + table;
+                mSelectQuery = "SELECT TOP " + topRows.ToString() + " " + mSelectColumns + " FROM " + table;
 
             if (!string.IsNullOrEmpty(likeValue))
             {
