@@ -171,5 +171,22 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Tests
             Assert.True(table.CheckForDuplication(new Dictionary<string, string> { { "code", "K0042" } }, false));
             Assert.False(table.CheckForDuplication(new Dictionary<string, string> { { "code", "K0043" } }, false));
         }
+
+        [Fact]
+        public void RowIsFoundByAllItsValuesWhenItsIndexValueRepeats()
+        {
+            DataTable data = new DataTable("customers");
+            data.Columns.Add("code");
+            data.Columns.Add("name");
+            data.Rows.Add("B1", "Borel");
+            data.Rows.Add("B1", "Borel Fils");
+            data.Rows.Add("A1", "Acme");
+            TableObject table = new TableObject { IndexField = "code" };
+            table.Data = data;
+
+            int index;
+            Assert.True(table.FindRowIndex(table.ExtractRowValue(1), out index));
+            Assert.Equal("Borel Fils", table.Rows[index]["name"]);
+        }
     }
 }

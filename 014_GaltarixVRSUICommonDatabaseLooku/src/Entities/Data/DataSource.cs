@@ -1034,7 +1034,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
         }
 
         /// <summary>
-        /// rowValues must hold an entry under the exact name of every working field that is a
+        /// rowValues must hold an entry under the lower-case name of every working field that is a
         /// column, or the indexer lookup fails. The caller's catch then handles it.
         /// </summary>
         private bool FindRowIndexWithOnlyIndexFieldAndDescriptionField(SimplifiedDictionary<string, string> rowValues, out int foundIndex)
@@ -1046,7 +1046,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
             int exeIndex          = -1;
             if (SearchController != null)
             {
-                startRow          = SearchController.LocateVisualIndex(rowValues[IndexField], true, out endRow);
+                startRow          = SearchController.LocateVisualIndex(rowValues[IndexField.ToLower()], true, out endRow);
             }
 
             // tracked values // each key value has format: value-|-value-|-value-|-... (value = field value)
@@ -1060,7 +1060,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
             {
                 if (Columns.Contains(field))
                 {
-                    rowValue += rowValues[field].ToLower() + "-|-";
+                    rowValue += rowValues[field.ToLower()].ToLower() + "-|-";
                 }
             }
 
@@ -1219,6 +1219,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
                 if (foundDuplicatedRecord)
                 {                    
                     foundIndex = ContainsBlankEntry() ? exeIndex + 1 : exeIndex;
+                    bFound = true;
                 }
                 else
                 {
