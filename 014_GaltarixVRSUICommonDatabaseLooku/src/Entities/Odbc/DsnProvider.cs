@@ -120,8 +120,13 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Odbc
 
             if (key != null)
             {
-                dsnDriverName = key.GetValue(dsnName).ToString();
+                object driverValue = key.GetValue(dsnName);
                 key.Close();
+                if (driverValue == null)
+                {
+                    return null;
+                }
+                dsnDriverName = driverValue.ToString();
             }
 
             String subItemLocation = ODBC_INI_LOC_IN_REGISTRY + dsnName;
