@@ -82,7 +82,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Indexing
             string val1;
 
             //Step 1: Find the first item long enough for the current level
-            while (startIndex < stopIndex)
+            while (startIndex <= stopIndex)
             {
                 // DBNull becomes an empty string here, so such rows are shorter than every level
                 // and are skipped.
@@ -97,7 +97,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Indexing
             }
 
             // No row in the range is long enough for this level, so nothing is indexed.
-            if (startIndex == stopIndex)
+            if (startIndex > stopIndex)
             {
                 return;
             }
