@@ -33,7 +33,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
         /// <summary>
         /// Holds the magnifier object reference
         /// </summary>
-        static T _magnifier;
+        T _magnifier;
 
         /// <summary>
         /// Holds the maximum active pages allowed
@@ -61,8 +61,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
         /// </summary>
         public T Magnifier
         {
-            // The magnifier is static, so every controller with the same T shares one magnifier
-            // and the last Init overwrites it.
+            // Each controller holds its own magnifier.
             get { return _magnifier; }
             set { _magnifier = value; }
         }
@@ -295,10 +294,10 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
             // The 'is' test already rejects null, so the later null check never changes the
             // result.
             if ((this._provider != null) &&
-                (PagingController<T>._magnifier is TableObject) &&
-                (PagingController<T>._magnifier != null))
+                (this._magnifier is TableObject) &&
+                (this._magnifier != null))
             {
-                (PagingController<T>._magnifier as TableObject).Data = (DataTable)this._provider.MagnifyingCollection;
+                (this._magnifier as TableObject).Data = (DataTable)this._provider.MagnifyingCollection;
             }
         }
 
