@@ -116,9 +116,8 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
         {
             get
             {
-                // Limited is false only when the bearing range covers rows 0 to Count - 1. The
-                // Collection setter sets the end to Count, so right after that setter this reports
-                // true.
+                // Limited is false only when the bearing range covers rows 0 to Count - 1, as it
+                // does right after the Collection setter.
                 return !(
                     this._startBearringIndex == 0 &&
                     this._endBearringIndex == DataHelper.Count(this.Collection) - 1);

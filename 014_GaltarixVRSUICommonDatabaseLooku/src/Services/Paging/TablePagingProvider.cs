@@ -42,8 +42,8 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
                 // filled from active pages.
                 this._magnifyingCollection = this._collection.Clone();
                 this.StartBearringIndex = 0;
-                // The end is Count here, not Count - 1, so Limited reports true until it is reset.
-                this.EndBearringIndex = DataHelper.Count(this._collection);
+                // The end is Count - 1, the last row, so Limited reports false until the range is narrowed.
+                this.EndBearringIndex = DataHelper.Count(this._collection) - 1;
             }
         }
         
@@ -55,8 +55,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
         {
             get 
             {
-                // Every read imports all active page rows again, so repeated reads add duplicate
-                // rows.
+                // Every read rebuilds the table from the active page rows.
                 CreateMagnifier();
                 return this._magnifyingCollection; 
             }
@@ -204,13 +203,12 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
             int difference = Math.Abs(i - this.ActivePageCount);
             if (i > ActivePageCount)
             {
-                // Starts one position before ActivePageCount, so the number of pages kept is
-                // ActivePageCount - 1.
-                this.ActivePages.RemoveRange(this.ActivePageCount - 1, difference);
+                // Starts at ActivePageCount, so the first ActivePageCount pages are kept.
+                this.ActivePages.RemoveRange(this.ActivePageCount, difference);
                 i = _magnifyingCollection.Rows.Count - 1;
-                // Trims rows above ActivePageCount * MaxItemPerPage; for example, 2 pages keep row
-                // indices 0 to 178.
-                while (i > ActivePageCount * MaxItemPerPage)
+                // Trims rows from ActivePageCount * MaxItemPerPage up; for example, 2 pages keep row
+                // indices 0 to 2 * MaxItemPerPage - 1.
+                while (i >= ActivePageCount * MaxItemPerPage)
                 {
                     //Remove from Magnifier
                     this._magnifyingCollection.Rows.RemoveAt(i--);
@@ -228,6 +226,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
             {
                 return;
             }
+            this._magnifyingCollection.Rows.Clear();
             // Pages are read in key-list order, which is their positional order, so the rows come
             // out in page order.
             foreach (int pageNumber in this.ActivePages.Keys)
