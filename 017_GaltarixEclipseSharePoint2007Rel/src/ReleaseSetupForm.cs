@@ -39,6 +39,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
         private IDocumentOutputConverter _docOutputConverter;
         private string[] _indexValues;
         private SortedList<string, IIndexField> _indexFields;
+        private IIndexField[] _indexFieldOrder;
         private ReleaseSettings _tempReleaseSettings = new ReleaseSettings();
         private String _currentDocumentNumber = string.Empty;
         private String _currentPageNumber = string.Empty;
@@ -155,6 +156,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
             // extract the index field definitions            
             _indexValues = new string[indexFields != null ? indexFields.Length : 0];
             _indexFields = new SortedList<string, IIndexField>(indexFields != null ? indexFields.Length : 0);
+            _indexFieldOrder = indexFields;
             indexFieldCombo.Items.Clear();
             // The leading empty entry lets a column be left unmapped.
             indexFieldCombo.Items.Add(String.Empty);
@@ -1362,10 +1364,10 @@ namespace Galtarix.Eclipse.SharePoint2007Release
 
         private void UpdateIndexValueDescription()
         {
-            // Numbering follows the label-sorted order of _indexFields and starts at 1.
+            // Numbering follows the caller's order of the index fields and starts at 1.
             for (int index = 0; index < _indexFields.Count; index++)
             {
-                if (_indexFields.Values[index].Required)
+                if (_indexFieldOrder[index].Required)
                 {
                     _indexValueDescription.Add(DefaultName.IndexValue.DescriptionOf(index + 1).ToLower());
                 }
