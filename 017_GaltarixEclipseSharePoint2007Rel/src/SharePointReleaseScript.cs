@@ -71,6 +71,8 @@ namespace Galtarix.Eclipse.SharePoint2007Release
             // The converter is located by the configured file type id. Release depends on it, so a
             // missing converter stops the release here.
             m_DocumentOutputConverter = Utilities.Locate<IDocumentOutputConverter>(exporters, m_Settings.Images_FileTypeId);
+            formatingDict.Clear();
+            defaultPatternDict.Clear();
 
             foreach (IIndexField indexField in indexFields)
             {
@@ -107,6 +109,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
         public object StartBatch(IBatch batch)
         {
             m_BatchName = batch.Name;
+            m_exportedDocuments.Clear();
             // The matches are kept for Release, which substitutes the same placeholders into
             // RootURL.
             ElementsMask = new Regex(Resources.PatternRootURL, RegexOptions.IgnoreCase);
@@ -356,8 +359,8 @@ namespace Galtarix.Eclipse.SharePoint2007Release
                 string tempStr = siteIndex > 0 ? destinationFolder.Substring(0, siteIndex) : String.Empty;
                 int docLibIndex = tempStr.IndexOf('/');
                 string docLib = docLibIndex > 0 ? tempStr.Substring(0, docLibIndex) : tempStr;
-                // The recorded queries build up across every document released by this instance,
-                // so the rollback reaches earlier documents too, not just this one.
+                // The recorded queries build up across every document released in the current
+                // batch, so the rollback reaches earlier documents of this batch too, not just this one.
                 m_connector.DeleteFiles(docLib, m_exportedDocuments);
 
                 // Rethrows after the rollback so the host still sees the original failure.
