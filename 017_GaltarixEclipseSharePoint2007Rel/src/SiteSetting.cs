@@ -140,6 +140,8 @@ namespace Galtarix.Eclipse.SharePoint2007Release
             // own lists. Adding to or removing from a clone's cache then leaves the original's
             // cache unchanged.
             SiteSetting result = (SiteSetting)MemberwiseClone();
+            result.m_DocProperties = new SortedList<string, FieldInfo>(m_DocProperties);
+            result.m_sDocProperties = new List<Mapping>(m_sDocProperties);
 
             if (SharepointFolderCache != null)
             {
@@ -395,7 +397,7 @@ namespace Galtarix.Eclipse.SharePoint2007Release
         /// since this a simple dictionary we can add whatever values we'd like for DocProperties to the SharePoint list; 
         /// while the SiteColumnMapping is limited to those fields that are present in the stored procedure.
         /// </summary>
-        private readonly SortedList<string, FieldInfo> m_DocProperties = new SortedList<string, FieldInfo>();
+        private SortedList<string, FieldInfo> m_DocProperties = new SortedList<string, FieldInfo>();
 
 
         /// <summary>
