@@ -35,6 +35,8 @@ namespace Galtarix.Eclipse.NORVOTIA.Adapter
             this.GaltarixPDFFiles = new PDFFilesAdapter();
 
             this.Values = new ValuesAdapter();
+
+            this.CustomStorageString = new Dictionary<string, string>();
             
 
         }
