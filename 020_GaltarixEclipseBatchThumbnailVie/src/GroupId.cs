@@ -33,6 +33,8 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
         /// Two ids are equal when their document numbers match, whatever the instance.
         /// </summary>
         public bool Equals(GroupId other) { return this.m_docNumber == other.m_docNumber; }
+
+        public override int GetHashCode() { return m_docNumber.GetHashCode(); }
         #endregion
     }
 }
