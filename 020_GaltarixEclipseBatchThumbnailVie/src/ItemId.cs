@@ -40,6 +40,11 @@ namespace Galtarix.Eclipse.BatchThumbnailViewer
             return this.m_pageNumber == other.m_pageNumber
                 && this.m_sheetNumber == other.m_sheetNumber;
         }
+
+        public override int GetHashCode()
+        {
+            unchecked { return (m_pageNumber * 397) ^ m_sheetNumber; }
+        }
         #endregion
     }
 }
