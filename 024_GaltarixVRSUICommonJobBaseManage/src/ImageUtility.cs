@@ -172,7 +172,7 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
                 h = (int)Math.Max((double)(img.Height) * resizer, 16);
 
                 // Indexed pixel formats would make Graphics.FromImage throw.
-                Bitmap bmp = new Bitmap(w, h, img.PixelFormat);
+                Bitmap bmp = new Bitmap(w, h, (img.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0 ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : img.PixelFormat);
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -198,7 +198,7 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
 			w = (int)Math.Max((double)(aBitmap.Width) * resizer, 16);
 			h = (int)Math.Max((double)(aBitmap.Height) * resizer, 16);
 
-            Bitmap bmp = new Bitmap(w, h, aBitmap.PixelFormat);
+            Bitmap bmp = new Bitmap(w, h, (aBitmap.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0 ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : aBitmap.PixelFormat);
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;

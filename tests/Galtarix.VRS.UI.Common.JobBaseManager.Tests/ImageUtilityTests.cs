@@ -60,6 +60,26 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager.Tests
         }
 
         [Fact]
+        public void PaletteImageGetsAThumbnail()
+        {
+            // A GIF loads as an 8-bit palette image.
+            MemoryStream gif = new MemoryStream();
+            using (Bitmap image = new Bitmap(400, 200))
+            using (Graphics g = Graphics.FromImage(image))
+            {
+                g.Clear(Color.White);
+                g.FillRectangle(Brushes.Black, 0, 0, 200, 200);
+                image.Save(gif, ImageFormat.Gif);
+            }
+
+            using (Bitmap thumbnail = ImageUtility.GetThumbnail(gif.ToArray(), 100))
+            {
+                Assert.Equal(new Size(100, 50), thumbnail.Size);
+                Assert.True(thumbnail.GetPixel(20, 25).GetBrightness() < 0.2f);
+            }
+        }
+
+        [Fact]
         public void PageImageIsLoadedForTheClipboard()
         {
             string file = CreatePage();
