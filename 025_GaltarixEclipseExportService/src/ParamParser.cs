@@ -18,9 +18,9 @@ namespace Galtarix.Eclipse.ExportService
 
             foreach (string arg in args.ToArray<string>())
             {
-                // ToUpper makes matching case-insensitive under the current culture; "/install"
+                // ToUpperInvariant makes matching case-insensitive regardless of culture; "/install"
                 // and "-Install" both match.
-                string param = arg.ToUpper();
+                string param = arg.ToUpperInvariant();
                 switch (param)
                 {
                     case "-INSTALL":
