@@ -181,11 +181,25 @@ namespace Galtarix.Eclipse.ExportService
                         }
 
                         // Start the service
-                        var services = ServiceController.GetServices();
-                        var service = services.FirstOrDefault(s => s.ServiceName == QuariFen.Name);
-                        if (service != null)
+                        try
                         {
-                            service.Start(); // Start service.
+                            var services = ServiceController.GetServices();
+                            var service = services.FirstOrDefault(s => s.ServiceName == QuariFen.Name);
+                            if (service != null)
+                            {
+                                service.Start(); // Start service.
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            ex = ex.InnerException ?? ex; // Log inner exception
+                            sm_LogManager.Log(null, ex, LogLevel2.LOGLEVEL_INFO);
+                            QuariFen.WriteEvent(ex.Message, EventLogEntryType.Error);
+                            if (!silent)
+                            {
+                                MessageBox.Show(ex.Message, Properties.Resources.ServiceDisplayName,
+                                    MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            }
                         }
                         return;
                     }
