@@ -54,7 +54,11 @@ namespace Galtarix.Eclipse.ExportService
         private void Connection_ConnectionRecovered(object sender, ConnectionRecoveredArgs e)
         {
             JobsManager.GetInstance().RefreshJobsList();
-            _releaseManager.NotifyAutoExport();
+            var releaseManager = _releaseManager;
+            if (releaseManager != null)
+            {
+                releaseManager.NotifyAutoExport();
+            }
         }
 
         /// <summary>
@@ -364,6 +368,7 @@ namespace Galtarix.Eclipse.ExportService
                     Stop();
                     return false;
                 }
+                mutex.ReleaseMutex();
             }
 
             // Check if Galtarix Express is running
