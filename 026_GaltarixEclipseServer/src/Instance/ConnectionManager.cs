@@ -23,8 +23,8 @@ namespace Galtarix.Eclipse.Server.Instance
 
         #region Variables
         /// <summary>
-        /// Keyed by connection ID. Writes and the indexer read in GetConnection take m_oLock, but
-        /// IsConnected reads it without taking the lock.
+        /// Keyed by connection ID. Writes and the reads in GetConnection and IsConnected take
+        /// m_oLock.
         /// </summary>
         private Dictionary<string, ConnectionInfo> m_oConnections = new Dictionary<string, ConnectionInfo>();
         private Object m_oLock = new Object();
@@ -110,9 +110,12 @@ namespace Galtarix.Eclipse.Server.Instance
         /// </summary>
         public bool IsConnected(string connectionID)
         {
-            // Not taken under m_oLock, so the answer can be stale by the time the caller acts on
+            // Taken under m_oLock, but the answer can be stale by the time the caller acts on
             // it.
-            return m_oConnections.ContainsKey(connectionID);
+            lock (m_oLock)
+            {
+                return m_oConnections.ContainsKey(connectionID);
+            }
         }
 
         /// <summary>
