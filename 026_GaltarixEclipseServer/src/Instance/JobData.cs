@@ -118,8 +118,16 @@ namespace Galtarix.Eclipse.Server.Instance
             // LoadBatchesOnDemand would skip the reload and stale entries would stay.
             if (bReloadBatches)
             {
-                _batches.Clear();
-                _batchesLoaded = false;
+                try
+                {
+                    _batchesLock.AcquireWriterLock();
+                    _batches.Clear();
+                    _batchesLoaded = false;
+                }
+                finally
+                {
+                    _batchesLock.ReleaseWriterLock();
+                }
                 LoadBatchesOnDemand();
             }
         }
@@ -252,14 +260,18 @@ namespace Galtarix.Eclipse.Server.Instance
                 try
                 {
                     _batchesLock.AcquireWriterLock();
+                    if (_batches.ContainsKey(newBatchPath) && !_batches.Comparer.Equals(batchPath, newBatchPath))
+                    {
+                        throw new ArgumentException("A batch with the same key already exists.", "newName");
+                    }
                     _batches.Remove(batchPath);
                     // The old header is cloned before the name changes so the updated event can
                     // report both old and new values.
                     oPreviousHeader = batch.Header.Clone();
 
                     batch.Header.BatchName = newName;
-                    // Add throws if newBatchPath is already a key; by then the old key has been
-                    // removed, so the batch is dropped from the dictionary and no event is raised.
+                    // newBatchPath is either free or the same key as the removed old path, so Add
+                    // does not meet an existing key here.
                     _batches.Add(newBatchPath, batch);
                     bExecute = true;
                 }
