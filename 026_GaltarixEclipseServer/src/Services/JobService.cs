@@ -384,15 +384,15 @@ namespace Galtarix.Eclipse.Server.Services {
             }
         }
         /// <summary>
-        /// Unlike the other methods, the lock and the cache removal here always use the job
-        /// namespace (false) for the lock, whatever the template flag is.
+        /// The lock and the cache removal here both use the namespace given by the template
+        /// flag.
         /// </summary>
         public void DeleteJob(string connectionID, string jobName, string jobBatchesPath, bool template) {
             bool oldJobIsUsed = false;
             try {
                 m_oConnMan.ValidateConnection(connectionID);
                 CheckJobExistance(jobName, template);
-                m_oDataMan.AcquireJobWriterLock(jobName, false);
+                m_oDataMan.AcquireJobWriterLock(jobName, template);
                 if (m_oDataMan.JobExists(jobName, template)) {
                     if (!m_oStorage.IsJobEmpty(jobBatchesPath))
                         throw ExceptionFactory.CreateException(JobExceptionEnum.DeleteNonEmptyJob);
@@ -410,7 +410,7 @@ namespace Galtarix.Eclipse.Server.Services {
             } finally {
                 // The in-memory job data is dropped only after the lock is released, and only when
                 // the storage delete succeeded. A rejected delete leaves the cached job in place.
-                m_oDataMan.ReleaseJobWriterLock(jobName, false);
+                m_oDataMan.ReleaseJobWriterLock(jobName, template);
                 if (oldJobIsUsed)
                     m_oDataMan.RemoveJobData(jobName, template);
             }
