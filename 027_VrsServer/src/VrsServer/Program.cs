@@ -197,7 +197,9 @@ namespace VrsServer
 			{
 				using (Process p = Process.GetProcessById(sm_nParentProcessID))
 				{
-					p.WaitForExit();
+					// Polled: under Mono, WaitForExit returns at once for a process that this one did not start.
+					while (!p.HasExited)
+						Thread.Sleep(500);
 					lock (sm_oLock)
 					{
 						sm_bParentExited = true;

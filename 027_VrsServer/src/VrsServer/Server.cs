@@ -163,7 +163,7 @@ namespace VrsServer
 			Galtarix.Eclipse.Toolkit.Storage.ImageStorage.Initialize();
 			this.LogMsg("Initialized image storage.");
 
-			while (true)
+			while (!m_bCancellationRequested)
 			{
 				// Get the next request from the queue
 				VrsRequest request = null;
@@ -205,10 +205,23 @@ namespace VrsServer
 							break;
 						}
 					}
-					catch
+					catch (Exception exc)
 					{
+						exitNow = true;
+
+						LogMsg(String.Format("{0} failed to ReceiveRequest, pid={1}, exception message={2}", 
+							"Server.ProcessRequests", nProcessId, exc.Message));
+
 						bCancellationRequested = m_bCancellationRequested;
 						if (bCancellationRequested)
+						{
+							break;
+						}
+						else if (nRetryFailedCallCount < remoteCallRetryLimit)
+						{
+							Thread.Sleep(100);
+						}
+						else
 						{
 							break;
 						}
