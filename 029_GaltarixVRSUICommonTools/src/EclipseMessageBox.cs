@@ -111,9 +111,14 @@ namespace Galtarix.VRS.UI.Common.Tools
             // hold a {0} to take the exception message.
             string format = string.IsNullOrEmpty(msg) ? "{0}" : msg;
 
-            // Only e.Message is formatted in here, and args is not passed on, so extra arguments
-            // given to the ShowException overloads are never used.
-            return ShowMessage(string.Format(format, e.Message), buttons, icon, defaultButton);
+            // e.Message is formatted in as {0}, followed by any extra arguments from {1} on.
+            object[] formatArgs = new object[(args == null ? 0 : args.Length) + 1];
+            formatArgs[0] = e.Message;
+            if (args != null)
+            {
+                args.CopyTo(formatArgs, 1);
+            }
+            return ShowMessage(string.Format(format, formatArgs), buttons, icon, defaultButton);
         }
 
 
