@@ -326,9 +326,8 @@ namespace Galtarix.VRS.UI.Common.Tools
         public static void SetSuperTip(BaseControl button, string tooltip)
         {
             ToolTipItem toolTip;
-            // If the tooltip exists but holds no items, Items[0] throws here and no new item is
-            // created.
-            if (button.SuperTip == null || button.SuperTip.Items[0] == null)
+            // If the tooltip exists but holds no items, a new item is created.
+            if (button.SuperTip == null || button.SuperTip.Items.Count == 0 || button.SuperTip.Items[0] == null)
             {
                 SuperToolTip superToolTip = new SuperToolTip();
                 ToolTipItem toolItem = new ToolTipItem();
@@ -345,7 +344,7 @@ namespace Galtarix.VRS.UI.Common.Tools
         public static void SetSuperTip(BarButtonItem button, string tooltip)
         {
             ToolTipItem toolTip;
-            if (button.SuperTip == null || button.SuperTip.Items[0] == null)
+            if (button.SuperTip == null || button.SuperTip.Items.Count == 0 || button.SuperTip.Items[0] == null)
             {
                 SuperToolTip superToolTip = new SuperToolTip();
                 ToolTipItem toolItem = new ToolTipItem();

@@ -639,7 +639,7 @@ namespace Galtarix.Eclipse.EclipseTools
         {
             ToolTipItem tList;
             //Just to confirm if we have control 
-            if((button.SuperTip == null) || (button.SuperTip.Items[0] == null))
+            if((button.SuperTip == null) || (button.SuperTip.Items.Count == 0) || (button.SuperTip.Items[0] == null))
             {
                 //if control doesn't have any should creat a new control
                 SuperToolTip stip = new SuperToolTip();
@@ -662,7 +662,7 @@ namespace Galtarix.Eclipse.EclipseTools
         {
             ToolTipItem tList;
             //Just to confirm if we have control 
-            if ((button.SuperTip == null) || (button.SuperTip.Items[0] == null))
+            if ((button.SuperTip == null) || (button.SuperTip.Items.Count == 0) || (button.SuperTip.Items[0] == null))
             {
                 //if control doesn't have any should creat a new control
                 SuperToolTip stip = new SuperToolTip();
