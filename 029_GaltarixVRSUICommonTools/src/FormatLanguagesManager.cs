@@ -624,7 +624,12 @@ namespace Galtarix.VRS.UI.Common.Tools
 					if (formatLanguagesList[i].Format.Equals("\""))
 					{
 						//quote
-						formatLanguagesList[i].Tag = format.Substring(1, format.IndexOf(formatLanguagesList[i].Format, 1)-1);
+						int closeQuote = format.IndexOf(formatLanguagesList[i].Format, 1);
+						if (closeQuote < 0)
+						{
+							return null;
+						}
+						formatLanguagesList[i].Tag = format.Substring(1, closeQuote - 1);
 					}
 					return formatLanguagesList[i];
 				}
