@@ -301,20 +301,27 @@ namespace Galtarix.VRS.UI.Common.Tools
       }
       catch (Exception exp)
       {
-        EventLog oEventLog = new EventLog();
-        oEventLog.Source = m_strAppName + ": " + exp.Message;
-        switch (eLogLevel)
+        try
         {
-          case LogLevel2.Error:
-          case LogLevel2.Fatal:
-            oEventLog.WriteEntry(Galtarix.VRS.UI.Common.Tools.Properties.Resources.LogInfo_WritingToEventLog, EventLogEntryType.Error);
-            break;
-          case LogLevel2.Warning:
-            oEventLog.WriteEntry(Galtarix.VRS.UI.Common.Tools.Properties.Resources.LogInfo_WritingToEventLog, EventLogEntryType.Warning);
-            break;
-          default:
-            oEventLog.WriteEntry(Galtarix.VRS.UI.Common.Tools.Properties.Resources.LogInfo_WritingToEventLog, EventLogEntryType.Information);
-            break;
+          EventLog oEventLog = new EventLog();
+          oEventLog.Source = m_strAppName + ": " + exp.Message;
+          switch (eLogLevel)
+          {
+            case LogLevel2.Error:
+            case LogLevel2.Fatal:
+              oEventLog.WriteEntry(Galtarix.VRS.UI.Common.Tools.Properties.Resources.LogInfo_WritingToEventLog, EventLogEntryType.Error);
+              break;
+            case LogLevel2.Warning:
+              oEventLog.WriteEntry(Galtarix.VRS.UI.Common.Tools.Properties.Resources.LogInfo_WritingToEventLog, EventLogEntryType.Warning);
+              break;
+            default:
+              oEventLog.WriteEntry(Galtarix.VRS.UI.Common.Tools.Properties.Resources.LogInfo_WritingToEventLog, EventLogEntryType.Information);
+              break;
+          }
+        }
+        catch (Exception)
+        {
+          // Logging must not throw to callers; the event log entry is skipped.
         }
       }
       finally
