@@ -164,10 +164,10 @@ namespace Galtarix.VRS.UI.Common.Tools
             // m_currentIndex are reported as done, and the ones above it as undone.
             for (int i = m_topIndex; i > startIndex; i--)
             {
-                // An entry holding a CompleteUndoableAction is the closing half of an action, so
+                // A completed entry is the closing half of an action, so
                 // its actor gets StartCleanup. An opening entry, which may hold a null action,
                 // gets EndCleanup. This mirrors the order that undo walks in.
-                if (m_actions[i].Action is CompleteUndoableAction)
+                if (m_actions[i].IsCompleted)
                 {
                     m_actions[i].Actor.StartCleanup(m_actions[i].Action as CompleteUndoableAction, i <= m_currentIndex);
                 }

@@ -118,7 +118,7 @@ namespace Galtarix.Eclipse.Tools
         {
           for (int i = m_topIndex; i > startIndex; i--)
           {
-            if (m_actions[i].Action is CompleteUndoableAction)
+            if (m_actions[i].IsCompleted)
               m_actions[i].Actor.StartCleanup(m_actions[i].Action as CompleteUndoableAction, i <= m_currentIndex);
             else
               m_actions[i].Actor.EndCleanup(m_actions[i].Action, i <= m_currentIndex);
