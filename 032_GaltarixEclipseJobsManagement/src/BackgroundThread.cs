@@ -16,9 +16,9 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             this._stopped = false;
             this._paused = false;
-            // The thread is created only once. A Thread cannot be started twice, so calling Start
-            // again after it has run throws.
-            if (this._innerThread == null)
+            // A Thread cannot be started twice, so a new one is created whenever the previous one
+            // is no longer running.
+            if (this._innerThread == null || !this._innerThread.IsAlive)
             {
                 this._innerThread = new Thread(InnerThreadProc)
                 {
@@ -70,7 +70,7 @@ namespace Galtarix.Eclipse.JobsManagement
                     {
                         Thread.Sleep(100);
                     }
-                    if (ThreadProc != null)
+                    if (ThreadProc != null && !this._stopped)
                     {
                         ThreadProc(state);
                     }
@@ -79,6 +79,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
                 catch (Exception)
                 {
+                    Thread.Sleep(200);
                 }
             }
         }
