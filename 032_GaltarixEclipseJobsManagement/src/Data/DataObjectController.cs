@@ -172,8 +172,7 @@ namespace Galtarix.Eclipse.JobsManagement.Data
 
       try
       {
-        this.FillDataSource(dataSource, dataSource.ActiveTableName, ignoreShowError);
-        return true;
+        return this.FillDataSource(dataSource, dataSource.ActiveTableName, ignoreShowError);
       }
       catch (Exception ex)
       {
@@ -204,10 +203,9 @@ namespace Galtarix.Eclipse.JobsManagement.Data
         // When a description column is set it is read with the distinct index column, so each
         // value keeps its label.
         if (!string.IsNullOrEmpty(dataSource.ActiveTable.DescriptionField))
-          this.FillDataSource(dataSource, dataSource.ActiveTableName, dataSource.ActiveTable.IndexField, dataSource.ActiveTable.DescriptionField);
+          return this.FillDataSource(dataSource, dataSource.ActiveTableName, dataSource.ActiveTable.IndexField, dataSource.ActiveTable.DescriptionField);
         else
-          this.FillDataSource(dataSource, dataSource.ActiveTableName, dataSource.ActiveTable.IndexField);
-        return true;
+          return this.FillDataSource(dataSource, dataSource.ActiveTableName, dataSource.ActiveTable.IndexField);
       }
       catch (Exception ex)
       {
