@@ -1707,7 +1707,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
 		internal void MoveCurrentIndexFieldUp()
 		{
-			if (CurrentIndexFieldPosition <= 1) return;
+			if (CurrentIndexFieldPosition <= 0) return;
 			_indexFields.Reverse(CurrentIndexFieldPosition - 1, 2);
 			Profile.IndexFields.Reverse(CurrentIndexFieldPosition - 1, 2);
 
