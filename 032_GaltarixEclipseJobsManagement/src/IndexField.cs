@@ -718,7 +718,8 @@ namespace Galtarix.Eclipse.JobsManagement
                     // Check if the information has been queried and cached or not
                     if (this.CachedOdbcIndexValues.ContainsKey(retVal))
                     {
-                        doc.OdbcIndexValues.Clear();
+                        if (!object.ReferenceEquals(doc.OdbcIndexValues, this.CachedOdbcIndexValues[retVal]))
+                            doc.OdbcIndexValues.Clear();
                         doc.OdbcIndexValues = this.CachedOdbcIndexValues[retVal];
                     }
                     else
