@@ -114,7 +114,7 @@ namespace Galtarix.Eclipse.JobsManagement
                         || onPage == IndexFieldsList[iIndex].OnPage)
                     {
                         // With correct match score.
-                        if (!CanClassificationPage(onPage + 1, false))
+                        if (!CanClassificationPage(IndexFieldsList[iIndex].OnPage, false))
                         {
                             continue;
                         }
@@ -301,6 +301,8 @@ namespace Galtarix.Eclipse.JobsManagement
 
             try
             {
+                ZonalOCRHelper.SetLanguageList(languages);
+
                 if (page.Page.VrsResults.BarcodeNumFound > 0)
                 {
                     for (int i = 0; i < indexes.Length; i++)
