@@ -426,11 +426,12 @@ namespace Galtarix.Eclipse.JobsManagement
 
                 Manager.OnTaskStarted(progressInfo);
 
+                BatchState backup = item.Undoable ? new BatchState(batch) : null;
+
                 // Does the rotation.
                 SortedList<int, List<int>> pages = batch.RotatePages(callBack, item.Pages, item.RotateAngle);
 
                 // Adds the undoable action.
-                BatchState backup = item.Undoable ? new BatchState(batch) : null;
 
                 if (item.Undoable)
                 {
@@ -474,11 +475,12 @@ namespace Galtarix.Eclipse.JobsManagement
 
                 Manager.OnTaskStarted(progressInfo);
 
+                BatchState backup = item.Undoable ? new BatchState(batch) : null;
+
                 // Does the rotation.
                 SortedList<int, List<KeyValuePair<int, VrsCorrectionData>>> pages = batch.AutoRotatePages(callBack, item.Pages);
 
                 // Adds the undoable action.
-                BatchState backup = item.Undoable ? new BatchState(batch) : null;
 
                 if (item.Undoable)
                 {
