@@ -61,7 +61,7 @@ namespace Galtarix.Eclipse.JobsManagement
             OnBatchDocumentCountChanged();
 
             // Set as current new document
-            SetCurrentDocument(docNumber + 1);
+            SetCurrentDocument(docNumber);
 
             if (addToUndoList)
             {

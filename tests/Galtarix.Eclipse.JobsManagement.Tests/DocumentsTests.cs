@@ -106,6 +106,18 @@ public class DocumentsTests
 	}
 
 	[Fact]
+	public void DocumentInsertedBeforeTheCurrentOneBecomesTheCurrentDocument()
+	{
+		env.NewJob("Docs " + Path.GetRandomFileName());
+		Jobs.NewDocument();
+		DiskDocument first = Jobs.CurrentDocument;
+		Jobs.InsertDocumentBefore();
+		Assert.Equal(2, Jobs.CurrentBatch.DocumentCount);
+		Assert.Equal(1, Jobs.CurrentDocument.Number);
+		Assert.NotSame(first, Jobs.CurrentDocument);
+	}
+
+	[Fact]
 	public void CurrentPageIsRotatedAndUndoTurnsItBack()
 	{
 		ScanNewJob(1);
