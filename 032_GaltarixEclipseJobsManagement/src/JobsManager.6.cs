@@ -514,7 +514,9 @@ namespace Galtarix.Eclipse.JobsManagement
                 return false;
 
             DiskBatch sourceBatch = CurrentBatch;
-            // CurrentBatch is used without a null check here, unlike most other members.
+            // With no open batch there is nothing to swap.
+            if (sourceBatch == null)
+                return false;
             SortedList<int, List<int>> pages = sourceBatch.SelectedSheets();
             foreach (KeyValuePair<int, List<int>> doc in pages)
             {
