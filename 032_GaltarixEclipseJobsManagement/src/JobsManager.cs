@@ -883,7 +883,10 @@ namespace Galtarix.Eclipse.JobsManagement
 
             // The returned header is stored in memory only, without writing it back through
             // storage, and a status change event is raised for it.
-            SaveBatchHeader(jobName, batchName, toReturn, true);
+            if (toReturn != null)
+            {
+                SaveBatchHeader(jobName, batchName, toReturn, true);
+            }
             return toReturn;
         }
 
