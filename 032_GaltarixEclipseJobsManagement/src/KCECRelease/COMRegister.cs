@@ -75,9 +75,13 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
             try
             {
                 // A connector whose setup and release components live in the same module (compared
-                // case-insensitively) is registered only once, by the setup pass above; the
-                // release ProgID is then never validated.
+                // case-insensitively) is unregistered only once, by the setup pass above; when
+                // registering, the module is passed again so the release ProgID is validated.
                 if (!connector.SetupModule.Equals(connector.ReleaseModule, StringComparison.InvariantCultureIgnoreCase))
+                {
+                    RegisterModule(connector, bRegister, false);
+                }
+                else if (bRegister)
                 {
                     RegisterModule(connector, bRegister, false);
                 }
