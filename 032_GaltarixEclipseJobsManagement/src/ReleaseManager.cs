@@ -1071,11 +1071,10 @@ namespace Galtarix.Eclipse.JobsManagement
                 while (true)
                 {
                     ReleaseWorkItem item = null;
-                    lock (Manager)
+                    lock (Manager.m_ForegroundExpLock)
                     {
-                        // Export, CancelAll and Exit set this flag under m_ForegroundExpLock, but
-                        // this loop reads it under a lock on the manager. The two locks do not
-                        // exclude each other.
+                        // Export, CancelAll and Exit set this flag under m_ForegroundExpLock, and
+                        // this loop reads it and the queue under the same lock.
                         if (Manager.IsCancelAll)
                         {
                             // The flag is reset here, so the next Export call sees false. Because
@@ -1140,7 +1139,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 lock (Manager)
                 {
-                    // IsReleasing stays true until the flow calls OnReleaseBatchStopped. IsRunning
+                    // IsReleasing stays true until OnReleaseBatchStopped is called. IsRunning
                     // uses it to cover the gap after an item has left WorkItems but before its
                     // export ends.
                     Manager.IsReleasing = true;
@@ -1183,10 +1182,15 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
                 catch (Exception ex)
                 {
-                    // An exception thrown out of the flow is only logged at Debug level here. No
-                    // OnReleaseBatchStopped call is made from this path.
+                    // An exception thrown out of the flow is logged at Debug level here. The
+                    // flow's finally has already called OnReleaseBatchStopped, so the exception
+                    // came from it; IsReleasing is cleared here, or IsRunning would stay true.
                     releaseResult = ReleaseResult.Failed;
                     oExportErr = ex;
+                    lock (Manager)
+                    {
+                        Manager.IsReleasing = false;
+                    }
                 }
                 finally{
                     if (releaseResult == ReleaseResult.Failed && oExportErr != null)
