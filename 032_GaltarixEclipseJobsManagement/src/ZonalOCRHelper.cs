@@ -157,8 +157,12 @@ namespace Galtarix.Eclipse.JobsManagement
                     throw new System.Exception(Resources.Ex_ZonalOCR_EngineNotLoaded);
                 }
 
-                // Unlike the bitmap overload, Settings is not created when null, so a null
-                // Settings throws here and is logged, and the method returns null.
+                // As in the bitmap overload, Settings is created when null before the zonal flag
+                // is set.
+                if (OCREngine.Settings == null)
+                {
+                    OCREngine.Settings = new DocumentProperties();
+                }
                 OCREngine.Settings.DoingZonalOCR = true;
                 return OCREngine.ProcessOCRZone(fileName, zones, clip);
             }
@@ -324,10 +328,8 @@ namespace Galtarix.Eclipse.JobsManagement
                 newSample = Utilities.ToShortPathName(newSample);
                 string newDocument = Utilities.ToShortPathName(newImage);
 
-                // The native call's return value is discarded, so retVal stays 0 unless an
-                // exception is caught below; a mismatch reported only through errorNumber or
-                // matchValue still counts as a match.
-                ClassifyAndAdjustZone(newSample, newDocument, m_Classifier_MinimumConfidence, 0, 0, 0, 0,
+                // The native call's return value is kept in retVal; only 0 counts as a match.
+                retVal = ClassifyAndAdjustZone(newSample, newDocument, m_Classifier_MinimumConfidence, 0, 0, 0, 0,
                                       ref left, ref top, ref right, ref bottom, ref errorNumber, ref errorMessage, ref matchValue);
             }
             catch (System.Exception exc)
@@ -349,8 +351,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
             }
 
-            // Only -3, set by the catch blocks, can occur here, since retVal is never assigned -2
-            // in this method.
+            // -2 comes from the native call and -3 from the catch block.
             if (retVal == -2 || retVal == -3)
             {
                 LogManager.GetInstance().Log(typeof(ZonalOCRHelper).Name,
