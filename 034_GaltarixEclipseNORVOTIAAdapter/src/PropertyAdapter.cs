@@ -162,7 +162,12 @@ namespace Galtarix.Eclipse.NORVOTIA.Adapter
           pmsCompressedText.Position = 0;
           using (var gzip = new GZipStream(pmsCompressedText, CompressionMode.Decompress))
           {
-            gzip.Read(buffer, 0, buffer.Length);
+            int iTotalRead = 0;
+            int iRead;
+            while (iTotalRead < buffer.Length && (iRead = gzip.Read(buffer, iTotalRead, buffer.Length - iTotalRead)) > 0)
+            {
+              iTotalRead += iRead;
+            }
           }
 
           return Encoding.UTF8.GetString(buffer);
