@@ -353,6 +353,26 @@ namespace InstallUtil
             return 0;
         }
 
+        /// <summary>
+        /// Grants read and execute access on an existing folder to the translated account.
+        /// </summary>
+        private static int GrantFileSystemReadAccess(string szFolder)
+        {
+            if (!Directory.Exists(szFolder))  // nothing to do if the folder does not exist
+            {
+                return 0;
+            }
+
+            var dirInfo = new DirectoryInfo(szFolder);
+            var dirSecurity = dirInfo.GetAccessControl();
+            dirSecurity.AddAccessRule(new FileSystemAccessRule(translatedAccount.ToString(), FileSystemRights.ReadAndExecute,
+                                                               InheritanceFlags.ContainerInherit | InheritanceFlags.ObjectInherit,
+                                                               PropagationFlags.None, AccessControlType.Allow));
+            dirInfo.SetAccessControl(dirSecurity);
+
+            return 0;
+        }
+
         // returns true if an element exists in the file
         private static bool IsElementExists(string path, string element)
         {
@@ -772,7 +792,7 @@ namespace InstallUtil
         #region GrantAccess
 
         /// <summary>
-        /// Grants full access to application folder to "Everyone"
+        /// Grants access to application data and application folders to "Everyone"
         /// </summary>
         static int GrantAccess(StreamWriter streamWriter = null)
         {
@@ -800,7 +820,7 @@ namespace InstallUtil
             GrantFileSystemAccess(Path.Combine(commonAppDataPath, @"Galtarix\Galtarix Express"), false);
             GrantFileSystemAccess(Path.Combine(commonAppDataPath, @"Galtarix\Galtarix Express 3.3"), false);
             GrantFileSystemAccess(Path.Combine(commonAppDataPath, @"Galtarix\Galtarix Express Licensing"), false);
-            GrantFileSystemAccess(basePath, false);
+            GrantFileSystemReadAccess(basePath);
             GrantFileSystemAccess(appTempPath, false);
             GrantFileSystemAccess(Path.Combine(basePath, @"bin\Profiles"), false);
             GrantFileSystemAccess(Path.Combine(basePath, @"FolderScan"), false);
