@@ -313,11 +313,14 @@ namespace Galtarix.PDFCompression
                     else if (elem is Path)
                     {
                         Path path = elem as Path;
-                        // A path clears the gray flag but never the bitonal flag, so a page of
-                        // paths with only 1-bit images still counts as bitonal.
+                        // A path that is not gray clears both the gray and the bitonal flag, so a
+                        // page of gray paths with only 1-bit images still counts as bitonal.
                         if (path.GraphicState.FillColor.Space.Name != ColorSpace.DeviceGray.Name ||
                             path.GraphicState.StrokeColor.Space.Name != ColorSpace.DeviceGray.Name)
+                        {
                             bIsGray = false;
+                            bIsBitonal = false;
+                        }
                         // Vector paths are given a fixed resolution of 200 DPI.
                         dpi = new Tuple<int, int>(200, 200);
                     }
@@ -351,13 +354,14 @@ namespace Galtarix.PDFCompression
         //--------------------------------------------------------------------------------
         private Tuple<int, int> GetImageDpi(Image img)
         {
-            // Matrix A and D give the image's placed width and height in points. Example: an image
+            // The lengths of the matrix vectors (A, B) and (C, D) give the image's placed width and
+            // height in points, whatever its rotation or flip. Example: an image
             // 2480 pixels wide placed across 595.2 pt gives 2480*72/595.2, which rounds to 300
             // DPI.
             double imgDimX = img.Width * 72.0;
             double imgDimY = img.Height * 72.0;
-            double dpiX = imgDimX / img.Matrix.A;
-            double dpiY = imgDimY / img.Matrix.D;
+            double dpiX = imgDimX / Math.Sqrt(img.Matrix.A * img.Matrix.A + img.Matrix.B * img.Matrix.B);
+            double dpiY = imgDimY / Math.Sqrt(img.Matrix.C * img.Matrix.C + img.Matrix.D * img.Matrix.D);
             return new Tuple<int, int>((int)Math.Round(dpiX), (int)Math.Round(dpiY));
         }
         //--------------------------------------------------------------------------------

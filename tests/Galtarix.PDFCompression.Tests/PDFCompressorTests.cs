@@ -53,6 +53,40 @@ namespace Galtarix.PDFCompression.Tests
             oCompressor.Dispose();
         }
 
+        // An image placed turned by 90 degrees is rendered at its own resolution too.
+        [Fact]
+        public void TurnedImagePageIsRenderedWithinMaxDpi()
+        {
+            string strSource = Path.Combine(m_strDir, "turned.pdf");
+            using (PdfDocument oDoc = new PdfDocument())
+            using (MemoryStream oBmp = new MemoryStream())
+            using (Bitmap bmp = new Bitmap(400, 200))
+            {
+                bmp.Save(oBmp, System.Drawing.Imaging.ImageFormat.Bmp);
+                PdfPage oPage = oDoc.AddPage();
+                oPage.Width = XUnit.FromPoint(72);
+                oPage.Height = XUnit.FromPoint(144);
+                using (XGraphics g = XGraphics.FromPdfPage(oPage))
+                {
+                    g.TranslateTransform(72, 0);
+                    g.RotateTransform(90);
+                    g.DrawImage(XImage.FromStream(oBmp), 0, 0, 144, 72);
+                }
+                oDoc.Save(strSource);
+            }
+            PDFCompressor oCompressor = new PDFCompressor();
+            IPDFCompressionSettings oSettings = oCompressor.CreatePDFCompressionSettings();
+            oSettings.IntermediateDataFolderPath = m_strDir;
+            oSettings.SaveCompositeImages = true;
+            oSettings.MaxDPI = 100;
+
+            Assert.Throws<InvalidOperationException>(() => oCompressor.CompressPDF(strSource, Path.Combine(m_strDir, "out.pdf"), oSettings));
+
+            using (Bitmap oComposite = new Bitmap(Path.Combine(m_strDir, "turned_page0.bmp")))
+                Assert.Equal(new Size(100, 200), oComposite.Size);
+            oCompressor.Dispose();
+        }
+
         // A PDF/A-1b source is worked on in a copy beside it, which goes afterwards, and is saved as PDF/A again.
         [Fact]
         public void PdfASourceIsSavedAsPdfAAndLeavesNoCopy()
