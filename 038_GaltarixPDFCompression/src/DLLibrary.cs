@@ -7,9 +7,11 @@ namespace Galtarix.PDFCompression
     {
         /// <summary>
         /// Shared by every instance, so the library is created by the first constructor call only,
-        /// and any instance's Dispose ends it for all of them.
+        /// and the Dispose of the last remaining instance ends it.
         /// </summary>
         private static Library sm_DLLib;
+        private static int sm_RefCount;
+        private bool m_Disposed;
         
         public DLLibrary()
         {
@@ -18,11 +20,15 @@ namespace Galtarix.PDFCompression
                 sm_DLLib = new Library();
                 sm_DLLib.DefaultTempPath = Environment.GetEnvironmentVariable("TMP", EnvironmentVariableTarget.User);
             }
+            sm_RefCount++;
         }
 
         public void Dispose()
         {
-            if (sm_DLLib != null)
+            if (m_Disposed)
+                return;
+            m_Disposed = true;
+            if (--sm_RefCount == 0 && sm_DLLib != null)
             {
                 sm_DLLib.Terminate();
                 sm_DLLib.Dispose();
