@@ -152,9 +152,9 @@ namespace Galtarix.PDFCompression
                         oCompSettings.UseJp2ForLr = oPDFCompressionSettings.UseJp2ForLr;
                         oCompSettings.UseJp2ForPictures = oPDFCompressionSettings.UseJp2ForPictures;
 
-                        // GetBuffer returns the stream's whole internal buffer, which can include
-                        // unused bytes past the written length.
-                        byte[] arrayToBe = m_oCompressor.ConvertImageStreamToCompressedPdfStream(outStream.GetBuffer(), oCompSettings);
+                        // ToArray returns only the bytes written to the stream, without the
+                        // unused capacity of its internal buffer.
+                        byte[] arrayToBe = m_oCompressor.ConvertImageStreamToCompressedPdfStream(outStream.ToArray(), oCompSettings);
 
                         using (MemoryStream compressedStream = new MemoryStream(arrayToBe))
                         {
