@@ -86,6 +86,22 @@ public class ExportTests : IDisposable
 		}
 	}
 
+	// Pages of the same file name from two folders both go into the TIFF.
+	[Fact]
+	public void PagesOfTheSameNameInTwoFoldersBecomeOneTiff()
+	{
+		string copy = Path.Combine(dir, "copy");
+		Directory.CreateDirectory(copy);
+		File.Copy(doc.Pages[0], Path.Combine(copy, "p1.tif"));
+		doc.Pages = new[] { doc.Pages[0], Path.Combine(copy, "p1.tif") };
+		string tiff = Path.Combine(dir, "same.tif");
+
+		Fresh<IDocumentOutputConverter>("{DE32AE85-FF8D-42e5-A8E7-D8EF23684E27}").Convert(doc, tiff);
+
+		using (var image = Image.FromFile(tiff))
+			Assert.Equal(2, image.GetFrameCount(FrameDimension.Page));
+	}
+
 	// A bi-tonal page cannot be a JPEG: it is written as TIFF under the .tif name.
 	[Fact]
 	public void JpegAndBmpConvertersWriteAFilePerPageAndBitonalPagesAsTiff()

@@ -143,8 +143,10 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.OutputConverters
                     for (int i = 0; i < inputFileNames.Length; i++)
                     {
                         string tmpCopiedFileName = Path.Combine(tempDir, Path.GetFileName(inputFileNames[i]));
-                        // Input files are copied under their own names, so two inputs with the
-                        // same file name in different folders make the second copy throw.
+                        // Input files are copied under their own names, or under a random name
+                        // with the same extension when that name is already taken.
+                        while (File.Exists(tmpCopiedFileName))
+                            tmpCopiedFileName = Path.Combine(tempDir, Path.GetRandomFileName() + Path.GetExtension(inputFileNames[i]));
                         File.Copy(inputFileNames[i], tmpCopiedFileName);
                         // Overwrites the caller's array entries with the temp paths.
                         inputFileNames[i] = ToolsUtilities.ToShortPathName(tmpCopiedFileName);
