@@ -132,7 +132,7 @@ namespace Galtarix.Eclipse.ImagesViewers
 					{
 						case EclipseImageViewModes.ZoomOnRectangle:
 							ImageViewer.BandingMode = ViewerControl.eBandingMode.BANDINGMODEMOUSEUPZOOM;
-							ImageViewer.Action = ViewerControl.eAction.ACTIONPAN;
+							ImageViewer.Action = ViewerControl.eAction.ACTIONNONE;
 							ImageViewer.MouseMode = MOUSE_MODE.MM_NONE;
 							ImageViewer.ResetCropRectangle(true);
 							break;
@@ -978,14 +978,14 @@ namespace Galtarix.Eclipse.ImagesViewers
 			// Hide this tooltip first
 			toolTipController.HideHint();
 
-			// Restart the timer only if the click is inside the image rectangle and the image is scrollable both ways.
+			// Restart the timer only if the click is inside the image rectangle and the image is scrollable either way.
 			if (!ImageViewer.IsInsideImageRectangle(ImageViewer.PointToScreen(e.Location)))
 			{
 				return;
 			}
 
-			if (ViewMode == EclipseImageViewModes.ZoomOnRectangle && ImageViewer.IsHorizalPanable() &&
-			    ImageViewer.IsVerticalPanable())
+			if (ViewMode == EclipseImageViewModes.ZoomOnRectangle && (ImageViewer.IsHorizalPanable() ||
+			    ImageViewer.IsVerticalPanable()))
 				// Not to start or stop the timer if it is already running. This prevents flicker.
 				// Start timer of panning only if image is panable, else zoom in can work correctly.
 			{

@@ -963,7 +963,7 @@ namespace Galtarix.VRS.UI.Common.ImagesViewers
             }
             if (this.ViewMode == Tools.ImageViewModes.ImageViewModeZoomOnRect)
             {
-                if (this.ImageViewer.IsHorizalPanable() && this.ImageViewer.IsVerticalPanable())
+                if (this.ImageViewer.IsHorizalPanable() || this.ImageViewer.IsVerticalPanable())
                 {
                     if (e.Button == MouseButtons.Left && this.timerSwitchToPanMode.Enabled == false)
                     {
@@ -1179,7 +1179,7 @@ namespace Galtarix.VRS.UI.Common.ImagesViewers
                     {
                         case Tools.ImageViewModes.ImageViewModeZoomOnRect:
                             ImageViewer.BandingMode = ViewerControl.eBandingMode.BANDINGMODEMOUSEUPZOOM;
-                            ImageViewer.Action = ViewerControl.eAction.ACTIONPAN;
+                            ImageViewer.Action = ViewerControl.eAction.ACTIONNONE;
                             break;
                         case Tools.ImageViewModes.ImageViewModePan:
                             ImageViewer.BandingMode = ViewerControl.eBandingMode.BANDINGMODEPAN;
