@@ -271,6 +271,8 @@ namespace Galtarix.VRS.UI.Common.IOCR
             docProps.OCRContent = m_OCRContentType;
             docProps.DoingZonalOCR = m_bDoingZonalOCR;
             docProps.IndexFieldThresholdSetting = m_IndexFieldThresholdSetting;
+            docProps.Version = m_Version;
+            docProps.CorrectSkewByBlackSquaresVertically = m_bCorrectSkewByBlackSquaresVertically;
 
             return docProps;
         }
@@ -307,6 +309,8 @@ namespace Galtarix.VRS.UI.Common.IOCR
           docProps.OCRContent = m_OCRContentType;
           docProps.DoingZonalOCR = m_bDoingZonalOCR;
           docProps.IndexFieldThresholdSetting = m_IndexFieldThresholdSetting;
+          docProps.Version = m_Version;
+          docProps.CorrectSkewByBlackSquaresVertically = m_bCorrectSkewByBlackSquaresVertically;
           return docProps;
         }
 
