@@ -450,15 +450,16 @@ namespace Galtarix.VRS.UI.Common.OCR
 
         public object Clone()
         {
-            // Initializer assignments run in the order written. Compliance is set before the
-            // picture formats so the copies pass the same checks. Version is never assigned, so
-            // the clone keeps PDFVER_Auto and its J2K checks look only at Compliance.
+            // Initializer assignments run in the order written. Compliance and Version are set
+            // before the picture formats so the copies pass the same checks.
             return new DocumentProperties()
             {
                 JpegQualityForExportPDF = this.JpegQualityForExportPDF,
                 UseDefaultsOfFRVersion=this.UseDefaultsOfFRVersion,
                 Languages = this.Languages,
                 Compliance = this.Compliance,
+                Version = this.Version,
+                CorrectSkewByBlackSquaresVertically = this.CorrectSkewByBlackSquaresVertically,
                 BwPictureFormat = this.BwPictureFormat,
                 GrayPictureFormat = this.GrayPictureFormat,
                 ColorPictureFormat = this.ColorPictureFormat,
@@ -494,6 +495,8 @@ namespace Galtarix.VRS.UI.Common.OCR
                 UseDefaultsOfFRVersion = this.UseDefaultsOfFRVersion,
                 Languages = this.Languages,
                 Compliance = this.Compliance,
+                Version = this.Version,
+                CorrectSkewByBlackSquaresVertically = this.CorrectSkewByBlackSquaresVertically,
                 BwPictureFormat = this.BwPictureFormat,
                 GrayPictureFormat = this.GrayPictureFormat,
                 ColorPictureFormat = this.ColorPictureFormat,
