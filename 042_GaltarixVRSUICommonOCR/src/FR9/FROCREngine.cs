@@ -344,7 +344,14 @@ namespace Galtarix.VRS.UI.Common.OCR.FR9
         /// </summary>
         ~FROCREngine()
         {
-            Dispose();
+            try
+            {
+                Dispose();
+            }
+            catch
+            {
+                // Errors cannot be reported during finalization.
+            }
         }
 
 		/// <summary>
