@@ -76,7 +76,10 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
                     RemoteTask oRemoteTask = oRemoteProc.GetRemoteTask();
                     oRemoteTask.LoadEngine(m_oConfig);
                     m_oAllStartedProcesses.Add(oRemoteProc);
-                    m_oAvailProcesses.Enqueue(oRemoteProc);
+                    lock (m_lock)
+                    {
+                        m_oAvailProcesses.Enqueue(oRemoteProc);
+                    }
                 }
                 catch {}
             }
@@ -87,14 +90,22 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
             {
                 try
                 {
-                    RemoteProcess oRemoteProc = m_oAvailProcesses.Dequeue();
+                    RemoteProcess oRemoteProc;
+                    lock (m_lock)
+                    {
+                        oRemoteProc = m_oAvailProcesses.Dequeue();
+                    }
                     oRemoteProc.Stop();
                     m_oAllStartedProcesses.Remove(oRemoteProc);
                 }
                 catch {}
             }
 
-            m_bProcessesStarted = true;
+            lock (m_lock)
+            {
+                m_bProcessesStarted = true;
+                Monitor.PulseAll(m_lock);
+            }
             m_oProcCount = numOfProc;
         }
 
@@ -109,8 +120,12 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
                     oRemoteProc.Stop();
                 }
                 m_oAllStartedProcesses.Clear();
-                m_oAvailProcesses.Clear();
-                m_bProcessesStarted = false;
+                lock (m_lock)
+                {
+                    m_oAvailProcesses.Clear();
+                    m_bProcessesStarted = false;
+                    Monitor.PulseAll(m_lock);
+                }
                 m_oProcCount = 0;
             }
         }
@@ -127,6 +142,8 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
             {
                 while (m_oAvailProcesses.Count == 0)
                 {
+                    if (!m_bProcessesStarted || m_oAllStartedProcesses.Count == 0)
+                        return null;
                     Monitor.Wait(m_lock);
                 }
                 RemoteProcess oRemoteProc = m_oAvailProcesses.Dequeue();
