@@ -25,6 +25,7 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
         private static bool m_Status_Cancelled = false;
         private static string m_Status_ProgressMessage = string.Empty;
         private static int m_Status_Percentage = 0;
+        private static Bitmap m_oAsyncBitmap = null;
 
         private static string m_strErr_Prefix = OCRMessages.OCR_PROCESS_ERROR_PREFIX;
 
@@ -305,8 +306,8 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
         }
 
         /// <summary>
-        /// The bitmap is disposed as soon as the async call returns, while the engine may still be
-        /// working. If the bytes cannot be decoded, null is passed to the engine.
+        /// The bitmap is kept until the engine raises AsyncOperationCompleted and is disposed
+        /// there. If the bytes cannot be decoded, null is passed to the engine.
         /// </summary>
         public void DoZonalOCRAsync(byte[] bytes, System.Drawing.Rectangle[] zones, bool clip)
         {
@@ -315,10 +316,9 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
                 if (m_oEngine != null)
                 {
                     ResetStatus();
-                    using (Bitmap bitmapOriginal = BmpFromBytes(bytes))
-                    {
-                        m_oEngine.ProcessOCRZoneAsync(bitmapOriginal, zones, clip);
-                    }
+                    Bitmap bitmapOriginal = BmpFromBytes(bytes);
+                    m_oAsyncBitmap = bitmapOriginal;
+                    m_oEngine.ProcessOCRZoneAsync(bitmapOriginal, zones, clip);
                 }
             }
             catch (Exception ex)
@@ -416,6 +416,10 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
             m_Status_Cancelled = e.Cancelled;
             if (e.Exception != null)
                 m_Status_Error = new Exception(m_strErr_Prefix + e.Exception.Message);
+            Bitmap oAsyncBitmap = m_oAsyncBitmap;
+            m_oAsyncBitmap = null;
+            if (oAsyncBitmap != null)
+                oAsyncBitmap.Dispose();
             m_Status_Complete = true;
         }
 
@@ -430,6 +434,7 @@ namespace Galtarix.VRS.UI.Common.OCR.RemoteProcess
                 using (System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes))
                 {
                     ms.Read(bytes, 0, bytes.Length);
+                    ms.Position = 0;
                     System.Drawing.Bitmap bmp = System.Drawing.Image.FromStream(ms) as System.Drawing.Bitmap;
                     return bmp;
                 }
