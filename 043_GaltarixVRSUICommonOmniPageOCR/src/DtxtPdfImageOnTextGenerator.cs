@@ -175,6 +175,10 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
 							}
 						}
 					}
+					if( bError )
+					{
+						throw new InvalidOperationException( "kRecLoadImgF failed for an image of the fragment." );
+					}
 					if( !bError )
 					{
 						// Every page in the fragment is preprocessed before any page is
@@ -200,6 +204,10 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
 						// skipped files.
 						eRes = RecAPI.kRecConvert2DTXT( m_nSid, oArrImages, strPdfOutput );
 						Log( string.Format( "kRecConvert2DTXT: strPdfOutput: {0}, nFragmentSize: {1}, Engine returned: {2}", strPdfOutput, nFragmentSize, eRes ) );
+						if( eRes != RECERR.OK )
+						{
+							throw new InvalidOperationException( string.Format( "kRecConvert2DTXT failed: {0}", eRes ) );
+						}
 					}
 				}
 			}
