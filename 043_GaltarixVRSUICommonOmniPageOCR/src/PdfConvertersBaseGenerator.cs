@@ -224,6 +224,7 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
                 // Convert document to PDF
                 nErr = RecAPIPlus.RecConvert2Doc(m_nSid, pDOC, strPdfOutput);
                 Log(string.Format("RecConvert2Doc(strPdfOutput: {0}): {1}", strPdfOutput, nErr));
+                RECERR nConvertErr = nErr;
 
                 nErr = RecAPIPlus.RecCloseDoc(m_nSid, pDOC);
                 Log(string.Format("RecCloseDoc() : {0}", nErr));
@@ -232,6 +233,13 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
                 if (oErrors.Count > 0)
                 {
                     var strErrorMessage = string.Format("An error has occured: {0}", strFailedImage);
+                    Log(strErrorMessage);
+                    throw new ApplicationException(strErrorMessage);
+                }
+
+                if (nConvertErr != RECERR.RCE_OK)
+                {
+                    var strErrorMessage = string.Format("An error has occured: {0}", strPdfOutput);
                     Log(strErrorMessage);
                     throw new ApplicationException(strErrorMessage);
                 }
