@@ -268,6 +268,12 @@ namespace Galtarix.Eclipse.MainForm
                     EclipseMessageBox.ShowError(ex.Message);
                     Close();
                 }
+                else
+                {
+                    isViewFailed = true;
+                    EclipseMessageBox.ShowError(ex.Message);
+                    Close();
+                }
             }
             catch (Exception ex)
             {
