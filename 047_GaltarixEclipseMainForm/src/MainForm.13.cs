@@ -224,7 +224,7 @@ namespace Galtarix.Eclipse.MainForm
                         case EclipseRibbonItemID.Format_BarCheckItemItalic:
                         case EclipseRibbonItemID.Format_BarCheckItemStrikeThrough:
                         case EclipseRibbonItemID.Format_BarCheckItemUnderline:
-                            baseButtonItem.GroupIndex = 1014;
+                            baseButtonItem.GroupIndex = 0;
                             baseButtonItem.AllowAllUp = false;
                             break;
 
