@@ -527,7 +527,7 @@ namespace Galtarix.Eclipse.MainForm
                 if (barEditItem.Edit is RepositoryItemCheckEdit)
                 {
                     RepositoryItemCheckEdit repositoryItemCheckEdit = barEditItem.Edit as RepositoryItemCheckEdit;
-                    return (barEditItem.EditValue == repositoryItemCheckEdit.ValueChecked);
+                    return object.Equals(barEditItem.EditValue, repositoryItemCheckEdit.ValueChecked);
                 }
             }
             if (barItem is BarCheckItem)
