@@ -751,7 +751,7 @@ namespace Galtarix.Eclipse.MainForm
             {
                 SetTextCallback d = new SetTextCallback(SetText);
                 // Create new string to avoid multithreading exceptions!
-                this.BeginInvoke(d, new object[] { ribbonItemID, string.Copy(strText) });
+                this.BeginInvoke(d, new object[] { ribbonItemID, strText == null ? null : string.Copy(strText) });
             }
             else
             {

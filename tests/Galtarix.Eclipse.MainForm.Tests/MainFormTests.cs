@@ -157,4 +157,21 @@ public class MainFormTests
 			form.SetVisible(EclipseRibbonItemID.ScanOne, true);
 		}
 	}
+
+	[Fact]
+	public void TextClearedFromAWorkerThreadReachesTheItem()
+	{
+		EclipseMainForm form = m_window.Form;
+		string profile = form.GetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile);
+		try
+		{
+			form.SetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile, "Profile");
+			System.Threading.Tasks.Task.Run(() => form.SetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile, null)).Wait();
+			RibbonCommandTests.Pump(() => string.IsNullOrEmpty(form.GetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile)));
+		}
+		finally
+		{
+			form.SetText(EclipseRibbonItemID.BarStaticItemExpressScanProfile, profile);
+		}
+	}
 }
