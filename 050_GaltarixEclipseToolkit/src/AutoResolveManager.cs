@@ -272,10 +272,11 @@ namespace Galtarix.Eclipse.Toolkit
 				{
 					if (ToolkitManager.InvokeRequired)
 					{
-						ToolkitManager.Invoke(new DoDialogMethod(
+						AutoResolveDialogManager dialogManager = m_AutoResolveDialogManager;
+						ToolkitManager.BeginInvoke(new DoDialogMethod(
 							delegate ()
 							{
-								m_AutoResolveDialogManager.CloseDialog();
+								dialogManager.CloseDialog();
 							}));
 					}
 					else
