@@ -164,14 +164,14 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
         if (StringBuilder.Length > 0)
           StringBuilder.Append(": ");
         // A tooltip set per value replaces both the description and the value name.
-        if (this.m_ValueTooltips.ContainsKey(value))
+        if ((object) value != null && this.m_ValueTooltips.ContainsKey(value))
         {
           StringBuilder.Append(this.m_ValueTooltips[value]);
         }
         else
         {
           StringBuilder.Append(this.m_Description);
-          string str = this.ValueName(value);
+          string str = (object) value != null ? this.ValueName(value) : (string) null;
           if (!string.IsNullOrEmpty(str))
           {
             StringBuilder.Append(" - ");
@@ -182,7 +182,7 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
       if ((this.TooltipType & TooltipType.Shortcut) != TooltipType.None)
       {
         string str1 = (string) null;
-        if (this.ValueShortcuts.ContainsKey(value))
+        if ((object) value != null && this.ValueShortcuts.ContainsKey(value))
           str1 = this.ValueShortcuts[value];
         else if (this.m_ShortcutText != null && this.m_ShortcutText.Length > 0)
           str1 = this.m_ShortcutText;
