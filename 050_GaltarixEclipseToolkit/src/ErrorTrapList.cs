@@ -263,7 +263,7 @@ namespace Galtarix.Eclipse.Toolkit
                 {
                     // Stops at the first differing slot; each slot is compared with its own
                     // Equals.
-                    isEqual = Values[i].Equals(other.Values[i]);
+                    isEqual = object.Equals(Values[i], other.Values[i]);
                     if (!isEqual)
                     {
                         break;
@@ -276,7 +276,12 @@ namespace Galtarix.Eclipse.Toolkit
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = Category.GetHashCode() ^ Values.Length;
+            foreach (object v in Values)
+            {
+                hash = unchecked(hash * 31 + (v == null ? 0 : v.GetHashCode()));
+            }
+            return hash;
         }
     }
 }
