@@ -273,9 +273,12 @@ namespace Galtarix.Eclipse.Toolkit
 
 			if (!newDirectoryInfo.Exists)
 			{
-				DirectoryInfo = null;
-				m_FileInfoList.Clear();
-				m_FileIndexDictionary.Clear();
+				lock (sm_oLock)
+				{
+					DirectoryInfo = null;
+					m_FileInfoList.Clear();
+					m_FileIndexDictionary.Clear();
+				}
 				// A missing folder clears the cache before throwing, so a later Refresh starts
 				// fresh.
 				throw new DirectoryNotFoundException();
@@ -355,7 +358,10 @@ namespace Galtarix.Eclipse.Toolkit
 				// match the new order.
 				if (bChange || FilterChanged || (FileComparisonChanged && this.FileComparison != null))
 				{
-					m_FileInfoList.Sort(FileComparison);
+					if (FileComparison != null)
+					{
+						m_FileInfoList.Sort(FileComparison);
+					}
 					bChange = true;
 					var newFileInfoListCount = m_FileInfoList.Count;
 					m_FileIndexDictionary.Clear();
