@@ -322,7 +322,7 @@ namespace Galtarix.Eclipse.Toolkit
             {
                 return;
             }
-            if (FileName.Enabled && !CheckSetFile(false))
+            if (FileName.Enabled && !CheckSetFile(true))
             {
                 return;
             }
