@@ -33,4 +33,14 @@ public class SerializerTests
 		Assert.Equal("v", sheetBack.Front.MasterImage.LicenseValidator);
 		Assert.True(sheetBack.Front.MasterImage.IsSaved);
 	}
+
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void ASingleSidedSheetLoadsBack(bool binary)
+	{
+		Sheet sheetBack = RoundTrip(new Sheet(new Page(new Image("Master0001A.tif"), Page.ImageType.Master)) { Number = 3 }, binary);
+		Assert.Equal(3, sheetBack.Front.SheetNumber);
+		Assert.Null(sheetBack.Back);
+	}
 }

@@ -294,17 +294,23 @@ namespace Galtarix.Eclipse.Toolkit.Pages
 
     /// <summary>
     /// Version 1 data carries only the number and the pages; the flag and both DSO fields keep
-    /// their defaults. Both pages are dereferenced without a null check.
+    /// their defaults. A page that was not serialized stays null.
     /// </summary>
     public void Deserialize(Deserializer deserializer, int classVersion)
     {
       m_Number = deserializer.Read<int>("Number");
       m_Front = deserializer.Read<Page>("Front");
-      m_Front.OfSheet = this;
-      m_Front.SheetNumber = m_Number;
+      if (m_Front != null)
+      {
+        m_Front.OfSheet = this;
+        m_Front.SheetNumber = m_Number;
+      }
       m_Back = deserializer.Read<Page>("Back");
-      m_Back.OfSheet = this;
-      m_Back.SheetNumber = m_Number;
+      if (m_Back != null)
+      {
+        m_Back.OfSheet = this;
+        m_Back.SheetNumber = m_Number;
+      }
       if (classVersion >= 2)
       {
         m_ProcessingCancelled = deserializer.Read<bool>("ProcessingCancelled");
