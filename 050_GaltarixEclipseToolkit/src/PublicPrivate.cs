@@ -197,7 +197,7 @@ namespace Galtarix.Eclipse.Toolkit
     eIPFeatureAutoBrightnessMask = 0x00000008,
     eIPFeatureGammaCorrectionMask = 0x00000010,
     eIPFeatureLineFilterMask = 0x00000020,
-    eIPFeatureSpeckleRemovalMask = 0x00000047,
+    eIPFeatureSpeckleRemovalMask = 0x00000040,
     eIPFeatureAutoOrientationMask = 0x00000080,
     eIPFeatureIntelligentCleanupMask = 0x00000100,
     eIPFeatureAutoContrastMask = 0x00000200,
