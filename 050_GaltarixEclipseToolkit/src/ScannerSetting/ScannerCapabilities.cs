@@ -1672,12 +1672,12 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
         }
 
         /// <summary>
-        /// Entries are appended without clearing the list first. The list starts empty only when
-        /// ClearCaps or a new instance ran just before.
+        /// The list is cleared first, so only the entries added here remain.
         /// </summary>
         void LandscapeNotSupportedForAnyPaperSize()
         {
             bool b = false;
+            m_PaperSizeLandscapeCaps.Clear();
             foreach (PaperSize ps in this.m_PaperSizeCaps)
                 m_PaperSizeLandscapeCaps.Add(new PaperSizePlusLandscape(ps, b));
         }
