@@ -1779,15 +1779,14 @@ namespace Galtarix.Eclipse.Toolkit
         {
             if (e.Changes.CapableChanged)
             {
-                // When capability changes, the related imprinter controls are always disabled,
-                // even if the imprinter stays on. They are enabled again only by a later value
-                // change.
+                // When capability changes, the related imprinter controls follow the current
+                // imprinter state.
                 Imprinter.Enabled = Imprinter.Capable;
                 if (!Imprinter.Capable)
                 {
                     Imprinter.Value = false;
                 }
-                EnableImprinterRelatedControls(false);
+                EnableImprinterRelatedControls(Imprinter.Value);
             }
 
             if (e.Changes.ValueChanged)
