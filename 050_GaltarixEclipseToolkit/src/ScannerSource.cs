@@ -1270,7 +1270,8 @@ namespace Galtarix.Eclipse.Toolkit
                     nStatus = ScanPage(Page.Type.Front, out frontSide);
                 }
 
-                if (nStatus == 0 && frontSide == null)
+                if (nStatus == 0 && frontSide == null &&
+                    !(CondorModeFolderScan && FolderScan.WaitForFiles && !m_StopRequested))
                 {
                     nStatus = (int)KPMErrorCodes.ErrorCode.KPME_INTERNAL;
                 }
@@ -1972,7 +1973,7 @@ namespace Galtarix.Eclipse.Toolkit
                 }
 
                 if (status == (int)KPM_PM.KPME_SM_SUCCESS ||
-                    !ReportScanError(status, folderScan) || status == (int)KPM_PM.KPME_SM_ABORT_REQD)
+                    status == (int)KPM_PM.KPME_SM_ABORT_REQD || !ReportScanError(status, folderScan))
                 {
                     break;
                 }

@@ -116,6 +116,18 @@ public class FolderScanTests
 	}
 
 	[Fact]
+	public void AScanThatRanThroughTheFolderReportsNoError()
+	{
+		WithFolderScanner(NewFolder("b.tif"), (scanManager, scan) =>
+		{
+			var errors = new List<int>();
+			scanManager.ScanError += (s, e) => errors.Add(e.KerrCode);
+			Assert.Equal(new[] { "b.tif:1/1" }, scan(true));
+			Assert.Empty(errors);
+		});
+	}
+
+	[Fact]
 	public void APageScanKeepsItsPlaceWhenTheJobsFolderSettingsAreReadBack()
 	{
 		WithFolderScanner(NewFolder("b.tif", "c.tif"), (scanManager, scan) =>
