@@ -80,11 +80,22 @@ namespace Galtarix.Eclipse.Toolkit
         // group selection into a nicer property
         private void scannerList_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // -1 means nothing is selected and maps to a null value. Other indexes are read
-            // positionally from CapableValues, so the order of the list box and of that list must
-            // match.
+            // -1 means nothing is selected and maps to a null value. Otherwise the selected name is
+            // looked up in CapableValues, so the order of the list box and of that list may differ.
             int index = scannerList.SelectedIndex;
-            m_Manager.ScannerSelection.Value = (index == -1) ? null : m_Manager.ScannerSelection.CapableValues[index];
+            m_Manager.ScannerSelection.Value = (index == -1) ? null : FindScannerByName((string)scannerList.SelectedItem);
+        }
+
+        private ScannerInfo FindScannerByName(string name)
+        {
+            foreach (ScannerInfo scannerInfo in m_Manager.ScannerSelection.CapableValues)
+            {
+                if (scannerInfo.ScannerName == name)
+                {
+                    return scannerInfo;
+                }
+            }
+            return null;
         }
 
         /// <summary>
@@ -105,10 +116,10 @@ namespace Galtarix.Eclipse.Toolkit
             int itemHeight = scannerList.GetItemHeight(0);
             int index = lbLocation.Y / itemHeight;
 
-            if (index >= 0 && index < m_Manager.ScannerSelection.CapableValues.Count)
+            if (index >= 0 && index < scannerList.Items.Count)
             {
                 Trace.Write("set tooltip\n");
-                ScannerInfo scannerInfo = m_Manager.ScannerSelection.CapableValues[index];
+                ScannerInfo scannerInfo = FindScannerByName((string)scannerList.Items[index]);
                 this.toolTipScannerInfo.SetToolTip(scannerList, scannerInfo.ToString());
             }
             else
