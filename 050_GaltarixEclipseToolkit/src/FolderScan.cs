@@ -1181,7 +1181,7 @@ namespace Galtarix.Eclipse.Toolkit
             // The Invoke result is thrown away and the dialog is then shown again on this thread.
             if (ToolkitManager.InvokeRequired)
             {
-                ToolkitManager.Invoke(new ShowDialogDelegate(ShowFolderBrowserDialog), owner);
+                return (DialogResult)ToolkitManager.Invoke(new ShowDialogDelegate(ShowFolderBrowserDialog), owner);
             }
 
             FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
@@ -1204,7 +1204,7 @@ namespace Galtarix.Eclipse.Toolkit
         {
             if (ToolkitManager.InvokeRequired)
             {
-                ToolkitManager.Invoke(new ShowDialogDelegate(ShowFileBrowserDialog), owner);
+                return (DialogResult)ToolkitManager.Invoke(new ShowDialogDelegate(ShowFileBrowserDialog), owner);
             }
 
             OpenFileDialog openFileDialog = new OpenFileDialog();

@@ -238,7 +238,7 @@ namespace Galtarix.Eclipse.Toolkit
 			// through Invoke.
 			if (ToolkitManager.InvokeRequired)
 			{
-				ToolkitManager.Invoke(new ShowDialogDelegate(ShowFolderBrowserDialog), new object[] { owner });
+				return (DialogResult)ToolkitManager.Invoke(new ShowDialogDelegate(ShowFolderBrowserDialog), new object[] { owner });
 			}
 			FolderBrowserDialog fbd = new FolderBrowserDialog();
 			fbd.Description = m_BrowseFolderDescription;
