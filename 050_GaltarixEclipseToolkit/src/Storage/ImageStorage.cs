@@ -652,16 +652,16 @@ namespace Galtarix.Eclipse.Toolkit.Storage
                 int retVal = 0;
                 try
                 {
-                    // The output buffer holds the longest input name once for each input file.
-                    // Multi-page TIFF and PDF produce a single file, so they get one slot. For
-                    // example, three inputs of at most 40 characters give a 120-character buffer
-                    // for BMP output but only 40 for PDF.
+                    // The output buffer holds one slot for each input file, each sized for the
+                    // output directory plus the longest input name and a separator, plus a
+                    // terminator. Multi-page TIFF and PDF produce a single file, so they get one slot.
                     int maxLength = 0;
                     foreach (string inputFile in inputFilenames)
                     {
-                        if (inputFile.Length > maxLength)
+                        int length = outputDirectory.Length + 1 + inputFile.Length;
+                        if (length > maxLength)
                         {
-                            maxLength = inputFile.Length;
+                            maxLength = length;
                         }
                     }
                     int capacity = inputFilenames.Length;
@@ -670,7 +670,7 @@ namespace Galtarix.Eclipse.Toolkit.Storage
                       capacity = 1;
                    }
 
-                    int size = maxLength * capacity;
+                    int size = (maxLength + 1) * capacity + 1;
                     StringBuilder sb = new StringBuilder(size);
 
                     // The output directory is created here if it is missing, so the native
