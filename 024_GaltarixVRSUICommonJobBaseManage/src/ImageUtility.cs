@@ -48,8 +48,7 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
 
 		[DllImport("ifimage.dll", EntryPoint = "IFGetLastError", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 		[DefaultDllImportSearchPaths(DllImportSearchPath.AssemblyDirectory)]
-		[return: MarshalAs(UnmanagedType.LPStr)]
-		static extern string IFGetLastError();
+		static extern IntPtr IFGetLastError();
 
 		[DllImport("ifimage.dll", EntryPoint = "IFLoadBitmapPage", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
 		[DefaultDllImportSearchPaths(DllImportSearchPath.AssemblyDirectory)]
@@ -121,7 +120,7 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
 
         private static string GetLastError()
         {
-            return IFGetLastError();
+            return Marshal.PtrToStringAnsi(IFGetLastError());
         }
 
 

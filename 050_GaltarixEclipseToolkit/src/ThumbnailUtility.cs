@@ -43,7 +43,11 @@ namespace Galtarix.Eclipse.Toolkit
 
         [DllImport("ifimage.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "IFGetLastError")]
         [DefaultDllImportSearchPaths(DllImportSearchPath.AssemblyDirectory)]
-        private static extern string IFGetLastError();
+        private static extern IntPtr IFGetLastError();
+
+        [DllImport("user32.dll", CallingConvention = CallingConvention.StdCall, EntryPoint = "DestroyIcon")]
+        [DefaultDllImportSearchPaths(DllImportSearchPath.System32)]
+        private static extern bool DestroyIcon(IntPtr hIcon);
 
         [DllImport("ifimage.dll", CallingConvention = CallingConvention.StdCall, SetLastError = true, EntryPoint = "IFLoadBitmapPage")]
         [DefaultDllImportSearchPaths(DllImportSearchPath.AssemblyDirectory)]
@@ -194,7 +198,22 @@ namespace Galtarix.Eclipse.Toolkit
         public static string SaveThumbnailAsEmf(Bitmap bmp, string bmpFilename)
         {
             string emfFilename = Path.ChangeExtension(bmpFilename, "emf");
-            bmp.Save(emfFilename, ImageFormat.Emf);
+            using (Graphics refGraphics = Graphics.FromHwnd(IntPtr.Zero))
+            {
+                IntPtr refHdc = refGraphics.GetHdc();
+                try
+                {
+                    using (Metafile mf = new Metafile(emfFilename, refHdc, new Rectangle(0, 0, bmp.Width, bmp.Height), MetafileFrameUnit.Pixel, EmfType.EmfOnly))
+                    using (Graphics g = Graphics.FromImage(mf))
+                    {
+                        g.DrawImage(bmp, 0, 0, bmp.Width, bmp.Height);
+                    }
+                }
+                finally
+                {
+                    refGraphics.ReleaseHdc(refHdc);
+                }
+            }
             return emfFilename;
         }
 
@@ -208,7 +227,19 @@ namespace Galtarix.Eclipse.Toolkit
         public static string SaveThumbnailAsIcon(Bitmap bmp, string bmpFilename)
         {
             string icoFilename = Path.ChangeExtension(bmpFilename, "ico");
-            bmp.Save(icoFilename, ImageFormat.Icon);
+            IntPtr hIcon = bmp.GetHicon();
+            try
+            {
+                using (Icon icon = Icon.FromHandle(hIcon))
+                using (FileStream fs = new FileStream(icoFilename, FileMode.Create))
+                {
+                    icon.Save(fs);
+                }
+            }
+            finally
+            {
+                DestroyIcon(hIcon);
+            }
             return icoFilename;
         }
 
@@ -250,7 +281,7 @@ namespace Galtarix.Eclipse.Toolkit
 
         private static string GetLastError()
         {
-            return IFGetLastError();
+            return Marshal.PtrToStringAnsi(IFGetLastError());
         }
     }
 }

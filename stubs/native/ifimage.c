@@ -171,10 +171,10 @@ void IFThreadDone(void)
 	lasterror[0] = 0;
 }
 
-/* Returned in memory the caller frees, as the marshaller of a returned string does. */
+/* The thread's own buffer, which the library keeps: the caller copies the text and frees nothing. */
 char *IFGetLastError(void)
 {
-	return strdup(lasterror);
+	return lasterror;
 }
 
 int IFCreateMemoryFile(const char *filename, const unsigned char *buffer, int bufflen)

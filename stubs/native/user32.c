@@ -83,3 +83,20 @@ int SendMessage(int hWnd, unsigned int msg, long long wParam, long long lParam)
 	PostMessage(hWnd, msg, wParam, lParam);
 	return 0;
 }
+
+/* DestroyIcon (050 ThumbnailUtility, after saving an icon): under Mono an icon handle from Bitmap.GetHicon is a
+   libgdiplus bitmap, freed as Mono's System.Drawing frees its images. */
+int DestroyIcon(void *hIcon)
+{
+	static int (*dispose_image)(void *);
+	if (!dispose_image)
+	{
+		void *gdiplus = dlopen("libgdiplus.so.0", RTLD_NOW);
+		if (!gdiplus)
+			gdiplus = dlopen("libgdiplus.so", RTLD_NOW);
+		if (!gdiplus)
+			return 0;
+		dispose_image = (int (*)(void *))dlsym(gdiplus, "GdipDisposeImage");
+	}
+	return dispose_image != 0 && dispose_image(hIcon) == 0;
+}
