@@ -60,6 +60,7 @@ namespace Galtarix.Eclipse.Toolkit
         {
             m_MessageResource = messageResource;
             m_MessageArgs = args;
+            m_SourceObject = sourceObject;
 
             // The check is a substring match on the unformatted resource text, not on the final
             // message.
