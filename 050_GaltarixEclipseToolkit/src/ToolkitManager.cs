@@ -1265,7 +1265,7 @@ namespace Galtarix.Eclipse.Toolkit
 
             [DllImport("psapi.dll", EntryPoint = "EnumProcessModules", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
             [DefaultDllImportSearchPaths(DllImportSearchPath.System32)]
-            private static extern int EnumProcessModules(IntPtr hProcess, [Out] IntPtr lphModule, uint cb, out uint lpcbNeeded, uint dwFilterFlag);
+            private static extern int EnumProcessModules(IntPtr hProcess, [Out] IntPtr lphModule, uint cb, out uint lpcbNeeded);
 
             [DllImport("psapi.dll", EntryPoint = "GetModuleFileNameEx", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
             [DefaultDllImportSearchPaths(DllImportSearchPath.System32)]
@@ -1291,7 +1291,7 @@ namespace Galtarix.Eclipse.Toolkit
                 catch (Exception)
                 {
                 }
-                EnumProcessModules(processHandle, moduleBuffer, 0u, out bytesNeeded, 1u);
+                EnumProcessModules(processHandle, moduleBuffer, 0u, out bytesNeeded);
                 return bytesNeeded / (uint)Marshal.SizeOf(typeof(IntPtr));
             }
 
@@ -1319,7 +1319,7 @@ namespace Galtarix.Eclipse.Toolkit
                     }
                     // This call writes into the same pinned buffer as the Ex call above, so any
                     // handles it returns overwrite the earlier ones.
-                    EnumProcessModules(processHandle, modulesPointer, bufferSize, out bytesNeeded, 1u);
+                    EnumProcessModules(processHandle, modulesPointer, bufferSize, out bytesNeeded);
                 }
                 finally
                 {
