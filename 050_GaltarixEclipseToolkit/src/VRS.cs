@@ -133,7 +133,7 @@ namespace Galtarix.Eclipse.Toolkit
         {
             for (int i = 0; i < m_numVrsServers; i++)
             {
-                if (m_vrsServers[i].Id == pid)
+                if (m_vrsServers[i] != null && m_vrsServers[i].Id == pid)
                     return true;
             }
             return false;
@@ -479,7 +479,7 @@ namespace Galtarix.Eclipse.Toolkit
         {
             for (int i = 0; i < m_numVrsServers; i++)
             {
-                if (m_vrsServers[i].HasExited)
+                if (m_vrsServers[i] != null && m_vrsServers[i].HasExited)
                     return true;
             }
             return false;
