@@ -335,8 +335,8 @@ namespace Galtarix.Eclipse.Toolkit
         }
        
         /// <summary>
-        /// Trains a fresh handle from the folder tree and saves it; the train status is only traced
-        /// and overwritten by the save status.
+        /// Trains a fresh handle from the folder tree and saves it only when training succeeds;
+        /// otherwise the train status is returned.
         /// </summary>
         public int retrain(string trainRootFolderName, string modelFileName)
         {
@@ -348,6 +348,8 @@ namespace Galtarix.Eclipse.Toolkit
 
                 status = vrs_classify_train(hClassifier, trainRootFolderName);
                 traceout(String.Format("vrs_classify_train status: {0}", status));
+                if (status != (int)Errors.SUCCESS)
+                    return status;
 
                 status = vrs_classify_save_model(hClassifier, modelFileName);
                 traceout(String.Format("vrs_classify_save_model status: {0}, modelFileName: {1}",
@@ -445,7 +447,7 @@ namespace Galtarix.Eclipse.Toolkit
 
         /// <summary>
         /// One-time setup runs fnprelim and then parses the project config; the model check runs on
-        /// every call regardless.
+        /// every call once setup has succeeded.
         /// </summary>
         private int self_init()
         {
@@ -473,6 +475,8 @@ namespace Galtarix.Eclipse.Toolkit
                 }
             }
 
+            if (status != (int)Errors.SUCCESS)
+                return status;
             status = load_model_if_necessary();
             return status;
         }
