@@ -1368,7 +1368,7 @@ namespace Galtarix.Eclipse.Toolkit
         {
             // With clipping enabled, all four clip fields must already be set, or .Value throws.
             // This matters when ClipEnable is set to 1 before the coordinates.
-            if (m_ClipEnable == 0)
+            if (m_ClipEnable == null || m_ClipEnable == 0)
             {
                 return Rectangle.Empty;
             }
@@ -3798,7 +3798,7 @@ namespace Galtarix.Eclipse.Toolkit
                         // AdvancedClarity requires autocontrast when executing at Smart-Scan level
                         // to provide sufficient information to the VRS to execute properly.
                         // We can not force this during preview (see InteractiveVrsConfiguration.OnPreview).
-                        ForceAdvancedClarity = false;
+                        settingValue = 1;
                     }
 
                 }
@@ -4041,12 +4041,12 @@ namespace Galtarix.Eclipse.Toolkit
             {
                 // Settings added after a stream version were not written in it, so they are reset
                 // to default instead of read. Version 1 lacks the two settings listed first, and
-                // version 2 lacks the long list. Version 3 reads everything.
+                // versions 1 and 2 lack the long list. Version 3 reads everything.
                 if ((version == 1 && (
                                          info.SettingName == "AnalyzeColor" ||
                                          info.SettingName == "IgnorePictures"))
                     ||
-                    (version == 2 && (
+                    (version <= 2 && (
                                          info.SettingName == "AnnotationPageIndexStartValue" ||
                                          info.SettingName == "AutoContrast" ||
                                          info.SettingName == "AutoProfileEnable" ||
