@@ -1179,6 +1179,8 @@ namespace Galtarix.Eclipse.Toolkit
                 return;
             }
             m_EnteredRaiseChanged = true;
+            try
+            {
 
             m_ImageStatus = GetImageStatus();
             if (TargetPage.ValueChanged)
@@ -1277,9 +1279,13 @@ namespace Galtarix.Eclipse.Toolkit
             // this cycle count as seen and do not set off another reprocess on the next call.
             m_PreviousVrsCmdSettings = VrsCmdSettings.Clone();
             base.RaiseChanged();
-            // Reset only after base.RaiseChanged, so changes raised by the base call are absorbed
-            // by the guard instead of re-entering.
-            m_EnteredRaiseChanged = false;
+            }
+            finally
+            {
+                // Reset only after base.RaiseChanged, so changes raised by the base call are absorbed
+                // by the guard instead of re-entering.
+                m_EnteredRaiseChanged = false;
+            }
         }
 
         /// <summary>
