@@ -305,6 +305,12 @@ namespace Galtarix.Eclipse.Toolkit
       {
         return 5;
       }
+      if (profile.Length > 6 &&
+        profile[0] == 'F' && Char.IsDigit(profile[1]) && Char.IsDigit(profile[2]) &&
+        profile.Substring(3, 3) == " - ")
+      {
+        return 6;
+      }
       return 0;
     }
 
