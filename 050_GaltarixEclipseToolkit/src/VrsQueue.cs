@@ -319,10 +319,13 @@ namespace Galtarix.Eclipse.Toolkit
                     }
 
                     VrsRequest request = m_requestQueue.Dequeue();
-                    request.Sheet.ProcessingCancelled = true;
+                    if (request.Sheet != null)
+                    {
+                        request.Sheet.ProcessingCancelled = true;
 
-                    ToolkitManager.LogAppend(String.Format(
-                        "KMB: (Toolkit) Cancelling Vrs request: Master image={0}", request.Sheet.Front.MasterImage.Pathname));
+                        ToolkitManager.LogAppend(String.Format(
+                            "KMB: (Toolkit) Cancelling Vrs request: Master image={0}", request.Sheet.Front.MasterImage.Pathname));
+                    }
 
                     VrsResponse response = new VrsResponse("", 0);
                     response.SheetSerialNumber = request.SheetSerialNumber;
