@@ -47,7 +47,7 @@ namespace Galtarix.Eclipse.Toolkit.Workflows
     {
       get
       {
-        return (m_Priority = ThreadPriority.Normal);
+        return (m_Priority);
       }
 
       set
