@@ -79,6 +79,7 @@ namespace Galtarix.Eclipse.Toolkit.Workflows
     public void Reset()
     {
       // Reset all timers for this thread
+      lock (m_Lock)
       foreach (string key in m_TimerDictionary.Keys)
       {
         // Only the Timer objects change, not the dictionary, so the key enumeration stays valid.
