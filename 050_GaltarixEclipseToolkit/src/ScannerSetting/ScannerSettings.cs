@@ -170,7 +170,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                     // Int2DPI(ScanDPI) round-trips through the int form because ScanDPI is exposed
                     // as an int; both conversions throw UnexpectedValueException for any
                     // resolution outside 75, 100, 150, 200, 240, 300, 400, 500 and 600.
-                    KPM.SetSimpleSetting(this.SourceKPM, 2, (int)Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANDPI, (int)Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
                 }
             }
         }
@@ -524,7 +524,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 // reaches the driver when the raw colour mode is not Color.
                 if (this.SourceKPM != 0 && !KPM.IsDiskSource && ToolkitManager.CondorMode)
                 {
-                    KPM.SetSimpleSetting(this.SourceKPM, 2, (int)Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANDPI, (int)Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
                 }
             }
         }
@@ -655,7 +655,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                     // SET_bSCANDUPLEX again later.
                     try
                     {
-                        KPM.SetSimpleSetting(this.SourceKPM, 1, (int)this.m_sides, "SET_bSCANDUPLEX");
+                        KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bSCANDUPLEX, (int)this.m_sides, "SET_bSCANDUPLEX");
                     }
                     catch (ServiceException)
                     {
@@ -969,7 +969,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 // Outside CondorMode the DPI is set before the stored driver settings are loaded;
                 // the effective DPI is sent again further down so that it wins over whatever the
                 // loaded driver settings contain.
-                KPM.SetSimpleSetting(this.SourceKPM, 2, (int)ScannerSettings.Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANDPI, (int)ScannerSettings.Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
                 this.SetDriverSettings(this.DriverSettings);
                 // The multi-feed resolve action written to the UI bag is 8 by default and 16 when
                 // the source reports IsHVRSAndCanIgnoreMF; the return value is not checked.
@@ -983,7 +983,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             // The batch-mode flag is sent as 1 or 0 even for disk sources and in CondorMode,
             // because this write sits outside both guards.
             int value = this.m_batchMode ? 1 : 0;
-            KPM.SetSimpleSetting(this.SourceKPM, 10, value, "SET_uSCANPRESCAN");
+            KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_uSCANPRESCAN, value, "SET_uSCANPRESCAN");
             if (ImprinterSettings.GetInstance(this.ScannerSource).IsCounterValueUsed && ImprinterSettings.IsImprinterCounterEnable(this.ScannerSource))
             {
                 try
@@ -1001,8 +1001,8 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                     // failure does not stop the rest of the settings from being sent. When the
                     // imprinter is enabled, the start value and step sent here are sent again
                     // below from the instance fields, and those later values win.
-                    KPM.SetSimpleSetting(this.SourceKPM, 2412, ImprinterSettings.GetInstance(this.ScannerSource).NextCounterValue, "KPM_SET_lCOUNTERSTARTNUMBER");
-                    KPM.SetSimpleSetting(this.SourceKPM, 2414, ImprinterSettings.GetInstance(this.ScannerSource).CounterStep, "KPM_SET_lCOUNTERINCVALUE");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_lCOUNTERSTARTNUMBER, ImprinterSettings.GetInstance(this.ScannerSource).NextCounterValue, "KPM_SET_lCOUNTERSTARTNUMBER");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_lCOUNTERINCVALUE, ImprinterSettings.GetInstance(this.ScannerSource).CounterStep, "KPM_SET_lCOUNTERINCVALUE");
                 }
                 catch (System.Exception)
                 {
@@ -1014,18 +1014,18 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 // The colour mode is set before the DPI, and the DPI is pushed again, because the
                 // two are tied together through ScanKPMColorMode.
                 this.SetScanColorMode(this.ScanKPMColorMode);
-                KPM.SetSimpleSetting(this.SourceKPM, 2, (int)ScannerSettings.Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
-                KPM.SetSimpleSetting(this.SourceKPM, 6, (int)this.m_paperOrientation, "SET_wSCANORIENTATION");
-                KPM.SetSimpleSetting(this.SourceKPM, 1, (int)this.m_sides, "SET_bSCANDUPLEX");
-                KPM.SetSimpleSetting(this.SourceKPM, 4, (int)this.m_feeder, "SET_wSCANPAPERSOURCE");
-                KPM.SetSimpleSetting(this.SourceKPM, 3, (int)this.m_paperSize, "SET_dwSCANPAPERSIZE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANDPI, (int)ScannerSettings.Int2DPI(this.ScanDPI), "SET_dwSCANDPI");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_wSCANORIENTATION, (int)this.m_paperOrientation, "SET_wSCANORIENTATION");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bSCANDUPLEX, (int)this.m_sides, "SET_bSCANDUPLEX");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_wSCANPAPERSOURCE, (int)this.m_feeder, "SET_wSCANPAPERSOURCE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANPAPERSIZE, (int)this.m_paperSize, "SET_dwSCANPAPERSIZE");
                 int value2 = this.ScanImageInOneTrip ? 1 : 0;
-                KPM.SetSimpleSetting(this.SourceKPM, 207, value2, "ScanImageInOneTrip");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bSCAN_IMAGE_IN_ONE_TRIP, value2, "ScanImageInOneTrip");
                 int value3 = this.LongPaper ? 1 : 0;
-                KPM.SetSimpleSetting(this.SourceKPM, 55, value3, "KPM_SET_bCONTINUOUS");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bCONTINUOUS, value3, "KPM_SET_bCONTINUOUS");
                 // The driver flag suppresses VRS, so it is the inverse of m_VrsProcessing:
                 // processing on sends 0.
-                KPM.SetSimpleSetting(this.SourceKPM, 234, this.m_VrsProcessing ? 0 : 1, "KPM_SET_bSuppressVRS");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bSuppressVRS, this.m_VrsProcessing ? 0 : 1, "KPM_SET_bSuppressVRS");
             }
 
             // Outside CondorMode the method stops here. Patch, barcode and imprinter settings are
@@ -1082,28 +1082,28 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
 
             if (this.m_ImprinterEnable)
             {
-                KPM.SetSimpleSetting(this.SourceKPM, 2402, this.m_AnnotateEnable ? 1 : 0, "KPM_SET_bAUTOEAANNOTATE");
-                KPM.SetSimpleSetting(this.SourceKPM, 2401, this.m_ImprinterEnable ? 1 : 0, "KPM_SET_bAUTOEAENDORSE");
-                KPM.SetSimpleSetting(this.SourceKPM, 2403, this.m_ImprinterTopOffsetR, "KPM_SET_dwAUTOEATEXTOFFSETTOP");
-                KPM.SetSimpleSetting(this.SourceKPM, 2404, this.m_ImprinterLeftOffsetR, "KPM_SET_dwAUTOEATEXTOFFSETLEFT");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bAUTOEAANNOTATE, this.m_AnnotateEnable ? 1 : 0, "KPM_SET_bAUTOEAANNOTATE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bAUTOEAENDORSE, this.m_ImprinterEnable ? 1 : 0, "KPM_SET_bAUTOEAENDORSE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwAUTOEATEXTOFFSETTOP, this.m_ImprinterTopOffsetR, "KPM_SET_dwAUTOEATEXTOFFSETTOP");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwAUTOEATEXTOFFSETLEFT, this.m_ImprinterLeftOffsetR, "KPM_SET_dwAUTOEATEXTOFFSETLEFT");
                 // A rejected prefix or digit count shows a message box and the remaining imprinter
                 // settings are still sent, so the scan can go on with the driver's previous
                 // prefix.
                 try
                 {
                     KPM.SetSettingStringToKPM(this.SourceKPM, 2407, this.m_ImprinterPrefix, "KPM_SET_szAUTOEATEXTPREFIX");
-                    KPM.SetSimpleSetting(this.SourceKPM, 2413, this.m_ImprinterCounterLengthR, "KPM_SET_dwCOUNTERSTARTNUMDIGIT");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwCOUNTERSTARTNUMDIGIT, this.m_ImprinterCounterLengthR, "KPM_SET_dwCOUNTERSTARTNUMDIGIT");
                 }
                 catch (System.Exception)
                 {
                     ToolkitMessageBox.Show(Resources.InvalidImprinterStringError, ToolkitManager.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 }
 
-                KPM.SetSimpleSetting(this.SourceKPM, 2412, this.m_ImprinterCounterStartR, "KPM_SET_lCOUNTERSTARTNUMBER");
-                KPM.SetSimpleSetting(this.SourceKPM, 2414, this.m_ImprinterCounterStep, "KPM_SET_lCOUNTERINCVALUE");
-                KPM.SetSimpleSetting(this.SourceKPM, 2410, 2, "KPM_SET_dwfCOUNTERINCMODE");
-                KPM.SetSimpleSetting(this.SourceKPM, 2406, (int)this.m_ImprinterTextOrientationR, "KPM_SET_dwfAUTOEAFONTORIENT");
-                KPM.SetSimpleSetting(this.SourceKPM, 2405, (int)this.m_ImprinterFontSizeR, "KPM_SET_dwAUTOEAFONTTYPE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_lCOUNTERSTARTNUMBER, this.m_ImprinterCounterStartR, "KPM_SET_lCOUNTERSTARTNUMBER");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_lCOUNTERINCVALUE, this.m_ImprinterCounterStep, "KPM_SET_lCOUNTERINCVALUE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwfCOUNTERINCMODE, 2, "KPM_SET_dwfCOUNTERINCMODE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwfAUTOEAFONTORIENT, (int)this.m_ImprinterTextOrientationR, "KPM_SET_dwfAUTOEAFONTORIENT");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwAUTOEAFONTTYPE, (int)this.m_ImprinterFontSizeR, "KPM_SET_dwAUTOEAFONTTYPE");
                 // Once any instance has enabled the imprinter, the static flag makes every later
                 // push explicitly switch annotate and endorse off when they are disabled, so the
                 // driver does not keep them on from an earlier push.
@@ -1111,8 +1111,8 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             }
             else if (ScannerSettings.m_ImprinterHasBeenUsed)
             {
-                KPM.SetSimpleSetting(this.SourceKPM, 2402, this.m_AnnotateEnable ? 1 : 0, "KPM_SET_bAUTOEAANNOTATE");
-                KPM.SetSimpleSetting(this.SourceKPM, 2401, this.m_ImprinterEnable ? 1 : 0, "KPM_SET_bAUTOEAENDORSE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bAUTOEAANNOTATE, this.m_AnnotateEnable ? 1 : 0, "KPM_SET_bAUTOEAANNOTATE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bAUTOEAENDORSE, this.m_ImprinterEnable ? 1 : 0, "KPM_SET_bAUTOEAENDORSE");
             }
             if (!ToolkitManager.CondorMode)
             {
@@ -1142,7 +1142,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             }
             try
             {
-                KPM.SetSimpleSetting(this.SourceKPM, 212, num, "KPM_SET_bScanner_Enable_MultiFeed");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bScanner_Enable_Multifeed, num, "KPM_SET_bScanner_Enable_MultiFeed");
             }
             catch (System.Exception)
             {
@@ -1158,7 +1158,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 }
                 try
                 {
-                    KPM.SetSimpleSetting(this.SourceKPM, 218, value, "KPM_SET_dwScannerMultiFeedAction");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScannerMultiFeedAction, value, "KPM_SET_dwScannerMultiFeedAction");
                 }
                 catch (System.Exception)
                 {
@@ -1182,7 +1182,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 {
                     if (!flag)
                     {
-                        KPM.SetSimpleSetting(this.SourceKPM, 214, value2, "KPM_SET_dwScanningSpeed");
+                        KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScanningSpeed, value2, "KPM_SET_dwScanningSpeed");
                     }
                 }
                 catch (System.Exception)
@@ -1207,7 +1207,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 }
                 try
                 {
-                    KPM.SetSimpleSetting(this.SourceKPM, 216, value3, "KPM_SET_dwFeederSensitivity");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwFeederSensitivity, value3, "KPM_SET_dwFeederSensitivity");
                 }
                 catch (System.Exception)
                 {
@@ -1246,7 +1246,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 }
                 try
                 {
-                    KPM.SetSimpleSetting(this.SourceKPM, 220, value4, "KPM_SET_dwScannerColorDropOut");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScannerColorDropOut, value4, "KPM_SET_dwScannerColorDropOut");
                 }
                 catch (System.Exception)
                 {
@@ -1356,14 +1356,14 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             }
             if (!KPM.IsDiskSource)
             {
-                KPM.SetSimpleSetting(this.SourceKPM, 16, num, "SET_wSCANCOMPRESSION");
-                KPM.SetSimpleSetting(this.SourceKPM, 13, num2, "SET_dwSCANBITSPERSAMPLE");
-                KPM.SetSimpleSetting(this.SourceKPM, 14, num3, "SET_dwSCANSAMPLESPERPIXEL");
-                KPM.SetSimpleSetting(this.SourceKPM, 35, num4, "SET_dwfSCANCOLORMODE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_wSCANCOMPRESSION, num, "SET_wSCANCOMPRESSION");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANBITSPERSAMPLE, num2, "SET_dwSCANBITSPERSAMPLE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANSAMPLESPERPIXEL, num3, "SET_dwSCANSAMPLESPERPIXEL");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwfSCANCOLORMODE, num4, "SET_dwfSCANCOLORMODE");
             }
             // The output colour mode is sent even for disk sources.
             int value = KPM.ColorMode2Int(eColorMode);
-            KPM.SetSimpleSetting(this.SourceKPM, 2105, value, "KPM_SET_QUAIL_nOUTPUTIMGCOLORMODE");
+            KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_QUAIL_nOUTPUTIMGCOLORMODE, value, "KPM_SET_QUAIL_nOUTPUTIMGCOLORMODE");
         }
 
         /// <summary>
