@@ -14,8 +14,8 @@ namespace Galtarix.Eclipse.EclipseScanManagement
         /// </summary>
         private void PatchCodeTypeAction(object sender, ChangedEventArgs e)
         {
-            if (((Galtarix.Eclipse.Toolkit.Controllers.Setting<DocumentSeparationMode>)this.DocumentSeparationMode).Value == Galtarix.Eclipse.EclipseScanManagement.DocumentSeparationMode.PatchCode &&
-                ((Galtarix.Eclipse.Toolkit.Controllers.Setting<PatchCodeType>)this.PatchCodeType).Value == Galtarix.Eclipse.Toolkit.PatchCodeType.None)
+            if (this.DocumentSeparationMode.Value == Galtarix.Eclipse.EclipseScanManagement.DocumentSeparationMode.PatchCode &&
+                this.PatchCodeType.Value == Galtarix.Eclipse.Toolkit.PatchCodeType.None)
             {
                 // Any patch code is the fallback only when PatchCodeType is None while the separation
                 // mode is PatchCode; any other chosen type is left as it is.
