@@ -1019,10 +1019,10 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bSCANDUPLEX, (int)this.m_sides, "SET_bSCANDUPLEX");
                 KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_wSCANPAPERSOURCE, (int)this.m_feeder, "SET_wSCANPAPERSOURCE");
                 KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANPAPERSIZE, (int)this.m_paperSize, "SET_dwSCANPAPERSIZE");
-                int value2 = this.ScanImageInOneTrip ? 1 : 0;
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bSCAN_IMAGE_IN_ONE_TRIP, value2, "ScanImageInOneTrip");
-                int value3 = this.LongPaper ? 1 : 0;
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bCONTINUOUS, value3, "KPM_SET_bCONTINUOUS");
+                int oneTrip = this.ScanImageInOneTrip ? 1 : 0;
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bSCAN_IMAGE_IN_ONE_TRIP, oneTrip, "ScanImageInOneTrip");
+                int continuous = this.LongPaper ? 1 : 0;
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_bCONTINUOUS, continuous, "KPM_SET_bCONTINUOUS");
                 // The driver flag suppresses VRS, so it is the inverse of m_VrsProcessing:
                 // processing on sends 0.
                 KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bSuppressVRS, this.m_VrsProcessing ? 0 : 1, "KPM_SET_bSuppressVRS");
@@ -1173,16 +1173,16 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 {
                     flag = true;
                 }
-                int value2 = 2;
+                int scanningSpeed = 2;
                 if (this.FeederSpeed == FeederSpeed.Slow)
                 {
-                    value2 = 1;
+                    scanningSpeed = 1;
                 }
                 try
                 {
                     if (!flag)
                     {
-                        KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScanningSpeed, value2, "KPM_SET_dwScanningSpeed");
+                        KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScanningSpeed, scanningSpeed, "KPM_SET_dwScanningSpeed");
                     }
                 }
                 catch (System.Exception)
@@ -1192,61 +1192,61 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             if (this.MultiFeedSensitivity != MultiFeedSensitivity.None)
             {
                 // A sensitivity outside Low, Normal and High is sent as 0.
-                int value3 = 0;
+                int feederSensitivity = 0;
                 switch (this.MultiFeedSensitivity)
                 {
                     case MultiFeedSensitivity.Low:
-                        value3 = 1;
+                        feederSensitivity = 1;
                         break;
                     case MultiFeedSensitivity.High:
-                        value3 = 4;
+                        feederSensitivity = 4;
                         break;
                     case MultiFeedSensitivity.Normal:
-                        value3 = 2;
+                        feederSensitivity = 2;
                         break;
                 }
                 try
                 {
-                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwFeederSensitivity, value3, "KPM_SET_dwFeederSensitivity");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwFeederSensitivity, feederSensitivity, "KPM_SET_dwFeederSensitivity");
                 }
                 catch (System.Exception)
                 {
                 }
             }
-            ColorDropout none = ColorDropout.None;
-            bool flag2 = false;
+            ColorDropout dropout = ColorDropout.None;
+            bool sendDropout = false;
             // Colour dropout applies only to BW and Grayscale output; for Color output no dropout
             // setting is sent at all.
             if (this.OutputColorMode == ColorMode.BW)
             {
-                none = this.BWColorDropout;
-                flag2 = true;
+                dropout = this.BWColorDropout;
+                sendDropout = true;
             }
             else if (this.OutputColorMode == ColorMode.Grayscale)
             {
-                none = this.GrayColorDropout;
-                flag2 = true;
+                dropout = this.GrayColorDropout;
+                sendDropout = true;
             }
-            if (flag2)
+            if (sendDropout)
             {
-                int value4 = 0;
+                int dropoutCode = 0;
                 // Red, green and blue map to 1, 2 and 4; ColorDropout.None or any other value is
                 // sent as 0.
-                switch (none)
+                switch (dropout)
                 {
                     case ColorDropout.Red:
-                        value4 = 1;
+                        dropoutCode = 1;
                         break;
                     case ColorDropout.Blue:
-                        value4 = 4;
+                        dropoutCode = 4;
                         break;
                     case ColorDropout.Green:
-                        value4 = 2;
+                        dropoutCode = 2;
                         break;
                 }
                 try
                 {
-                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScannerColorDropOut, value4, "KPM_SET_dwScannerColorDropOut");
+                    KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_dwScannerColorDropOut, dropoutCode, "KPM_SET_dwScannerColorDropOut");
                 }
                 catch (System.Exception)
                 {
@@ -1329,23 +1329,23 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             // These defaults describe a BW scan: 1 bit per sample, 1 sample per pixel, colour mode
             // code 1 and compression code 4. Grayscale and Color switch to 8 bits per sample with
             // JPEG compression (4096) or none (0).
-            int num = 4;
-            int num2 = 1;
-            int num3 = 1;
-            int num4 = 1;
+            int compression = 4;
+            int bitsPerSample = 1;
+            int samplesPerPixel = 1;
+            int colorMode = 1;
             if (ColorMode.BW != eColorMode)
             {
-                num2 = 4;
-                num = (this.JPEGCompression ? 4096 : 0);
+                bitsPerSample = 4;
+                compression = (this.JPEGCompression ? 4096 : 0);
                 if (ColorMode.Grayscale == eColorMode)
                 {
-                    num3 = 1;
-                    num4 = 2;
+                    samplesPerPixel = 1;
+                    colorMode = 2;
                 }
                 else if (ColorMode.Color == eColorMode)
                 {
-                    num3 = 2;
-                    num4 = 4;
+                    samplesPerPixel = 2;
+                    colorMode = 4;
                 }
                 else
                 {
@@ -1356,10 +1356,10 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             }
             if (!KPM.IsDiskSource)
             {
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_wSCANCOMPRESSION, num, "SET_wSCANCOMPRESSION");
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANBITSPERSAMPLE, num2, "SET_dwSCANBITSPERSAMPLE");
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANSAMPLESPERPIXEL, num3, "SET_dwSCANSAMPLESPERPIXEL");
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwfSCANCOLORMODE, num4, "SET_dwfSCANCOLORMODE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_wSCANCOMPRESSION, compression, "SET_wSCANCOMPRESSION");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANBITSPERSAMPLE, bitsPerSample, "SET_dwSCANBITSPERSAMPLE");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwSCANSAMPLESPERPIXEL, samplesPerPixel, "SET_dwSCANSAMPLESPERPIXEL");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.SET_dwfSCANCOLORMODE, colorMode, "SET_dwfSCANCOLORMODE");
             }
             // The output colour mode is sent even for disk sources.
             int value = KPM.ColorMode2Int(eColorMode);
