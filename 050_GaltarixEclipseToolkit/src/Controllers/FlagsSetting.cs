@@ -28,13 +28,13 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
         }
         private bool FlagsCapable(TFlagsEnum value)
         {
-            int num1 = 0;
+            int capableMask = 0;
             // Assumes the enum's underlying type is int; an unboxing cast to any other type
             // throws.
-            int num2 = (int) (object) value;
+            int requested = (int) (object) value;
             foreach (TFlagsEnum capableValue in this.CapableValues)
-                num1 |= (int) (object) capableValue;
-            return (num1 & num2) == num2;
+                capableMask |= (int) (object) capableValue;
+            return (capableMask & requested) == requested;
         }
     }
 }
