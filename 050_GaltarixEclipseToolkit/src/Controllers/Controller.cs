@@ -476,30 +476,30 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
     /// </summary>
     protected bool SetList<TValue>(List<TValue> targetList, List<TValue> list)
     {
-      bool flag = false;
-      int num1 = Math.Min(targetList.Count, list.Count);
-      for (int index = 0; index < num1; ++index)
+      bool changed = false;
+      int overlap = Math.Min(targetList.Count, list.Count);
+      for (int index = 0; index < overlap; ++index)
       {
         TValue variable = targetList[index];
         if (this.Set<TValue>(ref variable, list[index]))
         {
-          flag = true;
+          changed = true;
           targetList[index] = variable;
         }
       }
       if (targetList.Count < list.Count)
       {
-        // num1 equals targetList.Count here, so this appends the tail of list beyond the overlap.
-        targetList.AddRange(list.GetRange(num1, list.Count - targetList.Count));
-        flag = true;
+        // overlap equals targetList.Count here, so this appends the tail of list beyond the overlap.
+        targetList.AddRange(list.GetRange(overlap, list.Count - targetList.Count));
+        changed = true;
       }
       else if (targetList.Count > list.Count)
       {
         int count = targetList.Count - list.Count;
-        targetList.RemoveRange(num1, count);
-        flag = true;
+        targetList.RemoveRange(overlap, count);
+        changed = true;
       }
-      return flag;
+      return changed;
     }
     protected void DoInAction(Controller.ControllerAction action)
     {
