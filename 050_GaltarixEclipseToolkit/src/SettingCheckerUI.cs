@@ -237,13 +237,13 @@ namespace Galtarix.Eclipse.Toolkit
 					// The prefix and counter share one length budget. Example: prefix 6 plus
 					// counter 4 is 10; with a maximum of 8 the prefix is cut to 8 - 4 = 4
 					// characters.
-					int num = settings.ImprinterPrefix.Length + settings.ImprinterCounterLengthR;
-					if (num > scannerSettings.ImprinterPrefixMaxLength)
+					int totalLength = settings.ImprinterPrefix.Length + settings.ImprinterCounterLengthR;
+					if (totalLength > scannerSettings.ImprinterPrefixMaxLength)
 					{
-						int num2 = scannerSettings.ImprinterPrefixMaxLength - settings.ImprinterCounterLengthR;
-						if (num2 > 0)
+						int prefixLength = scannerSettings.ImprinterPrefixMaxLength - settings.ImprinterCounterLengthR;
+						if (prefixLength > 0)
 						{
-							scannerSettings.ImprinterPrefix = settings.ImprinterPrefix.Remove(num2);
+							scannerSettings.ImprinterPrefix = settings.ImprinterPrefix.Remove(prefixLength);
 						}
 						else
 						{
