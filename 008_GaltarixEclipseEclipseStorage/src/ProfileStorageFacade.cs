@@ -64,7 +64,7 @@ namespace Galtarix.Eclipse.EclipseStorage
         {
             if (AppMode == AppMode.Client)
             {
-                //just in case, please refer to JIRA:PLT-42483
+                //just in case
                 var beforeSaveTime = useCurrentServerTime ? _remoteProfileStorage.GetCurrentServerTime() : _remoteProfileStorage.GetScanProfileLastWriteTime(strScannerName, strScanProfileName);
                 _localProfileStorage.SaveScanProfile(scanSettings, strScannerName, strScanProfileName);
 

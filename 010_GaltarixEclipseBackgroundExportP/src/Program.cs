@@ -400,7 +400,7 @@ namespace Galtarix.Eclipse.BackgroundExportProcess
       {
          AppMode appMode = AppMode.ClientServer;
 
-         if (Toolkit.Utils.GetInstallationType() == "STANDALONE") //Bug 274103 fix
+         if (Toolkit.Utils.GetInstallationType() == "STANDALONE")
          {
             appMode = AppMode.Standalone;
          }

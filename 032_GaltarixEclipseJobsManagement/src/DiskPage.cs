@@ -394,7 +394,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 page.Page = this.PageInfo.Page.Clone();
 
                 if (this.PageInfo.IsCropped) {
-                    page.Page.OutputImage.SizeInPixels = this.Page.OutputImage.SizeInPixels; // #752402 update the image size
+                    page.Page.OutputImage.SizeInPixels = this.Page.OutputImage.SizeInPixels; // update the image size
                 }
 
                 page.PageInfo.CreationDateTime = DateTime.Now;

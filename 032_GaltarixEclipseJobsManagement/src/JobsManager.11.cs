@@ -40,7 +40,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 return;
             }
 
-            // [Common OCR Technology: defect 216213/219581]
+            // [Common OCR Technology]
             string strOCRResult = string.Empty;
 
             int iOCRConfidence = 100;
@@ -81,7 +81,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 // makes the method return before anything is written.
                 iOCRConfidence = (Res != null && Res.TextValues != null && Res.TextValues.Length > 0) ? Res.ConfidenceValues[0] : CurrentDocument.GetConfidenceValue( CurrentIndexField.Id );
             }
-            // [Common OCR Technology: defect 216213/219581]
+            // [Common OCR Technology]
 
             if( String.IsNullOrEmpty( strOCRResult ) )
             {
@@ -166,7 +166,7 @@ namespace Galtarix.Eclipse.JobsManagement
             {
                 if( this.IndexFieldsList[i] != null )
                 {
-                    // [IOCR Defect 337865: 1.target image file should be deleted 2.isImageModified status]
+                    // [1.target image file should be deleted 2.isImageModified status]
                     OCRZoneInfo orgZoneInfo = GetIndexFieldZoneInfoByMode( this.IndexFieldsList[i].Id, CurrentJob.Profile.OCRSettings.TemplateZones );
 
                     if( orgZoneInfo != null && !String.IsNullOrEmpty( orgZoneInfo.Image ) && File.Exists( orgZoneInfo.Image ))
@@ -177,7 +177,6 @@ namespace Galtarix.Eclipse.JobsManagement
                         }
                         catch{}
                     }
-                    // [IOCR Defect 337865]
 
                     Guid zoneId = Guid.NewGuid();
 
@@ -471,7 +470,7 @@ namespace Galtarix.Eclipse.JobsManagement
                 return true;
             }
 
-            // [Common OCR Technology, bug 203871/208911]
+            // [Common OCR Technology]
 
             if( !IsUserDefinedZone( inField.Id ) )
             {

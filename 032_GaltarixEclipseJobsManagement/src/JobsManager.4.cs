@@ -595,7 +595,7 @@ namespace Galtarix.Eclipse.JobsManagement
 
             try
             {
-                // Fix : e-storage issue (#17719) - Make user prompt if there is any error in the convert - PDF or TIFF  
+                // Prompt the user when the PDF or TIFF conversion fails
                 //       Begin
                 if (EclipseStorage.Storage.AppMode == EclipseStorage.AppMode.Eclipse)
                 {

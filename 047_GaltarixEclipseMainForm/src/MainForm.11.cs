@@ -491,7 +491,6 @@ namespace Galtarix.Eclipse.MainForm
         /// <param name="e">The event parameter</param>
         private void menuJobSetupDocumentSeparation_CloseUp(object sender, EventArgs e)
         {
-            //Issue Id EBC00083764. Key 291395
             if (IsHideBalloon())
             {
                 HideBalloon();
@@ -786,7 +785,7 @@ namespace Galtarix.Eclipse.MainForm
         #region eclipse application menu events
         private void Resize_MenuAppRightPanel()
         {
-            // EBC00082246, old skin will cause app menu show beyond the screen
+            // Old skin will cause app menu show beyond the screen
             int appMenuWidth = menuApplication.RightPaneWidth;
             int.TryParse(Resources.MenuApplication_RightPanelWidth, out appMenuWidth);
         }
@@ -905,7 +904,6 @@ namespace Galtarix.Eclipse.MainForm
                 else
                 {
                     //bExit should be false for SpinEdit---because its EditValue is an integer or decimal value---
-                    //issue 93313
                     if (baseEdit is SpinEdit)
                     {
                         barEditItem_EditValueChanged(link.Item, EventArgs.Empty);
@@ -948,7 +946,7 @@ namespace Galtarix.Eclipse.MainForm
                 this.BarEditItemMouseUp(sender, e);
             }
 
-            // Bug784153: When using combobox's scroll, GaltarixEclipseForm will lost focus
+            // When using combobox's scroll, GaltarixEclipseForm will lost focus
             if (sender is ComboBoxEdit)
             {
                 ComboBoxEdit combo = sender as ComboBoxEdit;
@@ -971,7 +969,7 @@ namespace Galtarix.Eclipse.MainForm
         }
 
         /// <summary>
-        /// The imprinting item of Page imprinter  'Increment counter across batches' - EBC00073117
+        /// The imprinting item of Page imprinter  'Increment counter across batches'
         /// </summary>
         /// <param name="sender">The imprinting item</param>
         /// <param name="e">An event that clients can handle</param>

@@ -159,7 +159,7 @@ namespace Galtarix.VRS.UI.Common.BasicExporters.Utilities
         /// </summary>
         private static String AppendWithDoubleQuote(String s, Char delimiter, bool forced)
         {
-            String toAppend = s != null ? s.Replace("\"", "\"\"") : String.Empty;//CASE#22874 & 22879: Corrects handling of quotes.
+            String toAppend = s != null ? s.Replace("\"", "\"\"") : String.Empty;//Corrects handling of quotes.
             bool needsQuote = forced || toAppend.IndexOf('"') >= 0 || toAppend.IndexOf(delimiter) >= 0 || (!String.IsNullOrEmpty(toAppend) && (Char.IsWhiteSpace(toAppend[0]) || Char.IsWhiteSpace(toAppend[toAppend.Length - 1])));
 
             return (delimiter) + (needsQuote ? ("\"" + toAppend + "\"") : toAppend);

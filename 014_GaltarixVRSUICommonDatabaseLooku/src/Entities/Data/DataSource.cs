@@ -523,7 +523,7 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data
 
         /// <summary>Removes the duplication row entries.</summary>
         /// <returns><see cref="System.Collections.Generic.List{T}"/>of <see cref="object"/></returns>
-        /// <remarks>Fixed for case insensitive duplication issue 2005 - 08 - 04 </remarks>
+        /// <remarks>Duplicates are compared case-insensitively.</remarks>
         public List<object[]> RemoveDuplication()
         {
             List<object[]> duplicateRows = new List<object[]>();
