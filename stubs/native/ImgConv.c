@@ -1,7 +1,7 @@
 /* Stand-in for ImgConv.dll (image file conversion): splits, joins, converts and turns TIFF, JPEG and BMP pages (libtiff, libjpeg), reads page counts and sizes, and clips a region to a BMP file. */
 #include "imagefile.h"
 
-/* OutputType of the callers (ToolkitV3.2.cs); PDF, PNG and GIF are not written here. */
+/* OutputType of the callers (ToolkitTypes.cs); PDF, PNG and GIF are not written here. */
 enum { OUT_SINGLEPAGETIFF = 1, OUT_JPEG = 2, OUT_MULTIPAGETIFF = 3, OUT_BMP = 5 };
 
 /* Attribute ids of ICGetImageAttrInt (ImageStorage.cs and the KIA ids it shares). */

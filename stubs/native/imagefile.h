@@ -21,7 +21,7 @@
 #define KER_FILENOTFOUND (-135)
 #define KER_UNKNOWNFILEFORMAT (-136)
 
-/* Compression format flags of the callers (CompressionFormat in ToolkitV3.2.cs). */
+/* Compression format flags of the callers (CompressionFormat in ToolkitTypes.cs). */
 #define CF_GROUP31D (1 << 0)
 #define CF_GROUP32D (1 << 1)
 #define CF_GROUP4 (1 << 3)
