@@ -1,11 +1,11 @@
 #!/bin/bash
 # Starts the main program (046 Galtarix.Eclipse.exe with the 047 main window) under Mono.
-# The first run puts in place what the Windows installer leaves (046_GaltarixEclipse/install/): the app
+# The first run puts in place what the Windows installer leaves (Galtarix.Eclipse.CommonApplication/install/): the app
 # data folder with App.AppProfile (Mono's CommonApplicationData is /usr/share, so that run needs root),
 # the licence registry key (the installer's LicenseCheck step) and the configuration store's values.
 set -e
 root="$(cd "$(dirname "$0")" && pwd)"
-install="$root/046_GaltarixEclipse/install"
+install="$root/Galtarix.Eclipse.CommonApplication/install"
 appdata="/usr/share/Galtarix/Galtarix Express 3.3"
 store="${ZALNONO_STORE:-$HOME/.zalnono-store}"
 export MONO_IOMAP=all temp="${temp:-/tmp}"

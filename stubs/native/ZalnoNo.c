@@ -1,5 +1,5 @@
-/* Stand-in for ZalnoNo.dll, the native configuration store (KCIO) that 036_ZalnoNo (KCIOConfigParam)
- * and 013_FixPackInstallUtil call: parameters addressed by a category path and a name, kept in one plain
+/* Stand-in for ZalnoNo.dll, the native configuration store (KCIO) that ZalnoNo (KCIOConfigParam)
+ * and FixPackInstallUtil call: parameters addressed by a category path and a name, kept in one plain
  * text file that every process of the user shares. The file is $ZALNONO_STORE, else ~/.zalnono-store;
  * one line a value: "<category>\t<name>\t<value>", the value with \\, \t, \n, \r and \0 escaped. Paths and
  * names match without regard to case, as in the registry the paths name. A set (a list of strings) is
