@@ -590,19 +590,19 @@ namespace Galtarix.Eclipse.EclipseScanManagement
 		{
 			ScanManager.FindScanners();
 			List<ScannerInfo> scannerList = ScanManager.ScannerList;
-			int num = scannerList.Count;
+			int scannerCount = scannerList.Count;
 			if (bIncludeVirtualScanner)
 			{
-				return num;
+				return scannerCount;
 			}
 			foreach (ScannerInfo item in scannerList)
 			{
 				if (item.DriverType == ScannerInfo.ScannerDriverType.FileScan)
 				{
-					num--;
+					scannerCount--;
 				}
 			}
-			return num;
+			return scannerCount;
 		}
 		/// <summary>
 		/// Triggers a fresh discovery on every call and matches the name exactly, case included.

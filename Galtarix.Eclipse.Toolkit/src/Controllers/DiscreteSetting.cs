@@ -181,17 +181,17 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
       }
       if ((this.TooltipType & TooltipType.Shortcut) != TooltipType.None)
       {
-        string str1 = (string) null;
+        string shortcut = null;
         if ((object) value != null && this.ValueShortcuts.ContainsKey(value))
-          str1 = this.ValueShortcuts[value];
+          shortcut = this.ValueShortcuts[value];
         else if (this.m_ShortcutText != null && this.m_ShortcutText.Length > 0)
-          str1 = this.m_ShortcutText;
-        if (!string.IsNullOrEmpty(str1))
+          shortcut = this.m_ShortcutText;
+        if (!string.IsNullOrEmpty(shortcut))
         {
           if (StringBuilder.Length > 0)
             StringBuilder.Append(' ');
           StringBuilder.Append('(');
-          StringBuilder.Append(str1);
+          StringBuilder.Append(shortcut);
           StringBuilder.Append(')');
         }
       }

@@ -973,12 +973,12 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 this.SetDriverSettings(this.DriverSettings);
                 // The multi-feed resolve action written to the UI bag is 8 by default and 16 when
                 // the source reports IsHVRSAndCanIgnoreMF; the return value is not checked.
-                int num = 8;
+                int resolveAction = 8;
                 if (this.ScannerSource.IsHVRSAndCanIgnoreMF)
                 {
-                    num = 16;
+                    resolveAction = 16;
                 }
-                int retval = KPM.KAS_SetSettingDword(KPM.UIBag, "DorvolinSCSI.Multifeed.Resolve.Action", "Attribute.Value", num);
+                int retval = KPM.KAS_SetSettingDword(KPM.UIBag, "DorvolinSCSI.Multifeed.Resolve.Action", "Attribute.Value", resolveAction);
             }
             // The batch-mode flag is sent as 1 or 0 even for disk sources and in CondorMode,
             // because this write sits outside both guards.
@@ -1133,16 +1133,16 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
             {
                 return;
             }
-            int num = 0;
+            int enableMultifeed = 0;
             // Hardware multi-feed detection is enabled only when detection is on and the action is
             // AutoResolve, Beep or ReturnError; any other action sends 0.
             if (this.MultiFeedDetect && (this.MultiFeedAction == ErrorAction.AutoResolve || this.MultiFeedAction == ErrorAction.Beep || this.MultiFeedAction == ErrorAction.ReturnError))
             {
-                num = 1;
+                enableMultifeed = 1;
             }
             try
             {
-                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bScanner_Enable_Multifeed, num, "KPM_SET_bScanner_Enable_MultiFeed");
+                KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bScanner_Enable_Multifeed, enableMultifeed, "KPM_SET_bScanner_Enable_MultiFeed");
             }
             catch (System.Exception)
             {
@@ -1516,9 +1516,9 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 // so that the dialog result is still kept.
                 if (ImprinterSettings.IsImprinterCounterEnable(ScannerSource))
                 {
-                    KPM.GetSimpleSetting(SourceKPM, 2412, ref value, "KPM_SET_lCOUNTERSTARTNUMBER");
+                    KPM.GetSimpleSetting(SourceKPM, KPM.KPM_SET_lCOUNTERSTARTNUMBER, ref value, "KPM_SET_lCOUNTERSTARTNUMBER");
                     ImprinterSettings.GetInstance(ScannerSource).NextCounterValue = value;
-                    KPM.GetSimpleSetting(SourceKPM, 2414, ref value, "KPM_SET_lCOUNTERINCVALUE");
+                    KPM.GetSimpleSetting(SourceKPM, KPM.KPM_SET_lCOUNTERINCVALUE, ref value, "KPM_SET_lCOUNTERINCVALUE");
                     ImprinterSettings.GetInstance(ScannerSource).CounterStep = value;
                     ImprinterSettings.SaveSetting(ScannerSource);
                 }
