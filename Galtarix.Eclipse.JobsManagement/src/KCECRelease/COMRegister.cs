@@ -77,11 +77,7 @@ namespace Galtarix.Eclipse.JobsManagement.KCECRelease
                 // A connector whose setup and release components live in the same module (compared
                 // case-insensitively) is unregistered only once, by the setup pass above; when
                 // registering, the module is passed again so the release ProgID is validated.
-                if (!connector.SetupModule.Equals(connector.ReleaseModule, StringComparison.InvariantCultureIgnoreCase))
-                {
-                    RegisterModule(connector, bRegister, false);
-                }
-                else if (bRegister)
+                if (bRegister || !connector.SetupModule.Equals(connector.ReleaseModule, StringComparison.InvariantCultureIgnoreCase))
                 {
                     RegisterModule(connector, bRegister, false);
                 }
