@@ -260,20 +260,13 @@ namespace Galtarix.Eclipse.MainForm
                 // IncompatibleBatchException should close MainForm
                 if (ex is EclipseCommonException && (ex as EclipseCommonException).ErrorCode == 20485)
                 {
-                    isViewFailed = true;
                     // FormClosing and FormClosed read this to skip publishing, saving the session
                     // and Exit.
                     m_isIncompatibleException = true;
-
-                    EclipseMessageBox.ShowError(ex.Message);
-                    Close();
                 }
-                else
-                {
-                    isViewFailed = true;
-                    EclipseMessageBox.ShowError(ex.Message);
-                    Close();
-                }
+                isViewFailed = true;
+                EclipseMessageBox.ShowError(ex.Message);
+                Close();
             }
             catch (Exception ex)
             {
