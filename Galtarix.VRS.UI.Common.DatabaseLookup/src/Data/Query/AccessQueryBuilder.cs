@@ -52,10 +52,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
       {
         for (int i = 0; i < orderByColumn.Length; i++)
         {
-          orderList += String.Format("{0},", StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC" : " ASC") : ""));
+          orderList += String.Format("{0},", StandardizeColumnName(orderByColumn[i]) + (orderDesc ? " DESC" : " ASC"));
         }
         query = query + " ORDER BY " + orderList.Trim(new char[] { ',' });
-        query += orderDesc ? " DESC" : " ASC";
       }
 
       return query;

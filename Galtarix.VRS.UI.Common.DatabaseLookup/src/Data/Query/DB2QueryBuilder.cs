@@ -81,10 +81,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
       {
         for (int i = 0; i < orderByColumn.Length; i++)
         {
-          orderList += String.Format("{0},", StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC" : " ASC") : ""));
+          orderList += String.Format("{0},", StandardizeColumnName(orderByColumn[i]) + (orderDesc ? " DESC" : " ASC"));
         }
         query = query + " ORDER BY " + orderList.Trim(new char[] { ',' });
-        query += orderDesc ? " DESC" : " ASC";
       }
 
       query = query + " FETCH FIRST " + topRows.ToString() + " ROWS ONLY";

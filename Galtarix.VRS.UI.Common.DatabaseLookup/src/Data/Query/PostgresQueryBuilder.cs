@@ -62,10 +62,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 for (int i = 0; i < orderByColumn.Length; i++)
                 {
-                    orderString += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
+                    orderString += StandardizeColumnName(orderByColumn[i]) + (orderDesc ? " DESC," : " ASC,");
                 }
                 selectStatement += " ORDER BY " + orderString.Trim(',');
-                selectStatement += orderDesc ? " DESC" : " ASC";
             }
 
             return selectStatement;
@@ -150,10 +149,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 for (int i = 0; i < orderByColumn.Length; i++)
                 {
-                    orderString += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
+                    orderString += StandardizeColumnName(orderByColumn[i]) + (orderDesc ? " DESC," : " ASC,");
                 }
                 selectStatement += " ORDER BY " + orderString.Trim(',');
-                selectStatement += orderDesc ? " DESC" : " ASC";
             }
 
             selectStatement = selectStatement + " LIMIT " + topRows.ToString();

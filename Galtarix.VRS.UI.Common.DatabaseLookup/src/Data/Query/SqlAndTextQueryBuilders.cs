@@ -74,10 +74,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
 			{			
 				for (int i = 0; i < orderByColumn.Length; i++)
 				{
-					orderBy += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
+					orderBy += StandardizeColumnName(orderByColumn[i]) + (orderDesc ? " DESC," : " ASC,");
 				}		
 				mSelectQuery = mSelectQuery + " ORDER BY " + orderBy.Trim(new char[] { ',' });
-				mSelectQuery = mSelectQuery + (orderDesc ? " DESC" : " ASC");
 			}
 			return mSelectQuery;
 		}
@@ -224,10 +223,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Data.Query
             {
                 for (int i = 0; i < orderByColumn.Length; i++)
                 {
-                    orderBy += StandardizeColumnName(orderByColumn[i]) + (i < orderByColumn.Length - 1 ? (orderDesc ? " DESC," : " ASC,") : ",");
+                    orderBy += StandardizeColumnName(orderByColumn[i]) + (orderDesc ? " DESC," : " ASC,");
                 }
                 mSelectQuery = mSelectQuery + " ORDER BY " + orderBy.Trim(new char[] { ',' });
-                mSelectQuery = mSelectQuery + (orderDesc ? " DESC" : " ASC");
             }
 
             return mSelectQuery;
