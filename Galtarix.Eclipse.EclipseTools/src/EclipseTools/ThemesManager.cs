@@ -97,6 +97,14 @@ namespace Galtarix.Eclipse.EclipseTools
 
         #endregion
 
+        /// <summary>
+        /// The icon maps hold the same names whatever the theme, so they are filled once here.
+        /// </summary>
+        public ThemesManager()
+        {
+            BuildUpAllItemsIcons();
+        }
+
         #region CreateInstance
 
         /// <summary>
@@ -134,7 +142,6 @@ namespace Galtarix.Eclipse.EclipseTools
             m_OEMResourceManager = OEMResourceManager;
             m_LogManager = logManager;
             CurrentTheme = theme;
-            BuildUpAllItemsIcons();
         }
         #endregion
 
@@ -150,7 +157,6 @@ namespace Galtarix.Eclipse.EclipseTools
             CurrentTheme = theme;
             m_LookAndFeelControl = lookAndFeelControl;
             m_LookAndFeelProperties = obj;
-            BuildUpAllItemsIcons();
 
             // The grid handler is attached and the control initialised only when both the control
             // and its grid exist. Calling this overload more than once on the singleton attaches
@@ -201,7 +207,6 @@ namespace Galtarix.Eclipse.EclipseTools
             // UserLookAndFeel.Default, so every control that follows the default look and feel
             // changes with it.
             DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle(strThemeName);
-            BuildUpAllItemsIcons();
         }
 
         #region UpdateSelectedObject
