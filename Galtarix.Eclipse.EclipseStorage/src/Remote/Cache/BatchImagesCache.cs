@@ -152,10 +152,9 @@ namespace Galtarix.Eclipse.EclipseStorage.Remote.Cache
 
           if (img != null)
           {
-            // The finally block closes this stream, so it is saved to file here before the close
-            // and ImageStream gets an in-memory copy read back from that file.
+            // The finally block closes this stream, so it is saved to file here before the close;
+            // ImageStream then reads the file, as for a cache hit.
             img.SaveStreamToFile(imgPath, false);
-            ret.ImageStream = new MemoryStream(File.ReadAllBytes(imgPath));
           }
         }
         finally
