@@ -40,6 +40,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
             {
                 for (int i = 0; i < retryNumber; i++)
                 {
+                    var isLastAttempt = false;
                     try
                     {
                         isSuccessful = false;
@@ -124,8 +125,10 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
                     finally
                     {
                         // The backup is removed only after the last attempt, so every retry can
-                        // restore from it.
-                        if ((isSuccessful || i == retryNumber - 1 || (isInputRead && !input.CanSeek)) && !string.IsNullOrEmpty(bakFile) && File.Exists(bakFile))
+                        // restore from it. A forward-only input that was partly read cannot be
+                        // retried.
+                        isLastAttempt = isSuccessful || i == retryNumber - 1 || (isInputRead && !input.CanSeek);
+                        if (isLastAttempt && !string.IsNullOrEmpty(bakFile) && File.Exists(bakFile))
                         {
                             try
                             {
@@ -137,8 +140,7 @@ namespace Galtarix.Eclipse.EclipseStorage.Shared
                         }
                     }
 
-                    // A forward-only input that was partly read cannot be retried.
-                    if (isSuccessful || (isInputRead && !input.CanSeek))
+                    if (isLastAttempt)
                     {
                         break;
                     }
