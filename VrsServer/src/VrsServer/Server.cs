@@ -181,7 +181,7 @@ namespace VrsServer
 					{
 						request = m_vrsQueueRemote.ReceiveRequest(nProcessId);
 					}
-					catch (RemotingException exc)
+					catch (Exception exc)
 					{
 						exitNow = true;
 
@@ -202,27 +202,6 @@ namespace VrsServer
 							LogMsg(String.Format("{0} failed to ReceiveRequest {1} times, server pid {2} exiting.", 
 											"Server.ProcessRequests", nRetryFailedCallCount, nProcessId));
 
-							break;
-						}
-					}
-					catch (Exception exc)
-					{
-						exitNow = true;
-
-						LogMsg(String.Format("{0} failed to ReceiveRequest, pid={1}, exception message={2}", 
-							"Server.ProcessRequests", nProcessId, exc.Message));
-
-						bCancellationRequested = m_bCancellationRequested;
-						if (bCancellationRequested)
-						{
-							break;
-						}
-						else if (nRetryFailedCallCount < remoteCallRetryLimit)
-						{
-							Thread.Sleep(100);
-						}
-						else
-						{
 							break;
 						}
 					}
