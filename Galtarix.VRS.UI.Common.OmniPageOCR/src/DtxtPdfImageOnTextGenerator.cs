@@ -167,17 +167,13 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
 
 							// One failed load stops loading the rest of the fragment.
 							// Preprocessing, recognition and conversion are then skipped for the
-							// whole fragment.
+							// whole fragment, and it fails.
 							if( eRes != RECERR.OK )
 							{
 								bError = true;
 								break;
 							}
 						}
-					}
-					if( bError )
-					{
-						throw new InvalidOperationException( "kRecLoadImgF failed for an image of the fragment." );
 					}
 					if( !bError )
 					{
@@ -208,6 +204,10 @@ namespace Galtarix.VRS.UI.Common.OmniPageOCR
 						{
 							throw new InvalidOperationException( string.Format( "kRecConvert2DTXT failed: {0}", eRes ) );
 						}
+					}
+					else
+					{
+						throw new InvalidOperationException( "kRecLoadImgF failed for an image of the fragment." );
 					}
 				}
 			}
