@@ -171,7 +171,7 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
                 h = (int)Math.Max((double)(img.Height) * resizer, 16);
 
                 // Indexed pixel formats would make Graphics.FromImage throw.
-                Bitmap bmp = new Bitmap(w, h, (img.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0 ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : img.PixelFormat);
+                Bitmap bmp = new Bitmap(w, h, ThumbnailPixelFormat(img.PixelFormat));
                 using (Graphics g = Graphics.FromImage(bmp))
                 {
                     g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
@@ -180,6 +180,15 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
                 }
                 return bmp;
             }
+		}
+
+		/// <summary>
+		/// The image's own pixel format, or 32-bit colour for an indexed format, which would make
+		/// Graphics.FromImage throw.
+		/// </summary>
+		private static System.Drawing.Imaging.PixelFormat ThumbnailPixelFormat(System.Drawing.Imaging.PixelFormat format)
+		{
+			return (format & System.Drawing.Imaging.PixelFormat.Indexed) != 0 ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : format;
 		}
 
 		/// <summary>
@@ -197,7 +206,7 @@ namespace Galtarix.VRS.UI.Common.JobBaseManager
 			w = (int)Math.Max((double)(aBitmap.Width) * resizer, 16);
 			h = (int)Math.Max((double)(aBitmap.Height) * resizer, 16);
 
-            Bitmap bmp = new Bitmap(w, h, (aBitmap.PixelFormat & System.Drawing.Imaging.PixelFormat.Indexed) != 0 ? System.Drawing.Imaging.PixelFormat.Format32bppArgb : aBitmap.PixelFormat);
+            Bitmap bmp = new Bitmap(w, h, ThumbnailPixelFormat(aBitmap.PixelFormat));
             using (Graphics g = Graphics.FromImage(bmp))
             {
                 g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
