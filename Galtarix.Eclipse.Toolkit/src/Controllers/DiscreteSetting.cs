@@ -171,7 +171,7 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
         else
         {
           StringBuilder.Append(this.m_Description);
-          string str = (object) value != null ? this.ValueName(value) : (string) null;
+          string str = (object) value != null ? this.ValueName(value) : null;
           if (!string.IsNullOrEmpty(str))
           {
             StringBuilder.Append(" - ");
