@@ -83,19 +83,7 @@ namespace Galtarix.Eclipse.Toolkit
             // -1 means nothing is selected and maps to a null value. Otherwise the selected name is
             // looked up in CapableValues, so the order of the list box and of that list may differ.
             int index = scannerList.SelectedIndex;
-            m_Manager.ScannerSelection.Value = (index == -1) ? null : FindScannerByName((string)scannerList.SelectedItem);
-        }
-
-        private ScannerInfo FindScannerByName(string name)
-        {
-            foreach (ScannerInfo scannerInfo in m_Manager.ScannerSelection.CapableValues)
-            {
-                if (scannerInfo.ScannerName == name)
-                {
-                    return scannerInfo;
-                }
-            }
-            return null;
+            m_Manager.ScannerSelection.Value = (index == -1) ? null : SelectScannerManager.FindScannerInfo(m_Manager.ScannerSelection.CapableValues, (string)scannerList.SelectedItem);
         }
 
         /// <summary>
@@ -119,7 +107,7 @@ namespace Galtarix.Eclipse.Toolkit
             if (index >= 0 && index < scannerList.Items.Count)
             {
                 Trace.Write("set tooltip\n");
-                ScannerInfo scannerInfo = FindScannerByName((string)scannerList.Items[index]);
+                ScannerInfo scannerInfo = SelectScannerManager.FindScannerInfo(m_Manager.ScannerSelection.CapableValues, (string)scannerList.Items[index]);
                 this.toolTipScannerInfo.SetToolTip(scannerList, scannerInfo.ToString());
             }
             else

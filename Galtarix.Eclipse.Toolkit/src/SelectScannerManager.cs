@@ -202,7 +202,7 @@ namespace Galtarix.Eclipse.Toolkit
         /// Matches the exact, case-sensitive name and returns the first match, or null when there
         /// is none.
         /// </summary>
-        private static ScannerInfo FindScannerInfo(List<ScannerInfo> scannerList, String scannerName)
+        internal static ScannerInfo FindScannerInfo(List<ScannerInfo> scannerList, String scannerName)
         {
             return scannerList.Find(delegate (ScannerInfo info) { return (info.ScannerName == scannerName); });
         }
