@@ -654,7 +654,7 @@ unsafe partial class Module1
                             // reallocated block may have moved.
                             __p = (delegate*<void> *)((byte *)intPtr7.ToPointer() + ((byte *)__p - (byte *)__pbegin));
                             __pbegin = (delegate*<void> *)intPtr7.ToPointer();
-                            *__pexit_list_size = *__pexit_list_size + 4;
+                            *__pexit_list_size = *__pexit_list_size + 2;
                         }
                     }
 
