@@ -976,9 +976,9 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.UI.Controls
 
                 if (!string.IsNullOrEmpty(_editValue))
                 {
-                    _performValueChanging = true;
-                    popupContainerEdit.Text = _editValue;
                     _performValueChanging = false;
+                    popupContainerEdit.Text = _editValue;
+                    _performValueChanging = true;
                 }
             }
 
