@@ -7,6 +7,7 @@ using Galtarix.Eclipse.Toolkit;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Common;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Data;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Entities.Data;
+using Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging;
 using Galtarix.VRS.UI.Common.DatabaseLookup.Utils;
 using Microsoft.Win32;
 using Xunit;
@@ -187,6 +188,21 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Tests
             int index;
             Assert.True(table.FindRowIndex(table.ExtractRowValue(1), out index));
             Assert.Equal("Borel Fils", table.Rows[index]["name"]);
+        }
+
+        [Fact]
+        public void RemovedRangeOfPagesTakesTheirKeysAlong()
+        {
+            PageCollection pages = new PageCollection();
+            for (int i = 0; i < 5; i++)
+            {
+                pages.Add(new Page { PageNumber = i });
+            }
+
+            pages.RemoveRange(0, 2);
+
+            Assert.Equal(new[] { 2, 3, 4 }, pages.Keys);
+            Assert.Equal(3, pages.GetByNumber(3).PageNumber);
         }
     }
 }

@@ -176,16 +176,15 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
         /// </param>
         public void RemoveRange(int index, int count)
         {
-            // The key list is shortened before the entries are removed, so Count is already
-            // smaller when the loop bound is computed. No PageRemoved event is raised for pages
-            // removed here.
+            // The key list is shortened first, so the loop removes the entries alone. No
+            // PageRemoved event is raised for pages removed here.
             this._keys.RemoveRange(index, count);
             // Clamps the count so the loop never removes past the end; for example, with Count 5,
             // index 3 and count 4, only 2 removals happen.
             count = Math.Min(this.Count - index, count);
             for (int i = 0; i < count; i++)
             {
-                this.RemoveAt(index);
+                this._entries.RemoveAt(index);
             }
         }
 
