@@ -204,5 +204,25 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Tests
             Assert.Equal(new[] { 2, 3, 4 }, pages.Keys);
             Assert.Equal(3, pages.GetByNumber(3).PageNumber);
         }
+
+        [Fact]
+        public void PageOfAnItemIsLoadedWithoutAnActiveNeighbour()
+        {
+            DataTable data = new DataTable("codes");
+            data.Columns.Add("code");
+            for (int i = 0; i < 300; i++)
+            {
+                data.Rows.Add("K" + i);
+            }
+            PagingController<DataTable> controller = PagingController<DataTable>.Init(data);
+            controller.Provider.Collection = data;
+
+            // No page active yet, then a jump from page 0 to page 3.
+            controller.VerifyItem(10);
+            Assert.Equal(new[] { 0 }, controller.Provider.ActivePages.Keys);
+            controller.VerifyItem(280);
+            Assert.Equal(new[] { 3 }, controller.Provider.ActivePages.Keys);
+            Assert.Equal("K267", ((DataTable)controller.Provider.MagnifyingCollection).Rows[0]["code"]);
+        }
     }
 }

@@ -117,8 +117,8 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
             // This is only correct when pages hold MAX_ITEMS_PER_PAGE items counted from the start
             // of the range.
             int pageNumber = CalculatePageNumber(itemIndex);
-            // A new page is only linked in when it borders an active page; a page with no active
-            // neighbour is created and then dropped.
+            // A new page is linked in beside the active page it borders; a page with no active
+            // neighbour replaces the active pages.
             if (!Provider.ActivePages.ContainsKey(pageNumber))
             {
                 Page page = CreatePageFromItem(itemIndex);
@@ -131,6 +131,13 @@ namespace Galtarix.VRS.UI.Common.DatabaseLookup.Services.Paging
                 else if (Provider.ActivePages.ContainsKey(pageNumber + 1))
                 {
                     Provider.ActivePages.InsertFirst(page);
+                }
+                else
+                {
+                    // None active yet, or a jump: the merged view is rebuilt from this page when
+                    // it is next read.
+                    Provider.ActivePages.Clear();
+                    Provider.ActivePages.InsertLast(page);
                 }
             }
         }
