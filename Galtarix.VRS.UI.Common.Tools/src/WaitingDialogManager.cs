@@ -337,7 +337,7 @@ namespace Galtarix.VRS.UI.Common.Tools
                     m_WaitingMarqueeDialog.StatusLabel.Text = message;
 
                     // showCancel
-                    m_WaitingMarqueeDialog.cancelButton.Visible = true;
+                    m_WaitingMarqueeDialog.cancelButton.Visible = showCancel;
                     // Clears any cancellation left over from the last time the dialog was shown.
                     m_WaitingMarqueeDialog.IsCancelling = false;
                     m_EclipseToolsManager

@@ -71,10 +71,11 @@ namespace Galtarix.VRS.UI.Common.Tools
 		/// </summary>
 		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
 		{
-			if (keyData.Equals(Keys.Return) ||
-				keyData.Equals(Keys.Escape))
+			if (cancelButton.Visible && (keyData.Equals(Keys.Return) ||
+				keyData.Equals(Keys.Escape)))
 			{
-				// Request cancellation when Enter or Escape is pressed while this dialog is open.
+				// Request cancellation when Enter or Escape is pressed while this dialog is open
+				// with its Cancel button.
 				FireRequestCancellation(this, null);
 			}
 

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Galtarix.VRS.UI.Common.Tools;
 using Xunit;
 
@@ -45,5 +47,45 @@ public class UtilitiesTests
         Assert.Equal("%Desktop%" + folder.Substring(desktop.Length), Utilities.ConvertRoot(true, folder));
         Assert.Equal(folder, Utilities.ConvertRoot(false, Utilities.ConvertRoot(true, folder)));
         Assert.Equal(desktop + "2", Utilities.ConvertRoot(desktop + "2", desktop, "%Desktop%"));
+    }
+
+    class MainFormOf : IMainForm
+    {
+        readonly Form form;
+        public MainFormOf(Form form) { this.form = form; }
+        public Form GetMainForm() => form;
+        public DialogResult ShowException(object source, Exception e) => DialogResult.OK;
+    }
+
+    [Fact]
+    public void AMarqueeDialogWithoutCancelOffersNoCancellation()
+    {
+        using (var form = new Form())
+        using (var timer = new Timer { Interval = 10 })
+        {
+            form.Show();
+            var tools = new EclipseToolsManager();
+            tools.Initialize(new MainFormOf(form));
+            var manager = new WaitingDialogManager();
+            manager.Initialize(tools, LogManager.GetInstance());
+            bool? buttonShown = null;
+            bool cancelled = false;
+            manager.MarqueeDialogRequestCancellation += (s, e) => cancelled = true;
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<WaitingMarqueeDialog>().FirstOrDefault(d => d.Visible);
+                if (dialog == null || buttonShown != null) return;
+                buttonShown = dialog.cancelButton.Visible;
+                var escape = Message.Create(dialog.Handle, 0x100, (IntPtr)Keys.Escape, IntPtr.Zero);
+                dialog.PreProcessMessage(ref escape);
+                manager.CloseMarquee();
+            };
+            timer.Start();
+            manager.ShowMarqueeDialogExt("Wait", "Working", false);
+            for (DateTime end = DateTime.Now.AddSeconds(10); buttonShown == null && DateTime.Now < end; )
+                Application.DoEvents();
+            Assert.False(buttonShown);
+            Assert.False(cancelled);
+        }
     }
 }
