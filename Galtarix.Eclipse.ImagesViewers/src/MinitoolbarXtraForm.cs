@@ -219,7 +219,7 @@ namespace Galtarix.Eclipse.ImagesViewers
                             button.Down = true;
                             return;
                         }
-                        else
+                        else if (button == MiniToolbarBW || button == MiniToolbarGray || button == MiniToolbarColor)
                         {
                             // The three colour-mode buttons are cleared and the clicked one is
                             // re-checked, so at most one colour mode shows as down.

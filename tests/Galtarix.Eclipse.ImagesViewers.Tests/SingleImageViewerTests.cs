@@ -281,4 +281,17 @@ public class SingleImageViewerTests : IClassFixture<ViewerEnvironment>
 		UndoRedoManager.GetInstance().ActionsDone -= onDone;
 		Assert.Single(done);
 	}
+
+	[Fact]
+	public void TheCropToolLeavesTheColourButtonsAsTheyAre()
+	{
+		using (var toolbar = new MinitoolbarXtraForm())
+		{
+			toolbar.ItemClicked += (s, e) => { };
+			toolbar.MiniToolbarGray.Down = true;
+			toolbar.MiniToolbarCropTool.PerformClick();
+			Assert.True(toolbar.MiniToolbarCropTool.Down);
+			Assert.True(toolbar.MiniToolbarGray.Down);
+		}
+	}
 }
