@@ -475,6 +475,9 @@ namespace Galtarix.Eclipse.JobsManagement
 					QueuedBatches.Remove(item);
 
 					m_CurrentExportedRequest = item;
+					// Raised here, not only on the worker thread, so the caller's IsExporting check
+					// cannot start another request before the worker runs.
+					IsExporting = true;
                 
 					// Waits for the previous run to finish because RunWorkerAsync throws while the
 					// worker is busy; DoEvents keeps the UI thread pumping so RunWorkerCompleted

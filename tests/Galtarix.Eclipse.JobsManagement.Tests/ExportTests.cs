@@ -117,4 +117,16 @@ public class ExportTests
 		Assert.Equal(ReleaseResult.Failed, result.Result);
 		Assert.Equal((int)BatchExceptionEnum.ExceedsMaxLimit, ((EclipseCommonException)result.Exception).ErrorCode);
 	}
+
+	// The background export process starts the next queued batch only while IsExporting is false
+	// (010 Program), so a batch that ExportAsync takes counts as exporting before its worker runs.
+	[Fact]
+	public void BatchTakenForExportCountsAsExportingAtOnce()
+	{
+		var task = new RemoteExportTask();
+		task.Queue(new ExportRequest(new ExportDataItem("No such job", "Batch"), env.Root, EclipseLicenseLevel.Demo, new ExportLicenseData(), null));
+		task.ExportAsync();
+		Assert.True(task.IsExporting);
+		TestEnvironment.Pump(() => !task.IsExporting);
+	}
 }
