@@ -405,7 +405,8 @@ namespace Galtarix.Eclipse.JobsManagement
 			// same names removes the queued entry; if none matches, Remove does nothing but
 			// Cancelled is still reported.
 			ExportRequest request = GetExportRequest(exportRequest.ExportItem.JobName, exportRequest.ExportItem.BatchName);
-			QueuedBatches.Remove(request);
+			lock (m_QueuedBatchesLock)
+				QueuedBatches.Remove(request);
 			CancelQueuedAsync(exportRequest.ExportItem);
 		}
 
@@ -414,7 +415,8 @@ namespace Galtarix.Eclipse.JobsManagement
 			foreach(ExportRequest exportRequest in exportRequests)
 			{
 				ExportRequest request = GetExportRequest(exportRequest.ExportItem.JobName, exportRequest.ExportItem.BatchName);
-				QueuedBatches.Remove(request);
+				lock (m_QueuedBatchesLock)
+					QueuedBatches.Remove(request);
 				CancelQueuedAsync(exportRequest.ExportItem);
 			}
 		}
@@ -425,7 +427,8 @@ namespace Galtarix.Eclipse.JobsManagement
 			// removed requests.
 			m_IsStopAllExports = true;
 
-			QueuedBatches.Clear();
+			lock (m_QueuedBatchesLock)
+				QueuedBatches.Clear();
 		}
 
 		public SortedList<string, string> GetExportingBatch()
