@@ -105,6 +105,32 @@ public class ToolkitTests
 
 	int welcomes;
 
+	class Scanner : ScannerSource
+	{
+		public Scanner(int kpm) : base(new ScannerInfo { Certified = true, ScannerName = "s" }) { m_SourceKPM = kpm; }
+	}
+
+	// Outside Condor mode a certified scanner gets the feeder speed the settings ask for.
+	[Fact]
+	public void ACertifiedScannerGetsItsFeederSpeed()
+	{
+		int kpm = 0, speed = 0;
+		KPM.KPM_ProcessCreate("Kpm310", null, ref kpm);
+		KPM.SourceKPM = kpm;
+		ScannerSource.CurrentScanner = new Scanner(kpm);
+		try
+		{
+			new Galtarix.Eclipse.Toolkit.ScannerSetting.ScannerSettings { FeederSpeed = Galtarix.Eclipse.Toolkit.ScannerSetting.FeederSpeed.Slow }.SetScannerSettings();
+			KPM.GetSimpleSetting(kpm, KPM.KPM_SET_dwScanningSpeed, ref speed, "speed");
+			Assert.Equal(1, speed);
+		}
+		finally
+		{
+			ScannerSource.CurrentScanner = null;
+			KPM.CleanupSourceKPM();
+		}
+	}
+
 	// The product code that comes with a part and serial number (the licence code stays refused).
 	[DllImport("KAdminServices.dll", EntryPoint = "KAdminServics_GetProductCode")]
 	static extern void GetProductCode(string partNumber, string serialNumber, StringBuilder productCode);

@@ -1028,12 +1028,12 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                 KPM.SetSimpleSetting(this.SourceKPM, KPM.KPM_SET_bSuppressVRS, this.m_VrsProcessing ? 0 : 1, "KPM_SET_bSuppressVRS");
             }
 
-            // Outside CondorMode the method stops here. Patch, barcode and imprinter settings are
-            // never sent, and the settings are committed with method 53 only for HVRS sources.
-            // SetCertifedSettings, which is called only when CondorMode is false, is therefore
-            // never reached from this method.
+            // Outside CondorMode the method stops here, after the certified scanner settings.
+            // Patch, barcode and imprinter settings are never sent, and the settings are
+            // committed with method 53 only for HVRS sources.
             if (!ToolkitManager.CondorMode)
             {
+                this.SetCertifedSettings();
                 if (this.ScannerSource.IsHVRS)
                 {
                     KPM.CallMethod(this.SourceKPM, 53, string.Format(Resources.KPMIOSetSettingsException, "ScannerSource"));
