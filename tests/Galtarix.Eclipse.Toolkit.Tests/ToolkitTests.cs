@@ -105,6 +105,20 @@ public class ToolkitTests
 
 	int welcomes;
 
+	// A Changed handler reads the value the setting had before the change.
+	[Fact]
+	public void ATypedSettingKeepsItsOldValue()
+	{
+		var setting = new Galtarix.Eclipse.Toolkit.Controllers.Setting<int>(1);
+		setting.Initialize();
+		object old = null;
+		setting.Changed += delegate { old = setting.OldValueObject; };
+		setting.Value = 2;
+		Assert.Equal(1, old);
+		setting.Value = 3;
+		Assert.Equal(2, old);
+	}
+
 	class Scanner : ScannerSource
 	{
 		public Scanner(int kpm) : base(new ScannerInfo { Certified = true, ScannerName = "s" }) { m_SourceKPM = kpm; }

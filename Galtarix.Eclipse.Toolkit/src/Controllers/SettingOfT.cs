@@ -82,6 +82,10 @@ namespace Galtarix.Eclipse.Toolkit.Controllers
       if (this.Set(ref m_Value, value))
       {
         changes.ValueChanged = true;
+        // As in Setting.SetValue, the old value is kept from the first change since the last
+        // Changed event; m_ValueObject still holds it here.
+        if (!this.m_Changes.ValueChanged)
+          m_OldValueObject = m_ValueObject;
       }
       // Refreshed even when nothing changed, so the boxed copy never lags the typed value.
       m_ValueObject = m_Value;
