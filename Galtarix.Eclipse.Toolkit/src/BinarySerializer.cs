@@ -215,7 +215,7 @@ namespace Galtarix.Eclipse.Toolkit
     /// Each entry goes out as a ListEntry, so the key and value are written by ListEntry's own
     /// serialization.
     /// </summary>
-    public override void WriteDictionary<Dictionary, TKey, TValue>( String keyName, System.Collections.Generic.Dictionary<TKey, TValue> dictionary )
+    public override void WriteDictionary<Dictionary, TKey, TValue>( String keyName, Dictionary dictionary )
     {
       this.m_Writer.Write( dictionary == null );
       if ( dictionary == null )

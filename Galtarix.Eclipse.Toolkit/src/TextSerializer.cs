@@ -359,7 +359,7 @@ namespace Galtarix.Eclipse.Toolkit
     /// </summary>
     /// <param name="keyName">The type of object to serialize.</param>
     /// <param name="dictionary">The dictionary to serialize.</param>
-    public override void WriteDictionary<Dictionary, TKey, TValue>(string keyName, Dictionary<TKey, TValue> dictionary)
+    public override void WriteDictionary<Dictionary, TKey, TValue>(string keyName, Dictionary dictionary)
     {
       XmlNode node = m_Node;
 

@@ -28,7 +28,7 @@ namespace Galtarix.Eclipse.Toolkit
     /// </summary>
     /// <param name="keyName">The name of the collection.</param>
     /// <param name="dictionary">The dictionary to be written.</param>
-    public abstract void WriteDictionary<Dictionary, TKey, TValue>(string keyName, Dictionary<TKey, TValue> dictionary)
+    public abstract void WriteDictionary<Dictionary, TKey, TValue>(string keyName, Dictionary dictionary)
       where Dictionary : class, IDictionary<TKey, TValue>;
     /// <summary>
     /// Writes a collection of objects.

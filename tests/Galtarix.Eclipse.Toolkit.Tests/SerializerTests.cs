@@ -34,6 +34,18 @@ public class SerializerTests
 		Assert.True(sheetBack.Front.MasterImage.IsSaved);
 	}
 
+	// Any IDictionary can be written; it loads back as a Dictionary.
+	[Fact]
+	public void ASortedDictionaryLoadsBack()
+	{
+		string file = Path.GetTempFileName();
+		var sorted = new System.Collections.Generic.SortedDictionary<string, int> { { "b", 2 }, { "a", 1 } };
+		TextSerializer.WriteFile(file, "Root", s => s.WriteDictionary<System.Collections.Generic.SortedDictionary<string, int>, string, int>("D", sorted));
+		System.Collections.Generic.Dictionary<string, int> back = null;
+		TextDeserializer.ReadFile(file, "Root", d => back = d.ReadDictionary<System.Collections.Generic.Dictionary<string, int>, string, int>("D"));
+		Assert.Equal(sorted, back);
+	}
+
 	[Theory]
 	[InlineData(false)]
 	[InlineData(true)]
