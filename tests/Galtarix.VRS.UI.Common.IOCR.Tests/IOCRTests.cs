@@ -36,5 +36,12 @@ namespace Galtarix.VRS.UI.Common.IOCR.Tests
             Assert.Equal("General error boom", ex.Message);
             Assert.IsType<InvalidOperationException>(ex.InnerException);
         }
+
+        // A handler of an asynchronous zone recognition reads its result.
+        [Fact]
+        public void ACompletedOperationGivesItsResult()
+        {
+            Assert.Equal("r", new OCREventArgs.AsyncOperCompletedEventArgs(null, false, "r").Result);
+        }
     }
 }

@@ -24,7 +24,7 @@ namespace Galtarix.VRS.UI.Common.IOCR.OCREventArgs
         }
 
         // Operation result
-        private object Result { get { return m_oResult; } } 
+        public object Result { get { return m_oResult; } } 
         
         /// <summary>
         /// Constructor
