@@ -223,4 +223,21 @@ public class StorageTests : IDisposable
         Assert.Equal((int)BatchExceptionEnum.Batch_BatchNameTooLong, tooLong.ErrorCode);
         Assert.Throws<EclipseCommonException>(() => batches.New("J", Path.Combine(root, "Batches", "J"), "a/b"));
     }
+
+    [Fact]
+    public void TwoProcessesTakingJobIdsWithinOneTickOfTheFileTimeGetDifferentIds()
+    {
+        // The manager of a second process on the same file.
+        var ctor = typeof(GlobalSettingsManager).GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+        var a = (GlobalSettingsManager)ctor.Invoke(null);
+        string file = Paths.GlobalSettingsFilePath(Storage.StorageInfo.JobsBatchesRootPath);
+        // Each write lands in the same tick of the file system's clock (a whole millisecond, which
+        // the file keeps) as the one before.
+        DateTime tick = new DateTime(DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond * TimeSpan.TicksPerMillisecond);
+        Func<int, int> inTick = id => { File.SetLastWriteTime(file, tick); return id; };
+        File.SetLastWriteTime(file, tick);
+        var b = (GlobalSettingsManager)ctor.Invoke(null);
+
+        Assert.NotEqual(inTick(a.AcquireJobID()), inTick(b.AcquireJobID()));
+    }
 }

@@ -128,6 +128,8 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
       /// <summary>
       /// Reloads only when the file's write time differs from the one last seen. A missing file is
       /// created with both counters at 0. Must be called while holding the mutex.
+      /// A write time under two seconds old is not kept, so the next call reloads: a later write in
+      /// the same tick of the file system's clock would leave the same time.
       /// </summary>
       private void SyncSettings()
       {
@@ -148,6 +150,10 @@ namespace Galtarix.Eclipse.EclipseStorage.Metadata
             Save(m_strFilePath);
          }
          m_SettingsTimeStamp = File.GetLastWriteTime(m_strFilePath);
+         if (DateTime.Now - m_SettingsTimeStamp < TimeSpan.FromSeconds(2))
+         {
+            m_SettingsTimeStamp = DateTime.MinValue;
+         }
       }
 
       private void Save(string filePath)
