@@ -414,7 +414,7 @@ namespace Galtarix.Eclipse.ExportService
             var appSettings = AppSettingsManager.CreateInstance("", Path.Combine(settingsFolderPath, "Jobs"),
                 Path.Combine(settingsFolderPath, "Batches"), Path.Combine(settingsFolderPath, @"Templates\Jobs"),
                 Path.Combine(settingsFolderPath, @"Scanners\Profiles"), string.Format(@"{0}", settingsFolderPath),
-                Path.Combine(settingsFolderPath, @"Roles", settingsFolderPath), string.Format(@"{0}", settingsFolderPath),
+                Path.Combine(settingsFolderPath, @"Roles"), string.Format(@"{0}", settingsFolderPath),
                 string.Format(@"{0}", appDataProductFolder), RoleType.RoleTypeDefault, "",
                 Path.Combine(commonAppDataFolder, @"Galtarix\Galtarix Express 3.3", @"Scripts"));
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
+using Galtarix.Eclipse.EclipseTools;
 using Galtarix.Eclipse.ExportService;
 using Galtarix.Eclipse.Toolkit;
 using Xunit;
@@ -159,5 +160,14 @@ public class ExportServiceTests : IDisposable
 		Assert.Contains(new System.NotImplementedException().Message, Logged());
 		Main("/uninstall");
 		Assert.Equal(new[] { Texts.GetString("ServiceDisplayName"), string.Format(Texts.GetString("UninstallFail"), new System.NotImplementedException().Message) }, Assert.Single(boxes));
+	}
+
+	[Fact]
+	public void OnAClientServerInstallationTheServiceKeepsItsRolesInTheDatabasesRolesFolder()
+	{
+		// A new service process: the service makes its settings when it is constructed.
+		typeof(AppSettingsManager).GetField("m_AppSettingsManager", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+		using ((IDisposable)Activator.CreateInstance(typeof(QuariFen)))
+			Assert.Equal(Path.Combine(dir, "db", "Roles"), AppSettingsManager.GetInstance().RolesPath);
 	}
 }
