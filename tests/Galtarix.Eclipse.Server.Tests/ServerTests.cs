@@ -260,4 +260,20 @@ public partial class ServerTests : IClassFixture<ServerFixture>
 		// Only major and minor count.
 		server.Connect("newer build", new Version(version.Major, version.Minor, version.Build + 1, 0).ToString()).Disconnect();
 	}
+
+	[Fact]
+	public void BatchOfAJobIsStillFoundNextAfterATemplateOfTheSameNameIsDeleted()
+	{
+		JobsManager jobs = server.Jobs;
+		string job = "Twin " + Path.GetRandomFileName().Replace(".", "");
+		AsStation(RoleType.Indexer, () =>
+		{
+			server.NewJob(job);
+			server.ScanPages(1);
+			jobs.CloseBatch(true, true, false, false);
+			jobs.SaveCurrentJobAsTemplate(job, false);
+			jobs.DeleteJobTemplate(job);
+		});
+		Assert.NotNull(jobs.NextBatchWorkflow(new FindNextBatchOptions { JobName = job, States = { BatchHeaderState.READY } }));
+	}
 }

@@ -161,7 +161,10 @@ namespace Galtarix.Eclipse.Server.Instance
                 }
 
                 // Remove all batches from the look up table
-                this.RemoveBatchLookupEntries(jobName);
+                if (!isTemplate)
+                {
+                    this.RemoveBatchLookupEntries(jobName);
+                }
                 GetJobDataList(isTemplate).Remove(jobName);
             }
             finally { GetJobDataListLock(isTemplate).ReleaseWriterLock(); }
