@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.ServiceModel;
 using System.Threading;
 using Galtarix.Eclipse.CommonException;
@@ -275,5 +276,36 @@ public partial class ServerTests : IClassFixture<ServerFixture>
 			jobs.DeleteJobTemplate(job);
 		});
 		Assert.NotNull(jobs.NextBatchWorkflow(new FindNextBatchOptions { JobName = job, States = { BatchHeaderState.READY } }));
+	}
+
+	[Fact]
+	public void NextBatchSearchAndTheRemovalOfAJobAtOnceBothFinish()
+	{
+		// The server's registry of jobs, made in this process on the server's jobs as the host makes it.
+		const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+		Assembly host = Assembly.LoadFrom(Path.Combine(Path.GetDirectoryName(typeof(ServerFixture).Assembly.Location), "Galtarix.Eclipse.Server.dll"));
+		Type type = host.GetType("Galtarix.Eclipse.Server.Instance.DataManager");
+		object data = Activator.CreateInstance(type, true);
+		Func<string, object> field = name => type.GetField(name, all).GetValue(data);
+		// A batch of the job in the table the search looks in, as the job's batch events put it there.
+		((System.Data.DataTable)field("m_tblAllBatches")).Rows.Add(DateTime.Now, "Scan to Desktop", BatchHeaderState.Scan, "", false, false, "", "batch");
+		object connection = Activator.CreateInstance(host.GetType("Galtarix.Eclipse.Server.Instance.ConnectionInfo"), all, null, new object[] { new Client { UserName = "user" } }, null);
+		var options = new FindNextBatchOptions { JobName = "Scan to Desktop", States = { BatchHeaderState.READY } };
+		object list = field("m_JobDataListLock");
+		var listLock = (ReaderWriterLockSlim)list.GetType().GetField("m_lock", all).GetValue(list);
+
+		// The job's removal holds the job list when the search starts, and clears the job's rows once the search waits.
+		var search = new Thread(() => type.GetMethod("FindNextBatch").Invoke(data, new[] { connection, options })) { IsBackground = true };
+		var remove = new Thread(() =>
+		{
+			listLock.EnterWriteLock();
+			search.Start();
+			while (listLock.WaitingReadCount == 0)
+				Thread.Sleep(10);
+			type.GetMethod("RemoveJobData").Invoke(data, new object[] { "Scan to Desktop", false });
+			listLock.ExitWriteLock();
+		}) { IsBackground = true };
+		remove.Start();
+		Assert.True(remove.Join(30000) && search.Join(30000));
 	}
 }

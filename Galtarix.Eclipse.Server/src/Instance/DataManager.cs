@@ -311,7 +311,9 @@ namespace Galtarix.Eclipse.Server.Instance
             // Verify all batches in the found job
             JobData oJobData = null;
 
-            // A writer lock, because setting RowFilter changes the table's shared DefaultView.
+            // A writer lock, because setting RowFilter changes the table's shared DefaultView. The job
+            // list is locked first, in the order LoadJobData and RemoveJobData take the two locks.
+            GetJobDataListLock(false).AcquireReaderLock();
             this.m_BatchesTableLock.AcquireWriterLock();
             try
             {
@@ -351,6 +353,7 @@ namespace Galtarix.Eclipse.Server.Instance
             finally
             {
                 this.m_BatchesTableLock.ReleaseWriterLock();
+                GetJobDataListLock(false).ReleaseReaderLock();
             }
 
             // If there is a batch to be returned and we have to lock the batch
