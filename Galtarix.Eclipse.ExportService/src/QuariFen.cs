@@ -79,7 +79,7 @@ namespace Galtarix.Eclipse.ExportService
                 // Export was failed
                 case Base.ReleaseResult.Failed:
                     message = string.Format(Resources.LogBatchExportFailed, e.Batch.Name, e.OfJob.Name);
-                    _logManager.Log(this, message + " " + e.Exception.StackTrace, LogLevel2.LOGLEVEL_INFO);
+                    _logManager.Log(this, message + " " + e.Exception?.StackTrace, LogLevel2.LOGLEVEL_INFO);
                     WriteEvent(message, EventLogEntryType.Information);
                     WriteEvent(message, e.Exception, EventLogEntryType.Error);
                     break;
