@@ -21,7 +21,6 @@ namespace Galtarix.VRS.UI.Common.Tools
         public EclipseToolsManager()
         {
             //default
-            ApplicationInitStatus = InitStatus.None;
             // Putting the shared viewers manager into NoJob mode means every new instance resets
             // its working mode.
             m_ViewersManager = ViewersManager.GetInstance();
@@ -71,7 +70,7 @@ namespace Galtarix.VRS.UI.Common.Tools
         /// The status is static, so it is shared by every instance and not just by the one
         /// GetInstance returns.
         /// </summary>
-        private static InitStatus m_applicationInitStatus;
+        private static InitStatus m_applicationInitStatus = InitStatus.None;
         /// <summary>
         /// Reserved communication mechanism between the OEM and eclipse application
         /// </summary>

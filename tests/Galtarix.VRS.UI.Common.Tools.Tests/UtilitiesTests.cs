@@ -88,4 +88,13 @@ public class UtilitiesTests
             Assert.False(cancelled);
         }
     }
+
+    [Fact]
+    public void AStatusSetBeforeAToolsManagerIsMadeStaysSet()
+    {
+        EclipseToolsManager.ApplicationInitStatus = InitStatus.Initializing;
+        new EclipseToolsManager();
+        Assert.Equal(InitStatus.Initializing, EclipseToolsManager.ApplicationInitStatus);
+        EclipseToolsManager.ApplicationInitStatus = InitStatus.None;
+    }
 }
