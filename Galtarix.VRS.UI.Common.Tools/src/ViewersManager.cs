@@ -169,6 +169,7 @@ namespace Galtarix.VRS.UI.Common.Tools
 			if (WorkingModesList.Count < new HashSet<WorkingMode>((WorkingMode[])Enum.GetValues(typeof(WorkingMode))).Count)
 			{
 				CreateDefaultWorkingModeList();
+				workingModesList.Clear();
 				Save(workingModesList);
 			}
 			LoadStates();

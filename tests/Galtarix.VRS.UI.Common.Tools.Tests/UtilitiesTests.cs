@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -96,5 +97,13 @@ public class UtilitiesTests
         new EclipseToolsManager();
         Assert.Equal(InitStatus.Initializing, EclipseToolsManager.ApplicationInitStatus);
         EclipseToolsManager.ApplicationInitStatus = InitStatus.None;
+    }
+
+    [Fact]
+    public void LoadingStatesThatLackAModeLeavesTheListWithoutDuplicates()
+    {
+        var saved = new List<ViewerState> { new ViewerState() };
+        new ViewersManager().Load(WorkingMode.Normal, saved);
+        Assert.Equal(saved.Count, saved.Select(s => new { s.WorkingMode, s.WorkingModeStateID, s.ViewerID }).Distinct().Count());
     }
 }
