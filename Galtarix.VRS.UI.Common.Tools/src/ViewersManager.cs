@@ -253,6 +253,10 @@ namespace Galtarix.VRS.UI.Common.Tools
 			ViewerState viewerState3 = new ViewerState();
 			ViewerState viewerState4 = new ViewerState();
 			ViewerState viewerState5 = new ViewerState();
+			viewerState.ViewerID = ViewerID.Ribbonbar;
+			viewerState2.ViewerID = ViewerID.BatchesList;
+			viewerState3.ViewerID = ViewerID.KeyFormImage;
+			viewerState5.ViewerID = ViewerID.SingleImage;
 			Dictionary<WorkingModeStateID, Dictionary<ViewerID, ViewerState>> dictionary = null;
 			Dictionary<ViewerID, ViewerState> dictionary2 = null;
 			Dictionary<WorkingModeStateID, Dictionary<ViewerID, ViewerState>> dictionary3 = new Dictionary<WorkingModeStateID, Dictionary<ViewerID, ViewerState>>();

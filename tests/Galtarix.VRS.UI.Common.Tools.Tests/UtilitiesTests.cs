@@ -100,6 +100,15 @@ public class UtilitiesTests
     }
 
     [Fact]
+    public void TheDefaultLayoutsCurrentImageViewerIsTheOneShown()
+    {
+        var viewers = new ViewersManager();
+        viewers.Initialize(null);
+        viewers.WorkingMode = WorkingMode.KeyFromImage;
+        Assert.Equal(ViewerID.SingleImage, viewers.GetCurrentImageViewerState().ViewerID);
+    }
+
+    [Fact]
     public void LoadingStatesThatLackAModeLeavesTheListWithoutDuplicates()
     {
         var saved = new List<ViewerState> { new ViewerState() };
