@@ -779,7 +779,7 @@ namespace Galtarix.VRS.UI.Common.Tools
 			{
 				WorkingMode = nWorkingMode;
 				// Any balloon tip is closed before listeners react to the new mode.
-				EclipseToolsManager.GetInstance().RibbonForm.HideBalloonEx();
+				EclipseToolsManager.GetInstance().RibbonForm?.HideBalloonEx();
 				if (this.WorkingModeChanged != null)
 				{
 					this.WorkingModeChanged(this, new WorkingModeChangedEventArgs(WorkingMode, WorkingModesList[WorkingMode]));

@@ -115,4 +115,13 @@ public class UtilitiesTests
         new ViewersManager().Load(WorkingMode.Normal, saved);
         Assert.Equal(saved.Count, saved.Select(s => new { s.WorkingMode, s.WorkingModeStateID, s.ViewerID }).Distinct().Count());
     }
+
+    [Fact]
+    public void TheWorkingModeChangesWithoutARibbonForm()
+    {
+        var viewers = new ViewersManager();
+        viewers.Initialize(null);
+        viewers.SetCurrentWorkingMode(WorkingMode.Normal);
+        Assert.Equal(WorkingMode.Normal, viewers.WorkingMode);
+    }
 }
