@@ -260,7 +260,39 @@ namespace Galtarix.Eclipse.Toolkit
         public static string SaveThumbnailAsWmf(Bitmap bmp, string bmpFilename)
         {
             string wmfFilename = Path.ChangeExtension(bmpFilename, "wmf");
-            bmp.Save(wmfFilename, ImageFormat.Wmf);
+            // No WMF encoder exists, so the metafile is written here: a placeable header (its
+            // checksum the XOR of its first ten words), the metafile header, the window origin
+            // and extent, and one StretchDIB record (SRCCOPY) that holds the bitmap as a 24-bit
+            // BMP (its rows whole words) less its 14-byte file header, then the end record.
+            byte[] dib;
+            using (Bitmap rgb = new Bitmap(bmp.Width, bmp.Height, PixelFormat.Format24bppRgb))
+            using (Graphics g = Graphics.FromImage(rgb))
+            using (MemoryStream stream = new MemoryStream())
+            {
+                g.DrawImage(bmp, 0, 0, bmp.Width, bmp.Height);
+                rgb.Save(stream, ImageFormat.Bmp);
+                dib = stream.ToArray();
+            }
+            int recordWords = 14 + (dib.Length - 14) / 2;
+            int totalWords = 9 + 5 + 5 + recordWords + 3;
+            int[] words = { 0xCDD7, 0x9AC6, 0, 0, 0, bmp.Width, bmp.Height, 96, 0, 0, 0,
+                            1, 9, 0x300, totalWords & 0xFFFF, totalWords >> 16, 0, recordWords & 0xFFFF, recordWords >> 16, 0,
+                            5, 0, 0x20B, 0, 0, 5, 0, 0x20C, bmp.Height, bmp.Width,
+                            recordWords & 0xFFFF, recordWords >> 16, 0xF43, 0x20, 0xCC, 0, bmp.Height, bmp.Width, 0, 0, bmp.Height, bmp.Width, 0, 0 };
+            for (int i = 0; i < 10; i++)
+            {
+                words[10] ^= words[i];
+            }
+            using (BinaryWriter writer = new BinaryWriter(File.Create(wmfFilename)))
+            {
+                foreach (int word in words)
+                {
+                    writer.Write((short)word);
+                }
+                writer.Write(dib, 14, dib.Length - 14);
+                writer.Write(3);
+                writer.Write((short)0);
+            }
             return wmfFilename;
         }
 

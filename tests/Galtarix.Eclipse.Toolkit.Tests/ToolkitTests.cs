@@ -145,6 +145,15 @@ public class ToolkitTests
 		}
 	}
 
+	// A thumbnail saved as WMF is a metafile of the bitmap's size.
+	[Fact]
+	public void AThumbnailSavedAsWmfIsAMetafile()
+	{
+		string file = ThumbnailUtility.SaveThumbnailAsWmf(new System.Drawing.Bitmap(20, 10), Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp"));
+		using (var image = System.Drawing.Image.FromFile(file))
+			Assert.Equal((System.Drawing.Imaging.ImageFormat.Wmf.Guid, 20, 10), (image.RawFormat.Guid, image.Width, image.Height));
+	}
+
 	// The product code that comes with a part and serial number (the licence code stays refused).
 	[DllImport("KAdminServices.dll", EntryPoint = "KAdminServics_GetProductCode")]
 	static extern void GetProductCode(string partNumber, string serialNumber, StringBuilder productCode);
