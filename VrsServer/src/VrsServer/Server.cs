@@ -233,6 +233,7 @@ namespace VrsServer
 					catch (Exception ex)
 					{
 						this.LogMsg(string.Format("ProcessSheet(1): {0}\r\n{1}", ex.Message, ex.StackTrace));
+						nErrorCode = (int)VrsCmd.Status.Fail;
 					}
 
 					if (
