@@ -916,6 +916,9 @@ namespace Galtarix.Eclipse.Toolkit
                 if (strTestForBase64.Length % 4 == 0 && Regex.IsMatch(strTestForBase64, @"^[a-zA-Z0-9\+/]*[={0,3}]*$", RegexOptions.None))
                 {
                     bytes = Convert.FromBase64String(strTestForBase64);
+                    // The callers read the decoded bytes as UTF-8 text: plain text such as "TEST" or
+                    // "ABCD" decodes to no UTF-8 at all (which throws here), and is used as is.
+                    new System.Text.UTF8Encoding(false, true).GetString(bytes);
                     return true;
                 }
                 else

@@ -154,6 +154,15 @@ public class ToolkitTests
 			Assert.Equal((System.Drawing.Imaging.ImageFormat.Wmf.Guid, 20, 10), (image.RawFormat.Guid, image.Width, image.Height));
 	}
 
+	// Plain barcode or annotation text is used as is; Base64 of UTF-8 text is decoded.
+	[Fact]
+	public void PlainTextIsNotTakenForBase64()
+	{
+		byte[] bytes;
+		Assert.Equal((false, false, true), ("TEST".IsBase64(out bytes), "ABCD".IsBase64(out bytes), "WsO8cmljaA==".IsBase64(out bytes)));
+		Assert.Equal("Z\u00fcrich", Encoding.UTF8.GetString(bytes));
+	}
+
 	// The product code that comes with a part and serial number (the licence code stays refused).
 	[DllImport("KAdminServices.dll", EntryPoint = "KAdminServics_GetProductCode")]
 	static extern void GetProductCode(string partNumber, string serialNumber, StringBuilder productCode);
