@@ -220,7 +220,8 @@ namespace Galtarix.Eclipse.Toolkit
         public static string SaveThumbnailAsExif(Bitmap bmp, string bmpFilename)
         {
             string exifFilename = Path.ChangeExtension(bmpFilename, "exif");
-            bmp.Save(exifFilename, ImageFormat.Exif);
+            // No Exif encoder exists (the save would write PNG data); an Exif file is a JPEG file.
+            bmp.Save(exifFilename, ImageFormat.Jpeg);
             return exifFilename;
         }
 

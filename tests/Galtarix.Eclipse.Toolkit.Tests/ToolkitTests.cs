@@ -154,6 +154,15 @@ public class ToolkitTests
 			Assert.Equal((System.Drawing.Imaging.ImageFormat.Wmf.Guid, 20, 10), (image.RawFormat.Guid, image.Width, image.Height));
 	}
 
+	// A thumbnail saved as Exif is a JPEG file.
+	[Fact]
+	public void AThumbnailSavedAsExifIsAJpegFile()
+	{
+		string file = ThumbnailUtility.SaveThumbnailAsExif(new System.Drawing.Bitmap(20, 10), Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".bmp"));
+		using (var image = System.Drawing.Image.FromFile(file))
+			Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg.Guid, image.RawFormat.Guid);
+	}
+
 	// Plain barcode or annotation text is used as is; Base64 of UTF-8 text is decoded.
 	[Fact]
 	public void PlainTextIsNotTakenForBase64()
