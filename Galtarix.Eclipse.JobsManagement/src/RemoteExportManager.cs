@@ -137,6 +137,7 @@ namespace Galtarix.Eclipse.JobsManagement
         /// Also makes sure a PDF compression helper is available before handing out an export
         /// helper.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public RemoteExport ObtainProcess()
         {
             RemotePDFCompressionProcessManager.GetInstance().ObtainProcess();

@@ -149,6 +149,7 @@ namespace Galtarix.Eclipse.JobsManagement
         /// return an available process and guarantee to return live process
         /// </summary>
         /// <returns></returns>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public RemotePDFCompressionProcess ObtainProcess()
         {
             RemotePDFCompressionProcess oProc = GetProcess();
@@ -188,8 +189,8 @@ namespace Galtarix.Eclipse.JobsManagement
                 return null;
             }
 
-            // Locks m_lock, not the instance used by the synchronized methods, so it does not
-            // exclude StartProcesses or StopProcesses.
+            // ObtainProcess, the only caller, holds the instance, which excludes StartProcesses
+            // and StopProcesses.
             lock(m_lock)
             {
                 while (m_oAvailProcesses.Count == 0)

@@ -1,7 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using Galtarix.Eclipse.Base;
@@ -128,5 +132,50 @@ public class ExportTests
 		task.ExportAsync();
 		Assert.True(task.IsExporting);
 		TestEnvironment.Pump(() => !task.IsExporting);
+	}
+
+	/// <summary>Kills the helper process behind a process object of the managers and waits for its end.</summary>
+	static void Kill(object process)
+	{
+		var helper = (Process)process.GetType().GetField("m_oProcess", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(process);
+		helper.Kill();
+		helper.WaitForExit();
+	}
+
+	// While a thread starts or stops helper processes (holding the manager), another thread that
+	// obtains one waits instead of reading the queue beside it.
+	[Fact]
+	public void ObtainingAProcessWaitsWhileTheManagerStartsOrStopsProcesses()
+	{
+		var pdf = RemotePDFCompressionProcessManager.GetInstance();
+		var export = RemoteExportManager.GetInstance();
+		foreach (object manager in new object[] { pdf, export })
+		{
+			Task<object> obtain;
+			lock (manager)
+			{
+				obtain = Task.Run(() => manager == pdf ? (object)pdf.ObtainProcess() : export.ObtainProcess());
+				Assert.False(obtain.Wait(500));
+			}
+			Assert.NotNull(obtain.Result);
+		}
+	}
+
+	// The compression process has died: a thread that obtains one while another starts processes
+	// leaves the manager's count alone, and then gets one new live process.
+	[Fact]
+	public void ProcessObtainedAfterTheCompressionProcessDiedWaitsForTheThreadStartingProcesses()
+	{
+		var pdf = RemotePDFCompressionProcessManager.GetInstance();
+		Kill(pdf.ObtainProcess());
+		Task<RemotePDFCompressionProcess> obtain;
+		lock (pdf)
+		{
+			obtain = Task.Run(() => pdf.ObtainProcess());
+			Thread.Sleep(500);
+			Assert.Equal(1, pdf.ProcessesCount);
+		}
+		Assert.False(obtain.Result.IsProcessExited());
+		Assert.Equal(1, pdf.ProcessesCount);
 	}
 }
