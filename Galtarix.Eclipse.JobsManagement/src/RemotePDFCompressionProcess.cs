@@ -67,12 +67,13 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             try
             {
-                // Only a remote proxy is fetched; the process itself is not stopped or killed
-                // here, and any failure is ignored.
+                // The remote object has no call that ends the process, so it is killed; any
+                // failure, such as a process that has exited already, is ignored.
                 if (m_oProcess != null)
                 {
                     // Get reference to IPDFRemoteObject object.
                     IPDFRemoteObject oRemObject = GetPDFRemoteObject();
+                    m_oProcess.Kill();
                 }
             }
             catch (System.Exception)

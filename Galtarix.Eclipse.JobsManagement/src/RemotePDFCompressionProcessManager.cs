@@ -118,8 +118,6 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             if (this.m_bProcessesStarted)
             {
-                // Stop does not end the processes; the lists are cleared and the processes keep
-                // running.
                 for (int i = 0; i < m_oAllStartedProcesses.Count; i++)
                 {
                     RemotePDFCompressionProcess oRemPDF = m_oAllStartedProcesses[i];
@@ -154,10 +152,11 @@ namespace Galtarix.Eclipse.JobsManagement
         {
             RemotePDFCompressionProcess oProc = GetProcess();
 
-            // When no process is started or the first queued one has exited, the bookkeeping is
-            // reset and one new process is started. The old processes are not stopped.
+            // When no process is started or the first queued one has exited, the old processes
+            // are stopped, the bookkeeping is reset and one new process is started.
             if (oProc == null || oProc.IsProcessExited())
             {
+                StopProcesses();
                 m_oAllStartedProcesses = new List<RemotePDFCompressionProcess>();
                 m_oAvailProcesses = new Queue<RemotePDFCompressionProcess>();
                 this.m_bProcessesStarted = false;

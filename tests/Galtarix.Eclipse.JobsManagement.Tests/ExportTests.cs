@@ -178,4 +178,18 @@ public class ExportTests
 		Assert.False(obtain.Result.IsProcessExited());
 		Assert.Equal(1, pdf.ProcessesCount);
 	}
+
+	// The compression process has died while a second one started later runs and holds the
+	// compression channel: the process obtained then is started anew and runs.
+	[Fact]
+	public void ProcessObtainedAfterTheCompressionProcessDiedBesideAnotherOneRuns()
+	{
+		var pdf = RemotePDFCompressionProcessManager.GetInstance();
+		Kill(pdf.ObtainProcess());
+		pdf.StartProcesses(2);
+		Thread.Sleep(2000);
+		RemotePDFCompressionProcess process = pdf.ObtainProcess();
+		Thread.Sleep(2000);
+		Assert.False(process.IsProcessExited());
+	}
 }
