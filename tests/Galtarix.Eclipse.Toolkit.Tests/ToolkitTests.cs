@@ -124,6 +124,14 @@ public class ToolkitTests
 		public Scanner(int kpm) : base(new ScannerInfo { Certified = true, ScannerName = "s" }) { m_SourceKPM = kpm; }
 	}
 
+	// A resolution in its bit-flag form reads back as the same resolution.
+	[Fact]
+	public void AResolutionComesBackFromItsFlagForm()
+	{
+		var dpis = new[] { Galtarix.Eclipse.Toolkit.ScannerSetting.DPI.DPI100, Galtarix.Eclipse.Toolkit.ScannerSetting.DPI.DPI150, Galtarix.Eclipse.Toolkit.ScannerSetting.DPI.DPI200 };
+		Assert.Equal(dpis, dpis.Select(dpi => Galtarix.Eclipse.Toolkit.ScannerSetting.ScannerSettings.IntToDPI(Galtarix.Eclipse.Toolkit.ScannerSetting.ScannerSettings.DPIToInt(dpi))).ToArray());
+	}
+
 	// Outside Condor mode a certified scanner gets the feeder speed the settings ask for.
 	[Fact]
 	public void ACertifiedScannerGetsItsFeederSpeed()

@@ -1367,8 +1367,8 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
         }
 
         /// <summary>
-        /// This bit-flag form is different from the values returned by DPI2Int. DPI100 and DPI500
-        /// are not mapped here and throw.
+        /// This bit-flag form is different from the values returned by DPI2Int. DPI500 is not
+        /// mapped here and throws.
         /// </summary>
         public static int DPIToInt(DPI dpi)
         {
@@ -1378,10 +1378,12 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
                     return 0;
                 case DPI.DPI75:
                     return 1;
-                case DPI.DPI150:
+                case DPI.DPI100:
                     return 2;
-                case DPI.DPI200:
+                case DPI.DPI150:
                     return 4;
+                case DPI.DPI200:
+                    return 8;
                 case DPI.DPI240:
                     return 16;
                 case DPI.DPI300:
@@ -1395,9 +1397,7 @@ namespace Galtarix.Eclipse.Toolkit.ScannerSetting
         }
 
         /// <summary>
-        /// This is not the exact inverse of DPIToInt. Here 4 maps to DPI150 and 8 to DPI200,
-        /// whereas DPIToInt gives 2 for DPI150 and 4 for DPI200, so a round trip through both
-        /// methods does not return the same DPI.
+        /// The inverse of DPIToInt, so a round trip through both methods returns the same DPI.
         /// </summary>
         public static DPI IntToDPI(int dpi)
         {
