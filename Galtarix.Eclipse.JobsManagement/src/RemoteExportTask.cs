@@ -483,9 +483,9 @@ namespace Galtarix.Eclipse.JobsManagement
 					IsExporting = true;
                 
 					// Waits for the previous run to finish because RunWorkerAsync throws while the
-					// worker is busy; DoEvents keeps the UI thread pumping so RunWorkerCompleted
-					// can clear the flag.
-					while (m_bExportWorkerBusy)
+					// worker is busy, also before its DoWork has raised the flag; DoEvents keeps the
+					// UI thread pumping so RunWorkerCompleted can clear the flag.
+					while (m_bExportWorkerBusy || m_oBackgroundWorker.IsBusy)
 					{
 						Thread.Sleep(100);
 						Application.DoEvents();

@@ -192,4 +192,17 @@ public class ExportTests
 		Thread.Sleep(2000);
 		Assert.False(process.IsProcessExited());
 	}
+
+	// A second ExportAsync before the first run's worker has started waits for that run instead
+	// of calling RunWorkerAsync on the busy worker, which threw and lost the taken request.
+	[Fact]
+	public void SecondExportBeforeTheWorkerStartsWaitsForTheFirst()
+	{
+		var task = new RemoteExportTask();
+		task.Queue(new ExportRequest(new ExportDataItem("No such job", "First"), env.Root, EclipseLicenseLevel.Demo, new ExportLicenseData(), null));
+		task.Queue(new ExportRequest(new ExportDataItem("No such job", "Second"), env.Root, EclipseLicenseLevel.Demo, new ExportLicenseData(), null));
+		task.ExportAsync();
+		task.ExportAsync();
+		TestEnvironment.Pump(() => !task.IsExporting);
+	}
 }
