@@ -163,20 +163,23 @@ namespace Galtarix.Eclipse.JobsManagement
 
                     BatchWorkItem theItem = null;
 
-                    // The queue is read here without taking the manager lock, so this check and
-                    // the Dequeue rely on the producer side to keep them consistent.
-                    if (Manager._workItems.Count > 0)
+                    // The queue is read under its own lock, which producers hold while they
+                    // enqueue and set the event, so no item comes between this check and Reset.
+                    lock (Manager._workItems)
                     {
-                        theItem = Manager._workItems.Dequeue();
-                    }
+                        if (Manager._workItems.Count > 0)
+                        {
+                            theItem = Manager._workItems.Dequeue();
+                        }
 
-                    // An empty queue resets the event so the next pass blocks in WaitOne instead
-                    // of spinning; a producer must enqueue before setting the event, or an item
-                    // can wait until the next Set.
-                    if (theItem == null)
-                    {
-                        ManualResetEvent.Reset();
-                        continue;
+                        // An empty queue resets the event so the next pass blocks in WaitOne
+                        // instead of spinning; a producer must enqueue before setting the event,
+                        // or an item can wait until the next Set.
+                        if (theItem == null)
+                        {
+                            ManualResetEvent.Reset();
+                            continue;
+                        }
                     }
                     DoWorkItem(theItem);
                 }

@@ -313,7 +313,10 @@ namespace Galtarix.Eclipse.JobsManagement
 			this._waitingDialogManager.CancellAllRequested -= new System.EventHandler(this.waitingDialogManager_CancellAllRequested);
 			this._isCancel = true;
 			this._isStopped = true;
-			this._workItems.Clear();
+			lock (this._workItems)
+			{
+				this._workItems.Clear();
+			}
 			this._jobsManagerThreadInstance.Exit();
 		}
 
@@ -352,8 +355,11 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			this.ShowWaitingDialog();
 			this._isCancel = false;
-			this._workItems.Enqueue(workItem);
-			this._jobsManagerThreadInstance.ManualResetEvent.Set();
+			lock (this._workItems)
+			{
+				this._workItems.Enqueue(workItem);
+				this._jobsManagerThreadInstance.ManualResetEvent.Set();
+			}
 		}
 
 		/// <summary>
@@ -363,8 +369,11 @@ namespace Galtarix.Eclipse.JobsManagement
 		{
 			this.ShowMarqueeDialog();
 			this._isCancel = false;
-			this._workItems.Enqueue(workItem);
-			this._jobsManagerThreadInstance.ManualResetEvent.Set();
+			lock (this._workItems)
+			{
+				this._workItems.Enqueue(workItem);
+				this._jobsManagerThreadInstance.ManualResetEvent.Set();
+			}
 		}
 
 		/// <summary>
@@ -380,7 +389,10 @@ namespace Galtarix.Eclipse.JobsManagement
 		public void CancelAll()
 		{
 			this._isCancel = true;
-			this._workItems.Clear();
+			lock (this._workItems)
+			{
+				this._workItems.Clear();
+			}
 			this._jobsManagerThreadInstance.ManualResetEvent.Set();
 		}
 
