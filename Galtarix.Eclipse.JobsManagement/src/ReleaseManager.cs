@@ -465,7 +465,11 @@ namespace Galtarix.Eclipse.JobsManagement
         /// </summary>
         public void ExportAsync(ExportDataItem item, ReleaseScriptData releaseScriptData, string batchPath)
         {
-            IsCancel = false;
+            // A cancel of the batch the release thread is exporting is left for that export.
+            if (!IsReleasing)
+            {
+                IsCancel = false;
+            }
             
             RemoteExport rem = RemoteExportManager.GetInstance().ObtainProcess();
             if (rem != null)
@@ -517,8 +521,12 @@ namespace Galtarix.Eclipse.JobsManagement
                 }
                 WorkItems.Add(new ReleaseManager.ReleaseWorkItem(item, theBatch, theScript, theExporters, indexFields, releaseData));
                 // A user-started export clears any single-batch cancel still pending, so the newly
-                // queued item is not cancelled by it.
-                IsCancel = false;
+                // queued item is not cancelled by it; while a batch is releasing, the cancel is that
+                // batch's, and its export consumes it.
+                if (!IsReleasing)
+                {
+                    IsCancel = false;
+                }
                 
                 OnBatchQueued(item, theBatch);
 

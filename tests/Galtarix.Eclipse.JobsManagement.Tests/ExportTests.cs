@@ -205,4 +205,39 @@ public class ExportTests
 		task.ExportAsync();
 		TestEnvironment.Pump(() => !task.IsExporting);
 	}
+
+	// The user cancels the batch being exported and queues another export before the export looks
+	// at the cancel: the cancelled batch stops all the same.
+	[Fact]
+	public void CancelledBatchStopsThoughAnotherExportIsQueuedBeforeItLooks()
+	{
+		env.ScanPages(2);
+		string output = Path.Combine(env.Root, "Desktop", "My Scanned Documents");
+		string[] before = Directory.Exists(output) ? Directory.GetFiles(output, "*", SearchOption.AllDirectories) : new string[0];
+		ReleaseManager manager = ReleaseManager.GetInstance();
+		var results = new System.Collections.Generic.List<ReleaseResult>();
+		EventHandler<ReleaseManager.ReleaseStopEventArgs> onStopped = (s, e) => results.Add(e.Result);
+		EventHandler<ReleaseManager.ReleaseEventArgs> onStarted = null;
+		onStarted = (s, e) =>
+		{
+			manager.ReleaseBatchStarted -= onStarted;
+			manager.Cancel();
+			IReleaseScript script = (IReleaseScript)Activator.CreateInstance(Jobs.ReleaseScripts.Single(r => r.Id == e.Batch.OfJob.Profile.CurrentReleaseScriptId).GetType());
+			manager.Export(e.ExportItem, e.Batch, script, Jobs.Exporters, e.Batch.OfJob.IndexFields, new System.Collections.Generic.Dictionary<string, string>());
+		};
+		manager.ReleaseBatchStarted += onStarted;
+		manager.ReleaseBatchStopped += onStopped;
+		try
+		{
+			env.Export(false);
+			TestEnvironment.Pump(() => results.Count == 2);
+			Assert.Equal(ReleaseResult.Cancelled, results[0]);
+		}
+		finally
+		{
+			manager.ReleaseBatchStarted -= onStarted;
+			manager.ReleaseBatchStopped -= onStopped;
+			Array.ForEach(Directory.GetFiles(output, "*", SearchOption.AllDirectories).Except(before).ToArray(), File.Delete);
+		}
+	}
 }
